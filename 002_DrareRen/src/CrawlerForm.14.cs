@@ -1,0 +1,712 @@
+/*
+ * Routes scraped key/value pairs into the form's profile fields, and each method silently swallows
+ * any exception, so a bad pair leaves the record unchanged. ApplyValue fills single-valued fields:
+ * most keep the first non-empty value, a few keep the last, and skills, experience and
+ * contributors are joined into lists. ApplyOrdinalValue and ApplyIndexedValue fill three numbered
+ * slots. A school or company key takes the first free slot, and every other key writes to the slot
+ * chosen by EducationIndex or CurrentIndex. That index must be set to 1–3 before those keys
+ * arrive, because here it is only ever set to 4. ApplyLinkValue builds message strings.
+ */
+using System;
+using System.Drawing.Imaging;
+using System.Linq;
+using System.Windows.Forms;
+using CefSharp;
+using CefSharp.WinForms;
+using Microsoft.VisualBasic.Devices;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using System.Management;
+using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+using System.Security.Policy;
+
+public partial class CrawlerForm : global::System.Windows.Forms.Form
+{
+	/// <summary>
+	/// With appendSponsor true the key is ignored, and only a value containing a dot is added to
+	/// Sponsor. Otherwise a null key or a null or empty value returns at once, and the key picks
+	/// one branch.
+	/// </summary>
+	private void ApplyValue(string key, string value, bool appendSponsor = false)
+	{
+		try
+		{
+			if (appendSponsor)
+			{
+				if (value.Contains("."))
+				{
+					// Contains is a substring test, so a value already inside Sponsor as part of a
+					// longer entry is skipped as well.
+					bool flag = !this.Sponsor.Contains(value);
+					if (flag)
+					{
+						// The separator goes only between entries. Adding "a.b" and then "c.d" to
+						// an empty Sponsor gives "a.b", then "a.b" + separator + "c.d".
+						this.Sponsor += ((this.Sponsor == "") ? value : (UiText.SponsorSeparator + value));
+					}
+				}
+				return;
+			}
+			bool flag2 = string.IsNullOrEmpty(value);
+			if (flag2 || key == null)
+			{
+				return;
+			}
+			if (key == UiText.KeyProfileSlugA || key == UiText.KeyProfileSlugB || key == UiText.KeyProfileSlugC)
+			{
+				// After the two trims, everything from the first comma on is cut. For example
+				// "x,y" becomes "x", and a value without a comma is kept whole.
+				this.profileSlug = value.Replace(UiText.ProfileSlugTrimA, "").Replace(UiText.ProfileSlugTrimB, "");
+				bool flag3 = this.profileSlug.Contains(",");
+				if (flag3)
+				{
+					this.profileSlug = this.profileSlug.Substring(0, this.profileSlug.IndexOf(","));
+				}
+			}
+			else if (key == UiText.KeyProfileIdentity)
+			{
+				this.profileSlug = value.Replace(UiText.IdentityTrimA, "").Replace(UiText.IdentityTrimB, "");
+				if (this.profileSlug.Contains(","))
+				{
+					this.profileSlug = this.profileSlug.Substring(0, this.profileSlug.IndexOf(","));
+				}
+				// profileSlug is stored either way, but ProfileUrl and About change only when
+				// HasOnlyAllowedChars returns false.
+				bool flag4 = !this.HasOnlyAllowedChars(this.profileSlug);
+				if (flag4)
+				{
+					this.ProfileUrl = UiText.ProfileUrlPrefixA + this.profileSlug + "/";
+					this.About = this.profileSlug;
+				}
+			}
+			else if (key == UiText.KeyCompanySlug)
+			{
+				this.CompanySlug = value.Replace(UiText.CompanySlugTrim, "");
+			}
+			else if (key == UiText.KeyOriginalUrl)
+			{
+				this.originalUrl = value;
+			}
+			else if (key == UiText.KeyCanonicalUrl)
+			{
+				this.canonicalUrl = value;
+			}
+			else if (key == UiText.KeyEntityUrn)
+			{
+				bool flag5 = value.Contains(UiText.EntityUrnMarker);
+				if (flag5)
+				{
+					// The five markers are stripped first and the comma cut comes after, so a
+					// marker that sits after a comma is already gone before the cut.
+					string slug = value.Replace(UiText.EntityUrnTrimA, "").Replace(UiText.EntityUrnTrimB, "").Replace(UiText.EntityUrnTrimC, "").Replace(UiText.EntityUrnTrimD, "").Replace(UiText.EntityUrnTrimE, "");
+					if (slug.Contains(","))
+					{
+						slug = slug.Substring(0, slug.IndexOf(","));
+					}
+					if (!this.HasOnlyAllowedChars(slug))
+					{
+						this.ProfileUrl = UiText.ProfileUrlPrefixB + slug + "/";
+					}
+					// About depends only on the second marker, not on the character check that
+					// guards ProfileUrl.
+					if (value.Contains(UiText.EntityUrnAboutMarker))
+					{
+						this.About = slug;
+					}
+				}
+			}
+			else if (key == UiText.KeyPublicId)
+			{
+				// Unlike the identity branch, About is set even when the URL is not built.
+				if (!this.HasOnlyAllowedChars(value))
+				{
+					this.ProfileUrl = UiText.ProfileUrlPrefixC + value + "/";
+				}
+				this.About = value;
+			}
+			else if (key == UiText.KeyCurrentTitle)
+			{
+				// First value wins, and later values for this key are ignored until the field is
+				// reset to "".
+				bool flag6 = this.CurrentTitle == "";
+				if (flag6)
+				{
+					this.CurrentTitle = value;
+				}
+			}
+			else if (key == UiText.KeyCurrentCompany)
+			{
+				bool flag7 = this.CurrentCompany == "";
+				if (flag7)
+				{
+					this.CurrentCompany = value;
+				}
+			}
+			else if (key == UiText.KeySkillsA)
+			{
+				// The first skill is stored bare, and later skills are appended only when not
+				// already a substring of Skills. The four skill keys differ only in the separator
+				// they insert.
+				if (this.Skills != "" && !this.Skills.Contains(value))
+				{
+					this.Skills = this.Skills + UiText.SkillSeparatorA + value;
+				}
+				else if (this.Skills == "")
+				{
+					this.Skills = value;
+				}
+			}
+			else if (key == UiText.KeySkillsB)
+			{
+				if (this.Skills != "" && !this.Skills.Contains(value))
+				{
+					this.Skills = this.Skills + UiText.SkillSeparatorB + value;
+				}
+				else if (this.Skills == "")
+				{
+					this.Skills = value;
+				}
+			}
+			else if (key == UiText.KeySkillsC)
+			{
+				if (this.Skills != "" && !this.Skills.Contains(value))
+				{
+					this.Skills = this.Skills + UiText.SkillSeparatorC + value;
+				}
+				else if (this.Skills == "")
+				{
+					this.Skills = value;
+				}
+			}
+			else if (key == UiText.KeySkillsD)
+			{
+				if (this.Skills != "" && !this.Skills.Contains(value))
+				{
+					this.Skills = this.Skills + UiText.SkillSeparatorD + value;
+				}
+				else if (this.Skills == "")
+				{
+					this.Skills = value;
+				}
+			}
+			else if (key == UiText.KeyAbstract)
+			{
+				bool flag8 = this.Abstract == "";
+				if (flag8)
+				{
+					// Both Abstract and Excerpt take the first value. KeyAbstractOverride can
+					// later replace Abstract but never Excerpt.
+					this.Abstract = this.Excerpt = value;
+				}
+			}
+			else if (key == UiText.KeyConnections)
+			{
+				this.Connections = value;
+			}
+			else if (key == UiText.KeyBirthday)
+			{
+				bool flag9 = this.Birthday == "";
+				if (flag9)
+				{
+					// Every match of BirthdayPattern is removed, not just the first.
+					this.Birthday = Regex.Replace(value, UiText.BirthdayPattern, string.Empty);
+				}
+			}
+			else if (key == UiText.KeyEdition)
+			{
+				this.Edition = value;
+			}
+			else if (key == UiText.KeyEducation)
+			{
+				bool flag10 = this.Education == "";
+				if (flag10)
+				{
+					this.Education = value;
+				}
+			}
+			else if (key == UiText.KeyExperienceA)
+			{
+				// A value is appended only when neither string contains the other. With Experience
+				// "A" and value "A B", the value contains "A", so it is dropped rather than
+				// replacing the shorter text.
+				if (this.Experience != "" && !this.Experience.Contains(value) && !value.Contains(this.Experience))
+				{
+					this.Experience += ((this.Experience == "") ? value : (UiText.ExperienceSeparatorA + value));
+				}
+				else if (this.Experience == "")
+				{
+					this.Experience = value;
+				}
+			}
+			else if (key == UiText.KeyExperienceB)
+			{
+				if (this.Experience != "" && !this.Experience.Contains(value) && !value.Contains(this.Experience))
+				{
+					this.Experience += ((this.Experience == "") ? value : (UiText.ExperienceSeparatorB + value));
+				}
+				else if (this.Experience == "")
+				{
+					this.Experience = value;
+				}
+			}
+			else if (key == UiText.KeyExperienceC)
+			{
+				if (this.Experience != "" && !this.Experience.Contains(value) && !value.Contains(this.Experience))
+				{
+					this.Experience += ((this.Experience == "") ? value : (UiText.ExperienceSeparatorC + value));
+				}
+				else if (this.Experience == "")
+				{
+					this.Experience = value;
+				}
+			}
+			else if (key == UiText.KeyExperienceD)
+			{
+				if (this.Experience != "" && !this.Experience.Contains(value) && !value.Contains(this.Experience))
+				{
+					this.Experience += ((this.Experience == "") ? value : (UiText.ExperienceSeparatorD + value));
+				}
+				else if (this.Experience == "")
+				{
+					this.Experience = value;
+				}
+			}
+			else if (key == UiText.KeyExperienceE)
+			{
+				if (this.Experience != "" && !this.Experience.Contains(value) && !value.Contains(this.Experience))
+				{
+					this.Experience += ((this.Experience == "") ? value : (UiText.ExperienceSeparatorE + value));
+				}
+				else if (this.Experience == "")
+				{
+					this.Experience = value;
+				}
+			}
+			else if (key == UiText.KeyContributors)
+			{
+				// Contributors has no duplicate check, so every repeat of a value is appended
+				// again.
+				this.Contributors += ((this.Contributors == "") ? value : (UiText.ContributorSeparator + value));
+			}
+			else if (key == UiText.KeyIdentifier)
+			{
+				bool flag11 = this.Identifier == "";
+				if (flag11)
+				{
+					this.Identifier = value;
+				}
+			}
+			else if (key == UiText.KeyEmailA)
+			{
+				// Both email keys share one field, and whichever arrives first is kept.
+				bool flag12 = this.Email == "";
+				if (flag12)
+				{
+					this.Email = value;
+				}
+			}
+			else if (key == UiText.KeyEmailB)
+			{
+				bool flag13 = this.Email == "";
+				if (flag13)
+				{
+					this.Email = value;
+				}
+			}
+			else if (key == UiText.KeyProfileSlugD)
+			{
+				// This slug branch does no comma cut, unlike the other slug branches.
+				this.profileSlug = value.Replace(UiText.ProfileSlugTrimC, "");
+			}
+			else if (key == UiText.KeyForeword)
+			{
+				bool flag14 = this.Foreword == "";
+				if (flag14)
+				{
+					this.Foreword = value;
+				}
+			}
+			else if (key == UiText.KeyAbstractOverride)
+			{
+				// Last value wins here, overwriting whatever the abstract key stored.
+				this.Abstract = value;
+			}
+		}
+		catch (Exception)
+		{
+		}
+	}
+
+	/// <summary>
+	/// A non-empty value is trimmed before the guard. A null value reaches the branches untrimmed,
+	/// and any Regex.Replace on it throws, which the catch swallows.
+	/// </summary>
+	private void ApplyOrdinalValue(string key, string value)
+	{
+		try
+		{
+			bool flag = !string.IsNullOrEmpty(value);
+			if (flag)
+			{
+				value = value.Replace(UiText.OrdinalTrimA, string.Empty).Replace(UiText.OrdinalTrimB, string.Empty).Replace(UiText.OrdinalTrimC, string.Empty).Replace(UiText.OrdinalTrimD, string.Empty);
+			}
+			// Once EducationIndex reaches 4 or more, every later call returns here without storing
+			// anything.
+			bool flag2 = this.EducationIndex < 4 && key != null;
+			if (!flag2)
+			{
+				return;
+			}
+			// Each school value goes into the first empty slot, with its own pattern removed. A
+			// fourth school while all three slots are full sets the index to 4, which blocks all
+			// later ordinal values.
+			if (key == UiText.OrdinalKeySchool)
+			{
+				if (this.EducationOne == "")
+				{
+					this.EducationOne = Regex.Replace(value, UiText.SchoolPatternOne, string.Empty);
+				}
+				else if (this.EducationTwo == "")
+				{
+					this.EducationTwo = Regex.Replace(value, UiText.SchoolPatternTwo, string.Empty);
+				}
+				else if (this.EducationThree == "")
+				{
+					this.EducationThree = Regex.Replace(value, UiText.SchoolPatternThree, string.Empty);
+				}
+				else
+				{
+					this.EducationIndex = 4;
+				}
+			}
+			else if (key == UiText.OrdinalKeyDegree)
+			{
+				// The slot is picked by EducationIndex. Values 1–3 choose a field, and any other
+				// value is ignored with no error.
+				switch (this.EducationIndex)
+				{
+					case 1:
+						this.EducationDegree = Regex.Replace(value, UiText.DegreePatternOne, string.Empty);
+						break;
+					case 2:
+						this.EducationField = Regex.Replace(value, UiText.DegreePatternTwo, string.Empty);
+						break;
+					case 3:
+						this.EducationNotes = Regex.Replace(value, UiText.DegreePatternThree, string.Empty);
+						break;
+				}
+			}
+			else if (key == UiText.OrdinalKeyCover)
+			{
+				switch (this.EducationIndex)
+				{
+					case 1:
+						this.Cover = value;
+						break;
+					case 2:
+						// Slots 2 and 3 both write Annotation, so whichever of them arrives last
+						// is the one kept.
+						this.Annotation = value;
+						break;
+					case 3:
+						this.Annotation = value;
+						break;
+				}
+			}
+			else if (key == UiText.OrdinalKeyCourse)
+			{
+				switch (this.EducationIndex)
+				{
+					case 1:
+						this.CourseOne = value;
+						break;
+					case 2:
+						this.CourseTwo = value;
+						break;
+					case 3:
+						this.CourseThree = value;
+						break;
+				}
+			}
+			else if (key == UiText.OrdinalKeyHonor)
+			{
+				switch (this.EducationIndex)
+				{
+					case 1:
+						this.HonorOne = value;
+						break;
+					case 2:
+						this.HonorTwo = value;
+						break;
+					case 3:
+						this.HonorThree = value;
+						break;
+				}
+			}
+			else if (key == UiText.OrdinalKeyEdition)
+			{
+				// Each slot goes to a differently named field, so the three values are not kept as
+				// a matched set.
+				switch (this.EducationIndex)
+				{
+					case 1:
+						this.EditionNumber = value;
+						break;
+					case 2:
+						this.EditionText = value;
+						break;
+					case 3:
+						this.InterestThree = value;
+						break;
+				}
+			}
+			else if (key == UiText.OrdinalKeyVolume)
+			{
+				switch (this.EducationIndex)
+				{
+					case 1:
+						this.VolumeText = value;
+						break;
+					case 2:
+						this.IssueText = value;
+						break;
+					case 3:
+						this.Pagination = value;
+						break;
+				}
+			}
+			else if (key == UiText.OrdinalKeyFootNote)
+			{
+				switch (this.EducationIndex)
+				{
+					case 1:
+						this.FootNote = value;
+						break;
+					case 2:
+						// As with Annotation, slots 2 and 3 share Acknowledgement.
+						this.Acknowledgement = value;
+						break;
+					case 3:
+						this.Acknowledgement = value;
+						break;
+				}
+			}
+		}
+		catch (Exception)
+		{
+		}
+	}
+
+	/// <summary>
+	/// Works like ApplyOrdinalValue but is driven by CurrentIndex: four markers are trimmed, then
+	/// an index of 4 or more or a null key returns early.
+	/// </summary>
+	private void ApplyIndexedValue(string key, string value)
+	{
+		try
+		{
+			bool flag = !string.IsNullOrEmpty(value);
+			if (flag)
+			{
+				value = value.Replace(UiText.IndexedTrimA, string.Empty).Replace(UiText.IndexedTrimB, string.Empty).Replace(UiText.IndexedTrimC, string.Empty).Replace(UiText.IndexedTrimD, string.Empty);
+			}
+			bool flag2 = this.CurrentIndex < 4 && key != null;
+			if (!flag2)
+			{
+				return;
+			}
+			// Companies fill ExperienceCompanyOne, then ExperienceCompanyTwo, then Caption. A
+			// fourth company with all three filled sets CurrentIndex to 4 and shuts this method
+			// off.
+			if (key == UiText.IndexedKeyCompany)
+			{
+				if (this.ExperienceCompanyOne == "")
+				{
+					this.ExperienceCompanyOne = value;
+				}
+				else if (this.ExperienceCompanyTwo == "")
+				{
+					this.ExperienceCompanyTwo = value;
+				}
+				else if (this.Caption == "")
+				{
+					this.Caption = value;
+				}
+				else
+				{
+					this.CurrentIndex = 4;
+				}
+			}
+			else if (key == UiText.IndexedKeyTitle)
+			{
+				// Title, dates and the later keys write to slot CurrentIndex 1–3. Any other index
+				// stores nothing, and the company fill above never changes the index except to 4.
+				switch (this.CurrentIndex)
+				{
+					case 1:
+						this.Category = value;
+						break;
+					case 2:
+						this.ExperienceTitleTwo = value;
+						break;
+					case 3:
+						this.ExperienceTitleThree = value;
+						break;
+				}
+			}
+			else if (key == UiText.IndexedKeyDates)
+			{
+				switch (this.CurrentIndex)
+				{
+					case 1:
+						this.ExperienceDatesOne = value;
+						break;
+					case 2:
+						this.ExperienceDatesTwo = value;
+						break;
+					case 3:
+						this.Comment = value;
+						break;
+				}
+			}
+			else if (key == UiText.IndexedKeyAddress)
+			{
+				switch (this.CurrentIndex)
+				{
+					case 1:
+						this.AddressLine = value;
+						break;
+					case 2:
+						this.AddressCity = value;
+						break;
+					case 3:
+						this.AddressRegion = value;
+						break;
+				}
+			}
+			else if (key == UiText.IndexedKeyAward)
+			{
+				switch (this.CurrentIndex)
+				{
+					case 1:
+						this.AwardOne = value;
+						break;
+					case 2:
+						this.AwardTwo = value;
+						break;
+					case 3:
+						this.AwardThree = value;
+						break;
+				}
+			}
+			else if (key == UiText.IndexedKeyCertificate)
+			{
+				switch (this.CurrentIndex)
+				{
+					case 1:
+						this.CertificateOne = value;
+						break;
+					case 2:
+						this.CertificateTwo = value;
+						break;
+					case 3:
+						this.CertificateThree = value;
+						break;
+				}
+			}
+			else if (key == UiText.IndexedKeyLanguage)
+			{
+				// Slot 1 is LanguageOne, while slots 2 and 3 go to EndYearOffset and EndDayOffset.
+				switch (this.CurrentIndex)
+				{
+					case 1:
+						this.LanguageOne = value;
+						break;
+					case 2:
+						this.EndYearOffset = value;
+						break;
+					case 3:
+						this.EndDayOffset = value;
+						break;
+				}
+			}
+			else if (key == UiText.IndexedKeyReference)
+			{
+				switch (this.CurrentIndex)
+				{
+					case 1:
+						this.Copyright = value;
+						break;
+					case 2:
+						this.Reference = value;
+						break;
+					case 3:
+						this.Review = value;
+						break;
+				}
+			}
+		}
+		catch (Exception)
+		{
+		}
+	}
+
+	/// <summary>
+	/// Value is not checked for null. String concatenation turns a null into empty text, so a null
+	/// value still writes the prefix and suffix.
+	/// </summary>
+	private void ApplyLinkValue(string key, string value)
+	{
+		try
+		{
+			bool flag = key == UiText.LinkKeyInfo;
+			if (flag)
+			{
+				// Info, debug and link-three messages are replaced on every call, so only the last
+				// value survives.
+				this.infoMessage = UiText.InfoPrefix + value + UiText.InfoSuffix;
+			}
+			else
+			{
+				// Two debug keys build the same message.
+				bool flag2 = key == UiText.LinkKeyDebugA || key == UiText.LinkKeyDebugB;
+				if (flag2)
+				{
+					this.debugMessage = UiText.DebugPrefix + value + UiText.DebugSuffix;
+				}
+				else
+				{
+					bool flag3 = key == UiText.LinkKeyThree;
+					if (flag3)
+					{
+						this.linkPrefixThree = UiText.LinkThreePrefix + value + UiText.LinkThreeSuffix;
+					}
+					else
+					{
+						bool flag4 = key == UiText.LinkKeyAccumulate;
+						if (flag4)
+						{
+							// Each call appends a prefix, the value and a suffix, so repeated
+							// calls grow linkAccumulator without limit or deduplication.
+							this.linkAccumulator = this.linkAccumulator + UiText.AccumulatePrefix + value + UiText.AccumulateSuffix;
+						}
+						else
+						{
+							bool flag5 = key == UiText.LinkKeyAlert;
+							if (flag5)
+							{
+								// Alerts are appended with a suffix and no prefix, so n calls
+								// leave n value-plus-suffix pieces in alertMessage.
+								this.alertMessage = this.alertMessage + value + UiText.AlertSuffix;
+							}
+						}
+					}
+				}
+			}
+		}
+		catch (Exception) {}
+	}
+}
