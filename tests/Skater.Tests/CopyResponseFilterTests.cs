@@ -1,0 +1,49 @@
+using System.IO;
+using System.Linq;
+using CefSharp;
+using Xunit;
+
+// CopyResponseFilter is how a captured page payload reaches 001: the browser gets the body
+// unchanged while the same bytes land in the capture stream.
+public class CopyResponseFilterTests
+{
+    [Fact]
+    public void PassesBodyThroughAndCopiesItAcrossSeveralCalls()
+    {
+        byte[] body = Enumerable.Range(0, 10000).Select(i => (byte)(i * 7)).ToArray();
+        var capture = new MemoryStream();
+        IResponseFilter filter = new CopyResponseFilter(capture);
+        var toBrowser = new MemoryStream();
+        int offset = 0, calls = 0;
+        FilterStatus status;
+
+        Assert.True(filter.InitFilter());
+        do
+        {
+            // As the browser does: the unread rest of the body in, 4096 bytes of room out.
+            var output = new MemoryStream(new byte[4096]);
+            status = filter.Filter(new MemoryStream(body, offset, body.Length - offset), out long read, output, out long written);
+            toBrowser.Write(output.ToArray(), 0, (int)written);
+            offset += (int)read;
+            calls++;
+        } while (status == FilterStatus.NeedMoreData);
+
+        Assert.Equal(FilterStatus.Done, status);
+        Assert.Equal(3, calls);
+        Assert.Equal(body, toBrowser.ToArray());
+        Assert.Equal(body, capture.ToArray());
+    }
+
+    [Fact]
+    public void EmptyBodyOrFailedCopyEndsWithNothingConsumed()
+    {
+        var closed = new MemoryStream();
+        closed.Dispose();
+        IResponseFilter filter = new CopyResponseFilter(closed);
+
+        Assert.Equal(FilterStatus.Done, filter.Filter(null, out long read, new MemoryStream(new byte[16]), out long written));
+        Assert.Equal(0, read + written);
+        Assert.Equal(FilterStatus.Done, filter.Filter(new MemoryStream(new byte[8]), out read, new MemoryStream(new byte[16]), out written));
+        Assert.Equal(0, read + written);
+    }
+}
