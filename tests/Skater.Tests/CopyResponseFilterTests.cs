@@ -13,24 +13,13 @@ public class CopyResponseFilterTests
         byte[] body = Enumerable.Range(0, 10000).Select(i => (byte)(i * 7)).ToArray();
         var capture = new MemoryStream();
         IResponseFilter filter = new CopyResponseFilter(capture);
-        var toBrowser = new MemoryStream();
-        int offset = 0, calls = 0;
-        FilterStatus status;
 
         Assert.True(filter.InitFilter());
-        do
-        {
-            // As the browser does: the unread rest of the body in, 4096 bytes of room out.
-            var output = new MemoryStream(new byte[4096]);
-            status = filter.Filter(new MemoryStream(body, offset, body.Length - offset), out long read, output, out long written);
-            toBrowser.Write(output.ToArray(), 0, (int)written);
-            offset += (int)read;
-            calls++;
-        } while (status == FilterStatus.NeedMoreData);
+        byte[] toBrowser = ResponseFilterRun.Run(filter, body, 4096, out int calls, out FilterStatus status);
 
         Assert.Equal(FilterStatus.Done, status);
         Assert.Equal(3, calls);
-        Assert.Equal(body, toBrowser.ToArray());
+        Assert.Equal(body, toBrowser);
         Assert.Equal(body, capture.ToArray());
     }
 
