@@ -505,7 +505,7 @@ public static class UiText
     public const string FirewallPolicyProgId = "HNetCfg.FwPolicy2";
     public const string FirewallRuleProgId = "HNetCfg.FWRule";
     public const string FirewallSection = "Firewall";
-    public const string FirewallSettingsFile = "Settings.ini";
+    public const string FirewallSettingsFile = "Firewall.ini";
     public const string FirewallWriteKey = "Register";
     public const string FirewallWriteSection = "Firewall";
     public const string FirewallWriteValue = "0";
