@@ -66,20 +66,18 @@ namespace LinkedInProcessorLib
                 if (File.Exists(file))
                 {
                     string current = null;
-                    foreach (string raw in File.ReadAllLines(file, Encoding.Default))
+                    foreach (string line in File.ReadAllLines(file, Encoding.Default))
                     {
-                        string line = raw.Trim();
-                        if (line.StartsWith("[") && line.EndsWith("]"))
+                        string name = SectionOf(line);
+                        if (name != null)
                         {
-                            current = line.Substring(1, line.Length - 2).Trim();
+                            current = name;
                             continue;
                         }
-                        int eq = line.IndexOf('=');
-                        if (current == null || eq <= 0 || line.StartsWith(";")
-                            || !string.Equals(current, section, StringComparison.OrdinalIgnoreCase)
-                            || !string.Equals(line.Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))
+                        string found = string.Equals(current, section, StringComparison.OrdinalIgnoreCase) ? ValueOf(line, key) : null;
+                        if (found == null)
                             continue;
-                        value = line.Substring(eq + 1).Trim();
+                        value = found;
                         if (value.Length >= 2 && (value[0] == '"' || value[0] == '\'') && value[value.Length - 1] == value[0])
                             value = value.Substring(1, value.Length - 2);
                         break;
@@ -103,15 +101,15 @@ namespace LinkedInProcessorLib
                 int sectionLine = -1, end = lines.Count;
                 for (int i = 0; i < lines.Count; i++)
                 {
-                    string line = lines[i].Trim();
-                    if (!line.StartsWith("[") || !line.EndsWith("]"))
+                    string name = SectionOf(lines[i]);
+                    if (name == null)
                         continue;
                     if (sectionLine >= 0)
                     {
                         end = i;
                         break;
                     }
-                    if (string.Equals(line.Substring(1, line.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(name, section, StringComparison.OrdinalIgnoreCase))
                         sectionLine = i;
                 }
                 string entry = key + "=" + value;
@@ -122,11 +120,7 @@ namespace LinkedInProcessorLib
                 }
                 else
                 {
-                    int at = lines.FindIndex(sectionLine + 1, end - sectionLine - 1, l =>
-                    {
-                        int eq = l.IndexOf('=');
-                        return eq > 0 && !l.TrimStart().StartsWith(";") && string.Equals(l.Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase);
-                    });
+                    int at = lines.FindIndex(sectionLine + 1, end - sectionLine - 1, l => ValueOf(l, key) != null);
                     if (at >= 0)
                         lines[at] = entry;
                     else
@@ -140,6 +134,22 @@ namespace LinkedInProcessorLib
             }
             catch (IOException) { }
             catch (UnauthorizedAccessException) { }
+        }
+
+        /// <summary>The name of the section that an INI line opens, or null.</summary>
+        private static string SectionOf(string line)
+        {
+            line = line.Trim();
+            return line.StartsWith("[") && line.EndsWith("]") ? line.Substring(1, line.Length - 2).Trim() : null;
+        }
+
+        /// <summary>The trimmed value when an INI line sets key (matched without regard to case), else null.</summary>
+        private static string ValueOf(string line, string key)
+        {
+            line = line.Trim();
+            int eq = line.IndexOf('=');
+            return eq > 0 && !line.StartsWith(";") && string.Equals(line.Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase)
+                ? line.Substring(eq + 1).Trim() : null;
         }
     }
 }
