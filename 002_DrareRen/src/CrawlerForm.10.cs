@@ -26,7 +26,7 @@ public partial class CrawlerForm : Form
 			}
 			VisitedUrls.Clear();
 			VisitedUrls = new ConcurrentDictionary<string, object>();
-			if (!File.Exists(this.GetDataFilePath(UiText.HistoryFileName)))
+			if (!File.Exists(GetDataFilePath(UiText.HistoryFileName)))
 			{
 				return;
 			}
@@ -35,7 +35,7 @@ public partial class CrawlerForm : Form
 				this.errorWriter.Close();
 				this.errorWriter = null;
 			}
-			this.errorWriter = new StreamWriter(File.Open(this.GetDataFilePath(UiText.LeadsDataFileName), FileMode.Create), Encoding.UTF8);
+			this.errorWriter = new StreamWriter(File.Open(GetDataFilePath(UiText.LeadsDataFileName), FileMode.Create), Encoding.UTF8);
 			this.errorWriter.Close();
 			this.errorWriter = null;
 		}
@@ -53,7 +53,7 @@ public partial class CrawlerForm : Form
 			{
 				return;
 			}
-			string text = this.GetDataFilePath(UiText.ImportFileName);
+			string text = GetDataFilePath(UiText.ImportFileName);
 			if (!File.Exists(text))
 			{
 				return;
@@ -127,7 +127,7 @@ public partial class CrawlerForm : Form
 				this.ApplyModeSettings();
 				return;
 			}
-			switch (this.ExportMode)
+			switch (ExportMode)
 			{
 			case 1:
 				this.browser.FrameLoadEnd += this.OnFrameLoadEnd2;
@@ -160,16 +160,16 @@ public partial class CrawlerForm : Form
 		{
 			if (this.reportWriter == null)
 			{
-				this.reportWriter = new StreamWriter(File.Open(this.GetDataFilePath(UiText.ErrorLogFile), FileMode.Append), Encoding.UTF8);
+				this.reportWriter = new StreamWriter(File.Open(GetDataFilePath(UiText.ErrorLogFile), FileMode.Append), Encoding.UTF8);
 			}
 			if (this.reportWriter == null)
 			{
 				return;
 			}
-			if (new FileInfo(this.GetDataFilePath(UiText.ErrorLogSizeFile)).Length > 52428800L)
+			if (new FileInfo(GetDataFilePath(UiText.ErrorLogSizeFile)).Length > 52428800L)
 			{
 				this.reportWriter.Close();
-				this.reportWriter = new StreamWriter(File.Open(this.GetDataFilePath(UiText.ErrorLogBackupFile), FileMode.Create), Encoding.UTF8);
+				this.reportWriter = new StreamWriter(File.Open(GetDataFilePath(UiText.ErrorLogBackupFile), FileMode.Create), Encoding.UTF8);
 			}
 			int fileLineNumber = new StackTrace(objException, true).GetFrame(0).GetFileLineNumber();
 			string value = string.Concat(new string[]
@@ -278,7 +278,7 @@ public partial class CrawlerForm : Form
 
 	private void OnLoadConfigClick(object sender, EventArgs e)
 	{
-		string text = this.crawler.ReadConfig(UiText.ConfigSection, UiText.ConfigKey, "", 10000, this.GetDataFilePath(UiText.ConfigFile));
+		string text = this.crawler.ReadConfig(UiText.ConfigSection, UiText.ConfigKey, "", 10000, GetDataFilePath(UiText.ConfigFile));
 		if (text.Trim().Length > 20)
 		{
 			this.NavigateTo(text);
@@ -299,7 +299,7 @@ public partial class CrawlerForm : Form
 		}
 		try
 		{
-			this.crawler.WriteConfig(UiText.NotificationSection, UiText.NotificationKey, UiText.NotificationValue, this.GetDataFilePath(UiText.NotificationFile));
+			this.crawler.WriteConfig(UiText.NotificationSection, UiText.NotificationKey, UiText.NotificationValue, GetDataFilePath(UiText.NotificationFile));
 			base.Close();
 		}
 		catch (Exception)
@@ -321,7 +321,7 @@ public partial class CrawlerForm : Form
 			{
 				this.resultsGrid.Columns[i].Width = num + this.columnWidthOffset;
 			}
-			this.crawler.WriteConfig(UiText.ColumnsSection, UiText.ColumnsWidthKey, this.columnWidthOffset.ToString(), this.GetDataFilePath(UiText.ColumnsFile));
+			this.crawler.WriteConfig(UiText.ColumnsSection, UiText.ColumnsWidthKey, this.columnWidthOffset.ToString(), GetDataFilePath(UiText.ColumnsFile));
 			this.progressPanel.Left = this.controlsPanel.ClientRectangle.Width / 2 - this.progressPanel.Width / 2;
 			this.progressPanel.Top = this.controlsPanel.ClientRectangle.Height / 2 - this.progressPanel.Height / 2;
 		}
@@ -348,7 +348,7 @@ public partial class CrawlerForm : Form
 			{
 				this.resultsGrid.Columns[i].Width = num + this.columnWidthOffset;
 			}
-			this.crawler.WriteConfig(UiText.ShrinkColumnsSection, UiText.ShrinkColumnsWidthKey, this.columnWidthOffset.ToString(), this.GetDataFilePath(UiText.ShrinkColumnsFile));
+			this.crawler.WriteConfig(UiText.ShrinkColumnsSection, UiText.ShrinkColumnsWidthKey, this.columnWidthOffset.ToString(), GetDataFilePath(UiText.ShrinkColumnsFile));
 			this.progressPanel.Left = this.controlsPanel.ClientRectangle.Width / 2 - this.progressPanel.Width / 2;
 			this.progressPanel.Top = this.controlsPanel.ClientRectangle.Height / 2 - this.progressPanel.Height / 2;
 		}
@@ -395,7 +395,7 @@ public partial class CrawlerForm : Form
 	{
 		try
 		{
-			switch (this.ExportMode)
+			switch (ExportMode)
 			{
 			case 1:
 				Process.Start(UiText.LearnMoreRecruiterUrl);
@@ -479,7 +479,7 @@ public partial class CrawlerForm : Form
 			};
 			webClient.Headers.Add(UiText.UserAgentHeader, UiText.UserAgentValue);
 			string address = "";
-			switch (this.ExportMode)
+			switch (ExportMode)
 			{
 			case 1:
 				address = UiText.RecruiterVersionUrl;
@@ -578,7 +578,7 @@ public partial class CrawlerForm : Form
 
 	private void OnFrameLoadEnd(object sender, FrameLoadEndEventArgs e)
 	{
-		if (this.ExportMode == 2 || this.ExportMode == 3)
+		if (ExportMode == 2 || ExportMode == 3)
 		{
 			try
 			{

@@ -665,7 +665,7 @@ public partial class CrawlerForm : Form
                     }
                 }
             }
-            else if (this.ExportMode == 2 && this.eventCount == 1)
+            else if (ExportMode == 2 && this.eventCount == 1)
             {
                 // Search mode, second event. Known result shapes get three fixed replacements. A
                 // search page instead keeps the text from SearchPageFrom up to SearchPageTo, start
@@ -701,7 +701,7 @@ public partial class CrawlerForm : Form
             {
                 // Beyond this point only profile mode on the second event is handled; every other
                 // combination ends here.
-                if (this.ExportMode != 3 || this.eventCount != 1)
+                if (ExportMode != 3 || this.eventCount != 1)
                     return;
                 context.url = WebUtility.HtmlDecode(Data).Trim();
                 if (DebugLog._degbug == 2 && context.url.Length > 1300)
@@ -811,17 +811,17 @@ public partial class CrawlerForm : Form
         {
             if (!string.IsNullOrEmpty(data) && data == UiText.ModeOne)
             {
-                this.ExportMode = 1;
+                ExportMode = 1;
             }
             else if (!string.IsNullOrEmpty(data) && data == UiText.ModeTwo)
             {
-                this.ExportMode = 2;
+                ExportMode = 2;
             }
             else
             {
                 if (string.IsNullOrEmpty(data) || !(data == UiText.ModeThree))
                     return;
-                this.ExportMode = 3;
+                ExportMode = 3;
             }
         }
         catch

@@ -928,7 +928,7 @@ public partial class CrawlerForm : Form
     /// Keeps the form, a flag and four ThreadStart entry points together, so they can be passed
     /// around as one object.
     /// </summary>
-    private sealed class FormInvokeContext
+    private sealed partial class FormInvokeContext
     {
         public CrawlerForm Owner;
         public bool Flag;

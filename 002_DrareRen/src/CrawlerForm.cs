@@ -1178,7 +1178,7 @@ public partial class CrawlerForm : Form
     }
 
     /// <summary>
-    /// Creates a firewall rule object through COM and names it after the executable's file name,
+    /// Creates a firewall rule object and names it after the executable's file name,
     /// e.g. "C:\Tools\App.exe" gives "App.exe". It returns true only when skipIfExists is set and a
     /// rule with that name already exists. Adding, removing and any swallowed exception, such as
     /// missing administrative rights, all return false.
@@ -1187,13 +1187,13 @@ public partial class CrawlerForm : Form
     {
         try
         {
-            INetFwRule rule = (INetFwRule)Activator.CreateInstance(Type.GetTypeFromProgID(UiText.FirewallRuleProgId));
+            INetFwRule rule = new NetFwRule();
             rule.Action = action;
             rule.Enabled = true;
             rule.InterfaceTypes = UiText.FirewallInterfaceTypes;
             rule.ApplicationName = applicationPath;
             rule.Name = Path.GetFileName(applicationPath);
-            INetFwPolicy2 netFwPolicy = (INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID(UiText.FirewallPolicyProgId));
+            INetFwPolicy2 netFwPolicy = new NetFwPolicy2();
             // The check matches by name only and runs before Direction is set, so an existing
             // inbound rule also counts as existing for an outbound request.
             if (skipIfExists && netFwPolicy.Rules.Cast<INetFwRule>().Any((INetFwRule r) => r.Name == rule.Name))
