@@ -731,7 +731,7 @@ public partial class CrawlerForm : Form
 			this.sourceUrl = tuple.Item1.ToString();
 			this.targetUrl = tuple.Item2.ToString();
 			this.outputPath = tuple.Item3.ToString();
-			this.navigator.PrepareProxy(this.sourceUrl, this.targetUrl, this.outputPath, this.jobScheduler.CheckForProxyCredentials());
+			this.navigator.PrepareProxy(this.sourceUrl, this.targetUrl, this.outputPath, this.jobScheduler.IsExportEnabled());
 		}
 		catch (Exception)
 		{
@@ -740,7 +740,7 @@ public partial class CrawlerForm : Form
 
 	private void ApplyBrowserPreferences()
 	{
-		if (this.jobScheduler.CheckForProxyCredentials() && this.recordList.Count > 0)
+		if (this.jobScheduler.IsExportEnabled() && this.recordList.Count > 0)
 		{
 			Cef.UIThreadTaskFactory.StartNew(delegate
 			{
@@ -779,7 +779,7 @@ public partial class CrawlerForm : Form
 
 	private void NavigateTo(string url)
 	{
-		if (this.jobScheduler.CheckForProxyCredentials() && this.recordList != null && this.recordList.Count > 0)
+		if (this.jobScheduler.IsExportEnabled() && this.recordList != null && this.recordList.Count > 0)
 		{
 			this.ApplyBrowserPreferences();
 		}
