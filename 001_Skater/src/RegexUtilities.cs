@@ -1,0 +1,6 @@
+namespace LinkedInCompanyExtractor
+{
+    public class RegexUtilities
+    {
+    }
+}

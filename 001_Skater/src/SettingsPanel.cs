@@ -1,0 +1,6 @@
+using System.Windows.Forms;
+
+public class SettingsPanel : UserControl
+{
+    public SettingsPanel(MainForm owner) { }
+}
