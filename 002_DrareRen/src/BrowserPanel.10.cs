@@ -585,7 +585,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private void ScrollThroughPage()
 	{
-		Host.ShowStatus(UiText.ScrollingStatus);
+		Host.UpdateStatusBar(UiText.ScrollingStatus);
 		int num = QueryElementCount();
 		int num2 = 0;
 		int value = 1000;
@@ -613,7 +613,7 @@ public partial class BrowserPanel : UserControl
 		}
 		// After the last step, IsPageLoaded is cleared and the status line is emptied.
 		IsPageLoaded = false;
-		Host.ShowStatus("");
+		Host.UpdateStatusBar("");
 	}
 
 	private string QueryLocationHash()

@@ -728,17 +728,17 @@ byte[] lpReturnedString, int nSize,
             }
             IsBusy = true;
             bool isJson = true;
-            Host.ShowStatus(UiText.StatusProcessing);
+            Host.UpdateStatusBar(UiText.StatusProcessing);
             if (string.IsNullOrEmpty(response))
             {
-                Host.ShowStatus(UiText.StatusEmptyResponse);
+                Host.UpdateStatusBar(UiText.StatusEmptyResponse);
                 IsBusy = false;
                 return;
             }
             WaitForPageLoad();
             try
             {
-                Host.ShowStatus(UiText.StatusReadingRecord);
+                Host.UpdateStatusBar(UiText.StatusReadingRecord);
                 // First pass over a payload that starts as JSON. ResetCaches is not called before
                 // this pass.
                 if (response.StartsWith(UiText.JsonStart))
@@ -750,7 +750,7 @@ byte[] lpReturnedString, int nSize,
             catch
             {
             }
-            Host.ShowStatus(UiText.StatusRecordRead);
+            Host.UpdateStatusBar(UiText.StatusRecordRead);
 
             // A capture-shaped payload is taken only while neither marker is set. ResetCaches runs
             // before the second ProcessRecord, which throws away what the first pass filled.
@@ -864,7 +864,7 @@ byte[] lpReturnedString, int nSize,
                     .Contains(UiText.AccessDeniedValue)
                     && !response.Contains(secondaid_id))
                 {
-                    Host.ShowStatus(UiText.StatusAccessDenied);
+                    Host.UpdateStatusBar(UiText.StatusAccessDenied);
                     Host.HandleMessage(
                     UiText.AccessMessageStart + DomainList?.ToString() + UiText.AccessMessageMiddle +
                     Environment.NewLine + Environment.NewLine +
@@ -910,7 +910,7 @@ byte[] lpReturnedString, int nSize,
 
                     else
                     {
-                        Host.ShowStatus(UiText.StatusNoProfileData);
+                        Host.UpdateStatusBar(UiText.StatusNoProfileData);
                         IsBusy = false;
                         return;
                     }
@@ -934,7 +934,7 @@ byte[] lpReturnedString, int nSize,
                 // Also catches a missing end marker, since IndexOf then returns -1.
                 if (messageEnd < messageBegin)
                 {
-                    Host.ShowStatus(UiText.StatusBadRange);
+                    Host.UpdateStatusBar(UiText.StatusBadRange);
                     IsBusy = false;
                     return;
                 }
@@ -947,7 +947,7 @@ byte[] lpReturnedString, int nSize,
                         IsBusy = false;
                         return;
                     }
-                    Host.ShowStatus(UiText.StatusValidating);
+                    Host.UpdateStatusBar(UiText.StatusValidating);
 
                     if (!IsValidJson(response1))
                     {
@@ -961,7 +961,7 @@ byte[] lpReturnedString, int nSize,
                             messageEnd = response.IndexOf(marker_id, messageBegin);
                             if (messageEnd < messageBegin)
                             {
-                                Host.ShowStatus(UiText.StatusRetryBadRange);
+                                Host.UpdateStatusBar(UiText.StatusRetryBadRange);
                                 IsBusy = false;
                                 return;
                             }
@@ -1135,7 +1135,7 @@ byte[] lpReturnedString, int nSize,
                 {
                     Host.HandleMessage(UiText.PartialNotice + DefaultTemplate);
                 }
-                Host.ShowStatus(UiText.StatusSent);
+                Host.UpdateStatusBar(UiText.StatusSent);
             }
             else if (IsPartial && AuthorText == "")
             {
@@ -1152,7 +1152,7 @@ byte[] lpReturnedString, int nSize,
                 {
                     Host.HandleMessage(UiText.PartialNotice2 + DefaultTemplate);
                 }
-                Host.ShowStatus(UiText.StatusSent2);
+                Host.UpdateStatusBar(UiText.StatusSent2);
             }
 
         }
@@ -1191,10 +1191,10 @@ byte[] lpReturnedString, int nSize,
                 return;
             }
             IsBusy = true;
-            Host.ShowStatus(UiText.StatusSearchProcessing);
+            Host.UpdateStatusBar(UiText.StatusSearchProcessing);
             if (string.IsNullOrEmpty(response))
             {
-                Host.ShowStatus(UiText.StatusSearchEmpty);
+                Host.UpdateStatusBar(UiText.StatusSearchEmpty);
                 IsBusy = false;
                 return;
             }
@@ -1207,7 +1207,7 @@ byte[] lpReturnedString, int nSize,
 
             WaitForPageLoad();
 
-            Host.ShowStatus(UiText.StatusSearchReading);
+            Host.UpdateStatusBar(UiText.StatusSearchReading);
             var secondaid_id = UiText.SearchStartMarker;
 
             string marker_id = UiText.SearchEndMarker;
@@ -1306,7 +1306,7 @@ byte[] lpReturnedString, int nSize,
 
             SendProfileToClient = true;
 
-            Host.ShowStatus(UiText.StatusSearchSent);
+            Host.UpdateStatusBar(UiText.StatusSearchSent);
         }
         catch (Exception)
         {

@@ -782,7 +782,7 @@ public partial class CrawlerForm : Form
                     stopRequested = false;
                     WriteRowsHeader();
                     TargetUrl = UiText.StartTargetUrl;
-                    CheckStop(true, false);
+                    getTS(true, false);
                     IsWorkerStarted = true;
                     // Only RunElapsedTimer runs on the worker thread; loading and waiting stay on
                     // the UI thread.
@@ -807,12 +807,12 @@ public partial class CrawlerForm : Form
                 {
                     // Checked before each profile; stopping returns early and skips the completion
                     // message.
-                    if (CheckStop(false, false))
+                    if (getTS(false, false))
                     {
                         CheckRunning(true);
                         MessageBox.Show(UiText.StoppedMessage);
                         SetControlsEnabled(true);
-                        SetStatusText("");
+                        UpdateStatusBar("");
                         return;
                     }
                     CurrentProfileUrl = text2;
@@ -828,7 +828,7 @@ public partial class CrawlerForm : Form
                     array[3] = list.Count.ToString();
                     array[4] = UiText.ProfileStatusSeparator;
                     array[5] = CurrentProfileUrl;
-                    SetStatusText(string.Concat(array));
+                    UpdateStatusBar(string.Concat(array));
                     // pageLoaded is reset before LoadUrl, so the wait below ends only when
                     // something sets it, a stop is requested, or the budget passes.
                     retryCount = 0;
@@ -838,7 +838,7 @@ public partial class CrawlerForm : Form
                     // With a 30000 ms budget, the timeout fires on round 301, when num6 reaches
                     // 30100.
                     int num6 = 0;
-                    while (!CheckStop(false, false) && !pageLoaded)
+                    while (!getTS(false, false) && !pageLoaded)
                     {
                         Thread.Sleep(100);
                         Application.DoEvents();
@@ -862,17 +862,17 @@ public partial class CrawlerForm : Form
                     // so delaySeconds 5 always runs 50 rounds.
                     if (delayMode == 1)
                     {
-                        if (delaySeconds <= 0 || CheckStop(false, false))
+                        if (delaySeconds <= 0 || getTS(false, false))
                         {
                             continue;
                         }
                         int num7 = delaySeconds * 1000;
-                        SetStatusText(UiText.DelayStatusPrefix + delaySeconds.ToString() + UiText.DelayStatusSuffix);
+                        UpdateStatusBar(UiText.DelayStatusPrefix + delaySeconds.ToString() + UiText.DelayStatusSuffix);
                         int num8 = 0;
-                        SetStatusText(UiText.WaitingStatusPrefix + delaySeconds.ToString());
+                        UpdateStatusBar(UiText.WaitingStatusPrefix + delaySeconds.ToString());
                         while (num8 < num7)
                         {
-                            SetStatusText(UiText.CountdownStatusPrefix + delaySeconds.ToString() + UiText.CountdownStatusSuffix);
+                            UpdateStatusBar(UiText.CountdownStatusPrefix + delaySeconds.ToString() + UiText.CountdownStatusSuffix);
                             Thread.Sleep(100);
                             num8 += 100;
                             Application.DoEvents();
@@ -884,7 +884,7 @@ public partial class CrawlerForm : Form
                         // excludes its upper bound, so min 2 and max 5 gives 2, 3 or 4 seconds. A
                         // min above max makes Next throw, and the outer catch then ends the run
                         // with the error message.
-                        if (minDelaySeconds <= 0 && maxDelaySeconds <= 0 || CheckStop(false, false))
+                        if (minDelaySeconds <= 0 && maxDelaySeconds <= 0 || getTS(false, false))
                         {
                             continue;
                         }
@@ -897,13 +897,13 @@ public partial class CrawlerForm : Form
                         {
                             num9 = new Random().Next(minDelaySeconds, maxDelaySeconds) * 1000;
                         }
-                        SetStatusText(UiText.RandomDelayPrefix + (num9 / 1000).ToString() + UiText.RandomDelaySuffix);
+                        UpdateStatusBar(UiText.RandomDelayPrefix + (num9 / 1000).ToString() + UiText.RandomDelaySuffix);
                         int num10 = 0;
                         // Unlike the fixed countdown, this loop stops early when a stop is
                         // requested.
-                        while (num10 < num9 && !CheckStop(false, false))
+                        while (num10 < num9 && !getTS(false, false))
                         {
-                            SetStatusText(UiText.RandomCountdownPrefix + (num9 / 1000).ToString() + UiText.RandomCountdownSuffix);
+                            UpdateStatusBar(UiText.RandomCountdownPrefix + (num9 / 1000).ToString() + UiText.RandomCountdownSuffix);
                             Thread.Sleep(100);
                             num10 += 100;
                             Application.DoEvents();
@@ -915,14 +915,14 @@ public partial class CrawlerForm : Form
                 }
             }
             // This completion path is also reached when no URL survived filtering.
-            SetStatusText("");
+            UpdateStatusBar("");
             CheckRunning(true);
             MessageBox.Show(UiText.CompletedMessage);
             SetControlsEnabled(true);
         }
         catch (Exception ex)
         {
-            SetStatusText("");
+            UpdateStatusBar("");
             CheckRunning(true);
             MessageBox.Show(UiText.ErrorMessage);
             SetControlsEnabled(true);
@@ -956,7 +956,7 @@ public partial class CrawlerForm : Form
             IsCompleted = false;
             IsRunning = true;
             TargetUrl = UiText.ResumeTargetUrl;
-            CheckStop(true, false);
+            getTS(true, false);
             IsWorkerStarted = true;
             WorkerThread = new Thread(RunElapsedTimer);
             WorkerThread.Start();
@@ -966,7 +966,7 @@ public partial class CrawlerForm : Form
             CheckRunning(true);
             MessageBox.Show(UiText.ResumeCompletedMessage);
             SetControlsEnabled(true);
-            SetStatusText("");
+            UpdateStatusBar("");
         }
         catch
         {

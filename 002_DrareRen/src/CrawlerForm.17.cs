@@ -50,12 +50,12 @@ public partial class CrawlerForm : Form
             // Saves the search URL under the last-URL key in the data config file before any work
             // starts, so it is stored even when the pass stops early.
             Owner.crawler.WriteConfig(UiText.ConfigSection, UiText.LastUrlKey, searchUrl, CrawlerForm.GetDataFilePath(UiText.ConfigFileName));
-            Owner.SetStatus("");
+            Owner.UpdateStatusBar("");
             // A stop that was requested before parsing ends the pass quietly. CheckRunning(true)
             // and SetControlsEnabled(true) return the form to its idle state.
-            if (Owner.IsStopped(false, false))
+            if (Owner.getTS(false, false))
             {
-                Owner.SetStatus("");
+                Owner.UpdateStatusBar("");
                 Owner.CheckRunning(true);
                 Owner.SetControlsEnabled(true);
             }
@@ -68,7 +68,7 @@ public partial class CrawlerForm : Form
                     Owner.CheckRunning(true);
                     MessageBox.Show(UiText.PageNotReadyMessage);
                     Owner.SetControlsEnabled(true);
-                    Owner.SetStatus("");
+                    Owner.UpdateStatusBar("");
                     return;
                 }
                 // The five retry scripts are tried in order, and the first one that succeeds
@@ -231,14 +231,14 @@ public partial class CrawlerForm : Form
                             if (startOffset >= 0)
                             {
                                 string pagedUrl = new Uri(searchUrl.Replace(UiText.StartParamPrefix + startOffset, UiText.StartParamReplacement + (Owner.StartPage - 1) * 25)).AbsoluteUri;
-                                Owner.SetStatus(pagedUrl);
+                                Owner.UpdateStatusBar(pagedUrl);
                                 Owner.NavigateTo(pagedUrl);
                                 Owner.WaitForReady();
                                 // Gives the new page up to 1 second (10 × 100 ms) to settle, and
                                 // ends early when a stop is requested.
-                                for (int j = 0; j < 10 && !Owner.IsStopped(false, false); j++)
+                                for (int j = 0; j < 10 && !Owner.getTS(false, false); j++)
                                 {
-                                    if (Owner.IsStopped(false, false))
+                                    if (Owner.getTS(false, false))
                                     {
                                         break;
                                     }
@@ -260,7 +260,7 @@ public partial class CrawlerForm : Form
                             WebBrowserExtensions.ExecuteScriptAsync(Owner.browser, UiText.NextButtonScript);
                             if (links.Count < 5)
                             {
-                                Owner.SetStatus(UiText.NextPageStatus);
+                                Owner.UpdateStatusBar(UiText.NextPageStatus);
                                 Owner.WaitForReady();
                             }
                             // Marking the page as changed makes the final step start a new pass
@@ -272,7 +272,7 @@ public partial class CrawlerForm : Form
                             WebBrowserExtensions.ExecuteScriptAsync(Owner.browser, UiText.AltNextButtonScript);
                             if (links.Count < 5)
                             {
-                                Owner.SetStatus(UiText.AltNextPageStatus);
+                                Owner.UpdateStatusBar(UiText.AltNextPageStatus);
                                 Owner.WaitForReady();
                             }
                             pageChanged = true;
@@ -297,9 +297,9 @@ public partial class CrawlerForm : Form
                         Owner.ClearProfileFields();
                         // Checked before each profile, so a stop takes effect between profiles and
                         // shows the stopped message instead of the completion message.
-                        if (Owner.IsStopped(false, false))
+                        if (Owner.getTS(false, false))
                         {
-                            Owner.SetStatus("");
+                            Owner.UpdateStatusBar("");
                             Owner.CheckRunning(true);
                             MessageBox.Show(UiText.StoppedMessage);
                             Owner.SetControlsEnabled(true);
@@ -312,7 +312,7 @@ public partial class CrawlerForm : Form
                         {
                             if (Owner.CheckOutofNetworkProfileSales(ref rows, profileLink))
                             {
-                                Owner.SetStatus("[" + profileIndex++ + "/" + totalCount + UiText.SkippedProfileStatus + Owner.CurrentProfileUrl);
+                                Owner.UpdateStatusBar("[" + profileIndex++ + "/" + totalCount + UiText.SkippedProfileStatus + Owner.CurrentProfileUrl);
                                 Thread.Sleep(1000);
                                 Application.DoEvents();
                                 continue;
@@ -320,7 +320,7 @@ public partial class CrawlerForm : Form
                         }
                         Owner.retryCount = 0;
                         Owner.CurrentProfileUrl = profileLink;
-                        Owner.SetStatus("[" + profileIndex++ + "/" + totalCount + UiText.OpeningProfileStatus + Owner.CurrentProfileUrl);
+                        Owner.UpdateStatusBar("[" + profileIndex++ + "/" + totalCount + UiText.OpeningProfileStatus + Owner.CurrentProfileUrl);
                         Owner.retryCount = 0;
                         // Cleared before navigating. The wait loop below only ends early once this
                         // has become true again.
@@ -365,7 +365,7 @@ public partial class CrawlerForm : Form
                         // Counts the wait in 100 ms steps. For example, with pageTimeoutMs 30000
                         // the loop gives up after about 300 checks.
                         int waitedMs = 0;
-                        while (!Owner.IsStopped(false, false) && !Owner.pageLoaded)
+                        while (!Owner.getTS(false, false) && !Owner.pageLoaded)
                         {
                             Thread.Sleep(100);
                             Application.DoEvents();
@@ -387,34 +387,34 @@ public partial class CrawlerForm : Form
                         // range, and only when at least one of its bounds is positive.
                         if (Owner.delayMode == 1)
                         {
-                            if (Owner.delaySeconds > 0 && !Owner.IsStopped(false, false))
+                            if (Owner.delaySeconds > 0 && !Owner.getTS(false, false))
                             {
                                 int delayMs = Owner.delaySeconds * 1000;
-                                Owner.SetStatus(UiText.FixedDelayPrefix + Owner.delaySeconds + UiText.FixedDelaySuffix);
+                                Owner.UpdateStatusBar(UiText.FixedDelayPrefix + Owner.delaySeconds + UiText.FixedDelaySuffix);
                                 int elapsedMs = 0;
-                                Owner.SetStatus(UiText.FixedDelayLabel + Owner.delaySeconds);
-                                while (elapsedMs < delayMs && !Owner.IsStopped(false, false))
+                                Owner.UpdateStatusBar(UiText.FixedDelayLabel + Owner.delaySeconds);
+                                while (elapsedMs < delayMs && !Owner.getTS(false, false))
                                 {
                                     // The countdown shows whole seconds by integer division. For
                                     // example, 2500 ms left shows as 2.
-                                    Owner.SetStatus(UiText.FixedCountdownPrefix + (delayMs - elapsedMs) / 1000 + UiText.FixedCountdownSuffix);
+                                    Owner.UpdateStatusBar(UiText.FixedCountdownPrefix + (delayMs - elapsedMs) / 1000 + UiText.FixedCountdownSuffix);
                                     Application.DoEvents();
                                     Thread.Sleep(100);
                                     elapsedMs += 100;
                                 }
                             }
                         }
-                        else if ((Owner.minDelaySeconds > 0 || Owner.maxDelaySeconds > 0) && !Owner.IsStopped(false, false))
+                        else if ((Owner.minDelaySeconds > 0 || Owner.maxDelaySeconds > 0) && !Owner.getTS(false, false))
                         {
                             int randomDelayMs = 0;
                             // Random.Next excludes its upper bound, so min 5 and max 10 gives 5 to
                             // 9 seconds. Equal bounds use min exactly. Next throws when min is
                             // greater than max. A new Random is created for every profile.
                             randomDelayMs = ((Owner.minDelaySeconds != Owner.maxDelaySeconds) ? (new Random().Next(Owner.minDelaySeconds, Owner.maxDelaySeconds) * 1000) : (Owner.minDelaySeconds * 1000));
-                            Owner.SetStatus(UiText.RandomDelayPrefix + randomDelayMs / 1000 + UiText.RandomDelaySuffix);
-                            for (int randomElapsedMs = 0; randomElapsedMs < randomDelayMs && !Owner.IsStopped(false, false); randomElapsedMs += 100)
+                            Owner.UpdateStatusBar(UiText.RandomDelayPrefix + randomDelayMs / 1000 + UiText.RandomDelaySuffix);
+                            for (int randomElapsedMs = 0; randomElapsedMs < randomDelayMs && !Owner.getTS(false, false); randomElapsedMs += 100)
                             {
-                                Owner.SetStatus(UiText.RandomCountdownPrefix + (randomDelayMs - randomElapsedMs) / 1000 + UiText.RandomCountdownSuffix);
+                                Owner.UpdateStatusBar(UiText.RandomCountdownPrefix + (randomDelayMs - randomElapsedMs) / 1000 + UiText.RandomCountdownSuffix);
                                 Application.DoEvents();
                                 Thread.Sleep(100);
                             }
@@ -429,16 +429,16 @@ public partial class CrawlerForm : Form
                     {
                         if (Owner.IsFocusedFrameTrue(UiText.NextPageCheck1) || Owner.IsFocusedFrameTrue(UiText.NextPageCheck2))
                         {
-                            Owner.SetStatus(UiText.NextPageClickStatus);
+                            Owner.UpdateStatusBar(UiText.NextPageClickStatus);
                             // Clicks next through TryCheckBoolB, waits 500 ms in 10 ms steps, and
                             // then answers a confirm prompt if one shows up. The countdown shows 0
                             // throughout because 500 / 1000 is 0.
                             Owner.TryCheckBoolB(UiText.NextPageClickCheck);
                             int shortWaitMs = 500;
-                            Owner.SetStatus(UiText.ShortWaitPrefix + shortWaitMs / 1000 + UiText.ShortWaitSuffix);
-                            for (int k = 0; k < shortWaitMs && !Owner.IsStopped(false, false); k += 10)
+                            Owner.UpdateStatusBar(UiText.ShortWaitPrefix + shortWaitMs / 1000 + UiText.ShortWaitSuffix);
+                            for (int k = 0; k < shortWaitMs && !Owner.getTS(false, false); k += 10)
                             {
-                                Owner.SetStatus(UiText.ShortCountdownPrefix + (shortWaitMs - k) / 1000 + UiText.ShortCountdownSuffix);
+                                Owner.UpdateStatusBar(UiText.ShortCountdownPrefix + (shortWaitMs - k) / 1000 + UiText.ShortCountdownSuffix);
                                 Application.DoEvents();
                                 Thread.Sleep(10);
                             }
@@ -453,7 +453,7 @@ public partial class CrawlerForm : Form
                             // always calls ClickNextPage and waits for the page to be ready.
                             WebBrowserExtensions.ExecuteScriptAsync(Owner.browser, UiText.ScrollNextScript);
                         }
-                        Owner.SetStatus(UiText.LoadingNextPageStatus);
+                        Owner.UpdateStatusBar(UiText.LoadingNextPageStatus);
                         Owner.ClickNextPage();
                         Owner.WaitForReady();
                         // Setting pageChanged here means the final step starts another pass, even
@@ -462,10 +462,10 @@ public partial class CrawlerForm : Form
                         // Gives the new page 3 seconds, counted down in 100 ms steps, before this
                         // pass hands over.
                         int pageWaitMs = 3000;
-                        Owner.SetStatus(UiText.PageWaitPrefix + pageWaitMs / 1000 + UiText.PageWaitSuffix);
-                        for (int l = 0; l < pageWaitMs && !Owner.IsStopped(false, false); l += 100)
+                        Owner.UpdateStatusBar(UiText.PageWaitPrefix + pageWaitMs / 1000 + UiText.PageWaitSuffix);
+                        for (int l = 0; l < pageWaitMs && !Owner.getTS(false, false); l += 100)
                         {
-                            Owner.SetStatus(UiText.PageCountdownPrefix + (pageWaitMs - l) / 1000 + UiText.PageCountdownSuffix);
+                            Owner.UpdateStatusBar(UiText.PageCountdownPrefix + (pageWaitMs - l) / 1000 + UiText.PageCountdownSuffix);
                             Application.DoEvents();
                             Thread.Sleep(100);
                         }
@@ -478,15 +478,15 @@ public partial class CrawlerForm : Form
                     if (Owner.isSorted && resultCount < Owner.CurrentPageLimit && Owner.IsFocusedFrameTrue(UiText.SalesNextCheck))
                     {
                         WebBrowserExtensions.ExecuteScriptAsync(Owner.browser, UiText.SalesNextScript);
-                        Owner.SetStatus(UiText.SalesNextStatus);
+                        Owner.UpdateStatusBar(UiText.SalesNextStatus);
                         Owner.ClickNextPage();
                         Owner.WaitForReady();
                         pageChanged = true;
                         int salesWaitMs = 5000;
-                        Owner.SetStatus(UiText.SalesWaitPrefix + salesWaitMs / 1000 + UiText.SalesWaitSuffix);
-                        for (int m = 0; m < salesWaitMs && !Owner.IsStopped(false, false); m += 100)
+                        Owner.UpdateStatusBar(UiText.SalesWaitPrefix + salesWaitMs / 1000 + UiText.SalesWaitSuffix);
+                        for (int m = 0; m < salesWaitMs && !Owner.getTS(false, false); m += 100)
                         {
-                            Owner.SetStatus(UiText.SalesCountdownPrefix + (salesWaitMs - m) / 1000 + UiText.SalesCountdownSuffix);
+                            Owner.UpdateStatusBar(UiText.SalesCountdownPrefix + (salesWaitMs - m) / 1000 + UiText.SalesCountdownSuffix);
                             Thread.Sleep(100);
                             Application.DoEvents();
                         }
@@ -496,32 +496,32 @@ public partial class CrawlerForm : Form
                     int salesElapsedMs = 0;
                     if (Owner.delayMode == 1)
                     {
-                        if (Owner.delaySeconds > 0 && !Owner.IsStopped(false, false))
+                        if (Owner.delaySeconds > 0 && !Owner.getTS(false, false))
                         {
                             int salesDelayMs = Owner.delaySeconds * 1000;
-                            Owner.SetStatus(UiText.SalesFixedDelayPrefix + Owner.delaySeconds + UiText.SalesFixedDelaySuffix);
+                            Owner.UpdateStatusBar(UiText.SalesFixedDelayPrefix + Owner.delaySeconds + UiText.SalesFixedDelaySuffix);
                             salesElapsedMs = 0;
-                            Owner.SetStatus(UiText.SalesFixedDelayLabel + Owner.delaySeconds);
-                            while (salesElapsedMs < salesDelayMs && !Owner.IsStopped(false, false))
+                            Owner.UpdateStatusBar(UiText.SalesFixedDelayLabel + Owner.delaySeconds);
+                            while (salesElapsedMs < salesDelayMs && !Owner.getTS(false, false))
                             {
-                                Owner.SetStatus(UiText.SalesFixedCountdownPrefix + (salesDelayMs - salesElapsedMs) / 1000 + UiText.SalesFixedCountdownSuffix);
+                                Owner.UpdateStatusBar(UiText.SalesFixedCountdownPrefix + (salesDelayMs - salesElapsedMs) / 1000 + UiText.SalesFixedCountdownSuffix);
                                 Thread.Sleep(100);
                                 salesElapsedMs += 100;
                                 Application.DoEvents();
                             }
                         }
                     }
-                    else if ((Owner.minDelaySeconds > 0 || Owner.maxDelaySeconds > 0) && !Owner.IsStopped(false, false))
+                    else if ((Owner.minDelaySeconds > 0 || Owner.maxDelaySeconds > 0) && !Owner.getTS(false, false))
                     {
                         int salesRandomDelayMs = 0;
                         // Uses the same range rule as the recruiter loop: the upper bound is
                         // excluded, and equal bounds give exactly min seconds.
                         salesRandomDelayMs = ((Owner.minDelaySeconds != Owner.maxDelaySeconds) ? (new Random().Next(Owner.minDelaySeconds, Owner.maxDelaySeconds) * 1000) : (Owner.minDelaySeconds * 1000));
-                        Owner.SetStatus(UiText.SalesRandomDelayPrefix + salesRandomDelayMs / 1000 + UiText.SalesRandomDelaySuffix);
+                        Owner.UpdateStatusBar(UiText.SalesRandomDelayPrefix + salesRandomDelayMs / 1000 + UiText.SalesRandomDelaySuffix);
                         salesElapsedMs = 0;
-                        while (salesElapsedMs < salesRandomDelayMs && !Owner.IsStopped(false, false))
+                        while (salesElapsedMs < salesRandomDelayMs && !Owner.getTS(false, false))
                         {
-                            Owner.SetStatus(UiText.SalesRandomCountdownPrefix + (salesRandomDelayMs - salesElapsedMs) / 1000 + UiText.SalesRandomCountdownSuffix);
+                            Owner.UpdateStatusBar(UiText.SalesRandomCountdownPrefix + (salesRandomDelayMs - salesElapsedMs) / 1000 + UiText.SalesRandomCountdownSuffix);
                             Thread.Sleep(100);
                             salesElapsedMs += 100;
                             Application.DoEvents();
@@ -542,15 +542,15 @@ public partial class CrawlerForm : Form
                     Owner.CheckRunning(true);
                     MessageBox.Show(UiText.FinishedMessage);
                     Owner.SetControlsEnabled(true);
-                    Owner.SetStatus("");
+                    Owner.UpdateStatusBar("");
                 }
                 else
                 {
-                    Owner.SetStatus("");
+                    Owner.UpdateStatusBar("");
                     Owner.CheckRunning(true);
                     MessageBox.Show(UiText.CompletedMessage);
                     Owner.SetControlsEnabled(true);
-                    Owner.SetStatus("");
+                    Owner.UpdateStatusBar("");
                 }
             }
         }
@@ -608,7 +608,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void ShowError()
         {
-            Owner.Owner.SetStatus("");
+            Owner.Owner.UpdateStatusBar("");
             Owner.Owner.LogException(Error);
             Owner.Owner.CheckRunning(true);
             Owner.Owner.SetControlsEnabled(true);

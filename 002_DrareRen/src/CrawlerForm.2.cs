@@ -23,7 +23,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 			// handler attached to the browser.
 			if (stopRequested)
 			{
-				ᥢᙳ(true, false);
+				getTS(true, false);
 				return;
 			}
 			System.Windows.Forms.WebBrowser browser = sender as System.Windows.Forms.WebBrowser;
@@ -36,9 +36,9 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 			// The handler detaches before parsing, so further DocumentCompleted events from this
 			// browser, such as frame loads, do not run it until it is subscribed again.
 			browser.DocumentCompleted -= OnDocumentCompleted4;
-			// A true result from ᥢᙳ(false, false) ends processing here, and the handler is already
+			// A true result from getTS(false, false) ends processing here, and the handler is already
 			// detached.
-			if (ᥢᙳ(false, false))
+			if (getTS(false, false))
 			{
 				return;
 			}
@@ -549,7 +549,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 					return;
 				}
 				stopRequested = true;
-				ᥢᙳ(true, false);
+				getTS(true, false);
 				IsFirstRun = false;
 				System.Windows.Forms.MessageBox.Show(limitMessage);
 				// ᥪᙳ runs only when crawler.Activate() returns expectedGridCount after the message

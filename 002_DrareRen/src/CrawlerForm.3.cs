@@ -398,7 +398,7 @@ public partial class CrawlerForm : Form
 		{
 			if (stopRequested)
 			{
-				HandleStopState(true, false);
+				getTS(true, false);
 				return;
 			}
 			WebBrowser webBrowser = sender as WebBrowser;
@@ -407,7 +407,7 @@ public partial class CrawlerForm : Form
 				return;
 			}
 			webBrowser.DocumentCompleted -= OnDocumentCompleted5;
-			if (HandleStopState(false, false))
+			if (getTS(false, false))
 			{
 				return;
 			}
@@ -423,7 +423,7 @@ public partial class CrawlerForm : Form
 			string documentText = webBrowser.DocumentText;
 			if (Regex.Match(documentText, UiText.PagePattern, RegexOptions.IgnoreCase).Groups[UiText.PatternGroup].Value.Contains(UiText.BlockedMarker) && !documentText.Contains(text2))
 			{
-				HandleStopState(true, true);
+				getTS(true, true);
 				MessageBox.Show(this, UiText.BlockedMessageLine1 + Environment.NewLine + Environment.NewLine + UiText.BlockedMessageLine2 + Environment.NewLine + Environment.NewLine + UiText.BlockedMessageLine3 + Environment.NewLine + Environment.NewLine + UiText.BlockedMessageLine4, UiText.BlockedMessageTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;
 			}
@@ -467,7 +467,7 @@ public partial class CrawlerForm : Form
 					return;
 				}
 				stopRequested = true;
-				HandleStopState(true, false);
+				getTS(true, false);
 				IsFirstRun = false;
 				MessageBox.Show(limitMessage);
 				if (crawler.Activate() == expectedGridCount)
@@ -491,7 +491,7 @@ public partial class CrawlerForm : Form
 		{
 			if (stopRequested)
 			{
-				HandleStopState(true, false);
+				getTS(true, false);
 				return;
 			}
 			if (values[4] == null)
@@ -633,7 +633,7 @@ public partial class CrawlerForm : Form
 					return;
 				}
 				stopRequested = true;
-				HandleStopState(true, false);
+				getTS(true, false);
 				IsFirstRun = false;
 				MessageBox.Show(limitMessage);
 				if (crawler.Activate() == expectedGridCount)

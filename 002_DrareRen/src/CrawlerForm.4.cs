@@ -312,22 +312,22 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 			/// check returns true. DoEvents keeps the UI thread pumping so browser callbacks can
 			/// run during the wait.
 			/// </summary>
-			private void WaitOneStep() { try { TryCheckIntBool(1); for (int i = 0; i < 100 && !ᥢᙳ(false, false); i++) { Thread.Sleep(10); Application.DoEvents(); } } catch (Exception ex) { } }
+			private void WaitOneStep() { try { TryCheckIntBool(1); for (int i = 0; i < 100 && !getTS(false, false); i++) { Thread.Sleep(10); Application.DoEvents(); } } catch (Exception ex) { } }
 		
 			/// <summary>
 			/// Up to 15 rounds of 100 ms, about 1.5 seconds.
 			/// </summary>
-			private void WaitForLoad() { try { TryCheckIntBool(0xA); for (int i = 0; i < 15 && !ᥢᙳ(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
+			private void WaitForLoad() { try { TryCheckIntBool(0xA); for (int i = 0; i < 15 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
 		
 			/// <summary>
 			/// Same 1.5-second limit as WaitForLoad, after a different TryCheckIntBool argument.
 			/// </summary>
-			private void WaitForRender() { try { TryCheckIntBool(0x2); for (int i = 0; i < 15 && !ᥢᙳ(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
+			private void WaitForRender() { try { TryCheckIntBool(0x2); for (int i = 0; i < 15 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
 		
 			/// <summary>
 			/// Shortest wait: at most three rounds of 100 ms.
 			/// </summary>
-			private void WaitForIdle() { try { TryCheckIntBool(100); for (int i = 0; i < 3 && !ᥢᙳ(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
+			private void WaitForIdle() { try { TryCheckIntBool(100); for (int i = 0; i < 3 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
 		
 			/// <summary>
 			/// Does nothing unless the URL box contains the UiText marker. The stored value is used

@@ -84,11 +84,11 @@ public partial class CrawlerForm : Form {
                 }
 
                 // Set text in form
-                UpdateTextBox("");
+                UpdateStatusBar("");
                 // Validate if we didn't touch error LinkedIn that wont let download list
                 // If there is error return
-                if (ValidateConectionError(false, false)) {
-                    UpdateTextBox("");
+                if (getTS(false, false)) {
+                    UpdateStatusBar("");
                     CheckRunning(true);
                     SetControlsEnabled(true);
                     MessageBox.Show(this, UiText.MsgConnectError, UiText.MsgInform);
@@ -99,7 +99,7 @@ public partial class CrawlerForm : Form {
                     bool bNavigate = false;
                     if (TryCheckNoArgBool()) {
                         if (TryFillFocusedField(UiText.SalesNavigatorSelector)) {
-                            UpdateTextBox("");
+                            UpdateStatusBar("");
                             CheckRunning(true);
                             SetControlsEnabled(true);
                             MessageBox.Show(UiText.MsgSelectOne);
@@ -116,8 +116,8 @@ public partial class CrawlerForm : Form {
                                 Application.DoEvents();
                             }
 
-                            if (ValidateConectionError(false, false)) {
-                                UpdateTextBox("");
+                            if (getTS(false, false)) {
+                                UpdateStatusBar("");
                                 CheckRunning(true);
                                 SetControlsEnabled(true);
                                 MessageBox.Show(this, UiText.MsgLinkedInConnectError, UiText.MsgHeadingInvalid);
@@ -168,8 +168,8 @@ public partial class CrawlerForm : Form {
                             countLabel.Text = UiText.NextPageLabel + ++pageCounter2;
 
                             try {
-                                if (ValidateConectionError(false, false)) {
-                                    UpdateTextBox("");
+                                if (getTS(false, false)) {
+                                    UpdateStatusBar("");
                                     CheckRunning(true);
                                     SetControlsEnabled(true);
                                     MessageBox.Show(this, UiText.MsgConnectErrorOnScroll, UiText.MsgHeadingInvalid2);
@@ -214,8 +214,8 @@ public partial class CrawlerForm : Form {
 
                             if (bNavigate && StartPage > 2 && !IsCompleted) {
                                 // If there is error return
-                                if (ValidateConectionError(false, false)) {
-                                    UpdateTextBox("");
+                                if (getTS(false, false)) {
+                                    UpdateStatusBar("");
                                     CheckRunning(true);
                                     SetControlsEnabled(true);
                                     MessageBox.Show(this, UiText.MsgNoData, UiText.MsgHeadingNoData);
@@ -236,7 +236,7 @@ public partial class CrawlerForm : Form {
 
                             if (iCompanyIdFound > -1 && StartPage > 2 && iCompanyIdFound < StartPage && !IsCompleted) {
                                 string newurl = new Uri(sUrl.Replace(UiText.PageParamPrefix + iCompanyIdFound.ToString(), UiText.PageParamPrefixNew + StartPage.ToString())).AbsoluteUri;
-                                UpdateTextBox(newurl);
+                                UpdateStatusBar(newurl);
 
                                 urlTextBox.Text = newurl;
 
@@ -244,13 +244,13 @@ public partial class CrawlerForm : Form {
 
                                 WaitForReady();
 
-                                for (int x = 0; x < 80 && !ValidateConectionError(false, false); x++) {
+                                for (int x = 0; x < 80 && !getTS(false, false); x++) {
                                     System.Threading.Thread.Sleep(100);
                                     Application.DoEvents();
                                 }
 
-                                if (ValidateConectionError(false, false)) {
-                                    UpdateTextBox("");
+                                if (getTS(false, false)) {
+                                    UpdateStatusBar("");
                                     CheckRunning(true);
                                     SetControlsEnabled(true);
                                     MessageBox.Show(this, UiText.MsgLinkedInConnectError2, UiText.MsgInvalid);
@@ -287,23 +287,23 @@ public partial class CrawlerForm : Form {
                         }
 
                         int t = 1;
-                        UpdateTextBox(UiText.MsgUsersConnectDetails);
+                        UpdateStatusBar(UiText.MsgUsersConnectDetails);
 
                         SetTxt_ProfileLinks();
 
                         if (!isSalesNavigatorMode && lstProfileLinks.Count > 0) {
                             foreach (var searchResultItem in lstProfileLinks) {
-                                if (ValidateConectionError(false, false)) {
+                                if (getTS(false, false)) {
                                     CheckRunning(true);
                                     MessageBox.Show(UiText.MsgError2);
                                     SetControlsEnabled(true);
-                                    UpdateTextBox("");
+                                    UpdateStatusBar("");
                                     return;
                                 }
 
                                 if (networkMode == 2 || networkMode == 1) {
                                     if (CheckOutofNetworkProfileLinkedIn(ref test, searchResultItem)) {
-                                        UpdateTextBox("[" + (t++).ToString() + "/" + lstProfileLinks.Count.ToString() + UiText.MsgSkippingProfile + CurrentProfileUrl);
+                                        UpdateStatusBar("[" + (t++).ToString() + "/" + lstProfileLinks.Count.ToString() + UiText.MsgSkippingProfile + CurrentProfileUrl);
                                         System.Threading.Thread.Sleep(100);
                                         Application.DoEvents();
                                         continue;
@@ -312,7 +312,7 @@ public partial class CrawlerForm : Form {
 
                                 CurrentProfileUrl = searchResultItem.Replace(UiText.AmpersandEncoded, "&").Replace(":", UiText.ColonReplacement).Replace(",", UiText.CommaReplacement).Replace(UiText.SlashEncoded, UiText.SlashReplacement).Replace(UiText.EncodedToken, UiText.EncodedTokenReplacement);
 
-                                UpdateTextBox("[" + (t++).ToString() + "/" + lstProfileLinks.Count.ToString() + UiText.MsgSavingDetails + CurrentProfileUrl);
+                                UpdateStatusBar("[" + (t++).ToString() + "/" + lstProfileLinks.Count.ToString() + UiText.MsgSavingDetails + CurrentProfileUrl);
 
                                 retryCount = 0;
                                 pageLoaded = false;
@@ -321,7 +321,7 @@ public partial class CrawlerForm : Form {
 
                                 int iProfileWaitTime = 0;
 
-                                while (!ValidateConectionError(false, false) && !pageLoaded) {
+                                while (!getTS(false, false) && !pageLoaded) {
                                     System.Threading.Thread.Sleep(100);
                                     Application.DoEvents();
 
@@ -338,22 +338,22 @@ public partial class CrawlerForm : Form {
                                 }
 
                                 if (delayMode == 1) {
-                                    if (delaySeconds <= 0 || ValidateConectionError(false, false)) {
+                                    if (delaySeconds <= 0 || getTS(false, false)) {
                                         continue;
                                     }
                                     int iWaitForContactId = delaySeconds * 1000;
-                                    UpdateTextBox(UiText.MsgWaiting + delaySeconds.ToString() + UiText.MsgSeconds);
+                                    UpdateStatusBar(UiText.MsgWaiting + delaySeconds.ToString() + UiText.MsgSeconds);
                                     int totalWaitForCID = 0;
-                                    UpdateTextBox(UiText.MsgWaitFor + delaySeconds.ToString());
+                                    UpdateStatusBar(UiText.MsgWaitFor + delaySeconds.ToString());
                                     while (totalWaitForCID < iWaitForContactId) {
-                                        UpdateTextBox(UiText.MsgResumingIn + delaySeconds.ToString() + UiText.MsgSecsStopByClose);
+                                        UpdateStatusBar(UiText.MsgResumingIn + delaySeconds.ToString() + UiText.MsgSecsStopByClose);
                                         System.Threading.Thread.Sleep(100);
                                         totalWaitForCID += 100;
                                         Application.DoEvents();
                                     }
                                 } else {
                                     // If iWaitTime is not defined, skip wait time
-                                    if ((minDelaySeconds <= 0 && maxDelaySeconds <= 0) || ValidateConectionError(false, false)) {
+                                    if ((minDelaySeconds <= 0 && maxDelaySeconds <= 0) || getTS(false, false)) {
                                         continue;
                                     }
                                     int iWaitIteration = 0;
@@ -366,11 +366,11 @@ public partial class CrawlerForm : Form {
                                         iWaitIteration = rnd.Next(minDelaySeconds, maxDelaySeconds) * 1000;
                                     }
 
-                                    UpdateTextBox(UiText.MsgWaiting2 + (iWaitIteration / 1000).ToString() + UiText.MsgSeconds2);
+                                    UpdateStatusBar(UiText.MsgWaiting2 + (iWaitIteration / 1000).ToString() + UiText.MsgSeconds2);
 
                                     int totalWait = 0;
-                                    while (totalWait < iWaitIteration && !ValidateConectionError(false, false)) {
-                                        UpdateTextBox(UiText.MsgResumingIn2 + (iWaitIteration - totalWait) / 1000 + UiText.MsgSecsStopByClose2);
+                                    while (totalWait < iWaitIteration && !getTS(false, false)) {
+                                        UpdateStatusBar(UiText.MsgResumingIn2 + (iWaitIteration - totalWait) / 1000 + UiText.MsgSecsStopByClose2);
                                         System.Threading.Thread.Sleep(100);
                                         totalWait += 100;
                                         Application.DoEvents();
@@ -384,20 +384,20 @@ public partial class CrawlerForm : Form {
                                 int totalWait = 0;
 
                                 if (delayMode == 1) {
-                                    if (delaySeconds > 0 && !ValidateConectionError(false, false)) {
+                                    if (delaySeconds > 0 && !getTS(false, false)) {
                                         int iWaitIteression = delaySeconds * 1000;
-                                        UpdateTextBox(UiText.MsgWaiting3 + delaySeconds.ToString() + UiText.MsgSeconds3);
+                                        UpdateStatusBar(UiText.MsgWaiting3 + delaySeconds.ToString() + UiText.MsgSeconds3);
                                         totalWait = 0;
-                                        UpdateTextBox(UiText.MsgWaitFor3 + delaySeconds.ToString());
+                                        UpdateStatusBar(UiText.MsgWaitFor3 + delaySeconds.ToString());
                                         while (totalWait < iWaitIteression) {
-                                            UpdateTextBox(UiText.MsgResumingIn3 + delaySeconds.ToString() + UiText.MsgSecsStopByClose3);
+                                            UpdateStatusBar(UiText.MsgResumingIn3 + delaySeconds.ToString() + UiText.MsgSecsStopByClose3);
                                             System.Threading.Thread.Sleep(100);
                                             totalWait += 100;
                                             Application.DoEvents();
                                         }
                                     }
                                 } else if (minDelaySeconds > 0 || maxDelaySeconds > 0) {
-                                    if (!ValidateConectionError(false, false)) {
+                                    if (!getTS(false, false)) {
                                         // Get Random number between iMinTime and iMaxTime
                                         int iWaitIteration = 0;
                                         if (minDelaySeconds == maxDelaySeconds) {
@@ -408,11 +408,11 @@ public partial class CrawlerForm : Form {
                                             iWaitIteration = rnd.Next(minDelaySeconds, maxDelaySeconds) * 1000;
                                         }
 
-                                        UpdateTextBox(UiText.MsgWaiting4 + (iWaitIteration / 1000).ToString() + UiText.MsgSeconds4);
+                                        UpdateStatusBar(UiText.MsgWaiting4 + (iWaitIteration / 1000).ToString() + UiText.MsgSeconds4);
 
                                         totalWait = 0;
-                                        while (totalWait < iWaitIteration && !ValidateConectionError(false, false)) {
-                                            UpdateTextBox(UiText.MsgResumingIn4 + (iWaitIteration - totalWait) / 1000 + UiText.MsgSecsStopByClose4);
+                                        while (totalWait < iWaitIteration && !getTS(false, false)) {
+                                            UpdateStatusBar(UiText.MsgResumingIn4 + (iWaitIteration - totalWait) / 1000 + UiText.MsgSecsStopByClose4);
                                             System.Threading.Thread.Sleep(100);
                                             totalWait += 100;
                                             Application.DoEvents();
@@ -430,7 +430,7 @@ public partial class CrawlerForm : Form {
                             });
                             trd.Start();
                         } else {
-                            UpdateTextBox("");
+                            UpdateStatusBar("");
                             CheckRunning(true);
                             MessageBox.Show(UiText.MsgNoMoreResults);
                             SetControlsEnabled(true);
@@ -438,7 +438,7 @@ public partial class CrawlerForm : Form {
                     }
                 } else {
                     CheckRunning(true);
-                    UpdateTextBox("");
+                    UpdateStatusBar("");
                     MessageBox.Show(UiText.MsgNotOnSearchPage);
                     SetControlsEnabled(true);
                 }
@@ -448,7 +448,7 @@ public partial class CrawlerForm : Form {
                 MessageBox.Show(ex.ToString());
             }
 
-            UpdateTextBox("");
+            UpdateStatusBar("");
         }));
     }
 
@@ -477,11 +477,11 @@ public partial class CrawlerForm : Form {
 
             int iTotalScrolled = iScrolledHeight > 0 ? iScrolledHeight + scrollStep : scrollStep;
 
-            while (iTotalScrolled < iMaxHeight && !ValidateConectionError(false, false)) {
+            while (iTotalScrolled < iMaxHeight && !getTS(false, false)) {
                 iTotalScrolled += scrollStep;
                 browser.ExecuteScriptAsync(UiText.ScrollScriptPrefix + iTotalScrolled.ToString() + UiText.ScrollScriptSuffix);
 
-                for (int j = 0; j < OutputColumn && !ValidateConectionError(false, false); j += 10) {
+                for (int j = 0; j < OutputColumn && !getTS(false, false); j += 10) {
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
@@ -500,7 +500,7 @@ public partial class CrawlerForm : Form {
         CompanyList.Clear();
         blockedList.Clear();
 
-        UpdateTextBox(UiText.MsgExtractProfile);
+        UpdateStatusBar(UiText.MsgExtractProfile);
         string strPageSource = "";
         if (bSalesNavigator) {
             strPageSource = GetFocusedFieldValue(sUrl);
@@ -521,11 +521,11 @@ public partial class CrawlerForm : Form {
         }
 
         int iTotalScrolled = 0;
-        while (iTotalScrolled < iMaxHeight && !ValidateConectionError(false, false)) {
+        while (iTotalScrolled < iMaxHeight && !getTS(false, false)) {
             ScrollSalesNavigatorResults(sUrl, scrollStep, bSalesNavigator);
             iTotalScrolled += scrollStep;
 
-            for (int j = 0; j < OutputColumn && !ValidateConectionError(false, false); j += 10) {
+            for (int j = 0; j < OutputColumn && !getTS(false, false); j += 10) {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
@@ -606,7 +606,7 @@ public partial class CrawlerForm : Form {
                 string zUrl = urlTextBox.Text;
                 crawler.WriteConfig(UiText.ProfileSection, UiText.ProfileKeyUrl, zUrl, GetDataFilePath(UiText.ProfileWiseFolder));
 
-                UpdateTextBox("");
+                UpdateStatusBar("");
 
                 if (TryCheckNoArgBool()) {
                     if (isAutomated) {
@@ -616,7 +616,7 @@ public partial class CrawlerForm : Form {
                     bool bAnyData = false;
 
                     if (TryFillFocusedField(UiText.SalesNavigatorSelector2)) {
-                        UpdateTextBox("");
+                        UpdateStatusBar("");
                         CheckRunning(true);
                         SetControlsEnabled(true);
                         MessageBox.Show(UiText.MsgChooseOne);
@@ -632,8 +632,8 @@ public partial class CrawlerForm : Form {
                             Application.DoEvents();
                         }
 
-                        if (ValidateConectionError(false, false)) {
-                            UpdateTextBox("");
+                        if (getTS(false, false)) {
+                            UpdateStatusBar("");
                             CheckRunning(true);
                             SetControlsEnabled(true);
                             MessageBox.Show(this, UiText.MsgLinkedInConnectError3, UiText.MsgInvalid2);
@@ -693,22 +693,22 @@ public partial class CrawlerForm : Form {
                     if (isAutomated && lstProfileLinks.Count > 0)
                         bAnyData = true;
 
-                    UpdateTextBox(UiText.MsgUsersConnectDetails2);
+                    UpdateStatusBar(UiText.MsgUsersConnectDetails2);
                     SetTxt_ProfileLinks();
 
                     if (lstProfileLinks.Count > 0) {
                         foreach (var searchResultItem in lstProfileLinks) {
-                            if (ValidateConectionError(false, false)) {
+                            if (getTS(false, false)) {
                                 CheckRunning(true);
                                 MessageBox.Show(UiText.MsgError);
                                 SetControlsEnabled(true);
-                                UpdateTextBox("");
+                                UpdateStatusBar("");
                                 return;
                             }
 
                             CurrentProfileUrl = searchResultItem.Replace(UiText.AmpersandEncoded2, "&").Replace(":", UiText.ColonReplacement2).Replace(",", UiText.CommaReplacement2).Replace(UiText.SlashEncoded2, UiText.SlashReplacement2).Replace(UiText.EncodedToken2, UiText.EncodedTokenReplacement2);
 
-                            UpdateTextBox("[" + (t++).ToString() + "/" + lstProfileLinks.Count.ToString() + UiText.MsgSavingDetails2 + CurrentProfileUrl);
+                            UpdateStatusBar("[" + (t++).ToString() + "/" + lstProfileLinks.Count.ToString() + UiText.MsgSavingDetails2 + CurrentProfileUrl);
 
                             retryCount = 0;
                             pageLoaded = false;
@@ -716,7 +716,7 @@ public partial class CrawlerForm : Form {
 
                             int iProfileWaitTime = 0;
 
-                            while (!ValidateConectionError(false, false) && !pageLoaded) {
+                            while (!getTS(false, false) && !pageLoaded) {
                                 System.Threading.Thread.Sleep(100);
                                 Application.DoEvents();
 
@@ -733,21 +733,21 @@ public partial class CrawlerForm : Form {
                             }
 
                             if (delayMode == 1) {
-                                if (delaySeconds <= 0 || ValidateConectionError(false, false)) {
+                                if (delaySeconds <= 0 || getTS(false, false)) {
                                     continue;
                                 }
                                 int iWaitForContactId = delaySeconds * 1000;
                                 int totalWaitForCID = 0;
-                                UpdateTextBox(UiText.MsgWaiting5 + delaySeconds.ToString() + UiText.MsgSeconds5);
+                                UpdateStatusBar(UiText.MsgWaiting5 + delaySeconds.ToString() + UiText.MsgSeconds5);
                                 while (totalWaitForCID < iWaitForContactId) {
-                                    UpdateTextBox(UiText.MsgResumingIn5 + delaySeconds.ToString() + UiText.MsgSecsStopByClose5);
+                                    UpdateStatusBar(UiText.MsgResumingIn5 + delaySeconds.ToString() + UiText.MsgSecsStopByClose5);
                                     System.Threading.Thread.Sleep(100);
                                     totalWaitForCID += 100;
                                     Application.DoEvents();
                                 }
                             } else {
                                 // If iWaitTime is not defined, skip wait time
-                                if ((minDelaySeconds <= 0 && maxDelaySeconds <= 0) || ValidateConectionError(false, false)) {
+                                if ((minDelaySeconds <= 0 && maxDelaySeconds <= 0) || getTS(false, false)) {
                                     continue;
                                 }
                                 int iWaitIteration = 0;
@@ -759,11 +759,11 @@ public partial class CrawlerForm : Form {
                                     iWaitIteration = rnd.Next(minDelaySeconds, maxDelaySeconds) * 1000;
                                 }
 
-                                UpdateTextBox(UiText.MsgWaiting6 + (iWaitIteration / 1000).ToString() + UiText.MsgSeconds6);
+                                UpdateStatusBar(UiText.MsgWaiting6 + (iWaitIteration / 1000).ToString() + UiText.MsgSeconds6);
 
                                 int totalWait = 0;
-                                while (totalWait < iWaitIteration && !ValidateConectionError(false, false)) {
-                                    UpdateTextBox(UiText.MsgResumingIn6 + ((iWaitIteration - totalWait) / 1000).ToString() + UiText.MsgSecsStopByClose6);
+                                while (totalWait < iWaitIteration && !getTS(false, false)) {
+                                    UpdateStatusBar(UiText.MsgResumingIn6 + ((iWaitIteration - totalWait) / 1000).ToString() + UiText.MsgSecsStopByClose6);
                                     System.Threading.Thread.Sleep(100);
                                     totalWait += 100;
                                     Application.DoEvents();
@@ -780,14 +780,14 @@ public partial class CrawlerForm : Form {
                         });
                         trd.Start();
                     } else {
-                        UpdateTextBox("");
+                        UpdateStatusBar("");
                         CheckRunning(true);
                         MessageBox.Show(UiText.MsgNoMoreResults2);
                         SetControlsEnabled(true);
                     }
                 } else {
                     CheckRunning(true);
-                    UpdateTextBox("");
+                    UpdateStatusBar("");
                     MessageBox.Show(UiText.MsgNotOnSearchPage2);
                     SetControlsEnabled(true);
                 }
@@ -797,7 +797,7 @@ public partial class CrawlerForm : Form {
                 MessageBox.Show(ex.ToString());
             }
 
-            UpdateTextBox("");
+            UpdateStatusBar("");
         }));
     }
     private void OnDocumentCompleted(object sender, System.Windows.Forms.WebBrowserDocumentCompletedEventArgs e) {
@@ -807,7 +807,7 @@ public partial class CrawlerForm : Form {
                 web.DocumentCompleted -= OnDocumentCompleted;
             }
 
-            if (!ValidateConectionError(false, false) && TargetUrl == UiText.CompletedPageUrl) {
+            if (!getTS(false, false) && TargetUrl == UiText.CompletedPageUrl) {
                 SavingList();
             }
         } catch (Exception exc) {

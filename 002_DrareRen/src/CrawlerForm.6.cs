@@ -5,7 +5,7 @@
  * delay). A pass continues the crawl by starting a thread that calls fetchProfilCompleteDataBG
  * again, and that thread marshals back onto the UI thread, so passes run one after another. Shared
  * fields carry state between passes: VisitedUrls, CompanyList, jsonPayload, ProcessedCount,
- * pageLoaded, StartPage and CurrentPageLimit. parseMaxLimitAlert(false, false) is polled
+ * pageLoaded, StartPage and CurrentPageLimit. getTS(false, false) is polled
  * throughout, and a true result is always treated as the signal to stop. The remaining methods
  * parse query strings, embedded JSON and result counts for that loop.
  */
@@ -268,7 +268,7 @@ public partial class CrawlerForm : Form
 
                 UpdateStatusBar("");
                 // A true result ends the crawl here, before any page is read.
-                if (parseMaxLimitAlert(false, false))
+                if (getTS(false, false))
                 {
                     UpdateStatusBar("");
                     CheckRunning(true);
@@ -479,7 +479,7 @@ public partial class CrawlerForm : Form
                                             TryCheckBoolB(UiText.PROFILES_NEXT_PAGE_CLICK);
                                         }
 
-                                        for (int i = 0; i < 80 && !parseMaxLimitAlert(false, false); i++)
+                                        for (int i = 0; i < 80 && !getTS(false, false); i++)
                                         {
                                             UpdateStatusBar(UiText.PROFILES_NEXT_PAGE_CLICK_TOOLTIP);
                                             Thread.Sleep(100);
@@ -502,7 +502,7 @@ public partial class CrawlerForm : Form
                                         // the visits below start straight after the click. arrhRef
                                         // was filled before the click, so the list being visited
                                         // does not change.
-                                        for (int v = 0; totalProfiles < 5 && (v < 80 && !parseMaxLimitAlert(false, false)); v++)
+                                        for (int v = 0; totalProfiles < 5 && (v < 80 && !getTS(false, false)); v++)
                                         {
                                             Thread.Sleep(100);
                                             Application.DoEvents();
@@ -538,7 +538,7 @@ public partial class CrawlerForm : Form
                                         TryCheckBoolB(UiText.MOBILE_NEXT_PAGE_CLICK);
                                     }
 
-                                    for (; hh < 80 && !parseMaxLimitAlert(false, false); hh++)
+                                    for (; hh < 80 && !getTS(false, false); hh++)
                                     {
                                         UpdateStatusBar(UiText.PROFILES_NEXT_CLICK_TOOLTIP);
                                         Thread.Sleep(100);
@@ -562,7 +562,7 @@ public partial class CrawlerForm : Form
 
                                 // hh is shared with the jump loop, but the jump branch always
                                 // returns, so here it still starts at 0.
-                                for (; totalProfiles < 5 && (hh < 80 && !parseMaxLimitAlert(false, false)); hh++)
+                                for (; totalProfiles < 5 && (hh < 80 && !getTS(false, false)); hh++)
                                 {
                                     Thread.Sleep(100);
                                     Application.DoEvents();
@@ -593,7 +593,7 @@ public partial class CrawlerForm : Form
                                     if (StartPage > 2 && totresult < StartPage)
                                     {
                                         TryCheckBoolB(UiText.TALENT_PAGE_CLICK);
-                                        for (int yy = 0; yy < 80 && !parseMaxLimitAlert(false, false); yy++)
+                                        for (int yy = 0; yy < 80 && !getTS(false, false); yy++)
                                         {
                                             UpdateStatusBar(UiText.TALENT_PAGE_TOOLTIP);
                                             Thread.Sleep(100);
@@ -603,7 +603,7 @@ public partial class CrawlerForm : Form
                                     else
                                     {
                                         TryCheckBoolB(UiText.TALENT_NEXT_CLICK);
-                                        for (int yy = 0; totalProfiles < 5 && (yy < 80 && !parseMaxLimitAlert(false, false)); yy++)
+                                        for (int yy = 0; totalProfiles < 5 && (yy < 80 && !getTS(false, false)); yy++)
                                         {
                                             Thread.Sleep(100);
                                             Application.DoEvents();
@@ -634,7 +634,7 @@ public partial class CrawlerForm : Form
                                     string nextUrl = urlTextBox.Text.Replace(UiText.TALENT_PAGE_PARAM + totresult.ToString(), UiText.TALENT_PAGE_PARAM_NEW + StartPage.ToString());
                                     NavigateTo(nextUrl);
 
-                                    for (; yy < 80 && !parseMaxLimitAlert(false, false); yy++)
+                                    for (; yy < 80 && !getTS(false, false); yy++)
                                     {
                                         UpdateStatusBar(UiText.TALENT_URL_PAGE_TOOLTIP);
                                         Thread.Sleep(100);
@@ -648,7 +648,7 @@ public partial class CrawlerForm : Form
                                 }
 
                                 TryCheckBoolB(UiText.TALENT_URL_NEXT_CLICK);
-                                for (; totalProfiles < 5 && (yy < 80 && !parseMaxLimitAlert(false, false)); yy++)
+                                for (; totalProfiles < 5 && (yy < 80 && !getTS(false, false)); yy++)
                                 {
                                     Thread.Sleep(100);
                                     Application.DoEvents();
@@ -677,7 +677,7 @@ public partial class CrawlerForm : Form
                                     if (StartPage > 2 && totresult < StartPage)
                                     {
                                         TryCheckBoolB(UiText.PIPELINE_PAGE_CLICK);
-                                        for (int i = 0; i < 80 && !parseMaxLimitAlert(false, false); i++)
+                                        for (int i = 0; i < 80 && !getTS(false, false); i++)
                                         {
                                             Thread.Sleep(100);
                                             Application.DoEvents();
@@ -686,7 +686,7 @@ public partial class CrawlerForm : Form
                                     else
                                     {
                                         TryCheckBoolB(UiText.PIPELINE_NEXT_CLICK);
-                                        for (int i = 0; totalProfiles < 5 && (i < 80 && !parseMaxLimitAlert(false, false)); i++)
+                                        for (int i = 0; totalProfiles < 5 && (i < 80 && !getTS(false, false)); i++)
                                         {
                                             Thread.Sleep(100);
                                             Application.DoEvents();
@@ -714,7 +714,7 @@ public partial class CrawlerForm : Form
                                     string nextUrl = urlTextBox.Text.Replace(UiText.PIPELINE_PAGE_PARAM + totresult.ToString(), UiText.PIPELINE_PAGE_PARAM_NEW + StartPage.ToString());
                                     NavigateTo(nextUrl);
 
-                                    for (; i < 80 && !parseMaxLimitAlert(false, false); i++)
+                                    for (; i < 80 && !getTS(false, false); i++)
                                     {
                                         Thread.Sleep(100);
                                         Application.DoEvents();
@@ -727,7 +727,7 @@ public partial class CrawlerForm : Form
                                 }
 
                                 TryCheckBoolB(UiText.PIPELINE_URL_NEXT_CLICK);
-                                for (; totalProfiles < 5 && (i < 80 && !parseMaxLimitAlert(false, false)); i++)
+                                for (; totalProfiles < 5 && (i < 80 && !getTS(false, false)); i++)
                                 {
                                     Thread.Sleep(100);
                                     Application.DoEvents();
@@ -761,7 +761,7 @@ public partial class CrawlerForm : Form
                             catch { }
 
                             // Checked before every profile, so a stop takes effect between visits.
-                            if (parseMaxLimitAlert(false, false))
+                            if (getTS(false, false))
                             {
                                 UpdateStatusBar("");
                                 CheckRunning(true);
@@ -797,7 +797,7 @@ public partial class CrawlerForm : Form
                             navigator.LoadUrl(CurrentProfileUrl);
                             int vwcount = 0;
 
-                            while ((!parseMaxLimitAlert(false, false) && !pageLoaded))
+                            while ((!getTS(false, false) && !pageLoaded))
                             {
                                 Thread.Sleep(100);
                                 Application.DoEvents();
@@ -822,7 +822,7 @@ public partial class CrawlerForm : Form
                             // the next profile, which also skips RunCountdown for this one.
                             if (delayMode == 1)
                             {
-                                if (delaySeconds <= 0 || parseMaxLimitAlert(false, false))
+                                if (delaySeconds <= 0 || getTS(false, false))
                                 {
                                     continue;
                                 }
@@ -830,7 +830,7 @@ public partial class CrawlerForm : Form
                                 int mscdl = delaySeconds * 1000;
 
                                 int tmdelp = 0;
-                                while (tmdelp < mscdl && !parseMaxLimitAlert(false, false))
+                                while (tmdelp < mscdl && !getTS(false, false))
                                 {
                                     // Integer division sets the countdown shown. For 5 s, the
                                     // first round shows 5, and from 100 ms on it shows 4 (4900 /
@@ -846,7 +846,7 @@ public partial class CrawlerForm : Form
                             {
                                 // Random delay mode is skipped only when both bounds are 0 or
                                 // less.
-                                if (minDelaySeconds <= 0 && maxDelaySeconds <= 0 || parseMaxLimitAlert(false, false))
+                                if (minDelaySeconds <= 0 && maxDelaySeconds <= 0 || getTS(false, false))
                                 {
                                     continue;
                                 }
@@ -865,7 +865,7 @@ public partial class CrawlerForm : Form
                                 }
 
                                 int tmdelp = 0;
-                                while (tmdelp < test && !parseMaxLimitAlert(false, false))
+                                while (tmdelp < test && !getTS(false, false))
                                 {
 
                                     UpdateStatusBar(UiText.DELAY_RANDOM + ((test - tmdelp) / 1000) + UiText.SECONDS_FOR_NEXT_PROFILE_RANDOM);
@@ -886,13 +886,13 @@ public partial class CrawlerForm : Form
                         int tmdelp = 0;
                         if (delayMode == 1)
                         {
-                            if (delaySeconds > 0 && !parseMaxLimitAlert(false, false))
+                            if (delaySeconds > 0 && !getTS(false, false))
                             {
                                 int mscdl = delaySeconds * 1000;
                                 UpdateStatusBar(UiText.PAGE_DELAY_START + delaySeconds.ToString() + UiText.PAGE_DELAY_START_END);
                                 tmdelp = 0;
                                 UpdateStatusBar(UiText.PAGE_DELAY_SECONDS + delaySeconds.ToString());
-                                while (tmdelp < mscdl && !parseMaxLimitAlert(false, false))
+                                while (tmdelp < mscdl && !getTS(false, false))
                                 {
                                     UpdateStatusBar(UiText.PAGE_DELAY + ((mscdl - tmdelp) / 1000) + UiText.PAGE_DELAY_SECONDS_LEFT);
                                     Thread.Sleep(100);
@@ -904,7 +904,7 @@ public partial class CrawlerForm : Form
                         }
                         else if (minDelaySeconds > 0 || maxDelaySeconds > 0)
                         {
-                            if (!parseMaxLimitAlert(false, false))
+                            if (!getTS(false, false))
                             {
                                 int test = 0;
                                 if (minDelaySeconds == maxDelaySeconds)
@@ -918,7 +918,7 @@ public partial class CrawlerForm : Form
 
                                 UpdateStatusBar(UiText.PAGE_RANDOM_DELAY_START + (test / 1000) + UiText.PAGE_RANDOM_DELAY_START_END);
                                 tmdelp = 0;
-                                while (tmdelp < test && !parseMaxLimitAlert(false, false))
+                                while (tmdelp < test && !getTS(false, false))
                                 {
                                     UpdateStatusBar(UiText.PAGE_RANDOM_DELAY + ((test - tmdelp) / 1000) + UiText.PAGE_RANDOM_DELAY_SECONDS_LEFT);
                                     Thread.Sleep(100);

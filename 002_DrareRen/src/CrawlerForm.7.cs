@@ -329,14 +329,14 @@ public partial class CrawlerForm : Form
     }
 
     /// <summary>
-    /// Starts a scrape on the UI thread only when ᥢᙳ(false, false) returns false and TargetUrl
+    /// Starts a scrape on the UI thread only when getTS(false, false) returns false and TargetUrl
     /// exactly equals a fixed constant. Any exception is shown in a message box and logged.
     /// </summary>
     private void StartScrapeIfOnTarget()
     {
         try
         {
-            if (!ᥢᙳ(false, false))
+            if (!getTS(false, false))
             {
                 if (this.TargetUrl == UiText.ᤚᙏ)
                 {
@@ -421,7 +421,7 @@ public partial class CrawlerForm : Form
             // of 0, a scrollStep of 200 and the default target of 1000, num4 starts at 200. The
             // loop then scrolls to 400, 600, 800 and 1000, which is four passes.
             int num4 = (num2 > 0) ? (num2 + this.scrollStep) : this.scrollStep;
-            while (num4 < num3 && !ᥢᙳ(false, false))
+            while (num4 < num3 && !getTS(false, false))
             {
                 // The position is raised before the script runs, so the first script call already
                 // targets the start value plus one more step.
@@ -429,10 +429,10 @@ public partial class CrawlerForm : Form
                 this.browser.ExecuteScriptAsync(UiText.cjb + num4.ToString() + UiText.cjd);
                 // Waits about OutputColumn milliseconds in 10 ms slices while pumping messages so
                 // the form stays responsive. For example, 500 gives 50 slices. The wait stops
-                // early when ᥢᙳ(false, false) returns true.
+                // early when getTS(false, false) returns true.
                 for (int i = 0; i < this.OutputColumn; i += 10)
                 {
-                    if (ᥢᙳ(false, false))
+                    if (getTS(false, false))
                     {
                         break;
                     }
@@ -499,7 +499,7 @@ public partial class CrawlerForm : Form
         }
 
         // Called with an empty string on every path, after either success or failure.
-        ᣖᙄ("");
+        UpdateStatusBar("");
     }
 
     /// <summary>
@@ -563,7 +563,7 @@ public partial class CrawlerForm : Form
             if (this.IsMemoryLimitExceeded())
             {
                 // Waits up to 5 seconds (50 × 100 ms) before unloading. The wait ends early when
-                // ᥢᙳ(false, false) returns true.
+                // getTS(false, false) returns true.
                 for (int i = 0; i < 50; i++)
                 {
                     if (this.ᥢᙳ(false, false))
@@ -588,7 +588,7 @@ public partial class CrawlerForm : Form
                     }
                     // Shows the whole seconds left, using integer division. It shows 3 only at j =
                     // 0, then 2 for j = 100 to 1000, 1 up to 2000, and 0 up to 2900.
-                    ᣖᙄ(UiText.cjp + ((num - j) / 1000).ToString() + UiText.cjr);
+                    UpdateStatusBar(UiText.cjp + ((num - j) / 1000).ToString() + UiText.cjr);
                     Application.DoEvents();
                     Thread.Sleep(100);
                 }

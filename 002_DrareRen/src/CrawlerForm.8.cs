@@ -46,7 +46,7 @@ public partial class CrawlerForm : Form
                     CheckRunning(true);
                     MessageBox.Show(UiText.CrawlCompleted);
                     SetControlsEnabled(true);
-                    AppendCurrentStatusText("");
+                    UpdateStatusBar("");
                     return;
                 }
                 else
@@ -56,7 +56,7 @@ public partial class CrawlerForm : Form
                     // replaced, all using UiText values.
                     CurrentProfileUrl = url.Replace(UiText.UrlEncodedAmpersand, "&").Replace(":", UiText.UrlColonReplacement).Replace(",", UiText.UrlCommaReplacement).Replace(UiText.UrlSearchTextA, UiText.UrlReplaceTextA).Replace(UiText.UrlSearchTextB, UiText.UrlReplaceTextB);
 
-                    AppendCurrentStatusText(CurrentProfileUrl);
+                    UpdateStatusBar(CurrentProfileUrl);
 
                     // pageLoaded is reset before Load so the loop below waits for this page and
                     // not for the one loaded before it.
@@ -88,7 +88,7 @@ public partial class CrawlerForm : Form
                         // For example, delaySeconds 3 gives pTime 3000, which is waited out as 30
                         // ticks of 100 ms. The stop flag is not polled inside this loop.
                         int pTime = delaySeconds * 1000;
-                        AppendCurrentStatusText(UiText.WaitingPrefix + delaySeconds + UiText.WaitingSuffix);
+                        UpdateStatusBar(UiText.WaitingPrefix + delaySeconds + UiText.WaitingSuffix);
                         int cTime = 0;
                         while (cTime < pTime)
                         {
@@ -120,7 +120,7 @@ public partial class CrawlerForm : Form
                             pTime = (myrand.Next(minDelaySeconds, maxDelaySeconds)) * 1000;
                         }
 
-                        AppendCurrentStatusText(UiText.RandomWaitingPrefix + (pTime / 1000) + UiText.RandomWaitingSuffix);
+                        UpdateStatusBar(UiText.RandomWaitingPrefix + (pTime / 1000) + UiText.RandomWaitingSuffix);
                         int cTime = 0;
                         while (cTime < pTime)
                         {

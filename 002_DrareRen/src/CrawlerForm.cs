@@ -982,7 +982,7 @@ public partial class CrawlerForm : Form
         _mainInstance = this;
         // Reading Handle forces the window handle to be created if it does not exist yet.
         windowHandle = (int)Handle;
-        UpdateStatus("");
+        UpdateStatusBar("");
         try
         {
             // Blank and whitespace-only lines are skipped and entries are trimmed; a missing or
