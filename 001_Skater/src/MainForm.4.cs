@@ -1,6 +1,6 @@
 /*
  * Drives the embedded browser over a search-results page, pulls candidate links out of the page
- * markup, and hands them one at a time to configStore.Submit. After each hand-off it waits until
+ * markup, and hands them one at a time to configStore.Load. After each hand-off it waits until
  * HandleProfileData receives the stop command or a timeout passes. StartScraping is the hub: it
  * reads the page number shown, may ask the page for another results page, walks the links with
  * delays, then calls itself again while more pages were requested. The link extractors share the
@@ -565,7 +565,7 @@ public partial class MainForm : Form
 
                         // Hands the link to configStore; result rows for it come back through
                         // HandleProfileData.
-                        configStore.Submit(currentUrl);
+                        configStore.Load(currentUrl);
 
 
                         // Waits in 100 ms slices until a stop request, the stop command or
