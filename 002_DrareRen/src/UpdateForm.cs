@@ -62,6 +62,7 @@ namespace LinkedinLeadExtractor
             txtMessage.Name = "txtMessage";
             txtMessage.ReadOnly = true;
             txtMessage.ScrollBars = ScrollBars.Vertical;
+            txtMessage.TabStop = false;
             txtMessage.Size = new Size(400, 120);
             txtMessage.TabIndex = 1;
             // 
@@ -81,6 +82,7 @@ namespace LinkedinLeadExtractor
             txtNotice.Name = "txtNotice";
             txtNotice.ReadOnly = true;
             txtNotice.ScrollBars = ScrollBars.Vertical;
+            txtNotice.TabStop = false;
             txtNotice.Size = new Size(400, 60);
             txtNotice.TabIndex = 3;
             // 
