@@ -256,15 +256,17 @@ public partial class BrowserPanel : UserControl
 	}
 
 	/// <summary>
-	/// Sleeps 100 ms and calls Application.DoEvents until done reads true, with no timeout, so the
-	/// wait lasts as long as the flag stays false. DoEvents keeps the form responsive, but other UI
-	/// events, including further helper calls, can run re-entrantly inside this loop.
+	/// Sleeps 100 ms and calls Application.DoEvents until done reads true, for at most 300 rounds
+	/// (about 30 seconds), so a script that never answers cannot hang the window. DoEvents keeps
+	/// the form responsive, but other UI events, including further helper calls, can run
+	/// re-entrantly inside this loop.
 	/// </summary>
 	private void WaitUntil(ref bool done)
 	{
 		try
 		{
-			while (!done)
+			int num = 0;
+			while (!done && num++ < 300)
 			{
 				Thread.Sleep(100);
 				Application.DoEvents();
@@ -1033,7 +1035,7 @@ public partial class BrowserPanel : UserControl
 			// 3, only sources that match one of the branches below are written.
 			if (_degbug == 2 && request.Url.Length > 1000)
 			{
-				WriteDebugHtml(request.Url);
+				DebugLog.WriteText(request.Url);
 			}
 			// This check runs in every active mode before the mode branches, so one source can
 			// both be appended and start a thread.
@@ -1056,7 +1058,7 @@ public partial class BrowserPanel : UserControl
 				{
 					if (_degbug == 3)
 					{
-						WriteDebugHtml(request.Url);
+						DebugLog.WriteText(request.Url);
 					}
 					if (IsValidJson(request.Url))
 					{
@@ -1073,7 +1075,7 @@ public partial class BrowserPanel : UserControl
 				{
 					if (_degbug == 3)
 					{
-						WriteDebugHtml(request.Url);
+						DebugLog.WriteText(request.Url);
 					}
 					LoaderThread = new Thread(request.OpenText);
 					LoaderThread.Start();
@@ -1102,7 +1104,7 @@ public partial class BrowserPanel : UserControl
 					delayRequest.Delay = 0;
 					if (_degbug == 3)
 					{
-						WriteDebugHtml(delayRequest.Request.Url);
+						DebugLog.WriteText(delayRequest.Request.Url);
 					}
 					if (delayRequest.Request.Url.StartsWith(UiText.ClientImgReportStart) && delayRequest.Request.Url.Contains(UiText.ClientReport))
 					{
@@ -1121,7 +1123,7 @@ public partial class BrowserPanel : UserControl
 			{
 				if (_degbug == 3)
 				{
-					WriteDebugHtml(request.Url);
+					DebugLog.WriteText(request.Url);
 				}
 				// In mode 2, only sources containing UiText.ClientOpenUrl reach this point, and
 				// they start OpenPage with no JSON check.

@@ -440,7 +440,7 @@ public partial class BrowserPanel : UserControl
         {
             // Passes the panel's current ResponseBuffer, read when this runs rather than when the
             // handler was created.
-            Owner.ᙤᙚ(Owner.ResponseBuffer);
+            Owner.HandleCapturedPayload(Owner.ResponseBuffer);
         }
 
         internal void SetReloadable()
@@ -1215,7 +1215,7 @@ public partial class BrowserPanel : UserControl
         this.AddressBox.Font = new Font(UiText.ᢲᙉ, 9f);
         this.AddressBox.Name = UiText.ᣂᙉ;
         this.AddressBox.Size = new Size(100, 23);
-        this.AddressBox.KeyUp += new KeyEventHandler(this.ᙲᙚ);
+        this.AddressBox.KeyUp += new KeyEventHandler(this.AddressBox_KeyDown);
 
         this.CopyButton.Image = (Image)resources.GetObject(UiText.ᣄᙉ);
         this.CopyButton.ImageTransparentColor = Color.Magenta;

@@ -937,8 +937,8 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
                             panel.ResponseBuffer = source;
                             if (((panel._degbug == 2) 
                                         && (panel.ResponseBuffer.Length > 100))) {
-                                panel.WriteDebugHtml(UiText.ec);
-                                panel.WriteDebugHtml(panel.ResponseBuffer);
+                                DebugLog.WriteText(UiText.ec);
+                                DebugLog.WriteText(panel.ResponseBuffer);
                             }
 
                             if ((panel.IsPartial && (panel.SendProfileToClient == false))) {

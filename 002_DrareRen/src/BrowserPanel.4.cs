@@ -812,7 +812,7 @@ public partial class BrowserPanel : UserControl
                 switch (JsonHelper.GetValueKind(o))
                 {
                     case EnumJsonValueKind.Object:
-                        ProcessObjectValues(o as JsonObject, key);
+                        xtractor(o as JsonObject, key);
                         // A line is added only when ExportFormat is set and linkOne is not already
                         // in outputBuffer, which prevents a repeat of the same link. If linkOne is
                         // "", Contains returns true and no line is added.

@@ -233,21 +233,21 @@ public partial class BrowserPanel : UserControl
                     // Months are one-based, so startMonth 3 picks monthNames[2], and a month of 0
                     // is clamped to index 0 instead of -1. For example, startMonth 3 and startYear
                     // Y give monthNames[2] + " " + Y.
-                    Set_ConvertRangeParam(UiText.ᤊᙄ, monthNames[startMonth > 0 ? startMonth - 1 : 0] + " " + startYear.ToString());
+                    StoreSecondaryIndexedValue(UiText.ᤊᙄ, monthNames[startMonth > 0 ? startMonth - 1 : 0] + " " + startYear.ToString());
                 }
                 else if (!IsNavigating && startMonth == -1 && startYear > -1)
                 {
                     // When a year is known but the month is not, only the year text is sent, under
                     // a different key.
-                    Set_ConvertRangeParam(UiText.ᤘᙄ, startYear.ToString());
+                    StoreSecondaryIndexedValue(UiText.ᤘᙄ, startYear.ToString());
                 }
                 if (!IsNavigating && endMonth > -1 && endYear > -1)
                 {
-                    Set_ConvertRangeParam(UiText.ᤎᙄ, monthNames[endMonth > 0 ? endMonth - 1 : 0] + " " + endYear.ToString());
+                    StoreSecondaryIndexedValue(UiText.ᤎᙄ, monthNames[endMonth > 0 ? endMonth - 1 : 0] + " " + endYear.ToString());
                 }
                 else if (!IsNavigating && endMonth == -1 && endYear > -1)
                 {
-                    Set_ConvertRangeParam(UiText.wu, endYear.ToString() ?? "");
+                    StoreSecondaryIndexedValue(UiText.wu, endYear.ToString() ?? "");
                 }
 
                 if (!IsNavigating && startMonth > -1 && startYear > -1 && endMonth > -1 && endYear > -1)
@@ -256,11 +256,11 @@ public partial class BrowserPanel : UserControl
                     // Otherwise each missing part becomes 0 and the result goes under another key.
                     // For example, start year Y with no month and no end gives Duraçao(Y, 0, 0,
                     // 0). Years is then negative and months are 0, so it returns an empty string.
-                    Set_ConvertRangeParam(UiText.ᤒᙄ, Duraçao(startYear, startMonth, endYear, endMonth));
+                    StoreSecondaryIndexedValue(UiText.ᤒᙄ, Duraçao(startYear, startMonth, endYear, endMonth));
                 }
                 else
                 {
-                    Set_ConvertRangeParam(UiText.ᤔᙄ, Duraçao(startYear > -1 ? startYear : 0, startMonth > -1 ? startMonth : 0, endYear > -1 ? endYear : 0, endMonth > -1 ? endMonth : 0));
+                    StoreSecondaryIndexedValue(UiText.ᤔᙄ, Duraçao(startYear > -1 ? startYear : 0, startMonth > -1 ? startMonth : 0, endYear > -1 ? endYear : 0, endMonth > -1 ? endMonth : 0));
                 }
             }
             else if (startMonth > -1 && startYear > -1)

@@ -23,11 +23,11 @@ public partial class BrowserPanel : UserControl
                     case EnumJsonValueKind.Array:
                         if (member.Name == "content_restrictions")
                         {
-                            ParseArray((JsonArray)member.Value, member.Name, true);
+                            ReadArray((JsonArray)member.Value, member.Name, true);
                         }
                         else
                         {
-                            ParseArray((JsonArray)member.Value, member.Name);
+                            ReadArray((JsonArray)member.Value, member.Name);
                         }
                         break;
                     case EnumJsonValueKind.String:
@@ -86,7 +86,7 @@ public partial class BrowserPanel : UserControl
                         }
                         break;
                     case EnumJsonValueKind.Array:
-                        ParseArray((JsonArray)member.Value, member.Name, false, kind);
+                        ReadArray((JsonArray)member.Value, member.Name, false, kind);
                         break;
                     case EnumJsonValueKind.String:
                         {
@@ -122,7 +122,7 @@ public partial class BrowserPanel : UserControl
                             {
                                 if ((kind == 4 || kind == 6) && (member.Name == "$id" || member.Name == "locationName" || member.Name == "firstName" || member.Name == "lastName"))
                                 {
-                                    ApplyGroupValue(member.Name, member.Value.ToString(), entryKey, count);
+                                    ApplyEntryValue2(member.Name, member.Value.ToString(), entryKey, count);
                                 }
                                 else if (kind == 1 && member.Name == "$anti_abuse_metadata")
                                 {
@@ -134,7 +134,7 @@ public partial class BrowserPanel : UserControl
                                 }
                                 else if (kind == 3 || (kind == 6 && count > 0 && entryKey != ""))
                                 {
-                                    ApplyEntryValue(member.Name, member.Value.ToString(), entryKey, count);
+                                    ApplyItemField(member.Name, member.Value.ToString(), entryKey, count);
                                 }
                             }
                         };
@@ -143,11 +143,11 @@ public partial class BrowserPanel : UserControl
                         {
                             if (kind == 6 && count > 2)
                             {
-                                ApplyGroupValue(member.Name, member.Value.ToString(), entryKey, count);
+                                ApplyEntryValue2(member.Name, member.Value.ToString(), entryKey, count);
                             }
                             else if (kind == 3 || (kind == 6 && count > 0 && entryKey != ""))
                             {
-                                ApplyEntryValue(member.Name, member.Value.ToString(), entryKey, count);
+                                ApplyItemField(member.Name, member.Value.ToString(), entryKey, count);
                             }
                         };
                         break;

@@ -60,7 +60,7 @@ public partial class BrowserPanel : UserControl
                                 }
                                 else if (Relation_Level == 3 || (Relation_Level == 6 && LTRType > 0 && Relation_Parent != ""))
                                 {
-                                    ApplyEntryValue(JSONObjectMember.Name, ((object)JSONObjectMember.Value).ToString(), Relation_Parent, LTRType);
+                                    ApplyItemField(JSONObjectMember.Name, ((object)JSONObjectMember.Value).ToString(), Relation_Parent, LTRType);
                                 }
                                 else if (Relation_Level == 13 && JSONObjectMember.Name == UiText.akf)
                                 {
@@ -86,7 +86,7 @@ public partial class BrowserPanel : UserControl
                             { ApplyEntryValue2(JSONObjectMember.Name, ((object)JSONObjectMember.Value).ToString(), Relation_Parent, LTRType); }
                             else if ((Relation_Level == 3 || (Relation_Level == 6 && LTRType > 0 && Relation_Parent != "")))
                             {
-                                ApplyEntryValue(JSONObjectMember.Name, ((object)JSONObjectMember.Value).ToString(), Relation_Parent, LTRType);
+                                ApplyItemField(JSONObjectMember.Name, ((object)JSONObjectMember.Value).ToString(), Relation_Parent, LTRType);
                             }
                             break;
                         }
@@ -102,7 +102,7 @@ public partial class BrowserPanel : UserControl
             }
             if (temp_Location != "" && CurrentIndexText != "")
             {
-                ApplyEntryValue(UiText.ᝀᙇ, temp_Location, CurrentIndexText, 0);
+                ApplyItemField(UiText.ᝀᙇ, temp_Location, CurrentIndexText, 0);
             }
         }
         catch (System.Exception) { }
@@ -243,9 +243,9 @@ public partial class BrowserPanel : UserControl
     {
         try
         {
-            if (PropertyName == "" || err.ContainsKey(PropertyName)) { return; }
+            if (PropertyName == "" || ExtraMap.ContainsKey(PropertyName)) { return; }
             ExtraRecord tempExtraRecord = new ExtraRecord();
-            err.TryAdd(PropertyName, tempExtraRecord);
+            ExtraMap.TryAdd(PropertyName, tempExtraRecord);
         }
         catch (System.Exception) { };
     }
@@ -398,8 +398,8 @@ public partial class BrowserPanel : UserControl
     {
         try
         {
-            if (RelationShipID == "" || !err.ContainsKey(RelationShipID)) { return; }
-            ExtraRecord tempExtraRecord = err[RelationShipID];
+            if (RelationShipID == "" || !ExtraMap.ContainsKey(RelationShipID)) { return; }
+            ExtraRecord tempExtraRecord = ExtraMap[RelationShipID];
 
             if (PropertyName == UiText.amb)
             {
@@ -422,7 +422,7 @@ public partial class BrowserPanel : UserControl
         foreach (KeyValuePair<string, DetailEntry> detailPair in Groups)
         {
             ExtraRecord linkedRecord;
-            if (!String.IsNullOrEmpty(detailPair.Value.Region) && String.IsNullOrEmpty(detailPair.Value.JobTitle) && err.TryGetValue(detailPair.Value.Region, out linkedRecord) && linkedRecord != null)
+            if (!String.IsNullOrEmpty(detailPair.Value.Region) && String.IsNullOrEmpty(detailPair.Value.JobTitle) && ExtraMap.TryGetValue(detailPair.Value.Region, out linkedRecord) && linkedRecord != null)
             {
                 detailPair.Value.JobTitle = linkedRecord.Source;
             }

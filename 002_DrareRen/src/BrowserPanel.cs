@@ -72,7 +72,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// Set from the debug setting in the constructor to 1, 2 or 3, and otherwise left at 0. Only
     /// value 1 is checked here: together with a ResponseBuffer longer than 1000 characters, it
-    /// makes both handlers dump the raw response through WriteDebugHtml.
+    /// makes both handlers dump the raw response through DebugLog.WriteText.
     /// </summary>
     public int _degbug;
     private string ProfileUrl;
@@ -634,7 +634,7 @@ byte[] lpReturnedString, int nSize,
                 }
                 if (!IsPageLoaded && IsScriptPending())
                 {
-                    RunPendingScript();
+                    ScrollThroughPage();
                 }
             }
         }
@@ -849,7 +849,7 @@ byte[] lpReturnedString, int nSize,
             }
             if (_degbug == 1 && ResponseBuffer.Length > 1000)
             {
-                WriteDebugHtml(response);
+                DebugLog.WriteText(response);
             }
 
             if (!IsFromCapture)
@@ -996,7 +996,7 @@ byte[] lpReturnedString, int nSize,
                         jsonO1.Dispose();
                         jsonO1 = null;
                         extraCyclesWait1 = 0;
-                        WaitBriefly();
+                        WaitForDocumentReady();
                     }
                     else
                     {
@@ -1202,7 +1202,7 @@ byte[] lpReturnedString, int nSize,
 
             if (_degbug == 1 && ResponseBuffer.Length > 1000)
             {
-                WriteDebugHtml(response);
+                DebugLog.WriteText(response);
             }
 
             WaitForPageLoad();
@@ -1256,7 +1256,7 @@ byte[] lpReturnedString, int nSize,
                         Application.DoEvents();
                     }
                     ReloadAttempts = ReloadAttempts + 1;
-                    NavigateTo(AddressBox.Text);
+                    LoadUrl(AddressBox.Text);
                 }
                 return;
             }
@@ -1264,7 +1264,7 @@ byte[] lpReturnedString, int nSize,
             try
             {
                 JsonTool.JsonObject jsonO = new JsonTool.JsonObject(processedMessage.ToString());
-                ProcessSearchNode(jsonO, "");
+                _LIXtractor(jsonO, "");
                 jsonO.Dispose();
                 jsonO = null;
             }
@@ -1301,7 +1301,7 @@ byte[] lpReturnedString, int nSize,
                 var searchText = ExtractWords(Keywords + " " + innerText + " " + processedMessage);
                 Keywords = searchText;
             }
-            // The report is sent and further payloads are blocked even if ProcessSearchNode threw.
+            // The report is sent and further payloads are blocked even if _LIXtractor threw.
             SendProfileReport();
 
             SendProfileToClient = true;
@@ -1328,7 +1328,7 @@ byte[] lpReturnedString, int nSize,
             {
                 return;
             }
-            LoadProfilePage(CurrentProfile);
+            LoadUrl(CurrentProfile);
         }
         catch (Exception)
         {
