@@ -191,12 +191,12 @@ public partial class MainForm : System.Windows.Forms.Form
                 return;
             }
 
-            if (!HasRequiredBrowserObject())
+            if (!checkNeedCrush())
             {
                 return;
             }
 
-            CheckAvailableEmailColumn(true, false);
+            OKtoExit(true, false);
 
             isWebViewReady = false;
 
@@ -216,7 +216,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             if (IsSignValue(UiStrings.PipeNameKey))
             {
-                pipeName = GetConfigText(UiStrings.PipeNameKeyRead);
+                pipeName = GetConfigValue(UiStrings.PipeNameKeyRead);
             }
 
             // pageType must be set before the crawl starts, because the frame and document
@@ -238,7 +238,7 @@ public partial class MainForm : System.Windows.Forms.Form
             // only the elapsed label is shown.
             if (UseHeadless)
             {
-                ResultsMessageBox(true, false);
+                pageNotFoundEmailed(true, false);
 
                 LastRowIndex = -1;
 
@@ -281,7 +281,7 @@ public partial class MainForm : System.Windows.Forms.Form
         }
         catch (Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
 
     }
@@ -439,12 +439,12 @@ MessageBoxIcon.Warning);
                 return;
             }
 
-            if (!HasRequiredBrowserObject())
+            if (!checkNeedCrush())
             {
                 return;
             }
 
-            CheckAvailableEmailColumn(true, false);
+            OKtoExit(true, false);
 
             isWebViewReady = false;
 
@@ -462,7 +462,7 @@ MessageBoxIcon.Warning);
 
             if (IsSignValue(UiStrings.PipeNameKeyDirect))
             {
-                pipeName = GetConfigText(UiStrings.PipeNameKeyReadDirect);
+                pipeName = GetConfigValue(UiStrings.PipeNameKeyReadDirect);
             }
 
             ExportGridToCsv();
@@ -477,7 +477,7 @@ MessageBoxIcon.Warning);
 
             if (UseHeadless)
             {
-                ResultsMessageBox(true, false);
+                pageNotFoundEmailed(true, false);
 
                 LastRowIndex = -1;
 
@@ -505,7 +505,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
 
     }
@@ -607,7 +607,7 @@ MessageBoxIcon.Warning);
         {
             browser.FrameLoadEnd -= FrameLoadEnded;
 
-            if (!HasRequiredBrowserObject())
+            if (!checkNeedCrush())
             {
                 return;
             }
@@ -659,7 +659,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -757,7 +757,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -818,7 +818,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -869,7 +869,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -919,7 +919,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -955,14 +955,14 @@ MessageBoxIcon.Warning);
             // re-checks the page state.
             if (!directMode && SUT_IsSignDefaultTime(0))
             {
-                CheckAvailableEmailColumn(true, false);
+                OKtoExit(true, false);
 
                 return;
             }
 
             if (isHeadless)
             {
-                CheckAvailableEmailColumn(true, false);
+                OKtoExit(true, false);
 
                 return;
             }
@@ -1128,9 +1128,9 @@ MessageBoxIcon.Warning);
 
                 isHeadless = true;
 
-                CheckAvailableEmailColumn(true, false);
+                OKtoExit(true, false);
 
-                ResultsMessageBox(true, false);
+                pageNotFoundEmailed(true, false);
 
                 isTrialVersion = false;
 
@@ -1148,7 +1148,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -1228,7 +1228,7 @@ MessageBoxIcon.Warning);
         }
         catch (System.Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
             return -1;
         }
     }
@@ -1248,11 +1248,11 @@ MessageBoxIcon.Warning);
             if (awb != null)
                 awb.DocumentCompleted -= LicenseCheck;
 
-            CheckAvailableEmailColumn(false, false);
+            OKtoExit(false, false);
         }
         catch (System.Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
 
         browser.Visible = true;
@@ -1270,7 +1270,7 @@ MessageBoxIcon.Warning);
             if (awb != null)
                 awb.DocumentCompleted -= GetNewFormCompleted;
 
-            if (!CheckAvailableEmailColumn(false, false))
+            if (!OKtoExit(false, false))
             {
                 if (pageType == UiStrings.NewFormPageType)
                     StartCrawl();
@@ -1278,7 +1278,7 @@ MessageBoxIcon.Warning);
         }
         catch (System.Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -1313,7 +1313,7 @@ MessageBoxIcon.Warning);
             if (awb != null)
                 awb.DocumentCompleted -= GetRowIndex;
 
-            if (!CheckAvailableEmailColumn(false, false))
+            if (!OKtoExit(false, false))
             {
                 if (pageType == UiStrings.RowIndexPageType)
                     StartCrawl();
@@ -1321,7 +1321,7 @@ MessageBoxIcon.Warning);
         }
         catch (System.Exception ex)
         {
-            ShowError(ex);
+            clLogFile(ex);
         }
         browser.Visible = true;
     }
@@ -1341,7 +1341,7 @@ MessageBoxIcon.Warning);
         {
             SetStopState(2);
 
-            for (int i = 0; i < 15 && !CheckAvailableEmailColumn(false, false); i++)
+            for (int i = 0; i < 15 && !OKtoExit(false, false); i++)
             {
                 Thread.Sleep(100);
                 Application.DoEvents();

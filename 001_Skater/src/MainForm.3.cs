@@ -161,10 +161,10 @@ public partial class MainForm : Form
                 return;
             }
             string json = crawler.ReadConfig(UiStrings.SavedUrlSection, UiStrings.SavedUrlKey, "", 10000,
-                Mem(UiStrings.SavedUrlDefault));
+                CodeFunc(UiStrings.SavedUrlDefault));
             if (json.Contains(UiStrings.SavedUrlMarker) && json.Trim().Length > 20)
             {
-                navigateTo(json);
+                StartSearch(json);
             }
         }
         catch (Exception e)
@@ -184,13 +184,13 @@ public partial class MainForm : Form
             return;
         }
 
-        bool validPasswordForm = codeFormIDIsValid(passwordFormID);
-        bool validSigninButton = codeFormIDIsValid(signInButtonID);
-        bool validUserNameForm = codeFormIDIsValid(usernameFormID);
-        string AK_UN = crawler.ReadConfig(UiStrings.AccountSection, UiStrings.AccountUserKey, "", 10000, Mem(UiStrings.AccountUserDefault));
+        bool validPasswordForm = ElementExists(passwordFormID);
+        bool validSigninButton = ElementExists(signInButtonID);
+        bool validUserNameForm = ElementExists(usernameFormID);
+        string AK_UN = crawler.ReadConfig(UiStrings.AccountSection, UiStrings.AccountUserKey, "", 10000, CodeFunc(UiStrings.AccountUserDefault));
         // The stored password is read from its own config section and passed through DecryptText
         // before it is typed.
-        string AK_PW = DecryptText(crawler.ReadConfig(UiStrings.AccountSection2, UiStrings.AccountPasswordKey, "", 10000, Mem(UiStrings.AccountPasswordDefault)));
+        string AK_PW = DecryptText(crawler.ReadConfig(UiStrings.AccountSection2, UiStrings.AccountPasswordKey, "", 10000, CodeFunc(UiStrings.AccountPasswordDefault)));
         if (validUserNameForm)
         {
             retypeIntoElementByID(usernameFormID, AK_UN);
@@ -227,9 +227,9 @@ public partial class MainForm : Form
 
         // Each flag is only read in the combined test below, so all three ids must be present for
         // this layout to be chosen.
-        bool havePassword = codeFormIDIsValid(UiStrings.LoginEmailCheckId);
-        bool haveUserNameForm = codeFormIDIsValid(UiStrings.LoginPasswordCheckId);
-        bool haveSignIn = codeFormIDIsValid(UiStrings.LoginButtonCheckId);
+        bool havePassword = ElementExists(UiStrings.LoginEmailCheckId);
+        bool haveUserNameForm = ElementExists(UiStrings.LoginPasswordCheckId);
+        bool haveSignIn = ElementExists(UiStrings.LoginButtonCheckId);
         if (haveUserNameForm && havePassword && haveSignIn)
         {
             done = true;
@@ -237,9 +237,9 @@ public partial class MainForm : Form
         }
         else
         {
-            haveSignIn = codeFormIDIsValid(UiStrings.SalesEmailCheckId);
-            bool haveSalesForm = codeFormIDIsValid(UiStrings.SalesPasswordCheckId);
-            haveUserNameForm = codeFormIDIsValid(UiStrings.SalesButtonCheckId);
+            haveSignIn = ElementExists(UiStrings.SalesEmailCheckId);
+            bool haveSalesForm = ElementExists(UiStrings.SalesPasswordCheckId);
+            haveUserNameForm = ElementExists(UiStrings.SalesButtonCheckId);
             if (haveSalesForm && haveUserNameForm && haveSignIn)
             {
                 done = true;
@@ -263,7 +263,7 @@ public partial class MainForm : Form
         }
         // Reached only when no layout matched; the recursive call repeats the detection on the
         // freshly loaded login page.
-        navigateTo(UiStrings.LoginPageUrl);
+        StartSearch(UiStrings.LoginPageUrl);
         RunNextPhase();
     }
 
@@ -319,7 +319,7 @@ public partial class MainForm : Form
             // The typed address is saved to config unless it contains the search marker.
             if (!sc.Contains(UiStrings.SearchUrlMarker))
             {
-                crawler.WriteConfig(UiStrings.SearchConfigSection, UiStrings.SearchConfigKey, sc, Mem(UiStrings.SearchConfigDefault));
+                crawler.WriteConfig(UiStrings.SearchConfigSection, UiStrings.SearchConfigKey, sc, CodeFunc(UiStrings.SearchConfigDefault));
             }
             setStatusMessage("");
 
@@ -334,7 +334,7 @@ public partial class MainForm : Form
                 {
                     // A visible sign-in button ends the run with a message instead of an attempt
                     // to sign in.
-                    if (codeFormIDIsValid(UiStrings.SignInButtonId))
+                    if (ElementExists(UiStrings.SignInButtonId))
                     {
                         setStatusMessage("");
 
@@ -350,7 +350,7 @@ public partial class MainForm : Form
                     // sign-in flow runs, five seconds pass in 100 ms steps, and the crawl then
                     // restarts on whatever page sign-in led to, unless a stop was requested in the
                     // meantime.
-                    if (codeFormIDIsValid(UiStrings.LoginFormMarker1) || codeFormIDIsValid(UiStrings.LoginFormMarker2) || codeFormIDIsValid(UiStrings.LoginFormMarker3) || codeFormIDIsValid(UiStrings.LoginFormMarker4) || codeFormIDIsValid(UiStrings.LoginFormMarker5))
+                    if (ElementExists(UiStrings.LoginFormMarker1) || ElementExists(UiStrings.LoginFormMarker2) || ElementExists(UiStrings.LoginFormMarker3) || ElementExists(UiStrings.LoginFormMarker4) || ElementExists(UiStrings.LoginFormMarker5))
                     {
                         RunNextPhase();
                         for (int i = 0; i < 50; i++)
@@ -372,7 +372,7 @@ public partial class MainForm : Form
                         return;
                     }
 
-                    string keyword = getFieldValue(UiStrings.KeywordFieldId);
+                    string keyword = GetElementText(UiStrings.KeywordFieldId);
                     // Links are taken once, here, before any page checks; the checks below use
                     // only their count, to decide whether to wait.
                     linkURLs = NewExtractProfileLinks(keyword);
@@ -479,7 +479,7 @@ public partial class MainForm : Form
                             string nextUrl = new Uri(sc.Replace(UiStrings.PageParameterPrefix + pageIndex, UiStrings.PageParameterPrefix2 + currentPageNumber)).AbsoluteUri;
                             setStatusMessage(nextUrl);
                             urlTextBox.Text = nextUrl;
-                            navigateTo(nextUrl);
+                            StartSearch(nextUrl);
                             // 80 steps of 100 ms give the new page up to eight seconds, ending
                             // early on a stop request.
                             for (int i = 0; i < 80 && !OKtoExit(false, false); i++)
@@ -740,7 +740,7 @@ public partial class MainForm : Form
             // The address is saved to config unless it contains the direct-list marker.
             if (!sc.Contains(UiStrings.DirectUrlMarker))
             {
-                crawler.WriteConfig(UiStrings.DirectUrlSection, UiStrings.DirectUrlKey, sc, Mem(UiStrings.DirectUrlDefault));
+                crawler.WriteConfig(UiStrings.DirectUrlSection, UiStrings.DirectUrlKey, sc, CodeFunc(UiStrings.DirectUrlDefault));
             }
             setStatusMessage("");
 
@@ -748,7 +748,7 @@ public partial class MainForm : Form
             {
                 if (checkNeedCrush())
                 {
-                    getFieldValue(UiStrings.DirectKeywordFieldId);
+                    GetElementText(UiStrings.DirectKeywordFieldId);
                     List<string> lastLinkURLs = links;
 
                     int linkCount2 = 1;
@@ -1100,7 +1100,7 @@ public partial class MainForm : Form
         }
         catch (Exception e)
         {
-            handleException(e);
+            clLogFile(e);
         }
         return returnValue;
     }
@@ -1133,7 +1133,7 @@ WebBrowserDocumentCompletedEventArgs e)
         }
         catch (Exception w)
         {
-            handleException(w);
+            clLogFile(w);
         }
     }
 

@@ -40,7 +40,7 @@ public partial class MainForm : Form
             // When images are saved and the browser is ready, the page is first expanded:
             // CrawlPagedResults runs when ᤞᙆ is present, otherwise ScrollAndLoadMore. Either way
             // execution continues below.
-            if (SaveImages && IsBrowserReady())
+            if (SaveImages && checkNeedCrush())
             {
                 if (ElementExists(UiStrings.ᤞᙆ))
                 {
@@ -63,30 +63,30 @@ public partial class MainForm : Form
             // akq.
             if (!url.Contains(UiStrings.akq))
             {
-                crawler.WriteConfig(UiStrings.aks, UiStrings.aku, url, GetSetting(UiStrings.akw));
+                crawler.WriteConfig(UiStrings.aks, UiStrings.aku, url, CodeFunc(UiStrings.akw));
             }
 
-            SetTitle(""); //title
+            setStatusMessage(""); //title
 
             // When the browser is not ready, the run is wound up in the else branch at the bottom
             // instead of scraping.
-            if (IsBrowserReady())
+            if (checkNeedCrush())
             {
 
-                if (SaveImages && IsBrowserReady())
+                if (SaveImages && checkNeedCrush())
                 {
                     ScrollAndLoadMore();
                 }
 
 
-                if (IsBrowserReady())
+                if (checkNeedCrush())
                 {
                     // If the page contains aky, the run ends here: the controls are restored and a
                     // message is shown before anything is extracted.
-                    if (PageContains(UiStrings.aky))
+                    if (pageContains(UiStrings.aky))
                     {
-                        SetTitle(""); // Title
-                        SetStartButtonEnabled(true);
+                        setStatusMessage(""); // Title
+                        setButtonEnabled(true);
                         SetControlsEnabled(true);
                         MessageBox.Show(UiStrings.ala);
                         return;
@@ -117,7 +117,7 @@ public partial class MainForm : Form
                         // Three page layouts are tried in turn, each recognised by its own marker:
                         // alm or alo, then ᙎᙇ, then ᙪᙇ. Each one reads the current page number
                         // into crr and, while crr is below maxPageCount, triggers another page.
-                        if (PageContains(UiStrings.alm) || ElementExists(UiStrings.alo))
+                        if (pageContains(UiStrings.alm) || ElementExists(UiStrings.alo))
                         {
                             if (ElementExists(UiStrings.alq))
                             {
@@ -162,7 +162,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (IsStopRequested() || links.Count() >= 3)
+                                                if (OKtoExit() || links.Count() >= 3)
                                                 {
                                                     break;
                                                 }
@@ -190,7 +190,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (IsStopRequested())
+                                                if (OKtoExit())
                                                 {
                                                     break;
                                                 }
@@ -228,7 +228,7 @@ public partial class MainForm : Form
                                             RunScript(UiStrings.ᙂᙇ);
                                             for (int i = 0; i < 80; i++)
                                             {
-                                                if (IsStopRequested() || links.Count() >= 3)
+                                                if (OKtoExit() || links.Count() >= 3)
                                                 {
                                                     break;
                                                 }
@@ -268,7 +268,7 @@ public partial class MainForm : Form
                                                 RunScript(UiStrings.ᙘᙇ);
                                                 for (int i = 0; i < 80; i++)
                                                 {
-                                                    if (IsStopRequested())
+                                                    if (OKtoExit())
                                                     {
                                                         break;
                                                     }
@@ -328,7 +328,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (IsStopRequested())
+                                                if (OKtoExit())
                                                 {
                                                     break;
                                                 }
@@ -344,7 +344,7 @@ public partial class MainForm : Form
                                                 // total does not change inside this loop, so the
                                                 // loop either ends at once (total of 5 or more) or
                                                 // runs the whole 8 seconds unless stopped.
-                                                if (total >= 5 || IsStopRequested())
+                                                if (total >= 5 || OKtoExit())
                                                 {
                                                     break;
                                                 }
@@ -378,10 +378,10 @@ public partial class MainForm : Form
                                             // currentPageNumber; with crr 3 and target 7, ᙤᙇ plus
                                             // 3 becomes ᙦᙇ plus 7.
                                             string newurl = urlTextBox.Text.Replace(UiStrings.ᙤᙇ + crr, UiStrings.ᙦᙇ + currentPageNumber);
-                                            NavigateTo(newurl);
+                                            StartSearch(newurl);
                                             for (int i = 0; i < 80; i++)
                                             {
-                                                if (IsStopRequested())
+                                                if (OKtoExit())
                                                 {
                                                     break;
                                                 }
@@ -401,7 +401,7 @@ public partial class MainForm : Form
                                             RunScript(UiStrings.ᙨᙇ);
                                             for (int i = 0; i < 80; i++)
                                             {
-                                                if (total >= 5 || IsStopRequested())
+                                                if (total >= 5 || OKtoExit())
                                                 {
                                                     break;
                                                 }
@@ -446,7 +446,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (IsStopRequested())
+                                                if (OKtoExit())
                                                 {
                                                     break;
                                                 }
@@ -460,7 +460,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (total >= 5 || IsStopRequested())
+                                                if (total >= 5 || OKtoExit())
                                                 {
                                                     break;
                                                 }
@@ -492,10 +492,10 @@ public partial class MainForm : Form
                                                 // ame: amc plus crr becomes ame plus
                                                 // currentPageNumber.
                                                 string newurl = urlTextBox.Text.Replace(UiStrings.amc + crr, UiStrings.ame + currentPageNumber);
-                                                NavigateTo(newurl);
+                                                StartSearch(newurl);
                                                 for (int i = 0; i < 80; i++)
                                                 {
-                                                    if (IsStopRequested())
+                                                    if (OKtoExit())
                                                     {
                                                         break;
                                                     }
@@ -512,7 +512,7 @@ public partial class MainForm : Form
                                                 RunScript(UiStrings.amg);
                                                 for (int i = 0; i < 80; i++)
                                                 {
-                                                    if (total >= 5 || IsStopRequested())
+                                                    if (total >= 5 || OKtoExit())
                                                     {
                                                         break;
                                                     }
@@ -536,7 +536,7 @@ public partial class MainForm : Form
 
                     // ReloadBrowser only acts when IsMemoryExceeded reports the budget is passed;
                     // otherwise it returns at once and the links are walked on the loaded page.
-                    SetTitle(UiStrings.ami);
+                    setStatusMessage(UiStrings.ami);
                     ReloadBrowser();
 
                     // pageCounter counts links since the last batch pause; recordIndex is the
@@ -545,7 +545,7 @@ public partial class MainForm : Form
                     int recordIndex = 1;
                     foreach (string s in links)
                     {
-                        if (IsStopRequested())
+                        if (OKtoExit())
                         {
                             break;
                         }
@@ -558,7 +558,7 @@ public partial class MainForm : Form
                         // which ends the wait below.
                         currentAttempt = 1;
                         isPipeStopped = false;
-                        SetTitle("[" + (recordIndex++) + "/" + total + "]" + currentUrl);
+                        setStatusMessage("[" + (recordIndex++) + "/" + total + "]" + currentUrl);
 
 
 
@@ -574,7 +574,7 @@ public partial class MainForm : Form
                         int timeToWait = 0;
                         while (true)
                         {
-                            if (IsStopRequested() || isPipeStopped)
+                            if (OKtoExit() || isPipeStopped)
                             {
                                 break;
                             }
@@ -638,7 +638,7 @@ public partial class MainForm : Form
 
                             // continue skips TickRefreshCountdown for this link as well as the
                             // delay, so links with no delay never advance that countdown.
-                            if (fixedDelaySeconds <= 0 || IsStopRequested())
+                            if (fixedDelaySeconds <= 0 || OKtoExit())
                             {
                                 continue;
                             }
@@ -647,19 +647,19 @@ public partial class MainForm : Form
                             // title shows whole seconds left, rounded down by integer division, so
                             // it reads 3 after the first slice.
                             int cnt = fixedDelaySeconds * 1000;
-                            SetTitle(UiStrings.ᝦᙇ + (cnt / 1000)); //title
+                            setStatusMessage(UiStrings.ᝦᙇ + (cnt / 1000)); //title
 
                             int cx = 0;
                             while (cx < cnt)
                             {
-                                if (IsStopRequested())
+                                if (OKtoExit())
                                 {
                                     break;
                                 }
                                 Thread.Sleep((int)10);
                                 cx += 10;
 
-                                SetTitle(UiStrings.ᝨᙇ + ((cnt - cx) / 1000)); //Title
+                                setStatusMessage(UiStrings.ᝨᙇ + ((cnt - cx) / 1000)); //Title
 
 
                                 Application.DoEvents();
@@ -668,7 +668,7 @@ public partial class MainForm : Form
                         }
                         else
                         {
-                            if (minDelaySeconds2 <= 0 && maxDelaySeconds <= 0 || IsStopRequested())
+                            if (minDelaySeconds2 <= 0 && maxDelaySeconds <= 0 || OKtoExit())
                             {
                                 continue;
                             }
@@ -686,20 +686,20 @@ public partial class MainForm : Form
                                 // makes Next throw, which ends the pass through the outer catch.
                                 Random random = new Random();
                                 n = random.Next(minDelaySeconds2, maxDelaySeconds) * 1000;
-                                SetTitle(UiStrings.ᝪᙇ + (n / 1000));
+                                setStatusMessage(UiStrings.ᝪᙇ + (n / 1000));
                             }
 
                             int cx = 0;
                             while (cx < n)
                             {
-                                if (IsStopRequested())
+                                if (OKtoExit())
                                 {
                                     break;
                                 }
                                 Thread.Sleep((int)10);
                                 cx += 10;
 
-                                SetTitle(UiStrings.ᝬᙇ + ((n - cx) / 1000)); //Title
+                                setStatusMessage(UiStrings.ᝬᙇ + ((n - cx) / 1000)); //Title
                                 Application.DoEvents();
                             }
 
@@ -715,7 +715,7 @@ public partial class MainForm : Form
 
                     // sale means another page was requested above, so the method recurses to
                     // extract that page unless a stop came in.
-                    if (sale && !IsStopRequested())
+                    if (sale && !OKtoExit())
                     {
                         StartScraping();
                     }
@@ -731,10 +731,10 @@ public partial class MainForm : Form
                         // The two-argument IsStopRequested call comes first. Then, only while
                         // UseHeadless is set, the loop polls IsStopCompleted in 100 ms slices
                         // until it returns true.
-                        IsStopRequested(true, true);
+                        OKtoExit(true, true);
                         while (UseHeadless)
                         {
-                            if (IsStopCompleted(false, false))
+                            if (pageNotFoundEmailed(false, false))
                             {
                                 break;
                             }
@@ -742,8 +742,8 @@ public partial class MainForm : Form
                             Application.DoEvents();
                         }
 
-                        SetTitle("");
-                        SetStartButtonEnabled(true);
+                        setStatusMessage("");
+                        setButtonEnabled(true);
                         SetControlsEnabled(true);
                         MessageBox.Show(UiStrings.គᙇ);
                     }
@@ -757,18 +757,18 @@ public partial class MainForm : Form
                 {
                     VisitCollectedUrls();
                 }
-                IsStopRequested(true, true);
+                OKtoExit(true, true);
                 while (UseHeadless)
                 {
-                    if (IsStopCompleted(false, false))
+                    if (pageNotFoundEmailed(false, false))
                     {
                         break;
                     }
                     Thread.Sleep((int)100);
                     Application.DoEvents();
                 }
-                SetTitle("");
-                SetStartButtonEnabled(true);
+                setStatusMessage("");
+                setButtonEnabled(true);
                 SetControlsEnabled(true);
                 SetColumnSortMode(true);
                 MessageBox.Show(UiStrings.ដᙇ);
@@ -779,11 +779,11 @@ public partial class MainForm : Form
             // Any exception in the pass ends up here and is swallowed, including a bad URL, an
             // unreadable page counter or reversed delay bounds. Only the buttons and controls are
             // re-enabled.
-            SetStartButtonEnabled(true);
+            setButtonEnabled(true);
             SetControlsEnabled(true);
         }
         // Runs after both the normal and the failed path and clears the title.
-        SetTitle("");
+        setStatusMessage("");
     }
 
 
@@ -848,7 +848,7 @@ public partial class MainForm : Form
                 int wait = 0;
                 while (wait < 50)
                 {
-                    if (IsStopRequested())
+                    if (OKtoExit())
                     {
                         break;
                     }
@@ -866,11 +866,11 @@ public partial class MainForm : Form
                 int m = 0;
                 while (m < timeToWait)
                 {
-                    if (IsStopRequested())
+                    if (OKtoExit())
                     {
                         break;
                     }
-                    SetTitle(UiStrings.បᙇ + ((timeToWait - m) / 1000) + UiStrings.ពᙇ);
+                    setStatusMessage(UiStrings.បᙇ + ((timeToWait - m) / 1000) + UiStrings.ពᙇ);
                     Application.DoEvents();
                     Thread.Sleep((int)100);
                     m += 100;
@@ -966,7 +966,7 @@ public partial class MainForm : Form
         }
         catch (Exception eeEx)
         {
-            LogError(eeEx);
+            clLogFile(eeEx);
         }
 
         return urls;
@@ -1037,7 +1037,7 @@ public partial class MainForm : Form
         }
         catch (Exception eeEx)
         {
-            LogError(eeEx);
+            clLogFile(eeEx);
         }
 
         return urls;
@@ -1109,7 +1109,7 @@ public partial class MainForm : Form
         }
         catch (Exception eeEx)
         {
-            LogError(eeEx);
+            clLogFile(eeEx);
         }
         // The second pass splits the selected text from ReadPageText on apo and filters each line
         // the same way. Any failure here is ignored, and the first pass's links are still
@@ -1179,7 +1179,7 @@ public partial class MainForm : Form
 
 
             });
-            WaitFor(ref worked);
+            blockwhiletasknotdone(ref worked);
 
 
 
@@ -1269,7 +1269,7 @@ public partial class MainForm : Form
         }
         catch (Exception eeEx)
         {
-            LogError(eeEx);
+            clLogFile(eeEx);
         }
 
         return urls;
@@ -1297,7 +1297,7 @@ public partial class MainForm : Form
         {
             if (fields.Length > 1)
             {
-                AddResultRow(fields);
+                WriteLinkedInMobile(fields);
             }
         }
         else if (command == UiStrings.ᡪᙇ)

@@ -302,9 +302,9 @@ public partial class MainForm : Form
                 return;
             }
 
-            // When existsDesignPath(0) is true, nothing is appended here; ExportRows handles that
+            // When SUT_IsSignDefaultTime(0) is true, nothing is appended here; ExportRows handles that
             // case by recreating the file.
-            if (existsDesignPath(0))
+            if (SUT_IsSignDefaultTime(0))
             {
                 return;
             }
@@ -405,7 +405,7 @@ public partial class MainForm : Form
 
             // In this case the file at ExportResetPath is opened with FileMode.Create, which
             // empties it, and is closed again at once without any rows being written.
-            if (existsDesignPath(0))
+            if (SUT_IsSignDefaultTime(0))
             {
                 if (ExportWriter == null)
                 {
@@ -820,6 +820,9 @@ public partial class MainForm : Form
         string password = UiStrings.CipherPassword2;
         // Convert.FromBase64String throws a FormatException if the input is not valid Base64.
         var bytesToBeDecrypted = Convert.FromBase64String(encryptedText);
+        // Nothing saved yet (an empty setting) stays empty; an empty block has no padding to remove.
+        if (bytesToBeDecrypted.Length == 0)
+            return "";
 
         using (var aes = Aes.Create())
         {

@@ -33,7 +33,7 @@ public partial class MainForm : Form
         catch (Exception ex)
         {
             MessageBox.Show(UiStrings.HelpErrorString, UiStrings.ErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            LogException(ex);
+            clLogFile(ex);
         }
     }
 
@@ -58,7 +58,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            LogException(ex);
+            clLogFile(ex);
         }
     }
 
@@ -99,7 +99,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            LogException(ex);
+            clLogFile(ex);
         }
     }
 
@@ -150,7 +150,7 @@ public partial class MainForm : Form
             // A fresh dictionary replaces the cleared one, so any code still holding the old
             // reference keeps an empty, detached instance.
             SeenUrls = new ConcurrentDictionary<string, object>();
-            if (!File.Exists(GetFolderPath(UiStrings.OutputstorageFileName)))
+            if (!File.Exists(CodeFunc(UiStrings.OutputstorageFileName)))
             {
                 return;
             }
@@ -163,18 +163,18 @@ public partial class MainForm : Form
             }
             // FileMode.Create truncates an existing file to zero length. Closing straight away
             // without writing leaves the stored history emptied.
-            HistoryWriter = new StreamWriter(File.Open(GetFolderPath(UiStrings.OutputstorageFileName1), FileMode.Create), Encoding.UTF8);
+            HistoryWriter = new StreamWriter(File.Open(CodeFunc(UiStrings.OutputstorageFileName1), FileMode.Create), Encoding.UTF8);
             HistoryWriter.Close();
             HistoryWriter = null;
         }
         catch(Exception ex)
         {
-            LogException(ex);
+            clLogFile(ex);
         }
     }
 
     /// <summary>
-    /// Has two paths. When not in direct mode and HasPendingResults(0) is true, it makes sure
+    /// Has two paths. When not in direct mode and SUT_IsSignDefaultTime(0) is true, it makes sure
     /// ExportWriter exists by creating or truncating the export file, then closes that writer and
     /// returns. Otherwise it reloads the stored results CSV into the grid and marks its URLs as
     /// seen.
@@ -183,11 +183,11 @@ public partial class MainForm : Form
     {
         try
         {
-            if (!directMode && HasPendingResults(0))
+            if (!directMode && SUT_IsSignDefaultTime(0))
             {
                 if (ExportWriter == null)
                 {
-                    ExportWriter = new StreamWriter(File.Open(GetFolderPath(UiStrings.ExportFileName), FileMode.Create), Encoding.UTF8);
+                    ExportWriter = new StreamWriter(File.Open(CodeFunc(UiStrings.ExportFileName), FileMode.Create), Encoding.UTF8);
                 }
                 if (ExportWriter == null)
                 {
@@ -197,7 +197,7 @@ public partial class MainForm : Form
                 return;
             }
             // Returns quietly when no results file exists, leaving the grid unchanged.
-            string resultspath = GetFolderPath(UiStrings.ExistingResultsFileName);
+            string resultspath = CodeFunc(UiStrings.ExistingResultsFileName);
             if (!File.Exists(resultspath))
             {
                 return;
@@ -262,7 +262,7 @@ public partial class MainForm : Form
         {
             // The box shows DisplayDataError followed directly by the exception text.
             MessageBox.Show(UiStrings.DisplayDataError + ex.Message);
-            LogException(ex);
+            clLogFile(ex);
         }
     }
 

@@ -40,7 +40,7 @@ public partial class MainForm : Form
                 ExportWriter = null;
             }
             PrepareExportFile();
-            StreamWriter writer = new StreamWriter(File.Open(GetAppDataPath(UiStrings.ExportFileName), FileMode.Create), Encoding.UTF8);
+            StreamWriter writer = new StreamWriter(File.Open(CodeFunc(UiStrings.ExportFileName), FileMode.Create), Encoding.UTF8);
             StringBuilder stringBuilder = new StringBuilder();
             for (int i = 0; i < resultsGrid.Columns.Count; i++)
             {
@@ -54,7 +54,7 @@ public partial class MainForm : Form
         }
         catch (Exception e)
         {
-            ReportError(e);
+            clLogFile(e);
         }
     }
 
@@ -93,7 +93,7 @@ public partial class MainForm : Form
         }
         catch (Exception e)
         {
-            ReportError(e);
+            clLogFile(e);
         }
     }
 
@@ -398,7 +398,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            ReportError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -421,7 +421,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            ReportError(ex);
+            clLogFile(ex);
         }
     }
 
@@ -458,7 +458,7 @@ public partial class MainForm : Form
         }
         try
         {
-            crawler.WriteConfig(UiStrings.SaveSection, UiStrings.SaveKey, UiStrings.SaveValue, GetAppDataPath(UiStrings.SaveConfigFile));
+            crawler.WriteConfig(UiStrings.SaveSection, UiStrings.SaveKey, UiStrings.SaveValue, CodeFunc(UiStrings.SaveConfigFile));
             Application.Exit();
         }
         catch (Exception ex)
@@ -469,7 +469,7 @@ public partial class MainForm : Form
 
     private void LoadSavedData(object sender, EventArgs e)
     {
-        string text = crawler.ReadConfig(UiStrings.LoadSection, UiStrings.LoadKey, "", 10000u, GetAppDataPath(UiStrings.LoadConfigFile));
+        string text = crawler.ReadConfig(UiStrings.LoadSection, UiStrings.LoadKey, "", 10000u, CodeFunc(UiStrings.LoadConfigFile));
         if (text.Trim().Length <= 20)
         {
             MessageBox.Show(UiStrings.NoSavedDataText);
@@ -515,7 +515,7 @@ public partial class MainForm : Form
             {
                 resultsGrid.Columns[i].Width = num + ThreadCount;
             }
-            crawler.WriteConfig(UiStrings.WidenSection, UiStrings.WidenKey, ThreadCount.ToString(), GetAppDataPath(UiStrings.WidenConfigFile));
+            crawler.WriteConfig(UiStrings.WidenSection, UiStrings.WidenKey, ThreadCount.ToString(), CodeFunc(UiStrings.WidenConfigFile));
             overlayPanel.Left = footerPanel.ClientRectangle.Width / 2 - overlayPanel.Width / 2;
             overlayPanel.Top = footerPanel.ClientRectangle.Height / 2 - overlayPanel.Height / 2;
         }
@@ -540,7 +540,7 @@ public partial class MainForm : Form
                 {
                     resultsGrid.Columns[i].Width = num + ThreadCount;
                 }
-                crawler.WriteConfig(UiStrings.NarrowSection, UiStrings.NarrowKey, ThreadCount.ToString(), GetAppDataPath(UiStrings.NarrowConfigFile));
+                crawler.WriteConfig(UiStrings.NarrowSection, UiStrings.NarrowKey, ThreadCount.ToString(), CodeFunc(UiStrings.NarrowConfigFile));
                 overlayPanel.Left = footerPanel.ClientRectangle.Width / 2 - overlayPanel.Width / 2;
                 overlayPanel.Top = footerPanel.ClientRectangle.Height / 2 - overlayPanel.Height / 2;
             }
