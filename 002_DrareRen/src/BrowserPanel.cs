@@ -326,7 +326,7 @@ byte[] lpReturnedString, int nSize,
     /// BetweenStartMarker was found: with the start at 10, a tag length of 5 and the end at 20, the
     /// result is Substring(15, 5).
     /// </summary>
-    private string ExtractBetweenMarkers(string str)
+    internal string ExtractBetweenMarkers(string str)
     {
         string semicolon = "";
         try

@@ -503,7 +503,7 @@ public partial class CrawlerForm : Form
             }
             bool extractEmails = ExtractEmails;
             bool extractPhones = ExtractPhones;
-            navigator.ConfigureExtraction(useProxy, extractEmails, extractPhones, scrollStep, OutputColumn, mode);
+            navigator.SetOptions(useProxy, extractEmails, extractPhones, scrollStep, OutputColumn, mode);
         }
         catch
         {
@@ -789,7 +789,7 @@ public partial class CrawlerForm : Form
                     WorkerThread = new Thread(new ThreadStart(RunElapsedTimer));
                     WorkerThread.Start();
                     SetControlsEnabled(false);
-                    SetRunMode(3);
+                    ChangeTabMode(3);
                     // Cleared at the start so that a later resume offers only this run's timeouts.
                     failedProfiles.Clear();
                     // Converts seconds to the millisecond budget used by the load loop, so 30
@@ -798,7 +798,7 @@ public partial class CrawlerForm : Form
                     bool useProxy = UseProxy;
                     bool extractEmails = ExtractEmails;
                     bool extractPhones = ExtractPhones;
-                    navigator.ConfigureExtraction(useProxy, extractEmails, extractPhones, scrollStep, OutputColumn, 3);
+                    navigator.SetOptions(useProxy, extractEmails, extractPhones, scrollStep, OutputColumn, 3);
                 }
                 catch
                 {

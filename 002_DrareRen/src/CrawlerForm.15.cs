@@ -732,7 +732,7 @@ public partial class CrawlerForm : Form
                         if (num8 > num7)
                         {
                             this.jsonPayload = UiText.ProfileJsonPrefix + context.url.Substring(num7, num8 - num7);
-                            if (!this.IsValidPayload(this.jsonPayload))
+                            if (!this.IsValidJson(this.jsonPayload))
                                 this.jsonPayload = "";
                         }
                     }

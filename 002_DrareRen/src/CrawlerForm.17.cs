@@ -3,7 +3,7 @@
  * waits for the page and parses the listing into rows, from the JSON payload when there is one or
  * from the frame text otherwise. It then reads the result count and, in recruiter mode, opens each
  * profile link with a wait, a timeout and a delay. After that it pages forward and starts a new
- * thread that calls RestartCrawl, so the crawl continues pass after pass until a pass makes no
+ * thread that calls InvokeScrape, so the crawl continues pass after pass until a pass makes no
  * page change. The other nested classes carry the state that error display, match exclusion,
  * connection endpoint rotation, grid column filters, WMI property checks, the update flow and
  * browser loading events each need. All of them read and write shared fields on the owning
@@ -99,7 +99,7 @@ public partial class CrawlerForm : Form
                 int totalCount = 0;
                 // Both branches do the same thing and differ only in the final bool passed to the
                 // parsers: false for sales mode, true for recruiter mode. A non-empty payload that
-                // passes IsJson is preferred over the frame text.
+                // passes IsValidJson is preferred over the frame text.
                 if (Owner.isSalesNavigatorMode)
                 {
                     // Any exception during parsing is swallowed. The rows collected up to that
@@ -107,10 +107,10 @@ public partial class CrawlerForm : Form
                     try
                     {
                         Owner.ClearProfileFields();
-                        if (Owner.jsonPayload != "" && Owner.IsJson(Owner.jsonPayload))
+                        if (Owner.jsonPayload != "" && Owner.IsValidJson(Owner.jsonPayload))
                         {
                             JsonObject salesJson = new JsonObject(Owner.jsonPayload);
-                            Owner.ParseJsonRows(salesJson, "", ref rows, -1, false);
+                            Owner.ParseJsonObject(salesJson, "", ref rows, -1, false);
                             // The JsonObject is disposed as soon as its rows are extracted.
                             salesJson.Dispose();
                             salesJson = null;
@@ -129,10 +129,10 @@ public partial class CrawlerForm : Form
                     try
                     {
                         Owner.ClearProfileFields();
-                        if (Owner.jsonPayload != "" && Owner.IsJson(Owner.jsonPayload))
+                        if (Owner.jsonPayload != "" && Owner.IsValidJson(Owner.jsonPayload))
                         {
                             JsonObject recruiterJson = new JsonObject(Owner.jsonPayload);
-                            Owner.ParseJsonRows(recruiterJson, "", ref rows, -1, true);
+                            Owner.ParseJsonObject(recruiterJson, "", ref rows, -1, true);
                             recruiterJson.Dispose();
                             recruiterJson = null;
                         }
@@ -245,7 +245,7 @@ public partial class CrawlerForm : Form
                                     Thread.Sleep(100);
                                     Application.DoEvents();
                                 }
-                                // ReloadPages calls ReloadStartPage on a new thread. This pass
+                                // ReloadPages calls InvokeScrape on a new thread. This pass
                                 // returns without opening any profiles.
                                 new Thread(ReloadPagesThread ?? (ReloadPagesThread = ReloadPages))
                                     .Start();
@@ -360,7 +360,7 @@ public partial class CrawlerForm : Form
                         else
                         {
                             // In unsorted mode the profile URL is opened directly.
-                            Owner.navigator.Open(Owner.CurrentProfileUrl);
+                            Owner.navigator.LoadUrl(Owner.CurrentProfileUrl);
                         }
                         // Counts the wait in 100 ms steps. For example, with pageTimeoutMs 30000
                         // the loop gives up after about 300 checks.
@@ -370,11 +370,11 @@ public partial class CrawlerForm : Form
                             Thread.Sleep(100);
                             Application.DoEvents();
                             // On timeout the URL is recorded in failedProfiles, but only when
-                            // GetProfileId returns a non-empty key that is not already in
+                            // CleanProfileUrl returns a non-empty key that is not already in
                             // VisitedUrls. Then it pauses 1 second and moves on to the next link.
                             if ((waitedMs += 100) > Owner.pageTimeoutMs)
                             {
-                                string profileKey = Owner.GetProfileId(Owner.CurrentProfileUrl);
+                                string profileKey = Owner.CleanProfileUrl(Owner.CurrentProfileUrl);
                                 if (profileKey != "" && !Owner.VisitedUrls.ContainsKey(profileKey))
                                 {
                                     Owner.failedProfiles.Add(Owner.CurrentProfileUrl);
@@ -557,11 +557,11 @@ public partial class CrawlerForm : Form
 
         /// <summary>
         /// Runs on the thread started after a retry-script hit and restarts the crawl with
-        /// RestartCrawl(false).
+        /// InvokeScrape(false).
         /// </summary>
         internal void RestartScan()
         {
-            Owner.RestartCrawl(false);
+            Owner.InvokeScrape(false);
         }
 
         /// <summary>
@@ -569,16 +569,16 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void ReloadPages()
         {
-            Owner.ReloadStartPage();
+            Owner.InvokeScrape();
         }
 
         /// <summary>
-        /// Restarts the crawl with RestartCrawl(false) on the thread cached in
+        /// Restarts the crawl with InvokeScrape(false) on the thread cached in
         /// RestartScanAfterPagingThread.
         /// </summary>
         internal void RestartScanAfterPaging()
         {
-            Owner.RestartCrawl(false);
+            Owner.InvokeScrape(false);
         }
 
         /// <summary>
@@ -587,7 +587,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void RestartScanAfterStatus()
         {
-            Owner.RestartCrawl(false);
+            Owner.InvokeScrape(false);
         }
     }
 

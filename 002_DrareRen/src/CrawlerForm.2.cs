@@ -84,7 +84,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 			var document = browser.Document;
 			// If the marker extraction gives only whitespace, the text of the first element that
 			// passes AttrEqualsFirst is used instead.
-			ProfileUrl = ExtractBetweenMarkers(browser.DocumentText).Trim();
+			ProfileUrl = navigator.ExtractBetweenMarkers(browser.DocumentText).Trim();
 			if (ProfileUrl.Trim() == "")
 			{
 				foreach (System.Windows.Forms.HtmlElement element in browser.Document.All.Cast<System.Windows.Forms.HtmlElement>().Where(DelegateCache.Instance.AttrEqualsFirst))
@@ -111,7 +111,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 				System.Windows.Forms.HtmlElement li = document.GetElementById(UiText.ᙊᙎ);
 				if (li != null)
 				{
-					Sponsor = ExtractCleanedValues(li.InnerHtml);
+					Sponsor = Clean(li.InnerHtml);
 				}
 			}
 			catch (System.Exception)
@@ -119,19 +119,19 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 			}
 			try
 			{
-				// With UseProxy the whole page text goes to ᥞᙳ. Otherwise one element's HTML is
+				// With UseProxy the whole page text goes to NormalizeSkills. Otherwise one element's HTML is
 				// used, and if that yields nothing, another element's plain InnerText is used
 				// after its string replacements.
 				if (UseProxy)
 				{
-					Skills = ᥞᙳ(browser.DocumentText);
+					Skills = NormalizeSkills(browser.DocumentText);
 				}
 				else
 				{
 					System.Windows.Forms.HtmlElement mo = document.GetElementById(UiText.ᙘᙎ);
 					if (mo != null)
 					{
-						Skills = ᥞᙳ(mo.InnerHtml);
+						Skills = NormalizeSkills(mo.InnerHtml);
 					}
 					if (string.IsNullOrEmpty(Skills))
 					{
@@ -552,13 +552,13 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 				getTS(true, false);
 				IsFirstRun = false;
 				System.Windows.Forms.MessageBox.Show(limitMessage);
-				// ᥪᙳ runs only when crawler.Activate() returns expectedGridCount after the message
+				// ResetSession runs only when crawler.Activate() returns expectedGridCount after the message
 				// is closed.
 				if (crawler.Activate() != expectedGridCount)
 				{
 					return;
 				}
-				ᥪᙳ(true, false, "");
+				ResetSession(true, false, "");
 			}
 		}
 		catch (System.Exception ex)

@@ -171,7 +171,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             // The prefix is joined back only after the last name has been computed, so it never
             // ends up in the last name.
             if (prefix != "") firstName = prefix + " " + firstName;
-            string network = fields[2], column3 = fields[3].Trim(), column4 = fields[4]; string column5 = fields[5], column6 = fields[6], column7 = ᥚᙳ(fields[7]), cleanId = profileId;
+            string network = fields[2], column3 = fields[3].Trim(), column4 = fields[4]; string column5 = fields[5], column6 = fields[6], column7 = Clean(fields[7]), cleanId = profileId;
             if (firstName == "" && lastName == "") continue;
             string l = UiText.ᙪᙏ + Separator + profileUrl + Separator + firstName + Separator + lastName + Separator + Separator + Separator + Separator + Separator + Separator + Separator + column4 + Separator + column3 + Separator + Separator + column5 +
               Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator +
@@ -228,7 +228,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             
             // The id is the text four characters past the marker when the first field is longer
             // than five characters and contains it; otherwise it is the whole field.
-            string column4 = fields[4]; string column5 = ᥚᙳ(fields[5]); string profileId = fields[0].Length > 5 && fields[0].Contains(UiText.cer) ? fields[0].Substring(fields[0].IndexOf(UiText.ᝎᙏ) + 4) : fields[0];
+            string column4 = fields[4]; string column5 = Clean(fields[5]); string profileId = fields[0].Length > 5 && fields[0].Contains(UiText.cer) ? fields[0].Substring(fields[0].IndexOf(UiText.ᝎᙏ) + 4) : fields[0];
             if (firstName == "" && lastName == "") continue; string row = UiText.ces + Separator + profileUrl + Separator + firstName + Separator + lastName + Separator + Separator + Separator + Separator + Separator + Separator + Separator + column3 + Separator + column3Tail +
               Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator +
               Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator + Separator +
@@ -347,7 +347,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
           if (!TryCheckNoArgBool()) return;
           bool secondFound = TryFillFocusedField(secondField); bool submitFound = TryFillFocusedField(submitField); bool firstFound = TryFillFocusedField(firstField);
           string firstValue = crawler.ReadConfig(UiText.ឰᙏ, UiText.ឲᙏ, "", 10000, GetDataFilePath(UiText.cfn));
-          string secondValue = ᠬᙂ(crawler.ReadConfig(UiText.cfp, UiText.cfr, "", 10000, GetDataFilePath(UiText.cft)));
+          string secondValue = Clean(crawler.ReadConfig(UiText.cfp, UiText.cfr, "", 10000, GetDataFilePath(UiText.cft)));
           if (firstFound) { TryEvaluateScriptBool(firstField, firstValue); } if (secondFound) { TryEvaluateScriptBool(secondField, secondValue); } if (!submitFound) return;
           // IsReady is cleared before the submit step rather than after, so a value set by an
           // earlier step cannot carry over into this wait.

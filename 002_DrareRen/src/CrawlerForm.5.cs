@@ -155,9 +155,9 @@ public partial class CrawlerForm : Form {
                         CheckPageMatch(UiText.PageMatch1);
                         CheckPageMatch(UiText.PageMatch2);
                         CheckPageMatch(UiText.PageMatch3);
-                        string strResultsHtml = GetPageSource(UiText.ResultsListSelector);
+                        string strResultsHtml = GetSrc(UiText.ResultsListSelector);
                         if (strResultsHtml == "") {
-                            strResultsHtml = GetPageSource(UiText.ResultsListSelector2);
+                            strResultsHtml = GetSrc(UiText.ResultsListSelector2);
                         }
 
                         List<string> lstProfileLinks = NewExtractProfileLinks(strResultsHtml == "" ? strHtmlBody : strResultsHtml);
@@ -289,7 +289,7 @@ public partial class CrawlerForm : Form {
                         int t = 1;
                         UpdateStatusBar(UiText.MsgUsersConnectDetails);
 
-                        SetTxt_ProfileLinks();
+                        MarkVisitedExtractedProfiles();
 
                         if (!isSalesNavigatorMode && lstProfileLinks.Count > 0) {
                             foreach (var searchResultItem in lstProfileLinks) {
@@ -506,9 +506,9 @@ public partial class CrawlerForm : Form {
             strPageSource = GetFocusedFieldValue(sUrl);
         } else {
             if (IsFocusedFrameTrue(UiText.SearchExecuteSelector)) {
-                strPageSource = GetPageSource(UiText.PageSourceSelectorA);
+                strPageSource = GetSrc(UiText.PageSourceSelectorA);
             } else {
-                strPageSource = GetPageSource(UiText.PageSourceSelectorB);
+                strPageSource = GetSrc(UiText.PageSourceSelectorB);
             }
         }
 
@@ -539,9 +539,9 @@ public partial class CrawlerForm : Form {
                 strPageSource = GetFocusedFieldValue(sUrl);
             } else {
                 if (IsFocusedFrameTrue(UiText.SearchExecuteSelector2)) {
-                    strPageSource = GetPageSource(UiText.PageSourceSelectorA2);
+                    strPageSource = GetSrc(UiText.PageSourceSelectorA2);
                 } else {
-                    strPageSource = GetPageSource(UiText.PageSourceSelectorB2);
+                    strPageSource = GetSrc(UiText.PageSourceSelectorB2);
                 }
             }
 
@@ -694,7 +694,7 @@ public partial class CrawlerForm : Form {
                         bAnyData = true;
 
                     UpdateStatusBar(UiText.MsgUsersConnectDetails2);
-                    SetTxt_ProfileLinks();
+                    MarkVisitedExtractedProfiles();
 
                     if (lstProfileLinks.Count > 0) {
                         foreach (var searchResultItem in lstProfileLinks) {
@@ -808,7 +808,7 @@ public partial class CrawlerForm : Form {
             }
 
             if (!getTS(false, false) && TargetUrl == UiText.CompletedPageUrl) {
-                SavingList();
+                SaveSeenList();
             }
         } catch (Exception exc) {
             LogException(exc);

@@ -323,7 +323,7 @@ public partial class CrawlerForm : Form
                         {
                             ClearProfileFields();
 
-                            if (jsonPayload != "" && isjson(jsonPayload))
+                            if (jsonPayload != "" && IsValidJson(jsonPayload))
                             {
                                 jsonParser = new JsonObject(jsonPayload);
 
@@ -336,7 +336,7 @@ public partial class CrawlerForm : Form
                             {
                                 sJsonApiSource = GetStartTextFromSource(src);
 
-                                if (isjson(sJsonApiSource))
+                                if (IsValidJson(sJsonApiSource))
                                 {
                                     jsonParser = new JsonObject(sJsonApiSource);
 
@@ -359,7 +359,7 @@ public partial class CrawlerForm : Form
                         {
                             ClearProfileFields();
 
-                            if (jsonPayload != "" && isjson(jsonPayload))
+                            if (jsonPayload != "" && IsValidJson(jsonPayload))
                             {
                                 jsonParser = new JsonObject(jsonPayload);
 
@@ -372,7 +372,7 @@ public partial class CrawlerForm : Form
                             {
                                 sJsonApiSource = GetStartTextFromSource(src);
 
-                                if (isjson(sJsonApiSource))
+                                if (IsValidJson(sJsonApiSource))
                                 {
                                     jsonParser = new JsonObject(sJsonApiSource);
 
@@ -449,7 +449,7 @@ public partial class CrawlerForm : Form
                         }
                         else if (IsFocusedFrameTrue(UiText.PROFILES_TOTAL_CHECK))
                         {
-                            totresult = Convert.ToInt32(ExtractNumPageFetchRange(TryGetStringF(UiText.PROFILES_TOTAL_SCRIPT)));
+                            totresult = Convert.ToInt32(ExtractDigits(TryGetStringF(UiText.PROFILES_TOTAL_SCRIPT)));
                             countLabel.Text = UiText.ProfilesCrawled_P2 + totresult.ToString();
                         }
 

@@ -566,7 +566,7 @@ public partial class CrawlerForm : Form
                 // getTS(false, false) returns true.
                 for (int i = 0; i < 50; i++)
                 {
-                    if (this.ᥢᙳ(false, false))
+                    if (this.getTS(false, false))
                     {
                         break;
                     }
@@ -582,7 +582,7 @@ public partial class CrawlerForm : Form
                 int num = 3000;
                 for (int j = 0; j < num; j += 100)
                 {
-                    if (this.ᥢᙳ(false, false))
+                    if (this.getTS(false, false))
                     {
                         break;
                     }

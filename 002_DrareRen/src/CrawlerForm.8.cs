@@ -62,7 +62,7 @@ public partial class CrawlerForm : Form
                     // not for the one loaded before it.
                     retryCount = 0;
                     pageLoaded = false;
-                    navigator.Load(CurrentProfileUrl);
+                    navigator.LoadUrl(CurrentProfileUrl);
                     int ctr = 0;
                     // Polls every 100 ms until pageLoaded turns true, a stop is requested, or the
                     // elapsed count passes pageTimeoutMs. For example, with pageTimeoutMs 30000 it
@@ -190,7 +190,7 @@ public partial class CrawlerForm : Form
 
                     // An empty TargetUrl means no search target is set for this run.
                     TargetUrl = "";
-                    PopulateCountListFromGrid();
+                    MarkVisitedExtractedProfiles();
                     NavigateTo(UiText.LoginReadyText);
                 }
                 else if (!logedin || !onReCaptcha)
@@ -309,12 +309,12 @@ public partial class CrawlerForm : Form
                         }
 
                         // After the search is triggered, IsReady is reset and WaitForReady is
-                        // called so the results page is loaded before ProcessPendingStep and the
+                        // called so the results page is loaded before StartScrapeIfOnTarget and the
                         // count list read it.
                         IsReady = false;
                         WaitForReady();
-                        ProcessPendingStep();
-                        PopulateCountListFromGrid();
+                        StartScrapeIfOnTarget();
+                        MarkVisitedExtractedProfiles();
                     }
                 }
                 else
@@ -337,7 +337,7 @@ public partial class CrawlerForm : Form
                         c.Enabled = true;
 
                     TargetUrl = "";
-                    PopulateCountListFromGrid();
+                    MarkVisitedExtractedProfiles();
                 }
             }
             else
@@ -447,7 +447,7 @@ public partial class CrawlerForm : Form
 
             if (clearButton.Text != UiText.CsvExportText)
             {
-                CopyGridCsv(true, false, "");
+                ResetSession(true, false, "");
             }
 
             // When checkGridView(0) reports a problem, errorMessage is shown if it is set;

@@ -502,9 +502,9 @@ public partial class CrawlerForm : Form
 
                 testButton.Text = UiText.DetailsVisibleText;
 
-                // UpdateLayout is called after each change because collapsing or showing the panel
+                // OnGridRefresh is called after each change because collapsing or showing the panel
                 // changes the space the other controls have.
-                UpdateLayout(null, null);
+                OnGridRefresh(null, null);
             }
             else
             {
@@ -512,7 +512,7 @@ public partial class CrawlerForm : Form
 
                 testButton.Text = UiText.DetailsHiddenText;
 
-                UpdateLayout(null, null);
+                OnGridRefresh(null, null);
             }
         }
         catch (Exception ex)

@@ -360,11 +360,11 @@ public partial class CrawlerForm : Form
 
     private bool ExtractPhones;
 
-    private Rectangle firstBounds;
+    private Rectangle shrinkLeftRect;
 
-    private Rectangle secondBounds;
+    private Rectangle restoreRect;
 
-    private Rectangle thirdBounds;
+    private Rectangle shrinkRightRect;
 
     /// <summary>
     /// Holds the grid's column header texts in column order, captured once after the grid is built.
@@ -1170,7 +1170,7 @@ public partial class CrawlerForm : Form
             }
 
             crawler.WriteConfig(UiText.UpdateSection, UiText.UpdateKey, "1", GetDataFilePath(UiText.UpdateSettingsFile));
-            UpdateProgress(true, false, "");
+            ResetSession(true, false, "");
         }
         catch (Exception)
         {

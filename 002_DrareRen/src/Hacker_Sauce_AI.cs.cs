@@ -961,14 +961,14 @@ public partial class CrawlerForm : Form
         if (dialog.ShowDialog() == DialogResult.OK)
         {
             // The font goes to the form's controls first. The three settings are saved only after
-            // the user confirms, so a cancelled dialog changes nothing. ᥥᙳ is then called with
+            // the user confirms, so a cancelled dialog changes nothing. OnGridRefresh is then called with
             // null arguments.
             ApplyFontRecursive(Controls, dialog.Font.Name, dialog.Font.Size);
 
             crawler.WriteConfig(UiText.djh, UiText.djj, dialog.Font.Name, GetDataFilePath(UiText.djk));
             crawler.WriteConfig(UiText.djm, UiText.djo, dialog.Font.Size.ToString(CultureInfo.InvariantCulture), GetDataFilePath(UiText.djq));
             crawler.WriteConfig(UiText.djs, UiText.dju, dialog.Font.Style.ToString(), GetDataFilePath(UiText.djw));
-            ᥥᙳ(null, null);
+            OnGridRefresh(null, null);
         }
     }
     #endregion

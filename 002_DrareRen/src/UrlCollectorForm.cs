@@ -279,7 +279,7 @@ public partial class UrlCollectorForm : Form
         {
             // Replaces the whole text with what the crawler returns; if that throws, the text
             // stays unchanged.
-            txtUrls.Text = crawler.ᣆᙄ();
+            txtUrls.Text = crawler.CollectMatchedLinks();
         }
         catch
         {
