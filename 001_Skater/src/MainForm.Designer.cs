@@ -302,7 +302,7 @@ public partial class MainForm
         this.mainSplit.Panel2.Controls.Add(this.browser);
         this.resultsGrid.Dock = DockStyle.Fill;
         this.resultsGrid.AllowUserToAddRows = true;
-        this.resultsGrid.DefaultCellStyle.Font = SystemFonts.DefaultFont;
+        this.resultsGrid.RowTemplate.DefaultCellStyle.Font = SystemFonts.DefaultFont;
         this.resultsGrid.RowPostPaint += new DataGridViewRowPostPaintEventHandler(this.OnRowPostPaint);
         this.browser.Dock = DockStyle.Fill;
         this.browser.LoadingStateChanged += this.OnBrowserLoadingStateChanged;

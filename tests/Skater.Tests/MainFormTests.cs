@@ -75,12 +75,12 @@ public class MainFormTests
         using (new ModalAnswer("No"))
             Click(form, "ClearSeenUrls");
         Assert.Equal(2, Field<ConcurrentDictionary<string, object>>(form, "SeenUrls").Count);
-        Assert.NotEqual(0, new FileInfo(DataFile("SeenUrls.txt")).Length);
+        Assert.Equal(2, File.ReadAllLines(DataFile("SeenUrls.txt")).Length);
 
         using (new ModalAnswer("Yes"))
             Click(form, "ClearSeenUrls");
         Assert.Empty(Field<ConcurrentDictionary<string, object>>(form, "SeenUrls"));
-        Assert.Equal(0, new FileInfo(DataFile("SeenUrls.txt")).Length);
+        Assert.Equal("", File.ReadAllText(DataFile("SeenUrls.txt")));
         form.Dispose();
     }
 
