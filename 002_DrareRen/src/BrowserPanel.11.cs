@@ -1150,7 +1150,7 @@ public partial class BrowserPanel : UserControl
 
         this.SuspendLayout();
 
-        this.ToolbarContainer.BottomToolStripPanel.BackColor = Color.Transparent;
+        this.ToolbarContainer.BottomToolStripPanel.BackColor = SystemColors.Control;
         this.ToolbarContainer.BottomToolStripPanel.Enabled = false;
         this.ToolbarContainer.ContentPanel.Controls.Add(this.StatusLabel);
         this.ToolbarContainer.ContentPanel.Controls.Add(this.TitleLabel);
