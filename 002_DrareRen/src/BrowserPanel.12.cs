@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using CefSharp;
 using CefSharp.WinForms;
+using LinkedinLeadExtractor.Properties;
 
 public partial class BrowserPanel : IRequestHandler
 {
@@ -124,11 +125,13 @@ public partial class BrowserPanel : IRequestHandler
     }
 
     /// <summary>
-    /// The go button reads "Stop" while a page loads and its own caption otherwise.
+    /// The go button reads "Stop" with a red image while a page loads, and shows its own caption
+    /// with a green one otherwise, as the host's go button does.
     /// </summary>
     private void ᙬᙚ(bool isLoading)
     {
         CopyButton.Text = isLoading ? UiText.StopButtonText : UiText.ᣈᙉ;
+        CopyButton.Image = isLoading ? Resources.nav_plain_red : Resources.nav_plain_green;
     }
 
     /// <summary>Back button.</summary>
@@ -149,6 +152,7 @@ public partial class BrowserPanel : IRequestHandler
         if (CopyButton.Text == UiText.StopButtonText)
         {
             WebBrowserExtensions.Stop(Browser);
+            CopyButton.Image = Resources.nav_plain_green;
             return;
         }
         LoadUrl(AddressBox.Text);
