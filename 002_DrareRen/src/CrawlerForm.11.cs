@@ -480,7 +480,7 @@ public partial class CrawlerForm : Form
     /// Maps ExportMode and the format selector to a navigator mode. ExportMode 1 gives 3;
     /// ExportMode 2 gives 1 when SelectedIndex is 1, otherwise 3; ExportMode 3 gives 2 when
     /// SelectedIndex is 1, otherwise 3; any other value keeps 3. For example, ExportMode 3 with
-    /// SelectedIndex 1 yields mode 2. In OnStartClicked a later ConfigureExtraction call passes 3,
+    /// SelectedIndex 1 yields mode 2. In OnStartClicked a later SetOptions call passes 3,
     /// which replaces the mode computed here for that run.
     /// </summary>
     private void ApplyModeSettings()
