@@ -341,13 +341,12 @@ public partial class MainForm : Form
 
     /// <summary>
     /// Headless monitor thread: once a second it takes the queued searches (the row of the last
-    /// one becomes the current record) and shows the run's pace in the progress labels. When the
-    /// run's stop flag is set it raises the finished flag that the run waits for.
+    /// one becomes the current record) and shows the run's elapsed time. When the run's stop flag
+    /// is set it raises the finished flag that the run waits for.
     /// </summary>
     private void RestoreResultsData()
     {
         Stopwatch watch = Stopwatch.StartNew();
-        int queries = 0;
         try
         {
             while (!OKtoExit(false, false))
@@ -356,16 +355,13 @@ public partial class MainForm : Form
                 KeyValuePair<string, int> query;
                 while (searchQueries.TryDequeue(out query))
                 {
-                    queries++;
                     searchRecordIndex = query.Value.ToString();
                     LastRowIndex = query.Value;
                 }
                 TimeSpan elapsed = watch.Elapsed;
-                int rows = queries;
                 Invoke(new MethodInvoker(() =>
                 {
                     elapsedLabel.Text = string.Format(UiStrings.ElapsedFormat, elapsed.Hours, elapsed.Minutes, elapsed.Seconds);
-                    speedLabel.Text = UiStrings.SpeedInit.Replace("0", (rows * 60 / Math.Max(1, (int)elapsed.TotalSeconds)).ToString());
                 }));
             }
         }
@@ -469,6 +465,11 @@ public partial class MainForm : Form
     /// </summary>
     private void OnBrowserLoadingStateChanged(object sender, LoadingStateChangedEventArgs e)
     {
+        // A window already closed has no controls left to update.
+        if (IsDisposed || !IsHandleCreated)
+        {
+            return;
+        }
         LoadingStateMachine machine = new LoadingStateMachine();
         machine.Owner = this;
         machine.args = e;

@@ -155,10 +155,10 @@ public partial class MainForm
         //
         this.mainToolStrip.Dock = DockStyle.Top;
         this.mainToolStrip.Items.AddRange(new ToolStripItem[] {
-            this.startToolButton, this.firstToolSeparator, this.stopToolButton, this.pauseToolButton, this.secondToolSeparator,
+            this.loadToolButton, this.startToolButton, this.firstToolSeparator, this.stopToolButton, this.pauseToolButton, this.secondToolSeparator,
             this.openToolButton, this.refreshToolButton, this.exportToolButton, this.clearToolButton, this.thirdToolSeparator,
             this.settingsToolButton, this.logToolButton, this.saveToolButton, this.fourthToolSeparator,
-            this.redoToolButton, this.undoToolButton, this.fifthToolSeparator, this.helpToolButton, this.loadToolButton });
+            this.redoToolButton, this.undoToolButton, this.fifthToolSeparator, this.helpToolButton });
         this.startToolButton.Text = "Start";
         this.startToolButton.Click += new System.EventHandler(this.StartSearchSetup);
         this.stopToolButton.Text = "Stop";
@@ -183,7 +183,6 @@ public partial class MainForm
         this.undoToolButton.Click += new System.EventHandler(this.NarrowColumns);
         this.helpToolButton.Text = "Help";
         this.helpToolButton.Click += new System.EventHandler(this.OpenHelp2);
-        this.loadToolButton.Alignment = ToolStripItemAlignment.Right;
         this.loadToolButton.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
         this.loadToolButton.Click += new System.EventHandler(this.OnRegisterClicked);
         //
@@ -197,6 +196,8 @@ public partial class MainForm
         this.disconnectToolButton.Enabled = false;
         this.urlTextBox.AutoSize = false;
         this.urlTextBox.Size = new Size(700, 23);
+        // Mono sizes the hosted text box to its text; the minimum keeps it as wide as the item.
+        this.urlTextBox.TextBox.MinimumSize = new Size(700, 0);
         this.urlTextBox.KeyDown += new KeyEventHandler(this.SearchOnEnterKey);
         //
         // optionsGroupBox
