@@ -28,6 +28,9 @@ public partial class CrawlerForm
     private const string SettingSectionGridExportHeader = "GridExportHeader";
     private const string SettingSectionGridUser = "GridUser";
     private const string SettingsFileName = UiText.SettingsFile;
+    // INI keys ignore case, so timeoutSeconds (the most pages before a long pause) cannot be kept
+    // under its own name beside TimeoutSeconds.
+    private const string PagesBeforePauseMaxKey = "PagesBeforePauseMax";
 
     /// <summary>
     /// Pixels added to every column's share of the grid width; the zoom buttons change it in steps
@@ -64,7 +67,7 @@ public partial class CrawlerForm
         WriteSetting(SettingsFile, nameof(isAutomated), isAutomated.ToString(), file);
         WriteSetting(SettingsFile, nameof(isLoadingPage), isLoadingPage.ToString(), file);
         WriteSetting(SettingsFile, nameof(retryLimit), retryLimit.ToString(), file);
-        WriteSetting(SettingsFile, nameof(timeoutSeconds), timeoutSeconds.ToString(), file);
+        WriteSetting(SettingsFile, PagesBeforePauseMaxKey, timeoutSeconds.ToString(), file);
         WriteSetting(SettingsFile, nameof(loginAttempts), loginAttempts.ToString(), file);
         WriteSetting(SettingsFile, nameof(captchaCount), captchaCount.ToString(), file);
         WriteSetting(SettingsFile, nameof(isCapturing), isCapturing.ToString(), file);
@@ -133,7 +136,7 @@ public partial class CrawlerForm
             isAutomated = ReadBoolSetting(nameof(isAutomated), isAutomated);
             isLoadingPage = ReadBoolSetting(nameof(isLoadingPage), isLoadingPage);
             retryLimit = ReadIntSetting(nameof(retryLimit), retryLimit);
-            timeoutSeconds = ReadIntSetting(nameof(timeoutSeconds), timeoutSeconds);
+            timeoutSeconds = ReadIntSetting(PagesBeforePauseMaxKey, timeoutSeconds);
             loginAttempts = ReadIntSetting(nameof(loginAttempts), loginAttempts);
             captchaCount = ReadIntSetting(nameof(captchaCount), captchaCount);
             isCapturing = ReadBoolSetting(nameof(isCapturing), isCapturing);
