@@ -3124,7 +3124,7 @@ public static class UiText
     public const string ᡠᙃ = "ᡠᙃ";
     public const string ᡠᙄ = "ᡠᙄ";
     public const string ᡠᙇ = "ᡠᙇ";
-    public const string ᡠᙊ = "ᡠᙊ";
+    public const string ᡠᙊ = "";
     public const string ᡠᙋ = "ᡠᙋ";
     public const string ᡠᙏ = "ᡠᙏ";
     public const string ᡠᙓ = "ᡠᙓ";

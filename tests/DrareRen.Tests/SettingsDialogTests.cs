@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CefSharp;
+using Xunit;
+
+// Opens the main window the way Program does and answers the dialogs it opens, from inside their
+// modal loops, the way a user would.
+static class DrareWindow
+{
+    static bool started;
+
+    public static CrawlerForm Open()
+    {
+        if (!started)
+        {
+            Environment.CurrentDirectory = Path.GetDirectoryName(new Uri(typeof(CrawlerForm).Assembly.CodeBase).LocalPath);
+            // Nothing listens there: the browser's own page loads fail at once instead of going out.
+            if (Environment.GetEnvironmentVariable("STANDIN_SITE") == null)
+                Environment.SetEnvironmentVariable("STANDIN_SITE", "http://localhost:9");
+            Cef.Initialize(new CefSettings());
+            started = true;
+        }
+        var form = new CrawlerForm();
+        form.Show();
+        Application.DoEvents();
+        return form;
+    }
+
+    // A field of the object's class or of a class it derives from.
+    public static T Get<T>(object owner, string field)
+    {
+        for (Type type = owner.GetType(); ; type = type.BaseType)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            if (info != null)
+                return (T)info.GetValue(owner);
+        }
+    }
+
+    public static void Click(object owner, string field)
+    {
+        object item = Get<object>(owner, field);
+        if (item is ToolStripItem menu)
+            menu.PerformClick();
+        else
+            ((Button)item).PerformClick();
+    }
+
+    // Runs the action once, on the first form of type T that shows.
+    public static void WhenShown<T>(Action<T> act) where T : Form
+    {
+        var timer = new Timer { Interval = 30 };
+        timer.Tick += (s, e) =>
+        {
+            T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+            if (form == null)
+                return;
+            timer.Dispose();
+            act(form);
+        };
+        timer.Start();
+    }
+
+    // Answers the next file dialog (Mono's own) with the given path; tells whether one opened.
+    // It answers a second after the dialog shows: closing it while it still draws the icons of
+    // the folder's files deadlocks Mono.
+    public static Func<bool> AnswerFileDialog(string path)
+    {
+        bool seen = false;
+        var timer = new Timer { Interval = 1000 };
+        timer.Tick += (s, e) =>
+        {
+            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
+            if (box == null)
+                return;
+            if (!seen)
+            {
+                seen = true;
+                return;
+            }
+            timer.Dispose();
+            object dialog = Get<object>(box, "owner");
+            Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+            Get<Button>(dialog, "openSaveButton").PerformClick();
+        };
+        timer.Start();
+        return () => seen;
+    }
+
+    // The values of the named grid columns in every filled row.
+    public static string[] Rows(CrawlerForm form, params string[] columns)
+    {
+        var grid = Get<DataGridView>(form, "resultsGrid");
+        return grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+            .Select(r => string.Join("|", columns.Select(c => r.Cells[Column(grid, c)].Value))).ToArray();
+    }
+
+    public static void AddRow(CrawlerForm form, params (string column, string value)[] cells)
+    {
+        var grid = Get<DataGridView>(form, "resultsGrid");
+        int row = grid.Rows.Add();
+        foreach (var cell in cells)
+            grid.Rows[row].Cells[Column(grid, cell.column)].Value = cell.value;
+    }
+
+    static int Column(DataGridView grid, string header) =>
+        grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == header).Index;
+}
+
+public class SettingsDialogTests
+{
+    static readonly string[] Boxes = { "fixedDelayTextBox", "pageLoadTimeTextBox", "autoSaveCountTextBox", "minLongDelayTextBox", "maxLongDelayTextBox" };
+
+    // Opens the settings dialog from the menu, reads the boxes it shows and cancels it.
+    static string[] Shown(CrawlerForm form)
+    {
+        string[] shown = null;
+        DrareWindow.WhenShown<MainForm>(d =>
+        {
+            shown = Boxes.Select(b => DrareWindow.Get<TextBox>(d, b).Text).Append(DrareWindow.Get<RadioButton>(d, "fixedDelayRadioButton").Checked.ToString()).ToArray();
+            DrareWindow.Click(d, "cancelButton");
+        });
+        DrareWindow.Click(form, "settingsMenuItem");
+        return shown;
+    }
+
+    [Fact]
+    public void ValuesAcceptedWithOkComeBackIntoTheWindowAndAreReadByANewOne()
+    {
+        // Values differ from run to run, so a value left by an earlier run cannot pass for one saved now.
+        var random = new Random(Guid.NewGuid().GetHashCode());
+        string[] values = Boxes.Select(b => random.Next(11, 99).ToString()).Append("True").ToArray();
+
+        var form = DrareWindow.Open();
+        DrareWindow.WhenShown<MainForm>(d =>
+        {
+            DrareWindow.Get<RadioButton>(d, "fixedDelayRadioButton").Checked = true;
+            for (int i = 0; i < Boxes.Length; i++)
+                DrareWindow.Get<TextBox>(d, Boxes[i]).Text = values[i];
+            DrareWindow.Click(d, "okButton");
+        });
+        DrareWindow.Click(form, "settingsMenuItem");
+
+        Assert.Equal(values, Shown(form));
+        form.Close();
+        form.Dispose();
+
+        var again = DrareWindow.Open();
+        Assert.Equal(values, Shown(again));
+        again.Close();
+        again.Dispose();
+    }
+
+    [Fact]
+    public void ARandomDelayWithMinAboveMaxIsRefusedAndTheDialogStaysOpen()
+    {
+        var form = DrareWindow.Open();
+        bool stayedOpen = false;
+        string[] before = Shown(form);
+        using (var answer = new ModalAnswer())
+        {
+            DrareWindow.WhenShown<MainForm>(d =>
+            {
+                DrareWindow.Get<RadioButton>(d, "randomDelayRadioButton").Checked = true;
+                DrareWindow.Get<TextBox>(d, "minDelayTextBox").Text = "9";
+                DrareWindow.Get<TextBox>(d, "maxDelayTextBox").Text = "3";
+                DrareWindow.Click(d, "okButton");
+                stayedOpen = d.Visible && d.DialogResult != DialogResult.OK;
+                DrareWindow.Click(d, "cancelButton");
+            });
+            DrareWindow.Click(form, "settingsMenuItem");
+            Assert.Equal(UiText.ᥙᙉ, answer.Shown);
+        }
+
+        Assert.True(stayedOpen);
+        Assert.Equal(before, Shown(form));
+        form.Close();
+        form.Dispose();
+    }
+
+    [Fact]
+    public void ImportedProxyLinesLandInTheListAndAMalformedLineDoesNot()
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllLines(file, new[] { "http:proxy-one.test:8080", "", "socks5:proxy-two.test:1080:ann:secret", "proxy-three.test:3128", "http::8081" });
+        var form = DrareWindow.Open();
+        string[] rows = null;
+        DrareWindow.WhenShown<MainForm>(d =>
+        {
+            DrareWindow.Get<TabControl>(d, "settingsTabControl").SelectedTab = DrareWindow.Get<TabPage>(d, "proxyTabPage");
+            DrareWindow.AnswerFileDialog(file);
+            DrareWindow.Click(d, "importProxiesButton");
+            rows = DrareWindow.Get<ListView>(d, "proxyListView").Items.Cast<ListViewItem>()
+                .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
+            DrareWindow.Click(d, "cancelButton");
+        });
+        DrareWindow.Click(form, "settingsMenuItem");
+        File.Delete(file);
+
+        Assert.Equal(new[] { "proxy-one.test|http|8080||", "proxy-two.test|socks5|1080|ann|secret" }, rows);
+        form.Close();
+        form.Dispose();
+    }
+}
