@@ -27,7 +27,9 @@ public class PageJobsTests
     {
         var form = new MainForm();
         form.Show();
-        Application.DoEvents();
+        // The window opens the default mode's page at start; runs begin once it has loaded.
+        Pump(() => Field<ToolStripTextBox>(form, "urlTextBox").Text == UiStrings.DefaultModeUrl, 5000);
+        Pump(() => false, 500);
         return form;
     }
 
@@ -71,18 +73,17 @@ public class PageJobsTests
 
                 Assert.Equal("First page", form.Text);
                 Assert.Equal("http://pages.test/first", address.Text);
-                Assert.False(Field<ToolStripButton>(form, "connectToolButton").Enabled);
 
                 // Enter in the address box opens the next page; back becomes available.
                 address.Text = "http://pages.test/second";
                 typeof(MainForm).GetMethod("SearchOnEnterKey", Own).Invoke(form, new object[] { address, new KeyEventArgs(Keys.Return) });
-                Pump(() => form.Text == "Second page" && Field<ToolStripButton>(form, "connectToolButton").Enabled);
+                Pump(() => form.Text == "Second page");
 
                 Assert.Equal("Second page", form.Text);
                 Assert.Equal("http://pages.test/second", address.Text);
                 Assert.True(Field<ToolStripButton>(form, "connectToolButton").Enabled);
                 Assert.False(Field<ToolStripButton>(form, "disconnectToolButton").Enabled);
-                Assert.Equal(new[] { "/first", "/second" }, site.Requests);
+                Assert.Equal(new[] { "/first", "/second" }, site.Requests.Where(r => r != new Uri(UiStrings.DefaultModeUrl).PathAndQuery));
             }
             finally
             {
@@ -151,6 +152,7 @@ public class PageJobsTests
             var form = Open();
             try
             {
+                int before = site.Requests.Count;
                 var start = Field<Button>(form, "startButton");
                 Field<TextBox>(form, "DelayBox").Text = "";
                 Field<TextBox>(form, "PageCountBox").Text = "3";
@@ -169,7 +171,7 @@ public class PageJobsTests
                 Pump(() => false, 1000);
 
                 Assert.Equal(0, Rows(form));
-                Assert.Empty(site.Requests);
+                Assert.Equal(before, site.Requests.Count);
                 Assert.True(start.Enabled);
             }
             finally
@@ -211,7 +213,7 @@ public class PageJobsTests
                         Assert.Null(box.Shown);
                     }
                 }
-                Assert.Equal(new[] { "/in/ada", "/in/ada" }, site.Requests);
+                Assert.Equal(new[] { "/in/ada", "/in/ada" }, site.Requests.Where(r => r.StartsWith("/in/")));
                 Assert.False(Field<System.Collections.Concurrent.ConcurrentDictionary<string, object>>(form, "SeenUrls").ContainsKey("http://profiles.test/in/ada"));
             }
             finally
