@@ -75,7 +75,8 @@ public class ExportValidator : UserControl
 
     /// <summary>
     /// Opens url in this view's browser; the answer for it comes back through HandleProfileData
-    /// once the page has loaded.
+    /// once the page has loaded. The form hands the link over percent-encoded (its ':' and ','
+    /// escaped), so it is decoded before loading.
     /// </summary>
     public new void Load(string url)
     {
@@ -95,7 +96,7 @@ public class ExportValidator : UserControl
             pageUrl = url;
             headers = columns;
         }
-        browser.Load(url);
+        browser.Load(Uri.UnescapeDataString(url));
     }
 
     /// <summary>
