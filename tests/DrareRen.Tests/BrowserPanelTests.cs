@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Concurrent;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -30,7 +27,7 @@ public class BrowserPanelTests
             site.Pages["/in/ada"] = Payload(Profile);
             try
             {
-                site.Load(form, "http://profiles.test/in/ada");
+                DrareWindow.Get<BrowserPanel>(form, "navigator").LoadUrl("http://profiles.test/in/ada");
                 Pump(() => DrareWindow.Rows(form, "Link").Length > 0);
                 Pump(() => false, 1000);
 
@@ -39,7 +36,8 @@ public class BrowserPanelTests
             }
             finally
             {
-                site.Leave(form);
+                form.Close();
+                form.Dispose();
             }
         }
     }
@@ -54,7 +52,7 @@ public class BrowserPanelTests
             try
             {
                 var panel = DrareWindow.Get<BrowserPanel>(form, "navigator");
-                site.Load(form, "http://profiles.test/in/bob");
+                panel.LoadUrl("http://profiles.test/in/bob");
                 // The payload handler marks the fetch failed once the cut block is not JSON.
                 Pump(() => DrareWindow.Get<bool>(panel, "IsFetchFailed"));
 
@@ -63,7 +61,8 @@ public class BrowserPanelTests
             }
             finally
             {
-                site.Leave(form);
+                form.Close();
+                form.Dispose();
             }
         }
     }
@@ -76,66 +75,6 @@ public class BrowserPanelTests
         {
             Application.DoEvents();
             Thread.Sleep(20);
-        }
-    }
-
-    // A site on a free local port that serves the pages the test writes; the browser stand-in is
-    // pointed at it through STANDIN_SITE while a test runs.
-    sealed class LocalSite : IDisposable
-    {
-        readonly HttpListener listener = new HttpListener();
-        readonly string before = Environment.GetEnvironmentVariable("STANDIN_SITE");
-        public readonly ConcurrentDictionary<string, string> Pages = new ConcurrentDictionary<string, string>();
-
-        public LocalSite()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string address = "http://localhost:" + port;
-            listener.Prefixes.Add(address + "/");
-            listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
-            Environment.SetEnvironmentVariable("STANDIN_SITE", address);
-        }
-
-        void Serve()
-        {
-            try
-            {
-                while (listener.IsListening)
-                {
-                    var context = listener.GetContext();
-                    string page;
-                    byte[] body = Encoding.UTF8.GetBytes(Pages.TryGetValue(context.Request.Url.AbsolutePath, out page) ? page : "");
-                    context.Response.StatusCode = page != null ? 200 : 404;
-                    context.Response.ContentType = "text/html; charset=utf-8";
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                }
-            }
-            catch (Exception)
-            {
-                // The listener was stopped.
-            }
-        }
-
-        // The main window's browser panel loads url, as the window's page loops do.
-        public void Load(CrawlerForm form, string url) =>
-            DrareWindow.Get<BrowserPanel>(form, "navigator").LoadUrl(url);
-
-        public void Leave(CrawlerForm form)
-        {
-            form.Close();
-            form.Dispose();
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("STANDIN_SITE", before);
-            listener.Stop();
-            listener.Close();
         }
     }
 }
