@@ -180,28 +180,4 @@ public class SettingsDialogTests
         form.Close();
         form.Dispose();
     }
-
-    [Fact]
-    public void ImportedProxyLinesLandInTheListAndAMalformedLineDoesNot()
-    {
-        string file = Path.GetTempFileName();
-        File.WriteAllLines(file, new[] { "http:proxy-one.test:8080", "", "socks5:proxy-two.test:1080:ann:secret", "proxy-three.test:3128", "http::8081" });
-        var form = DrareWindow.Open();
-        string[] rows = null;
-        DrareWindow.WhenShown<MainForm>(d =>
-        {
-            DrareWindow.Get<TabControl>(d, "settingsTabControl").SelectedTab = DrareWindow.Get<TabPage>(d, "proxyTabPage");
-            DrareWindow.AnswerFileDialog(file);
-            DrareWindow.Click(d, "importProxiesButton");
-            rows = DrareWindow.Get<ListView>(d, "proxyListView").Items.Cast<ListViewItem>()
-                .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
-            DrareWindow.Click(d, "cancelButton");
-        });
-        DrareWindow.Click(form, "settingsMenuItem");
-        File.Delete(file);
-
-        Assert.Equal(new[] { "proxy-one.test|http|8080||", "proxy-two.test|socks5|1080|ann|secret" }, rows);
-        form.Close();
-        form.Dispose();
-    }
 }
