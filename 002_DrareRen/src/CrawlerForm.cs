@@ -1066,6 +1066,7 @@ public partial class CrawlerForm : Form
         // Disabling clipboard copy stops Ctrl+C on the grid from copying cell contents.
         resultsGrid.ClipboardCopyMode = DataGridViewClipboardCopyMode.Disable;
         RestoreLayout();
+        LoadSeenList();
         // Loaded after layout is restored; the list comes from the scheduler created earlier in
         // this constructor.
         recordList = jobScheduler.GetExportItems();

@@ -175,7 +175,6 @@ public class PageJobsTests
             var again = DrareWindow.Open();
             try
             {
-                Call(again, "LoadSeenList");
                 Assert.True(DrareWindow.Get<ConcurrentDictionary<string, object>>(again, "VisitedUrls").ContainsKey(profile));
             }
             finally
