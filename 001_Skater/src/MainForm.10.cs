@@ -37,11 +37,12 @@ public partial class MainForm : Form
 
     /// <summary>
     /// The full path of a data file (or, for "", of the data folder itself) in the folder
-    /// DataFolderName of the user's application data folder; the folder is created when missing.
+    /// DataFolderName of the common application data folder, where OpenOutputFolder looks; the
+    /// folder is created when missing.
     /// </summary>
     private string CodeFunc(string fileName)
     {
-        string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), DataFolderName);
+        string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), DataFolderName);
         Directory.CreateDirectory(folder);
         return Path.Combine(folder, fileName);
     }
@@ -153,6 +154,17 @@ public partial class MainForm : Form
     private void StartSearch(string url)
     {
         browser.Load(url);
+    }
+
+    /// <summary>The tool strip's Back and Forward; the buttons are enabled from the browser's history.</summary>
+    private void OnBackClick(object sender, EventArgs e)
+    {
+        browser.Back();
+    }
+
+    private void OnForwardClick(object sender, EventArgs e)
+    {
+        browser.Forward();
     }
 
     /// <summary>

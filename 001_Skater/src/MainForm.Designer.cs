@@ -192,8 +192,10 @@ public partial class MainForm
         this.secondaryToolStrip.Items.AddRange(new ToolStripItem[] { this.connectToolButton, this.disconnectToolButton, this.urlTextBox });
         this.connectToolButton.Text = "Back";
         this.connectToolButton.Enabled = false;
+        this.connectToolButton.Click += new System.EventHandler(this.OnBackClick);
         this.disconnectToolButton.Text = "Forward";
         this.disconnectToolButton.Enabled = false;
+        this.disconnectToolButton.Click += new System.EventHandler(this.OnForwardClick);
         this.urlTextBox.AutoSize = false;
         this.urlTextBox.Size = new Size(700, 23);
         // Mono sizes the hosted text box to its text; the minimum keeps it as wide as the item.

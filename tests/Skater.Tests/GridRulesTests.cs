@@ -6,7 +6,7 @@ using CefSharp;
 using Xunit;
 
 // The grid rules command (ApplySplitRules) with the HeaderCollector dialog answered as a user would.
-public class GridRulesTests
+public class GridRulesTests : FreshDataFolder
 {
     const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
     const int Column = 1;

@@ -11,23 +11,19 @@ using CefSharp.WinForms;
 using Xunit;
 
 // The main window as Program creates it: its start, the visited-history and saved-results commands
-// and registration. Data files go to a fresh folder (XDG_CONFIG_HOME is the user's application
-// data folder under Mono) and the browser's requests to a local port where nothing listens.
-public class MainFormTests
+// registration and the output folder. The browser's requests go to a local port where nothing
+// listens.
+public class MainFormTests : FreshDataFolder
 {
     const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-    static readonly string DataFolder;
 
     static MainFormTests()
     {
-        string home = Path.Combine(Path.GetTempPath(), "skater-tests-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         Environment.SetEnvironmentVariable("STANDIN_SITE", "http://localhost:" + port);
-        DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CrawlerData");
         Cef.Initialize(new CefSettings());
     }
 
@@ -124,6 +120,25 @@ public class MainFormTests
         Assert.NotNull(typed);
         Assert.Equal(UiStrings.UnregisteredText, Field<ToolStripButton>(form, "loadToolButton").Text);
         Assert.True((bool)Call(form, "SUT_IsSignDefaultTime", 0));
+        form.Dispose();
+    }
+
+    [Fact]
+    public void AnErrorTheWindowLogsLiesInTheFolderThatOutputFolderOpens()
+    {
+        Settings("");
+        var form = new MainForm();
+        var before = Directory.GetDirectories(DataFolder, "*", SearchOption.AllDirectories);
+        using (new ModalAnswer())
+            Field<ToolStripButton>(form, "logToolButton").PerformClick();
+        var made = Directory.GetDirectories(DataFolder, "*", SearchOption.AllDirectories).Except(before);
+
+        // Help has no viewer here: its menu command shows error boxes and logs the error.
+        using (new ModalAnswer())
+            Click(form, "OpenHelp");
+
+        string log = Directory.GetFiles(DataFolder, "*.log", SearchOption.AllDirectories).Single();
+        Assert.Contains(Path.GetDirectoryName(log), made);
         form.Dispose();
     }
 }

@@ -8,7 +8,7 @@ using CefSharp;
 using Xunit;
 
 // The Options dialog (CrawlerSettings) driven through the main window's own Options command.
-public class OptionsTests
+public class OptionsTests : FreshDataFolder
 {
     const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 

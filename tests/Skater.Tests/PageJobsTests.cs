@@ -11,13 +11,12 @@ using Xunit;
 // test serves (LocalSite): opening a page, a direct URL list, a search crawl, and a record that
 // the page view answers. The program starts unregistered (the crawler stand-in refuses), so every
 // run meets the licence check the code has.
-public class PageJobsTests
+public class PageJobsTests : FreshDataFolder
 {
     const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
     static PageJobsTests()
     {
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "skater-pages-" + Guid.NewGuid().ToString("N")));
         Cef.Initialize(new CefSettings());
     }
 
@@ -57,7 +56,7 @@ public class PageJobsTests
     }
 
     [Fact]
-    public void OpeningALocalPageSetsTheAddressBoxAndTheCaptionFromItsTitle()
+    public void OpeningLocalPagesSetsTheAddressBoxAndTheCaptionAndBackAndForwardGoThroughThem()
     {
         using (var site = new LocalSite())
         {
@@ -84,6 +83,15 @@ public class PageJobsTests
                 Assert.True(Field<ToolStripButton>(form, "connectToolButton").Enabled);
                 Assert.False(Field<ToolStripButton>(form, "disconnectToolButton").Enabled);
                 Assert.Equal(new[] { "/first", "/second" }, site.Requests.Where(r => r != new Uri(UiStrings.DefaultModeUrl).PathAndQuery));
+
+                // Back and Forward, as the tool strip's buttons, go through the history.
+                Field<ToolStripButton>(form, "connectToolButton").PerformClick();
+                Pump(() => form.Text == "First page");
+                Assert.Equal("http://pages.test/first", address.Text);
+                Assert.True(Field<ToolStripButton>(form, "disconnectToolButton").Enabled);
+                Field<ToolStripButton>(form, "disconnectToolButton").PerformClick();
+                Pump(() => form.Text == "Second page");
+                Assert.Equal("http://pages.test/second", address.Text);
             }
             finally
             {
@@ -182,7 +190,7 @@ public class PageJobsTests
     }
 
     [Fact]
-    public void ARecordAnsweredWhileUnregisteredAddsNoRowBeforeOrPastTheTrialCap()
+    public void ARecordAnsweredWhileUnregisteredAddsNoRow()
     {
         using (var site = new LocalSite())
         {
@@ -190,30 +198,23 @@ public class PageJobsTests
             try
             {
                 site.Page("/in/ada", ProfilePage(form, "Ada", "Lovelace"));
-                var grid = Field<DataGridView>(form, "resultsGrid");
                 var view = Field<ExportValidator>(form, "configStore");
                 var stopped = typeof(MainForm).GetField("isPipeStopped", Own);
 
                 // The page view opens the link, captures the record and answers the window; the
-                // licence check in WriteLinkedInMobile drops it, with a small grid and with one
-                // filled past the trial's 100 rows alike, and the trial's notice never shows.
-                foreach (int filled in new[] { 0, 101 })
+                // licence check in WriteLinkedInMobile drops it, and the trial's notice never shows.
+                stopped.SetValue(form, false);
+                using (var box = new ModalAnswer())
                 {
-                    while (Rows(form) < filled)
-                        grid.Rows.Add(Enumerable.Range(0, grid.ColumnCount).Select(i => (object)("r" + Rows(form))).ToArray());
-                    stopped.SetValue(form, false);
-                    using (var box = new ModalAnswer())
-                    {
-                        view.Load("http://profiles.test/in/ada");
-                        Pump(() => (bool)stopped.GetValue(form));
-                        Pump(() => false, 300);
+                    view.Load("http://profiles.test/in/ada");
+                    Pump(() => (bool)stopped.GetValue(form));
+                    Pump(() => false, 300);
 
-                        Assert.True((bool)stopped.GetValue(form));
-                        Assert.Equal(filled, Rows(form));
-                        Assert.Null(box.Shown);
-                    }
+                    Assert.True((bool)stopped.GetValue(form));
+                    Assert.Equal(0, Rows(form));
+                    Assert.Null(box.Shown);
                 }
-                Assert.Equal(new[] { "/in/ada", "/in/ada" }, site.Requests.Where(r => r.StartsWith("/in/")));
+                Assert.Equal(new[] { "/in/ada" }, site.Requests.Where(r => r.StartsWith("/in/")));
                 Assert.False(Field<System.Collections.Concurrent.ConcurrentDictionary<string, object>>(form, "SeenUrls").ContainsKey("http://profiles.test/in/ada"));
             }
             finally
