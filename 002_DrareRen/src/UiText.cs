@@ -1637,13 +1637,13 @@ public static class UiText
     public const string baj = "baj";
     public const string bal = "bal";
     public const string ban = "ban";
-    public const string bap = "bap";
+    public const string bap = baj;
     public const string bar = "bar";
-    public const string bat = "bat";
+    public const string bat = baj;
     public const string bav = "bav";
-    public const string bax = "bax";
+    public const string bax = baj;
     public const string baz = "baz";
-    public const string bbb = "bbb";
+    public const string bbb = baj;
     public const string bbd = "bbd";
     public const string bbf = "bbf";
     public const string bbi = "bbi";
@@ -1700,10 +1700,10 @@ public static class UiText
     public const string bfe = "bfe";
     public const string bfg = "bfg";
     public const string bfi = "bfi";
-    public const string bfj = "bfj";
+    public const string bfj = bbd;
     public const string bfl = "bfl";
-    public const string bfp = "bfp";
-    public const string bfr = "bfr";
+    public const string bfp = bbi;
+    public const string bfr = baj;
     public const string bfs = "bfs";
     public const string bfu = "bfu";
     public const string bfy = "bfy";
@@ -1849,7 +1849,7 @@ public static class UiText
     public const string cen = "cen";
     public const string cep = "cep";
     public const string cer = "cer";
-    public const string ces = "ces";
+    public const string ces = ceu;
     public const string ceu = "ceu";
     public const string cew = "cew";
     public const string cey = "cey";
@@ -2007,9 +2007,9 @@ public static class UiText
     public const string dkk = "dkk";
     public const string dkl = "dkl";
     public const string dkn = "dkn";
-    public const string dkp = "dkp";
-    public const string dkr = "dkr";
-    public const string dkt = "dkt";
+    public const string dkp = DataFolderMode1;
+    public const string dkr = DataFolderMode2;
+    public const string dkt = DataFolderMode3;
     public const string dkv = "dkv";
     public const string dkx = "dkx";
     public const string dkz = "dkz";
@@ -2273,7 +2273,7 @@ public static class UiText
     public const string ᙈᙈ = "ᙈᙈ";
     public const string ᙈᙋ = "ᙈᙋ";
     public const string ᙈᙎ = "ᙈᙎ";
-    public const string ᙈᙏ = "ᙈᙏ";
+    public const string ᙈᙏ = ceu;
     public const string ᙈᙔ = "ᙈᙔ";
     public const string ᙈᙾ = "ᙈᙾ";
     public const string ᙊᙃ = "ᙊᙃ";
@@ -2436,7 +2436,7 @@ public static class UiText
     public const string ᙪᙊ = "ᙪᙊ";
     public const string ᙪᙋ = "ᙪᙋ";
     public const string ᙪᙎ = "ᙪᙎ";
-    public const string ᙪᙏ = "ᙪᙏ";
+    public const string ᙪᙏ = ceu;
     public const string ᙪᙔ = "ᙪᙔ";
     public const string ᙪᙾ = "ᙪᙾ";
     public const string ᙬᙃ = "ᙬᙃ";
@@ -2937,7 +2937,7 @@ public static class UiText
     public const string ᠰᙃ = "ᠰᙃ";
     public const string ᠰᙄ = "ᠰᙄ";
     public const string ᠰᙇ = "ᠰᙇ";
-    public const string ᠰᙊ = "ᠰᙊ";
+    public const string ᠰᙊ = baj;
     public const string ᠰᙋ = "ᠰᙋ";
     public const string ᠰᙓ = "ᠰᙓ";
     public const string ᠰᙔ = "ᠰᙔ";
@@ -2947,7 +2947,7 @@ public static class UiText
     public const string ᠲᙃ = "ᠲᙃ";
     public const string ᠲᙄ = "ᠲᙄ";
     public const string ᠲᙇ = "ᠲᙇ";
-    public const string ᠲᙊ = "ᠲᙊ";
+    public const string ᠲᙊ = ban;
     public const string ᠲᙋ = "ᠲᙋ";
     public const string ᠲᙏ = "ᠲᙏ";
     public const string ᠲᙓ = "ᠲᙓ";
@@ -2981,7 +2981,7 @@ public static class UiText
     public const string ᡂᙃ = "ᡂᙃ";
     public const string ᡂᙄ = "ᡂᙄ";
     public const string ᡂᙇ = "ᡂᙇ";
-    public const string ᡂᙊ = "ᡂᙊ";
+    public const string ᡂᙊ = baj;
     public const string ᡂᙋ = "ᡂᙋ";
     public const string ᡂᙏ = "ᡂᙏ";
     public const string ᡂᙓ = "ᡂᙓ";
@@ -2992,7 +2992,7 @@ public static class UiText
     public const string ᡄᙃ = "ᡄᙃ";
     public const string ᡄᙄ = "ᡄᙄ";
     public const string ᡄᙇ = "ᡄᙇ";
-    public const string ᡄᙊ = "ᡄᙊ";
+    public const string ᡄᙊ = bar;
     public const string ᡄᙋ = "ᡄᙋ";
     public const string ᡄᙏ = "ᡄᙏ";
     public const string ᡄᙓ = "ᡄᙓ";
@@ -3003,7 +3003,7 @@ public static class UiText
     public const string ᡆᙃ = "ᡆᙃ";
     public const string ᡆᙄ = "ᡆᙄ";
     public const string ᡆᙇ = "ᡆᙇ";
-    public const string ᡆᙊ = "ᡆᙊ";
+    public const string ᡆᙊ = baj;
     public const string ᡆᙋ = "ᡆᙋ";
     public const string ᡆᙏ = "ᡆᙏ";
     public const string ᡆᙓ = "ᡆᙓ";
@@ -3014,7 +3014,7 @@ public static class UiText
     public const string ᡈᙃ = "ᡈᙃ";
     public const string ᡈᙄ = "ᡈᙄ";
     public const string ᡈᙇ = "ᡈᙇ";
-    public const string ᡈᙊ = "ᡈᙊ";
+    public const string ᡈᙊ = bav;
     public const string ᡈᙋ = "ᡈᙋ";
     public const string ᡈᙏ = "ᡈᙏ";
     public const string ᡈᙓ = "ᡈᙓ";
@@ -3025,7 +3025,7 @@ public static class UiText
     public const string ᡊᙃ = "ᡊᙃ";
     public const string ᡊᙄ = "ᡊᙄ";
     public const string ᡊᙇ = "ᡊᙇ";
-    public const string ᡊᙊ = "ᡊᙊ";
+    public const string ᡊᙊ = baj;
     public const string ᡊᙋ = "ᡊᙋ";
     public const string ᡊᙏ = "ᡊᙏ";
     public const string ᡊᙓ = "ᡊᙓ";
@@ -3036,7 +3036,7 @@ public static class UiText
     public const string ᡎᙃ = "ᡎᙃ";
     public const string ᡎᙄ = "ᡎᙄ";
     public const string ᡎᙇ = "ᡎᙇ";
-    public const string ᡎᙊ = "ᡎᙊ";
+    public const string ᡎᙊ = baj;
     public const string ᡎᙋ = "ᡎᙋ";
     public const string ᡎᙏ = "ᡎᙏ";
     public const string ᡎᙓ = "ᡎᙓ";
@@ -3058,7 +3058,7 @@ public static class UiText
     public const string ᡔᙃ = "ᡔᙃ";
     public const string ᡔᙄ = "ᡔᙄ";
     public const string ᡔᙇ = "ᡔᙇ";
-    public const string ᡔᙊ = "ᡔᙊ";
+    public const string ᡔᙊ = bbi;
     public const string ᡔᙋ = "ᡔᙋ";
     public const string ᡔᙏ = "ᡔᙏ";
     public const string ᡔᙓ = "ᡔᙓ";
@@ -3069,18 +3069,18 @@ public static class UiText
     public const string ᡖᙃ = "ᡖᙃ";
     public const string ᡖᙄ = "ᡖᙄ";
     public const string ᡖᙇ = "ᡖᙇ";
-    public const string ᡖᙊ = "ᡖᙊ";
+    public const string ᡖᙊ = baj;
     public const string ᡖᙋ = "ᡖᙋ";
     public const string ᡖᙏ = "ᡖᙏ";
     public const string ᡖᙓ = "ᡖᙓ";
-    public const string ᡖᙔ = "ᡖᙔ";
+    public const string ᡖᙔ = ceu;
     public const string ᡖᙘ = "ᡖᙘ";
     public const string ᡖᙳ = "ᡖᙳ";
     public const string ᡖᙾ = "ᡖᙾ";
     public const string ᡘᙃ = "ᡘᙃ";
     public const string ᡘᙄ = "ᡘᙄ";
     public const string ᡘᙇ = "ᡘᙇ";
-    public const string ᡘᙊ = "ᡘᙊ";
+    public const string ᡘᙊ = baz;
     public const string ᡘᙋ = "ᡘᙋ";
     public const string ᡘᙏ = "ᡘᙏ";
     public const string ᡘᙓ = "ᡘᙓ";
@@ -3221,7 +3221,7 @@ public static class UiText
     public const string ᢀᙃ = "ᢀᙃ";
     public const string ᢀᙄ = "ᢀᙄ";
     public const string ᢀᙇ = "ᢀᙇ";
-    public const string ᢀᙊ = "ᢀᙊ";
+    public const string ᢀᙊ = ban;
     public const string ᢀᙋ = "ᢀᙋ";
     public const string ᢀᙏ = "ᢀᙏ";
     public const string ᢀᙓ = "ᢀᙓ";
@@ -3304,7 +3304,7 @@ public static class UiText
     public const string ᢙᙄ = "ᢙᙄ";
     public const string ᢙᙇ = "ᢙᙇ";
     public const string ᢙᙉ = "ᢙᙉ";
-    public const string ᢙᙊ = "ᢙᙊ";
+    public const string ᢙᙊ = bar;
     public const string ᢙᙋ = "ᢙᙋ";
     public const string ᢙᙏ = "ᢙᙏ";
     public const string ᢙᙓ = "ᢙᙓ";
@@ -3312,7 +3312,7 @@ public static class UiText
     public const string ᢚᙃ = "ᢚᙃ";
     public const string ᢚᙄ = "ᢚᙄ";
     public const string ᢚᙇ = "ᢚᙇ";
-    public const string ᢚᙊ = "ᢚᙊ";
+    public const string ᢚᙊ = baj;
     public const string ᢚᙋ = "ᢚᙋ";
     public const string ᢚᙏ = "ᢚᙏ";
     public const string ᢚᙓ = "ᢚᙓ";
@@ -3321,7 +3321,7 @@ public static class UiText
     public const string ᢞᙄ = "ᢞᙄ";
     public const string ᢞᙇ = "ᢞᙇ";
     public const string ᢞᙉ = "ᢞᙉ";
-    public const string ᢞᙊ = "ᢞᙊ";
+    public const string ᢞᙊ = baj;
     public const string ᢞᙋ = "ᢞᙋ";
     public const string ᢞᙏ = "ᢞᙏ";
     public const string ᢞᙓ = "ᢞᙓ";
@@ -3330,7 +3330,7 @@ public static class UiText
     public const string ᢠᙄ = "ᢠᙄ";
     public const string ᢠᙇ = "ᢠᙇ";
     public const string ᢠᙉ = "ᢠᙉ";
-    public const string ᢠᙊ = "ᢠᙊ";
+    public const string ᢠᙊ = bav;
     public const string ᢠᙋ = "ᢠᙋ";
     public const string ᢠᙏ = "ᢠᙏ";
     public const string ᢠᙓ = "ᢠᙓ";
@@ -3339,7 +3339,7 @@ public static class UiText
     public const string ᢢᙄ = "ᢢᙄ";
     public const string ᢢᙇ = "ᢢᙇ";
     public const string ᢢᙉ = "ᢢᙉ";
-    public const string ᢢᙊ = "ᢢᙊ";
+    public const string ᢢᙊ = baj;
     public const string ᢢᙋ = "ᢢᙋ";
     public const string ᢢᙏ = "ᢢᙏ";
     public const string ᢢᙓ = "ᢢᙓ";
@@ -3348,7 +3348,7 @@ public static class UiText
     public const string ᢤᙄ = "ᢤᙄ";
     public const string ᢤᙇ = "ᢤᙇ";
     public const string ᢤᙉ = "ᢤᙉ";
-    public const string ᢤᙊ = "ᢤᙊ";
+    public const string ᢤᙊ = baz;
     public const string ᢤᙋ = "ᢤᙋ";
     public const string ᢤᙏ = "ᢤᙏ";
     public const string ᢤᙓ = "ᢤᙓ";
@@ -3357,7 +3357,7 @@ public static class UiText
     public const string ᢦᙄ = "ᢦᙄ";
     public const string ᢦᙇ = "ᢦᙇ";
     public const string ᢦᙉ = "ᢦᙉ";
-    public const string ᢦᙊ = "ᢦᙊ";
+    public const string ᢦᙊ = baj;
     public const string ᢦᙋ = "ᢦᙋ";
     public const string ᢦᙏ = "ᢦᙏ";
     public const string ᢦᙓ = "ᢦᙓ";
@@ -3366,7 +3366,7 @@ public static class UiText
     public const string ᢨᙄ = "ᢨᙄ";
     public const string ᢨᙇ = "ᢨᙇ";
     public const string ᢨᙉ = "ᢨᙉ";
-    public const string ᢨᙊ = "ᢨᙊ";
+    public const string ᢨᙊ = bbd;
     public const string ᢨᙋ = "ᢨᙋ";
     public const string ᢨᙏ = "ᢨᙏ";
     public const string ᢨᙓ = "ᢨᙓ";
@@ -3584,7 +3584,7 @@ public static class UiText
     public const string ᣬᙊ = "ᣬᙊ";
     public const string ᣬᙋ = "ᣬᙋ";
     public const string ᣬᙏ = "ᣬᙏ";
-    public const string ᣬᙓ = "ᣬᙓ";
+    public const string ᣬᙓ = ceu;
     public const string ᣬᙔ = "ᣬᙔ";
     public const string ᣮᙃ = "ᣮᙃ";
     public const string ᣮᙄ = "ᣮᙄ";
@@ -3755,7 +3755,7 @@ public static class UiText
     public const string ᥘᙄ = "ᥘᙄ";
     public const string ᥘᙅ = "ᥘᙅ";
     public const string ᥘᙇ = "ᥘᙇ";
-    public const string ᥘᙉ = "ᥘᙉ";
+    public const string ᥘᙉ = baj;
     public const string ᥘᙊ = "ᥘᙊ";
     public const string ᥘᙏ = "ᥘᙏ";
     public const string ᥘᙓ = "ᥘᙓ";

@@ -236,4 +236,50 @@ public class PageJobsTests
             form.Dispose();
         }
     }
+
+    [Fact]
+    public void ARecordTheProfileLoopParsesFromThePageLandsInTheGrid()
+    {
+        var form = DrareWindow.Open();
+        try
+        {
+            // One record of the page text that RunProfileCrawl hands to ParseProfileRows: the
+            // profile id, the full name and four more fields.
+            string record = string.Join(UiText.FieldSeparator, "dee", "Dee Vance", "", "", "", "");
+            form.GetType().GetMethod("ParseProfileRows", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { record });
+
+            Assert.Equal(new[] { UiText.ᙰᙏ + "dee|Dee" }, DrareWindow.Rows(form, UiText.Column1, UiText.Column2));
+        }
+        finally
+        {
+            form.Close();
+            form.Dispose();
+        }
+    }
+
+    [Fact]
+    public void APageLoopThatEndsEndsTheRunThatTheStartButtonWaitsOn()
+    {
+        // The start button sets the run flag, starts the page loop on its own thread and waits
+        // while CheckRunning(false) holds, then retries the failed profiles. Here the loop ends
+        // at its page check, which the stand-in browser cannot answer.
+        var form = DrareWindow.Open();
+        try
+        {
+            var running = form.GetType().GetMethod("CheckRunning", BindingFlags.NonPublic | BindingFlags.Instance);
+            form.GetType().GetField("IsWorkerStarted", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, true);
+            using (new ModalAnswer())
+            {
+                new Thread(() => Call(form, "RunProfileCrawl")).Start();
+                Pump(() => !(bool)running.Invoke(form, new object[] { false }), 20000);
+            }
+
+            Assert.False((bool)running.Invoke(form, new object[] { false }));
+        }
+        finally
+        {
+            form.Close();
+            form.Dispose();
+        }
+    }
 }

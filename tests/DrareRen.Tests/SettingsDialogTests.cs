@@ -128,11 +128,15 @@ public class SettingsDialogTests
     }
 
     [Fact]
-    public void ValuesAcceptedWithOkComeBackIntoTheWindowAndAreReadByANewOne()
+    public void ValuesAndProxiesAcceptedWithOkComeBackIntoTheWindowAndAreReadByANewOne()
     {
         // Values differ from run to run, so a value left by an earlier run cannot pass for one saved now.
         var random = new Random(Guid.NewGuid().GetHashCode());
         string[] values = Boxes.Select(b => random.Next(11, 99).ToString()).Append("True").ToArray();
+
+        // Two proxies are typed in, as host, type, port, user and password; the second is unchecked.
+        string[][] proxies = { new[] { "10.1.1.1", "1", "8080", "ann", "pw1" }, new[] { "10.2.2.2", "0", "3128", "bob", "pw2" } };
+        File.Delete(CrawlerForm.GetDataFilePath(UiText.baj));
 
         var form = DrareWindow.Open();
         DrareWindow.WhenShown<MainForm>(d =>
@@ -140,6 +144,18 @@ public class SettingsDialogTests
             DrareWindow.Get<RadioButton>(d, "fixedDelayRadioButton").Checked = true;
             for (int i = 0; i < Boxes.Length; i++)
                 DrareWindow.Get<TextBox>(d, Boxes[i]).Text = values[i];
+            DrareWindow.Get<TabControl>(d, "settingsTabControl").SelectedTab = DrareWindow.Get<TabPage>(d, "proxyTabPage");
+            DrareWindow.Get<CheckBox>(d, "proxyAuthCheckBox").Checked = true;
+            foreach (string[] proxy in proxies)
+            {
+                DrareWindow.Get<TextBox>(d, "proxyHostTextBox").Text = proxy[0];
+                DrareWindow.Get<ComboBox>(d, "proxyTypeComboBox").SelectedIndex = int.Parse(proxy[1]);
+                DrareWindow.Get<TextBox>(d, "proxyPortTextBox").Text = proxy[2];
+                DrareWindow.Get<TextBox>(d, "proxyUserTextBox").Text = proxy[3];
+                DrareWindow.Get<TextBox>(d, "proxyPasswordTextBox").Text = proxy[4];
+                DrareWindow.Click(d, "addProxyButton");
+            }
+            DrareWindow.Get<ListView>(d, "proxyListView").Items[1].Checked = false;
             DrareWindow.Click(d, "okButton");
         });
         DrareWindow.Click(form, "settingsMenuItem");
@@ -150,6 +166,16 @@ public class SettingsDialogTests
 
         var again = DrareWindow.Open();
         Assert.Equal(values, Shown(again));
+        string[] listed = null;
+        DrareWindow.WhenShown<MainForm>(d =>
+        {
+            listed = DrareWindow.Get<ListView>(d, "proxyListView").Items.Cast<ListViewItem>()
+                .Select(p => string.Join("|", p.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text)) + "|" + p.Checked).OrderBy(p => p).ToArray();
+            DrareWindow.Click(d, "cancelButton");
+        });
+        DrareWindow.Click(again, "settingsMenuItem");
+        string[] types = { UiText.ᤔᙉ, UiText.ᤖᙉ };
+        Assert.Equal(new[] { "10.1.1.1|" + types[1] + "|8080|ann|pw1|True", "10.2.2.2|" + types[0] + "|3128|bob|pw2|False" }, listed);
         again.Close();
         again.Dispose();
     }

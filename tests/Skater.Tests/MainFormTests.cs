@@ -133,10 +133,7 @@ public class MainFormTests : FreshDataFolder
             Field<ToolStripButton>(form, "logToolButton").PerformClick();
         var made = Directory.GetDirectories(DataFolder, "*", SearchOption.AllDirectories).Except(before);
 
-        // Help has no viewer here: its menu command shows error boxes and logs the error.
-        using (new ModalAnswer())
-            Click(form, "OpenHelp");
-
+        // Mono has no folder opener here, so the command logs its own failure to open the folder.
         string log = Directory.GetFiles(DataFolder, "*.log", SearchOption.AllDirectories).Single();
         Assert.Contains(Path.GetDirectoryName(log), made);
         form.Dispose();
