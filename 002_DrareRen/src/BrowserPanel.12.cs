@@ -373,7 +373,9 @@ public partial class BrowserPanel : IRequestHandler
     /// Sends the profile to the host as one row: the record kind, then the columns in the order
     /// of the host's grid, joined by the field separator. Column 64 identifies the profile (its
     /// path, else its canonical address, else the address loaded) and column 65 is the address
-    /// loaded.
+    /// loaded. The row goes through the host's message loop: taking it lets the host's run load
+    /// the next page, which must come after the caller has shown the sent page and set
+    /// SendProfileToClient.
     /// </summary>
     private void SendProfileReport()
     {
@@ -389,6 +391,6 @@ public partial class BrowserPanel : IRequestHandler
             Column2LabelDates, Column3LabelDates, Region2, Column3Location, Column1Code, Column2Code, Column3Code, ParsedFieldTwo, NoteSummary, ParsedFieldThree,
             AuthorText, Code3, ExportPath, SlotOneCode, profileId, CurrentProfile, FooterText, FooterText2, ParsedFieldSix, ExportFormat
         };
-        Host.HandleMessage(string.Join(UiText.FieldSeparator, values.Select(v => v ?? "")));
+        Host.BeginInvoke(new Action<string>(Host.HandleMessage), string.Join(UiText.FieldSeparator, values.Select(v => v ?? "")));
     }
 }

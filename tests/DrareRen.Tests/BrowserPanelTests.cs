@@ -27,8 +27,15 @@ public class BrowserPanelTests
             site.Pages["/in/ada"] = Payload(Profile);
             try
             {
-                DrareWindow.Get<BrowserPanel>(form, "navigator").LoadUrl("http://profiles.test/in/ada");
+                var panel = DrareWindow.Get<BrowserPanel>(form, "navigator");
+                // A run goes on to its next page as soon as the window takes the record, so by
+                // then the panel has ended its send: the flag that stops it handling more of this
+                // page is set, and the next page will not meet it.
+                bool? sendEnded = null;
+                DrareWindow.Get<DataGridView>(form, "resultsGrid").RowsAdded += (s, e) => sendEnded = sendEnded ?? panel.SendProfileToClient;
+                panel.LoadUrl("http://profiles.test/in/ada");
                 Pump(() => DrareWindow.Rows(form, "Link").Length > 0);
+                Assert.True(sendEnded);
                 Pump(() => false, 1000);
 
                 Assert.Equal(new[] { "http://profiles.test/in/ada|Ada|ada@engine.test|Analytical Engines" },
