@@ -1701,7 +1701,7 @@ public static class UiText
     public const string bfg = "bfg";
     public const string bfi = "bfi";
     public const string bfj = bbd;
-    public const string bfl = "bfl";
+    public const string bfl = bbj;
     public const string bfp = bbi;
     public const string bfr = baj;
     public const string bfs = "bfs";
@@ -3156,7 +3156,7 @@ public static class UiText
     public const string ᡦᙃ = "ᡦᙃ";
     public const string ᡦᙄ = "ᡦᙄ";
     public const string ᡦᙇ = "ᡦᙇ";
-    public const string ᡦᙊ = "ᡦᙊ";
+    public const string ᡦᙊ = bbj;
     public const string ᡦᙋ = "ᡦᙋ";
     public const string ᡦᙏ = "ᡦᙏ";
     public const string ᡦᙓ = "ᡦᙓ";
@@ -3166,7 +3166,7 @@ public static class UiText
     public const string ᡨᙃ = "ᡨᙃ";
     public const string ᡨᙄ = "ᡨᙄ";
     public const string ᡨᙇ = "ᡨᙇ";
-    public const string ᡨᙊ = "ᡨᙊ";
+    public const string ᡨᙊ = ᥒᙉ;
     public const string ᡨᙋ = "ᡨᙋ";
     public const string ᡨᙏ = "ᡨᙏ";
     public const string ᡨᙓ = "ᡨᙓ";
@@ -3185,7 +3185,7 @@ public static class UiText
     public const string ᡬᙃ = "ᡬᙃ";
     public const string ᡬᙄ = "ᡬᙄ";
     public const string ᡬᙇ = "ᡬᙇ";
-    public const string ᡬᙊ = "ᡬᙊ";
+    public const string ᡬᙊ = ᥖᙉ;
     public const string ᡬᙋ = "ᡬᙋ";
     public const string ᡬᙏ = "ᡬᙏ";
     public const string ᡬᙓ = "ᡬᙓ";
@@ -3203,7 +3203,7 @@ public static class UiText
     public const string ᡰᙃ = "ᡰᙃ";
     public const string ᡰᙄ = "ᡰᙄ";
     public const string ᡰᙇ = "ᡰᙇ";
-    public const string ᡰᙊ = "ᡰᙊ";
+    public const string ᡰᙊ = bbj;
     public const string ᡰᙋ = "ᡰᙋ";
     public const string ᡰᙏ = "ᡰᙏ";
     public const string ᡰᙓ = "ᡰᙓ";
@@ -3212,7 +3212,7 @@ public static class UiText
     public const string ᡲᙃ = "ᡲᙃ";
     public const string ᡲᙄ = "ᡲᙄ";
     public const string ᡲᙇ = "ᡲᙇ";
-    public const string ᡲᙊ = "ᡲᙊ";
+    public const string ᡲᙊ = ᥒᙉ;
     public const string ᡲᙋ = "ᡲᙋ";
     public const string ᡲᙏ = "ᡲᙏ";
     public const string ᡲᙓ = "ᡲᙓ";
@@ -3238,7 +3238,7 @@ public static class UiText
     public const string ᢄᙃ = "ᢄᙃ";
     public const string ᢄᙄ = "ᢄᙄ";
     public const string ᢄᙇ = "ᢄᙇ";
-    public const string ᢄᙊ = "ᢄᙊ";
+    public const string ᢄᙊ = ᥖᙉ;
     public const string ᢄᙋ = "ᢄᙋ";
     public const string ᢄᙏ = "ᢄᙏ";
     public const string ᢄᙓ = "ᢄᙓ";
@@ -3247,7 +3247,7 @@ public static class UiText
     public const string ᢈᙃ = "ᢈᙃ";
     public const string ᢈᙄ = "ᢈᙄ";
     public const string ᢈᙇ = "ᢈᙇ";
-    public const string ᢈᙊ = "ᢈᙊ";
+    public const string ᢈᙊ = ᥒᙉ;
     public const string ᢈᙋ = "ᢈᙋ";
     public const string ᢈᙏ = "ᢈᙏ";
     public const string ᢈᙓ = "ᢈᙓ";
@@ -3263,7 +3263,7 @@ public static class UiText
     public const string ᢎᙃ = "ᢎᙃ";
     public const string ᢎᙄ = "ᢎᙄ";
     public const string ᢎᙇ = "ᢎᙇ";
-    public const string ᢎᙊ = "ᢎᙊ";
+    public const string ᢎᙊ = ᥖᙉ;
     public const string ᢎᙋ = "ᢎᙋ";
     public const string ᢎᙏ = "ᢎᙏ";
     public const string ᢎᙓ = "ᢎᙓ";
@@ -3271,7 +3271,7 @@ public static class UiText
     public const string ᢒᙃ = "ᢒᙃ";
     public const string ᢒᙄ = "ᢒᙄ";
     public const string ᢒᙇ = "ᢒᙇ";
-    public const string ᢒᙊ = "ᢒᙊ";
+    public const string ᢒᙊ = ᥒᙉ;
     public const string ᢒᙋ = "ᢒᙋ";
     public const string ᢒᙏ = "ᢒᙏ";
     public const string ᢒᙓ = "ᢒᙓ";
@@ -3287,7 +3287,7 @@ public static class UiText
     public const string ᢖᙃ = "ᢖᙃ";
     public const string ᢖᙄ = "ᢖᙄ";
     public const string ᢖᙇ = "ᢖᙇ";
-    public const string ᢖᙊ = "ᢖᙊ";
+    public const string ᢖᙊ = ᥖᙉ;
     public const string ᢖᙋ = "ᢖᙋ";
     public const string ᢖᙏ = "ᢖᙏ";
     public const string ᢖᙓ = "ᢖᙓ";
@@ -3295,7 +3295,7 @@ public static class UiText
     public const string ᢘᙃ = "ᢘᙃ";
     public const string ᢘᙄ = "ᢘᙄ";
     public const string ᢘᙇ = "ᢘᙇ";
-    public const string ᢘᙊ = "ᢘᙊ";
+    public const string ᢘᙊ = bbk;
     public const string ᢘᙋ = "ᢘᙋ";
     public const string ᢘᙏ = "ᢘᙏ";
     public const string ᢘᙓ = "ᢘᙓ";
@@ -3401,7 +3401,7 @@ public static class UiText
     public const string ᢾᙃ = "ᢾᙃ";
     public const string ᢾᙄ = "ᢾᙄ";
     public const string ᢾᙇ = "ᢾᙇ";
-    public const string ᢾᙊ = "ᢾᙊ";
+    public const string ᢾᙊ = bbj;
     public const string ᢾᙋ = "ᢾᙋ";
     public const string ᢾᙏ = "ᢾᙏ";
     public const string ᢾᙓ = "ᢾᙓ";

@@ -134,50 +134,60 @@ public class SettingsDialogTests
         var random = new Random(Guid.NewGuid().GetHashCode());
         string[] values = Boxes.Select(b => random.Next(11, 99).ToString()).Append("True").ToArray();
 
-        // Two proxies are typed in, as host, type, port, user and password; the second is unchecked.
-        string[][] proxies = { new[] { "10.1.1.1", "1", "8080", "ann", "pw1" }, new[] { "10.2.2.2", "0", "3128", "bob", "pw2" } };
-        File.Delete(CrawlerForm.GetDataFilePath(UiText.baj));
-
-        var form = DrareWindow.Open();
-        DrareWindow.WhenShown<MainForm>(d =>
+        // Two proxies on this machine, where nothing listens, are typed in as host, type, port, user
+        // and password; the second is unchecked, and proxies are switched on until the test ends.
+        string[][] proxies = { new[] { "127.0.0.1", "1", "9", "ann", "pw1" }, new[] { "localhost", "0", "19", "bob", "pw2" } };
+        string[] proxyFiles = { CrawlerForm.GetDataFilePath(UiText.baj), CrawlerForm.GetDataFilePath(UiText.ᥖᙉ) };
+        Array.ForEach(proxyFiles, File.Delete);
+        try
         {
-            DrareWindow.Get<RadioButton>(d, "fixedDelayRadioButton").Checked = true;
-            for (int i = 0; i < Boxes.Length; i++)
-                DrareWindow.Get<TextBox>(d, Boxes[i]).Text = values[i];
-            DrareWindow.Get<TabControl>(d, "settingsTabControl").SelectedTab = DrareWindow.Get<TabPage>(d, "proxyTabPage");
-            DrareWindow.Get<CheckBox>(d, "proxyAuthCheckBox").Checked = true;
-            foreach (string[] proxy in proxies)
+            var form = DrareWindow.Open();
+            DrareWindow.WhenShown<MainForm>(d =>
             {
-                DrareWindow.Get<TextBox>(d, "proxyHostTextBox").Text = proxy[0];
-                DrareWindow.Get<ComboBox>(d, "proxyTypeComboBox").SelectedIndex = int.Parse(proxy[1]);
-                DrareWindow.Get<TextBox>(d, "proxyPortTextBox").Text = proxy[2];
-                DrareWindow.Get<TextBox>(d, "proxyUserTextBox").Text = proxy[3];
-                DrareWindow.Get<TextBox>(d, "proxyPasswordTextBox").Text = proxy[4];
-                DrareWindow.Click(d, "addProxyButton");
-            }
-            DrareWindow.Get<ListView>(d, "proxyListView").Items[1].Checked = false;
-            DrareWindow.Click(d, "okButton");
-        });
-        DrareWindow.Click(form, "settingsMenuItem");
+                DrareWindow.Get<RadioButton>(d, "fixedDelayRadioButton").Checked = true;
+                for (int i = 0; i < Boxes.Length; i++)
+                    DrareWindow.Get<TextBox>(d, Boxes[i]).Text = values[i];
+                DrareWindow.Get<TabControl>(d, "settingsTabControl").SelectedTab = DrareWindow.Get<TabPage>(d, "proxyTabPage");
+                DrareWindow.Get<CheckBox>(d, "proxyAuthCheckBox").Checked = true;
+                foreach (string[] proxy in proxies)
+                {
+                    DrareWindow.Get<TextBox>(d, "proxyHostTextBox").Text = proxy[0];
+                    DrareWindow.Get<ComboBox>(d, "proxyTypeComboBox").SelectedIndex = int.Parse(proxy[1]);
+                    DrareWindow.Get<TextBox>(d, "proxyPortTextBox").Text = proxy[2];
+                    DrareWindow.Get<TextBox>(d, "proxyUserTextBox").Text = proxy[3];
+                    DrareWindow.Get<TextBox>(d, "proxyPasswordTextBox").Text = proxy[4];
+                    DrareWindow.Click(d, "addProxyButton");
+                }
+                DrareWindow.Get<ListView>(d, "proxyListView").Items[1].Checked = false;
+                DrareWindow.Get<CheckBox>(d, "useProxiesCheckBox").Checked = true;
+                DrareWindow.Click(d, "okButton");
+            });
+            DrareWindow.Click(form, "settingsMenuItem");
 
-        Assert.Equal(values, Shown(form));
-        form.Close();
-        form.Dispose();
+            Assert.Equal(values, Shown(form));
+            form.Close();
+            form.Dispose();
 
-        var again = DrareWindow.Open();
-        Assert.Equal(values, Shown(again));
-        string[] listed = null;
-        DrareWindow.WhenShown<MainForm>(d =>
+            var again = DrareWindow.Open();
+            Assert.Equal(values, Shown(again));
+            string[] listed = null;
+            DrareWindow.WhenShown<MainForm>(d =>
+            {
+                listed = DrareWindow.Get<ListView>(d, "proxyListView").Items.Cast<ListViewItem>()
+                    .Select(p => string.Join("|", p.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text)) + "|" + p.Checked).OrderBy(p => p)
+                    .Append("use proxies: " + DrareWindow.Get<CheckBox>(d, "useProxiesCheckBox").Checked).ToArray();
+                DrareWindow.Click(d, "cancelButton");
+            });
+            DrareWindow.Click(again, "settingsMenuItem");
+            string[] types = { UiText.ᤔᙉ, UiText.ᤖᙉ };
+            Assert.Equal(new[] { "127.0.0.1|" + types[1] + "|9|ann|pw1|True", "localhost|" + types[0] + "|19|bob|pw2|False", "use proxies: True" }, listed);
+            again.Close();
+            again.Dispose();
+        }
+        finally
         {
-            listed = DrareWindow.Get<ListView>(d, "proxyListView").Items.Cast<ListViewItem>()
-                .Select(p => string.Join("|", p.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text)) + "|" + p.Checked).OrderBy(p => p).ToArray();
-            DrareWindow.Click(d, "cancelButton");
-        });
-        DrareWindow.Click(again, "settingsMenuItem");
-        string[] types = { UiText.ᤔᙉ, UiText.ᤖᙉ };
-        Assert.Equal(new[] { "10.1.1.1|" + types[1] + "|8080|ann|pw1|True", "10.2.2.2|" + types[0] + "|3128|bob|pw2|False" }, listed);
-        again.Close();
-        again.Dispose();
+            Array.ForEach(proxyFiles, File.Delete);
+        }
     }
 
     [Fact]
