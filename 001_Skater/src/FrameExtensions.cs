@@ -103,7 +103,7 @@ public static class FrameExtensions
         // just inserted for input. If input contains a match for the second pattern, that match is
         // replaced by val as well.
         script = Regex.Replace(script, UiStrings.bww, input);
-        script = Regex.Replace(script, UiStrings.bwy, val);
+        script = Regex.Replace(script, UiStrings.bwy, m => val);
         var result = await frame.EvaluateScriptAsync(script, UiStrings.bxa, 1);
         if (!result.Success)
         {

@@ -275,7 +275,7 @@ public static class FrameScriptExtensions
         string[] placeholders = { UiText.FrameScriptArg1, UiText.FrameScriptArg2, UiText.FrameScriptArg3 };
         for (int i = 0; i < values.Length; i++)
         {
-            script = Regex.Replace(script, placeholders[i], values[i]);
+            script = Regex.Replace(script, placeholders[i], m => values[i]);
         }
         var result = await frame.EvaluateScriptAsync(script, UiText.FrameScriptUrl, 1);
         if (!result.Success)
