@@ -1012,9 +1012,9 @@ MessageBoxIcon.Warning);
                 {
                     if (strs[19] != "" && strs[19].Length == 2)
                         CchtInfo.RowValues[18] = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(
-                                            settingsMap[strs[18].ToUpper()].ToLower());
+                                            settingsMap[strs[19].ToUpper()].ToLower());
                     else
-                        CchtInfo.RowValues[16] = strs[17];
+                        CchtInfo.RowValues[18] = strs[19];
                 }
                 catch (Exception)
                 {
