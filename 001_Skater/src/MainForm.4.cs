@@ -104,10 +104,11 @@ public partial class MainForm : Form
                     // alg otherwise. When that text is empty, the full page source in html is
                     // parsed instead.
                     string extractFromThisHtml = sameNetwork ? GetFocusedFrameText(UiStrings.ali) : GetFocusedFrameText(UiStrings.alg);
-                    // When alk is present, links is the shared failedUrls list itself rather than
-                    // a copy. Otherwise it is a fresh list from ExtractSaleNavigatorLinks; both
-                    // arms of the sale test call it the same way.
-                    List<string> links = ElementExists(UiStrings.alk) ? failedUrls : sale ? ExtractSaleNavigatorLinks(extractFromThisHtml == "" ? html : extractFromThisHtml) : ExtractSaleNavigatorLinks(extractFromThisHtml == "" ? html : extractFromThisHtml);
+                    // When alk is present, the page's links are added to the shared failedUrls
+                    // list, and links is that list itself rather than a copy. Otherwise it is a
+                    // fresh list from ExtractSaleNavigatorLinks; both arms of the sale test call it
+                    // the same way.
+                    List<string> links = ElementExists(UiStrings.alk) ? ExtractSalesNavigatorProfilePageLinks(extractFromThisHtml == "" ? html : extractFromThisHtml) : sale ? ExtractSaleNavigatorLinks(extractFromThisHtml == "" ? html : extractFromThisHtml) : ExtractSaleNavigatorLinks(extractFromThisHtml == "" ? html : extractFromThisHtml);
                     // total is taken once here, so the [n/total] title and every total >= 5 wait
                     // below use this count even if the list grows later.
                     int total = links.Count;
