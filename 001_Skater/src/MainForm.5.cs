@@ -473,8 +473,8 @@ public partial class MainForm : Form
             ExportWriter.Close();
             ExportWriter = null;
             IsExporting = false;
-            // The next call resumes at LastRowIndex.
-            ExportStartRow = LastRowIndex;
+            // The next call resumes at the row after LastRowIndex.
+            ExportStartRow = LastRowIndex + 1;
         }
         catch (Exception ex)
         {
