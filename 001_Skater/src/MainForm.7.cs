@@ -716,7 +716,7 @@ public partial class MainForm : Form
             string[] array = version.Split('.');
             string[] array2 = UiStrings.CurrentVersion.Split('.');
             int num = array.Length;
-            if (array.Length == array2.Length && Convert.ToInt32(version.Replace(".", "")) <= Convert.ToInt32(UiStrings.VersionNumber.Replace(".", "")))
+            if (array.Length == array2.Length && version == UiStrings.CurrentVersion)
             {
                 return false;
             }
