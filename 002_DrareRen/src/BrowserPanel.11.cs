@@ -560,9 +560,9 @@ public partial class BrowserPanel : UserControl
         public BrowserPanel.FirstBoolDispatcher Dispatcher;
         internal void Apply()
         {
-            // A faulted task yields false, so reading Result here never rethrows the task's
+            // A faulted or cancelled task yields false, so reading Result here never rethrows the task's
             // exception.
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -606,7 +606,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -647,7 +647,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -688,13 +688,13 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
             else
             {
-                // A faulted task gives "", so an empty result cannot be told apart from a failure.
+                // A faulted or cancelled task gives "", so an empty result cannot be told apart from a failure.
                 Dispatcher.Result = "";
             }
             Task.Dispose();
@@ -731,7 +731,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -769,7 +769,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -810,7 +810,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -848,7 +848,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -886,7 +886,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -927,7 +927,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -968,7 +968,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -1009,7 +1009,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -1050,7 +1050,7 @@ public partial class BrowserPanel : UserControl
 
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }
@@ -1090,7 +1090,7 @@ public partial class BrowserPanel : UserControl
         public BrowserPanel.NinthBoolDispatcher Dispatcher;
         internal void Apply()
         {
-            if (Task.Exception == null)
+            if (Task.Status == TaskStatus.RanToCompletion)
             {
                 Dispatcher.Result = Task.Result;
             }

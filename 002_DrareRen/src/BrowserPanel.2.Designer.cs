@@ -8,7 +8,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Complete() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Target.Result = this.Task.Result;
             }
             else {
@@ -44,7 +44,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Panel.ResponseBuffer = this.Task.Result;
             }
             else {
@@ -85,7 +85,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             else {
@@ -126,7 +126,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             else {
@@ -164,7 +164,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             else {
@@ -202,7 +202,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             else {
@@ -240,7 +240,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             else {
@@ -278,7 +278,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -313,7 +313,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -348,7 +348,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -383,7 +383,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -418,7 +418,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -453,7 +453,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -488,7 +488,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -523,7 +523,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -558,7 +558,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -593,7 +593,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -628,7 +628,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             this.Task.Dispose();
@@ -663,7 +663,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             else {
@@ -701,7 +701,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             else {
@@ -739,7 +739,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
         }
 
         internal void Apply() {
-            if ((this.Task.Exception == null)) {
+            if ((this.Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)) {
                 this.Parent.Value = this.Task.Result;
             }
             else {

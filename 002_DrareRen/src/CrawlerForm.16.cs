@@ -537,7 +537,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Parent.Result = Task.Result;
             }
@@ -571,7 +571,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 State.Result = Task.Result;
             }
@@ -605,7 +605,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Gate.Result = Task.Result;
             }
@@ -635,12 +635,12 @@ public partial class CrawlerForm : Form
         public BoolTaskHolder Holder;
 
         /// <summary>
-        /// A faulted task yields false, so the caller cannot tell a failure from a real false
+        /// A faulted or cancelled task yields false, so the caller cannot tell a failure from a real false
         /// result.
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Holder.Result = Task.Result;
             }
@@ -688,11 +688,11 @@ public partial class CrawlerForm : Form
         public FrameCountState Holder;
 
         /// <summary>
-        /// A faulted task yields 0, which the caller cannot tell apart from a real zero.
+        /// A faulted or cancelled task yields 0, which the caller cannot tell apart from a real zero.
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Holder.Result = Task.Result;
             }
@@ -730,7 +730,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Holder.Result = Task.Result;
             }
@@ -768,7 +768,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Holder.Result = Task.Result;
             }
@@ -806,7 +806,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Holder.Result = Task.Result;
             }
@@ -844,7 +844,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Holder.Result = Task.Result;
             }
@@ -911,7 +911,7 @@ public partial class CrawlerForm : Form
         /// </summary>
         internal void Complete()
         {
-            if (Task.Exception == null)
+            if (Task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
             {
                 Holder.Result = Task.Result;
             }
