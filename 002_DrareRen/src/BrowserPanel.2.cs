@@ -1058,9 +1058,9 @@ public partial class BrowserPanel : UserControl
                 {
                     string cleaned = value.Replace(UiText.ProjectTextNoise, "");
                     // Keeps the text before the first comma, trimmed. For example, "Acme Ltd,
-                    // London" gives "Acme Ltd". Without a comma, IndexOf returns -1, Substring
-                    // throws, and ProjectText stays empty.
-                    ProjectText = cleaned.Substring(0, cleaned.IndexOf(',')).Trim();
+                    // London" gives "Acme Ltd". Without a comma, the whole text is kept, trimmed.
+                    int comma = cleaned.IndexOf(',');
+                    ProjectText = ((comma >= 0) ? cleaned.Substring(0, comma) : cleaned).Trim();
                 }
             }
             else if (key == UiText.CompletionTextKey)

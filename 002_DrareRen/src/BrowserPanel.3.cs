@@ -42,9 +42,9 @@ public partial class BrowserPanel : UserControl
                 {
                     string text = value.Replace(UiText.ᡪᙃ, "");
                     // Keeps only the text before the first comma, trimmed: "abc , def" gives
-                    // "abc". With no comma IndexOf returns -1, Substring throws, the catch
-                    // swallows it and ProjectText stays empty.
-                    ProjectText = text.Substring(0, text.IndexOf(',')).Trim();
+                    // "abc". With no comma the whole text is kept, trimmed.
+                    int comma = text.IndexOf(',');
+                    ProjectText = ((comma >= 0) ? text.Substring(0, comma) : text).Trim();
                 }
             }
             else if (key == UiText.ᠰᙃ)
