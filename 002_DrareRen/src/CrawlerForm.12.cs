@@ -401,18 +401,17 @@ public partial class CrawlerForm : Form
                                         try
                                         {
 
-                                            // Because of operator precedence this works as
-                                            // follows. If EditionNumber is set, VolumeText becomes
-                                            // EditionNumber plus UiText.dga, or plus UiText.dfy
-                                            // when it is "1". Otherwise, if VolumeText is set, it
-                                            // gets UiText.ᢪᙓ appended, or UiText.ᢨᙓ when it is
-                                            // "1". Otherwise VolumeText becomes empty. For
+                                            // VolumeText becomes the EditionNumber part (plus
+                                            // UiText.dga, or UiText.dfy when it is "1"), then
+                                            // UiText.ᢦᙓ when both are set, then the VolumeText
+                                            // part (plus UiText.ᢪᙓ, or UiText.ᢨᙓ when it is "1").
+                                            // An empty part contributes nothing. For
                                             // example, EditionNumber "" and VolumeText "1" give
                                             // "1" + UiText.ᢨᙓ. The next two lines have the same
                                             // shape for IssueText and Pagination.
-                                            VolumeText = EditionNumber != "" ? EditionNumber + (EditionNumber != "1" ? UiText.dga : UiText.dfy) : (EditionNumber != "" && VolumeText != "" ? UiText.ᢦᙓ : "") + VolumeText != "" ? VolumeText + (VolumeText != "1" ? UiText.ᢪᙓ : UiText.ᢨᙓ) : "";
-                                            IssueText = EditionText != "" ? EditionText + (EditionText != "1" ? UiText.ᣆᙓ : UiText.ᣄᙓ) : (EditionText != "" && IssueText != "" ? UiText.ᢰᙓ : "") + IssueText != "" ? IssueText + (IssueText != "1" ? UiText.ᣂᙓ : UiText.ᢲᙓ) : "";
-                                            Pagination = InterestThree != "" ? InterestThree + (InterestThree != "1" ? UiText.dgb : UiText.ᣎᙓ) : (InterestThree != "" && Pagination != "" ? UiText.ᣈᙓ : "") + Pagination != "" ? Pagination + (Pagination != "1" ? UiText.ᣘᙓ : UiText.ᣊᙓ) : "";
+                                            VolumeText = (EditionNumber != "" ? EditionNumber + (EditionNumber != "1" ? UiText.dga : UiText.dfy) : "") + (EditionNumber != "" && VolumeText != "" ? UiText.ᢦᙓ : "") + (VolumeText != "" ? VolumeText + (VolumeText != "1" ? UiText.ᢪᙓ : UiText.ᢨᙓ) : "");
+                                            IssueText = (EditionText != "" ? EditionText + (EditionText != "1" ? UiText.ᣆᙓ : UiText.ᣄᙓ) : "") + (EditionText != "" && IssueText != "" ? UiText.ᢰᙓ : "") + (IssueText != "" ? IssueText + (IssueText != "1" ? UiText.ᣂᙓ : UiText.ᢲᙓ) : "");
+                                            Pagination = (InterestThree != "" ? InterestThree + (InterestThree != "1" ? UiText.dgb : UiText.ᣎᙓ) : "") + (InterestThree != "" && Pagination != "" ? UiText.ᣈᙓ : "") + (Pagination != "" ? Pagination + (Pagination != "1" ? UiText.ᣘᙓ : UiText.ᣊᙓ) : "");
 
 
                                         }
