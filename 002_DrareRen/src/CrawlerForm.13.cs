@@ -111,8 +111,7 @@ public partial class CrawlerForm : Form
 									}
 									// Each start/end pair is ordered so the span always runs from
 									// the earlier year to the later one. When the years are equal,
-									// no branch runs and both the raw field and the span stay
-									// unchanged.
+									// the pair is formatted in its given order.
 									int startYear = (string.IsNullOrEmpty(AddressLine) ? 0 : Convert.ToInt32(AddressLine));
 									int endYear = (string.IsNullOrEmpty(CertificateOne) ? 0 : Convert.ToInt32(CertificateOne));
 									int startMonth = (string.IsNullOrEmpty(AwardOne) ? 0 : Convert.ToInt32(AwardOne));
@@ -128,7 +127,7 @@ public partial class CrawlerForm : Form
 											DateRangeStart = FormatSpan(endYear, endMonth, startYear, startMonth);
 											AddressLine = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡂᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear;
 										}
-										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
+										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
 										{
 											DateRangeStart = FormatSpan(startYear, startMonth, endYear, endMonth);
 											AddressLine = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear + UiText.ᡄᙔ + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
@@ -159,7 +158,7 @@ public partial class CrawlerForm : Form
 											OriginalDateRange = FormatSpan(endYear, endMonth, startYear, startMonth);
 											AddressCity = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡈᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString();
 										}
-										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
+										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
 										{
 											OriginalDateRange = FormatSpan(startYear, startMonth, endYear, endMonth);
 											AddressCity = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.ᡊᙔ + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
@@ -184,7 +183,7 @@ public partial class CrawlerForm : Form
 											ReleaseDateRange = FormatSpan(endYear, endMonth, startYear, startMonth);
 											AddressRegion = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡎᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString();
 										}
-										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
+										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
 										{
 											ReleaseDateRange = FormatSpan(startYear, startMonth, endYear, endMonth);
 											AddressRegion = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.dlo + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
