@@ -45,7 +45,6 @@ public partial class CrawlerForm : Form
             {
                 Owner.ScrollPage(true);
             }
-            Owner.isSorted = true;
             string searchUrl = Owner.urlTextBox.Text;
             // Saves the search URL under the last-URL key in the data config file before any work
             // starts, so it is stored even when the pass stops early.
