@@ -231,7 +231,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 					if (locationText.Contains(' '))
 					{
 						CurrentTitle = locationText.Substring(0, locationText.IndexOf(' '));
-						CurrentCompany = locationText.Replace(CurrentTitle, "").Trim();
+						CurrentCompany = locationText.Substring(locationText.IndexOf(' ')).Trim();
 					}
 					else
 					{
