@@ -347,7 +347,7 @@ public partial class CrawlerForm : Form
 		{
 			Skills = "";
 		}
-		if (!VisitedUrls.TryAdd(url, null) || Skills.Contains(KeywordTextBox.Text.Trim()))
+		if (!VisitedUrls.TryAdd(url, null) || (KeywordTextBox.Text.Trim() != "" && Skills.Contains(KeywordTextBox.Text.Trim())))
 		{
 			return;
 		}
