@@ -47,7 +47,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
               company = s; break; } } } else if (company != "" && designation != "") { foreach (string s in excludedWords) { if (designation.ToLower().EndsWith(s.ToLower()) || company.ToLower().EndsWith(s.ToLower()))
             { designation = System.Text.RegularExpressions.Regex.Replace(designation, s, "", System.Text.RegularExpressions.RegexOptions.IgnoreCase); company = System.Text.RegularExpressions.Regex.Replace(company, s, "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
               if (designation != "" && designation.Trim().EndsWith(",")) designation = designation.Remove(designation.LastIndexOf(','));
-              if (!company.Contains(designation)) designation += UiText.ᥔᙎ + company; company = s; break; } } }
+              if (!designation.Contains(company)) designation += UiText.ᥔᙎ + company; company = s; break; } } }
         // Runs after every branch, including when no word matched, so a trailing comma is always
         // dropped.
         if (designation != "" && designation.Trim().EndsWith(",")) designation = designation.Remove(designation.LastIndexOf(',')); } catch { } }
@@ -85,17 +85,17 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             try { if (fields[6] != "") { string[] s = fields[6].Split(referers, StringSplitOptions.None); if (s.Length > 2) { markA1 = s[1];
                     string[] t = ((markA1 != "") ? s[0].Replace(markA1, "").Split(new string[] { UiText.ᥞᙎ }, StringSplitOptions.None) : (s[0].Split(new string[] { UiText.ᥙᙎ }, StringSplitOptions.None))); itemA1 = t[0]; if (t.Length >= 2) { detailA1 = t[1]; }
                     if (s.Length >= 4) { markA2 = s[3];
-                        t = ((markA2 != "") ? s[2].Replace(markA1, "").Split(new string[] { UiText.ᥢᙎ }, StringSplitOptions.None) : (s[2].Split(new string[] { UiText.ᥠᙎ }, StringSplitOptions.None))); itemA2 = t[0]; if (t.Length >= 2) { detailA2 = t[1]; } }
+                        t = ((markA2 != "") ? s[2].Replace(markA2, "").Split(new string[] { UiText.ᥢᙎ }, StringSplitOptions.None) : (s[2].Split(new string[] { UiText.ᥠᙎ }, StringSplitOptions.None))); itemA2 = t[0]; if (t.Length >= 2) { detailA2 = t[1]; } }
                     if (s.Length >= 6) { markA3 = s[5];
-                        t = ((markA3 != "") ? s[4].Replace(markA1, "").Split(new string[] { UiText.ᥦᙎ }, StringSplitOptions.None) : (s[4].Split(new string[] { UiText.ᥤᙎ }, StringSplitOptions.None))); itemA3 = t[0]; if (t.Length >= 2) { detailA3 = t[1]; } } } } } catch { }
+                        t = ((markA3 != "") ? s[4].Replace(markA3, "").Split(new string[] { UiText.ᥦᙎ }, StringSplitOptions.None) : (s[4].Split(new string[] { UiText.ᥤᙎ }, StringSplitOptions.None))); itemA3 = t[0]; if (t.Length >= 2) { detailA3 = t[1]; } } } } } catch { }
             string itemB1 = "", itemB2 = "", itemB3 = "", detailB1 = "", detailB2 = "", detailB3 = "", markB1 = "", markB2 = "", markB3 = "";
             // Same grouping for field 7, except that the first group needs only two pieces here.
             try { if (fields[7] != "") { string[] s = fields[7].Split(referers, StringSplitOptions.None); if (s.Length >= 2) { markB1 = s[1];
                     string[] t = ((markB1 != "") ? s[0].Replace(markB1, "").Split(new string[] { UiText.ᥪᙎ }, StringSplitOptions.None) : (s[0].Split(new string[] { UiText.ᥨᙎ }, StringSplitOptions.None))); itemB1 = t[0]; if (t.Length >= 2) { detailB1 = t[1]; }
                     if (s.Length >= 4) { markB2 = s[3];
-                        t = ((markB2 != "") ? s[2].Replace(markB1, "").Split(new string[] { UiText.cen }, StringSplitOptions.None) : (s[2].Split(new string[] { UiText.ᥬᙎ }, StringSplitOptions.None))); itemB2 = t[0]; if (t.Length >= 2) { detailB2 = t[1]; } }
+                        t = ((markB2 != "") ? s[2].Replace(markB2, "").Split(new string[] { UiText.cen }, StringSplitOptions.None) : (s[2].Split(new string[] { UiText.ᥬᙎ }, StringSplitOptions.None))); itemB2 = t[0]; if (t.Length >= 2) { detailB2 = t[1]; } }
                     if (s.Length >= 6) { markB3 = s[5];
-                        t = ((markB3 != "") ? s[4].Replace(markB1, "").Split(new string[] { UiText.ᥲᙎ }, StringSplitOptions.None) : (s[4].Split(new string[] { UiText.ᥰᙎ }, StringSplitOptions.None))); itemB3 = t[0]; if (t.Length >= 2) { detailB3 = t[1]; } } } } } catch { }
+                        t = ((markB3 != "") ? s[4].Replace(markB3, "").Split(new string[] { UiText.ᥲᙎ }, StringSplitOptions.None) : (s[4].Split(new string[] { UiText.ᥰᙎ }, StringSplitOptions.None))); itemB3 = t[0]; if (t.Length >= 2) { detailB3 = t[1]; } } } } } catch { }
             // Walks the pieces two at a time and wraps each text and mark pair in UiText markers.
             // For five pieces, i takes the values 0 and 2, so the fifth piece is ignored. With a
             // single piece, that piece becomes listText unchanged.
