@@ -24,7 +24,7 @@ public partial class CrawlerForm : Form {
 
             string ItemIDFound2 = "";
             Uri myUri = new Uri(Url);
-            foreach (var KVpair in myUri.Query.Split('&').ToDictionary(sValues => sValues.Split('=')[0], sValues => sValues.Split('=')[1]).Where(kc => kc.Key == ItemIDFound)) {
+            foreach (var KVpair in myUri.Query.TrimStart('?').Split('&').ToDictionary(sValues => sValues.Split('=')[0], sValues => sValues.Split('=')[1]).Where(kc => kc.Key == ItemIDFound)) {
                 ItemIDFound2 = KVpair.Value;
                 break;
             }

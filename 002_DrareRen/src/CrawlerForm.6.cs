@@ -43,7 +43,7 @@ public partial class CrawlerForm : Form
             // The whole query becomes a dictionary before filtering. A pair with no '=' throws
             // IndexOutOfRange, and a repeated key such as "a=1&a=2" throws ArgumentException;
             // either way the catch yields "".
-            foreach (KeyValuePair<string, string> kvp in myUri.Query.Split('&').ToDictionary(c => c.Split('=')[0], c => c.Split('=')[1]).Where(x => x.Key.ToLower().Equals("lia".ToLower())))
+            foreach (KeyValuePair<string, string> kvp in myUri.Query.TrimStart('?').Split('&').ToDictionary(c => c.Split('=')[0], c => c.Split('=')[1]).Where(x => x.Key.ToLower().Equals("lia".ToLower())))
             {
                 liAt = kvp.Value.ToString();
                 break;
@@ -126,7 +126,7 @@ public partial class CrawlerForm : Form
                         if (!liList.Contains(matchesObj[i].Groups[1].Value.ToString()))
                         {
                             var url = new Uri(matchesObj[i].Groups[1].Value.ToString());
-                            Dictionary<string, string> paramsDic = url.Query.Split('&').ToDictionary(c => c.Split('=')[0], c => c.Split('=')[1]);
+                            Dictionary<string, string> paramsDic = url.Query.TrimStart('?').Split('&').ToDictionary(c => c.Split('=')[0], c => c.Split('=')[1]);
 
                             // A link with no userid pair gets the key "", so only the first such
                             // link on the page is kept.
