@@ -53,9 +53,12 @@ public partial class CrawlerForm : Form
                         // Removing these fragments leaves the identifying part of the link first,
                         // so the text before the first comma can serve as the dedup key.
                         text2 = text2.Replace(UiText.ᡒᙏ, "").Replace(UiText.ᡔᙏ, "").Replace(UiText.ᡖᙏ, "").Replace(UiText.ᡀᙏ, "").Replace(UiText.ᡚᙏ, "").Replace(UiText.ᡙᙏ, "").Replace(UiText.ᡞᙏ, "").Replace(UiText.ᡠᙏ, "").Replace(UiText.ᡢᙏ, "");
-                        // When the cleaned text has no comma, IndexOf returns -1 and Substring
-                        // throws. The catch below then ends the scan of all remaining matches in
-                        // this HTML.
+                        // When the cleaned text has no comma, the match is skipped and the scan
+                        // continues with the remaining matches in this HTML.
+                        if (text2.IndexOf(',') < 0)
+                        {
+                            continue;
+                        }
                         string text3 = text2.Substring(0, text2.IndexOf(',')).Trim();
                         // A key containing '/' is treated as something other than a bare
                         // identifier and dropped, and so is an empty key.
@@ -172,8 +175,11 @@ public partial class CrawlerForm : Form
                         string text = matchCollection[i].Groups[1].Value;
                         text = text.Replace(UiText.ᣦᙏ, "").Replace(UiText.ᣨᙏ, "").Replace(UiText.ᣪᙏ, "").Replace(UiText.ᣬᙏ, "").Replace(UiText.ᣮᙏ, "").Replace(UiText.ᣰᙏ, "").Replace(UiText.ᣲᙏ, "");
                         // The key is the cleaned text before the first comma, not trimmed of '/'
-                        // checks here. A match without a comma throws, and the catch ends the scan
-                        // while keeping the links found so far.
+                        // checks here. A match without a comma is skipped and the scan continues.
+                        if (text.IndexOf(',') < 0)
+                        {
+                            continue;
+                        }
                         string item = text.Substring(0, text.IndexOf(',')).Trim();
                         if (!list2.Contains(item))
                         {
@@ -223,6 +229,10 @@ public partial class CrawlerForm : Form
                     {
                         string text = matchCollection[i].Groups[1].Value;
                         text = text.Replace(UiText.ᤎᙏ, "").Replace(UiText.civ, "");
+                        if (text.IndexOf(',') < 0)
+                        {
+                            continue;
+                        }
                         string item = text.Substring(0, text.IndexOf(',')).Trim();
                         if (!list2.Contains(item))
                         {
@@ -651,7 +661,11 @@ public partial class CrawlerForm : Form
                         text = text.Replace(UiText.ᥪᙏ, "").Replace(UiText.ᥬᙏ, "").Replace(UiText.cki, "").Replace(UiText.ᥰᙏ, "").Replace(UiText.ᥲᙏ, "");
                         // The key ends at the first comma when the original link contains either
                         // of two markers, and at the first '?' otherwise. If that character is
-                        // missing, Substring throws and the catch ends the regex scan.
+                        // missing, the match is skipped and the regex scan continues.
+                        if (text.IndexOf(matchCollection[i].Groups[1].Value.Contains(UiText.ᙂᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.ᙄᙾ) ? ',' : '?') < 0)
+                        {
+                            continue;
+                        }
                         string item = matchCollection[i].Groups[1].Value.Contains(UiText.ᙂᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.ᙄᙾ) ? text.Substring(0, text.IndexOf(',')) : text.Substring(0, text.IndexOf('?'));
                         if (!list2.Contains(item))
                         {
