@@ -503,9 +503,11 @@ public partial class CrawlerForm : Form
                     SaveSeenList();
                     MessageBox.Show(UiText.ExcelExportSuccess);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     progressPanel.Visible = false;
+                    LogException(ex);
+                    MessageBox.Show(ex.Message, UiText.ErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else
@@ -551,12 +553,12 @@ public partial class CrawlerForm : Form
                     else
                     {
                         // In the CSV header, every visible column gets a trailing comma except the
-                        // one at index Count-2. For example, with 5 columns, the header cell at
-                        // index 3 has no comma after it.
+                        // one at index Count-1. For example, with 5 columns, the header cell at
+                        // index 4 has no comma after it.
                         for (int i = 0; i < resultsGrid.Columns.Count; i++)
                         {
                             if (resultsGrid.Columns[i].Visible)
-                                sb.Append((i != resultsGrid.Columns.Count - 2) ? resultsGrid.Columns[i].HeaderText + ',' : resultsGrid.Columns[i].HeaderText);
+                                sb.Append((i != resultsGrid.Columns.Count - 1) ? resultsGrid.Columns[i].HeaderText + ',' : resultsGrid.Columns[i].HeaderText);
                         }
                         sb.AppendLine("");
                         for (int i = 0; i < cnt; i++)
@@ -645,7 +647,7 @@ public partial class CrawlerForm : Form
                 // non-empty and the URL cell is a key in VisitedUrls; the key removed is the Id
                 // cell's value.
                 if (resultsGrid.Rows[i].Cells[gridColumnNames.IndexOf(UiText.CountryColumn)].Value != null &&
-                    resultsGrid.Rows[i].Cells[gridColumnNames.IndexOf(UiText.CityColumn)].Value.ToString() != "" &&
+                    Convert.ToString(resultsGrid.Rows[i].Cells[gridColumnNames.IndexOf(UiText.CityColumn)].Value) != "" &&
                     VisitedUrls.ContainsKey(resultsGrid.Rows[i].Cells[gridColumnNames.IndexOf(UiText.UrlColumn)].Value.ToString()))
                 {
                     object result = null;
@@ -654,7 +656,7 @@ public partial class CrawlerForm : Form
                 // The second check works the same way, using the title, company and contact cells,
                 // and removes the key held in the profile-URL cell.
                 if (resultsGrid.Rows[i].Cells[gridColumnNames.IndexOf(UiText.TitleColumn)].Value != null &&
-                    resultsGrid.Rows[i].Cells[gridColumnNames.IndexOf(UiText.CompanyColumn)].Value.ToString() != "" &&
+                    Convert.ToString(resultsGrid.Rows[i].Cells[gridColumnNames.IndexOf(UiText.CompanyColumn)].Value) != "" &&
                     VisitedUrls.ContainsKey(resultsGrid.Rows[i].Cells[gridColumnNames.IndexOf(UiText.ContactColumn)].Value.ToString()))
                 {
                     object result = null;

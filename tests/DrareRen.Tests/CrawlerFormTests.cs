@@ -35,4 +35,22 @@ public class CrawlerFormTests
             form.Dispose();
         }
     }
+
+    [Fact]
+    public void ClearWithYesEmptiesTheGridAlsoWhenARowLacksItsCityAndCompany()
+    {
+        var form = DrareWindow.Open();
+        try
+        {
+            DrareWindow.AddRow(form, ("Link", "http://profiles.test/in/gus"), ("Country", "Norway"), ("Title", "Dev"));
+            using (new ModalAnswer("Yes"))
+                DrareWindow.Click(form, "clearButton");
+            Assert.Empty(DrareWindow.Rows(form, "Link"));
+        }
+        finally
+        {
+            form.Close();
+            form.Dispose();
+        }
+    }
 }
