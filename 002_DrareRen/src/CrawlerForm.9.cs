@@ -546,14 +546,17 @@ public partial class CrawlerForm : Form
                 return;
 
             // Cell text without UiText.LinkMarker is treated as a partial address and put after
-            // UiText.ProfileUrlPrefix. Text that contains the marker is opened as it stands.
+            // UiText.ProfileUrlPrefix. Text that contains the marker is opened as it stands when it
+            // is an absolute http or https address.
             if (!resultsGrid.CurrentRow.Cells[0].Value.ToString().Contains(UiText.LinkMarker))
             {
                 Process.Start(UiText.ProfileUrlPrefix + resultsGrid.CurrentRow.Cells[0].Value?.ToString());
             }
             else
             {
-                Process.Start(resultsGrid.CurrentRow.Cells[0].Value.ToString());
+                Uri linkUri;
+                if (Uri.TryCreate(resultsGrid.CurrentRow.Cells[0].Value.ToString(), UriKind.Absolute, out linkUri) && (linkUri.Scheme == Uri.UriSchemeHttp || linkUri.Scheme == Uri.UriSchemeHttps))
+                    Process.Start(linkUri.AbsoluteUri);
             }
         }
         catch (Exception ex)
