@@ -35,8 +35,8 @@ public partial class MainForm : Form
     private CrawlerForm crawler;
     /// <summary>
     /// Row indexes of proxyListView collected by EditProxiesButton_Click. While it is non-empty,
-    /// AddProxyButton_Click overwrites those rows instead of adding new ones. It is cleared only
-    /// after a successful add or edit.
+    /// AddProxyButton_Click overwrites those rows instead of adding new ones. It is cleared when an
+    /// edit starts, after a successful add or edit, and when one fails with an exception.
     /// </summary>
     private List<int> editIndexes = new List<int>();
 
@@ -935,6 +935,7 @@ public partial class MainForm : Form
     {
         try
         {
+            editIndexes.Clear();
             proxyHostTextBox.Text = "";
             proxyPortTextBox.Text = "";
             proxyUserTextBox.Text = "";
@@ -1144,6 +1145,8 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
+            editIndexes.Clear();
+            MessageBox.Show(ex.Message);
         }
     }
 

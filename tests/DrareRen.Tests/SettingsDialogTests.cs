@@ -159,10 +159,17 @@ public class SettingsDialogTests
                     DrareWindow.Click(d, "addProxyButton");
                 }
                 DrareWindow.Get<ListView>(d, "proxyListView").Items[1].Checked = false;
+                // The checked row is edited, with Edit pressed twice, to port 8 and its own type.
+                DrareWindow.Click(d, "editProxiesButton");
+                DrareWindow.Click(d, "editProxiesButton");
+                DrareWindow.Get<TextBox>(d, "proxyPortTextBox").Text = "8";
+                DrareWindow.Get<ComboBox>(d, "proxyTypeComboBox").SelectedIndex = 1;
+                DrareWindow.Click(d, "addProxyButton");
                 DrareWindow.Get<CheckBox>(d, "useProxiesCheckBox").Checked = true;
                 DrareWindow.Click(d, "okButton");
             });
-            DrareWindow.Click(form, "settingsMenuItem");
+            using (new ModalAnswer())
+                DrareWindow.Click(form, "settingsMenuItem");
 
             Assert.Equal(values, Shown(form));
             form.Close();
@@ -180,7 +187,7 @@ public class SettingsDialogTests
             });
             DrareWindow.Click(again, "settingsMenuItem");
             string[] types = { UiText.ᤔᙉ, UiText.ᤖᙉ };
-            Assert.Equal(new[] { "127.0.0.1|" + types[1] + "|9|ann|pw1|True", "localhost|" + types[0] + "|19|bob|pw2|False", "use proxies: True" }, listed);
+            Assert.Equal(new[] { "127.0.0.1|" + types[1] + "|8|ann|pw1|True", "localhost|" + types[0] + "|19|bob|pw2|False", "use proxies: True" }, listed);
             again.Close();
             again.Dispose();
         }
