@@ -69,15 +69,15 @@ public partial class CrawlerForm : Form
 									int month = ((!string.IsNullOrEmpty(HonorOne)) ? Convert.ToInt32(HonorOne) : 0);
 									try
 									{
-										// Each of these three values gets one of two suffixes,
-										// chosen by whether the number equals "1". For example,
-										// EditionNumber "3" gives "3" plus UiText.dlh. When
-										// EditionNumber is empty, a non-empty VolumeText gets its
-										// own suffix instead, and when both are empty the result
-										// is "".
-										VolumeText = ((EditionNumber != "") ? (EditionNumber + ((EditionNumber != "1") ? UiText.dlh : UiText.dlg)) : (((((EditionNumber != "" && VolumeText != "") ? UiText.ᠾᙔ : "") + VolumeText) != "") ? (VolumeText + ((VolumeText != "1") ? UiText.dle : UiText.dlc)) : ""));
-										IssueText = ((EditionText != "") ? (EditionText + ((EditionText != "1") ? UiText.ᠢᙔ : UiText.ᠠᙔ)) : (((((EditionText != "" && IssueText != "") ? UiText.dlj : "") + IssueText) != "") ? (IssueText + ((IssueText != "1") ? UiText.dln : UiText.dll)) : ""));
-										Pagination = ((InterestThree != "") ? (InterestThree + ((InterestThree != "1") ? UiText.ᠬᙔ : UiText.ᠪᙔ)) : (((((InterestThree != "" && Pagination != "") ? UiText.ᠤᙔ : "") + Pagination) != "") ? (Pagination + ((Pagination != "1") ? UiText.ᠨᙔ : UiText.ᠦᙔ)) : ""));
+										// Each number gets one of two suffixes, chosen by whether
+										// it equals "1". For example, EditionNumber "3" gives "3"
+										// plus UiText.dlh. VolumeText becomes the EditionNumber
+										// part, then UiText.ᠾᙔ when both are set, then the
+										// VolumeText part; an empty part contributes nothing. The
+										// next two lines have the same shape.
+										VolumeText = (((EditionNumber != "") ? (EditionNumber + ((EditionNumber != "1") ? UiText.dlh : UiText.dlg)) : "") + ((EditionNumber != "" && VolumeText != "") ? UiText.ᠾᙔ : "") + ((VolumeText != "") ? (VolumeText + ((VolumeText != "1") ? UiText.dle : UiText.dlc)) : ""));
+										IssueText = (((EditionText != "") ? (EditionText + ((EditionText != "1") ? UiText.ᠢᙔ : UiText.ᠠᙔ)) : "") + ((EditionText != "" && IssueText != "") ? UiText.dlj : "") + ((IssueText != "") ? (IssueText + ((IssueText != "1") ? UiText.dln : UiText.dll)) : ""));
+										Pagination = (((InterestThree != "") ? (InterestThree + ((InterestThree != "1") ? UiText.ᠬᙔ : UiText.ᠪᙔ)) : "") + ((InterestThree != "" && Pagination != "") ? UiText.ᠤᙔ : "") + ((Pagination != "") ? (Pagination + ((Pagination != "1") ? UiText.ᠨᙔ : UiText.ᠦᙔ)) : ""));
 									}
 									catch
 									{
