@@ -83,14 +83,14 @@ public partial class CrawlerForm : Form
             else if (strName == UiText.dfp)
             {
                 // The first space splits the value. The part before it becomes CurrentTitle, and
-                // CurrentCompany becomes the value with every occurrence of that word removed,
-                // then trimmed; "Engineer Acme Ltd" gives title "Engineer" and company "Acme Ltd".
+                // CurrentCompany becomes the rest of the value, trimmed; "Engineer Acme Ltd" gives
+                // title "Engineer" and company "Acme Ltd".
                 // A value with no space, or any value that arrives once CurrentTitle is set,
                 // replaces CurrentTitle whole and leaves CurrentCompany alone.
                 if (CurrentTitle == "" && strValue.Contains(' '))
                 {
                     CurrentTitle = strValue.Substring(0, strValue.IndexOf(' '));
-                    CurrentCompany = strValue.Replace(CurrentTitle, "").Trim();
+                    CurrentCompany = strValue.Substring(strValue.IndexOf(' ')).Trim();
                 }
                 else
                 {

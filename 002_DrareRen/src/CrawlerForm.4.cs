@@ -68,11 +68,10 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             // when it has one.
             string profileId = ""; if (fields[0].Length > 0) { string t = fields[0].Replace(UiText.ᥖᙎ, "").Replace(UiText.cel, "").Replace(UiText.ᥚᙎ, ""); profileId = t.Contains(',') ? t.Substring(0, t.IndexOf(',')).Trim() : t; }
             // The first name is the text before the first space, or the whole name when there is
-            // no space. The last name is the full name with every occurrence of the first name
-            // removed, so "Ana Maria Lopez" gives "Ana" and " Maria Lopez", keeping the leading
-            // space.
+            // no space. The last name is the rest of the full name after the first name, so "Ana
+            // Maria Lopez" gives "Ana" and " Maria Lopez", keeping the leading space.
             string salesLink = fields[0]; string fullName = fields[1].Trim(); string firstName = !string.IsNullOrEmpty(fullName) && fullName.Contains(' ') ? (fullName.IndexOf(' ') > -1 ? fullName.Substring(0, fullName.IndexOf(' ')).Trim() : fullName) : fullName;
-            string lastName = !string.IsNullOrEmpty(firstName) && fullName.Contains(firstName) ? fullName.Replace(firstName, "") : "";
+            string lastName = !string.IsNullOrEmpty(firstName) && fullName.Contains(firstName) ? fullName.Substring(firstName.Length) : "";
             string network = fields[2]; string column3 = fields[3].Trim(); string column4 = fields[4].Trim(); string column5 = fields[5].Trim();
             // Any text that column5 repeats is removed from column4, but only when both are
             // non-empty.
@@ -167,7 +166,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             // prefix wherever it occurs in the name, not only at its start.
             foreach (string candidate in prefixes) { if (fullName.ToLower().StartsWith(candidate.ToLower())) { prefix = candidate; fullName = (System.Text.RegularExpressions.Regex.Replace(fullName, candidate, "", RegexOptions.IgnoreCase)).Trim(); } }
             string firstName = !string.IsNullOrEmpty(fullName) && fullName.Contains(' ') ? (fullName.IndexOf(' ') > -1 ? fullName.Substring(0, fullName.IndexOf(' ')).Trim() : fullName) : fullName;
-            string lastName = !string.IsNullOrEmpty(firstName) && fullName.Contains(firstName) ? fullName.Replace(firstName, "") : "";
+            string lastName = !string.IsNullOrEmpty(firstName) && fullName.Contains(firstName) ? fullName.Substring(firstName.Length) : "";
             // The prefix is joined back only after the last name has been computed, so it never
             // ends up in the last name.
             if (prefix != "") firstName = prefix + " " + firstName;
@@ -203,7 +202,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             string[] fields = record.Split(fieldSeparators, StringSplitOptions.None); if (fields.Length < 6) continue;
             string profileUrl = fields[0].Contains(UiText.cep) ? fields[0] : UiText.ᙰᙏ + fields[0];
             string fullName = fields[1].Trim(); string firstName = !string.IsNullOrEmpty(fullName) && fullName.Contains(' ') ? (fullName.IndexOf(' ') > -1 ? fullName.Substring(0, fullName.IndexOf(' ')).Trim() : fullName) : fullName;
-            string lastName = !string.IsNullOrEmpty(firstName) && fullName.Contains(firstName) ? fullName.Replace(firstName, "") : "";
+            string lastName = !string.IsNullOrEmpty(firstName) && fullName.Contains(firstName) ? fullName.Substring(firstName.Length) : "";
             string network = cleaner.Replace(fields[2], "");
             string column3 = fields[3]; string column3Tail = "";
             try
