@@ -113,6 +113,10 @@ public partial class CrawlerForm : Form
                 {
                     string text5 = text4;
                     text5 = text5.Replace(UiText.ᢒᙏ, "").Replace(UiText.ᢔᙏ, "").Replace(UiText.ᢖᙏ, "").Replace(UiText.ᢀᙏ, "").Replace(UiText.ᢚᙏ, "").Replace(UiText.ᢙᙏ, "").Replace(UiText.ᢞᙏ, "").Replace(UiText.ᢠᙏ, "").Replace(UiText.ᢢᙏ, "");
+                    if (text5.IndexOf(',') < 0)
+                    {
+                        continue;
+                    }
                     string text6 = text5.Substring(0, text5.IndexOf(',')).Trim();
                     if (text6 != "" && !text6.Contains("/") && !blockedList.Contains(text6))
                     {
@@ -727,6 +731,10 @@ public partial class CrawlerForm : Form
                             text3 = text3.Remove(0, text3.IndexOf(UiText.ckr));
                         }
                         text3 = text3.Replace(UiText.ckt, "").Replace(UiText.ᝀᙾ, "").Replace(UiText.ckw, "").Replace(UiText.cky, "").Replace(UiText.cla, "");
+                        if (text3.IndexOf(text2.Contains(UiText.ᝠᙾ) || text2.Contains(UiText.ᝢᙾ) ? ',' : '?') < 0)
+                        {
+                            continue;
+                        }
                         string item2 = text2.Contains(UiText.ᝠᙾ) || text2.Contains(UiText.ᝢᙾ) ? text3.Substring(0, text3.IndexOf(',')) : text3.Substring(0, text3.IndexOf('?'));
                         if (!list2.Contains(item2))
                         {
