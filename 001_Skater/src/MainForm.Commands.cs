@@ -1,3 +1,9 @@
+/*
+ * The main form's menu, tool-strip and button handlers: the help file, the header line of a new
+ * results file, registration and key entry, the grid rules dialog, the panel and view toggles,
+ * saved-address loading, column widening and narrowing, the address box, the registration state
+ * shown and the update check.
+ */
 using LinkedInCompanyExtractor.Properties;
 using System;
 using System.Collections.Generic;
