@@ -60,7 +60,7 @@ public partial class MainForm : Form
         }
         catch (Exception e)
         {
-            clLogFile(e);
+            LogError(e);
         }
     }
 
@@ -99,7 +99,7 @@ public partial class MainForm : Form
         }
         catch (Exception e)
         {
-            clLogFile(e);
+            LogError(e);
         }
     }
 
@@ -404,7 +404,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -427,7 +427,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 

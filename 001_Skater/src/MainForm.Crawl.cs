@@ -3,7 +3,7 @@
  * browser shows, collects profile links from a search page or takes a supplied list, opens each
  * link in turn, and then offers to revisit the ones not seen before. All of it runs on the UI
  * thread: every wait is a loop of short Thread.Sleep calls with Application.DoEvents, so the form
- * keeps painting and a stop request read through OKtoExit(false, false) can end a loop between
+ * keeps painting and a stop request read through StopRequested(false, false) can end a loop between
  * steps. Browser values come from CefSharp tasks, whose continuations set a captured flag that
  * blockwhiletasknotdone polls. Shared fields carry state between methods: currentUrl,
  * currentAttempt and isPipeStopped describe the page being loaded, collectedProfiles gathers new
@@ -34,7 +34,7 @@ public partial class MainForm : Form
             idleTimer(100);
             for (int i = 0; i < 3; i++)
             {
-                if (OKtoExit(false, false))
+                if (StopRequested(false, false))
                 {
                     break;
                 }
@@ -131,7 +131,7 @@ public partial class MainForm : Form
         // first script runs. Scrolling therefore never targets a point above where the page
         // already is.
         int i = totalCount2 > 0 ? totalCount2 + BatchSize : BatchSize;
-        while (i < iterations && !OKtoExit(false, false))
+        while (i < iterations && !StopRequested(false, false))
         {
             i = i + BatchSize;
             // The target is placed between the prefix and suffix script text, so the script
@@ -139,7 +139,7 @@ public partial class MainForm : Form
             browser.ExecuteScriptAsync(UiStrings.ScrollScriptPrefix + i + UiStrings.ScrollScriptSuffix);
             // j grows by 10 for each 10 ms sleep, so the wait lasts roughly ScrollCount
             // milliseconds and ends early on a stop request.
-            for (int j = 0; j < ScrollCount && !OKtoExit(false, false); j += 10)
+            for (int j = 0; j < ScrollCount && !StopRequested(false, false); j += 10)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
@@ -179,7 +179,7 @@ public partial class MainForm : Form
     /// </summary>
     private void RunSearchPhase(string usernameFormID, string passwordFormID, string signInButtonID)
     {
-        if (!checkNeedCrush())
+        if (!IsBrowserReady())
         {
             return;
         }
@@ -323,14 +323,14 @@ public partial class MainForm : Form
             }
             setStatusMessage("");
 
-            if (checkNeedCrush())
+            if (IsBrowserReady())
             {
                 // Scrolling to load more results happens only when SaveImages is set.
-                if (SaveImages && checkNeedCrush())
+                if (SaveImages && IsBrowserReady())
                 {
                     ScrollAndLoadMore();
                 }
-                if (checkNeedCrush())
+                if (IsBrowserReady())
                 {
                     // A visible sign-in button ends the run with a message instead of an attempt
                     // to sign in.
@@ -359,7 +359,7 @@ public partial class MainForm : Form
                             Application.DoEvents();
                         }
 
-                        if (OKtoExit(false, false))
+                        if (StopRequested(false, false))
                         {
                             setStatusMessage("");
 
@@ -387,7 +387,7 @@ public partial class MainForm : Form
                         statusLabel2.Text = UiStrings.SearchStatusText;
                         try
                         {
-                            if (OKtoExit(false, false))
+                            if (StopRequested(false, false))
                             {
                                 setStatusMessage("");
 
@@ -407,10 +407,10 @@ public partial class MainForm : Form
                                 }
                                 retyPageNoFound = true;
                             }
-                            else if (pageContains(UiStrings.ErrorPageSelector) && !sentPageNoFoundErrorEmailAlready(UiStrings.ErrorPageReportKey))
+                            else if (pageContains(UiStrings.ErrorPageSelector) && !IsAlreadyReported(UiStrings.ErrorPageReportKey))
                             {
                                 // An error page is handled only when
-                                // sentPageNoFoundErrorEmailAlready returns false for this report
+                                // IsAlreadyReported returns false for this report
                                 // key.
                                 browser.ExecuteScriptAsync(UiStrings.ErrorPageScript);
                                 if (linkURLs.Count < 5)
@@ -447,7 +447,7 @@ public partial class MainForm : Form
                         // current address.
                         if (retyPageNoFound && currentPageNumber > 2 && !isLoggedIn)
                         {
-                            if (OKtoExit(false, false))
+                            if (StopRequested(false, false))
                             {
                                 setStatusMessage("");
 
@@ -482,12 +482,12 @@ public partial class MainForm : Form
                             StartSearch(nextUrl);
                             // 80 steps of 100 ms give the new page up to eight seconds, ending
                             // early on a stop request.
-                            for (int i = 0; i < 80 && !OKtoExit(false, false); i++)
+                            for (int i = 0; i < 80 && !StopRequested(false, false); i++)
                             {
                                 Thread.Sleep(100);
                                 Application.DoEvents();
                             }
-                            if (OKtoExit(false, false))
+                            if (StopRequested(false, false))
                             {
                                 setStatusMessage("");
 
@@ -508,7 +508,7 @@ public partial class MainForm : Form
                             {
                                 if (pageContains(UiStrings.NoResultsSelector2))
                                 {
-                                    if (OKtoExit(false, false))
+                                    if (StopRequested(false, false))
                                     {
                                         setButtonEnabled(true);
                                         MessageBox.Show(UiStrings.StoppedMessage4);
@@ -522,7 +522,7 @@ public partial class MainForm : Form
                                     }
                                     retyPageNoFound = true;
                                 }
-                                else if (pageContains(UiStrings.ErrorPageSelector2) && !sentPageNoFoundErrorEmailAlready(UiStrings.ErrorPageReportKey2))
+                                else if (pageContains(UiStrings.ErrorPageSelector2) && !IsAlreadyReported(UiStrings.ErrorPageReportKey2))
                                 {
                                     browser.ExecuteScriptAsync(UiStrings.ErrorPageScript2);
                                     if (linkURLs.Count < 5)
@@ -547,7 +547,7 @@ public partial class MainForm : Form
                     int linkTotal = linkURLs.Count;
                     foreach (string w in linkURLs)
                     {
-                        if (OKtoExit(false, false))
+                        if (StopRequested(false, false))
                         {
                             break;
                         }
@@ -570,7 +570,7 @@ public partial class MainForm : Form
                         // Waits in 100 ms steps until isPipeStopped turns true, a stop is
                         // requested, or pageTimeoutMs passes. The count is checked after each
                         // sleep, so the real wait can run up to 100 ms past the timeout.
-                        while (!OKtoExit(false, false) && !isPipeStopped)
+                        while (!StopRequested(false, false) && !isPipeStopped)
                         {
                             Thread.Sleep(100);
                             Application.DoEvents();
@@ -595,14 +595,14 @@ public partial class MainForm : Form
                         {
                             // continue also skips TickRefreshCountdown, so a zero delay or a stop
                             // request means no countdown tick for this link.
-                            if (fixedDelaySeconds <= 0 || OKtoExit(false, false))
+                            if (fixedDelaySeconds <= 0 || StopRequested(false, false))
                             {
                                 continue;
                             }
                             int testingDelay = fixedDelaySeconds * 1000;
                             setStatusMessage(UiStrings.FixedDelayStatusPrefix + (testingDelay / 1000));
                             int theMiliSec = 0;
-                            while (theMiliSec < testingDelay && !OKtoExit(false, false))
+                            while (theMiliSec < testingDelay && !StopRequested(false, false))
                             {
                                 Thread.Sleep(10);
                                 theMiliSec += 10;
@@ -613,7 +613,7 @@ public partial class MainForm : Form
                         else
                         {
                             // The random pause is skipped only when both bounds are 0 or below.
-                            if ((minDelaySeconds2 <= 0 && maxDelaySeconds <= 0) || OKtoExit(false, false))
+                            if ((minDelaySeconds2 <= 0 && maxDelaySeconds <= 0) || StopRequested(false, false))
                             {
                                 continue;
                             }
@@ -634,7 +634,7 @@ public partial class MainForm : Form
                             }
 
                             int theMiliSec = 0;
-                            while (theMiliSec < delayTime && !OKtoExit(false, false))
+                            while (theMiliSec < delayTime && !StopRequested(false, false))
                             {
                                 Thread.Sleep(10);
                                 theMiliSec += 10;
@@ -649,7 +649,7 @@ public partial class MainForm : Form
 
                     // A flagged no-results or error page restarts the crawl instead of finishing;
                     // otherwise the run ends with the export offer.
-                    if (retyPageNoFound && !OKtoExit(false, false))
+                    if (retyPageNoFound && !StopRequested(false, false))
                     {
                         StartCrawl();
                     }
@@ -666,12 +666,12 @@ public partial class MainForm : Form
                                 VisitCollectedUrls();
                             }
                         }
-                        OKtoExit(true, true);
+                        StopRequested(true, true);
 
                         // In headless mode, the form waits and pumps messages until
-                        // pageNotFoundEmailed(false, false) returns true, and only then re-enables
+                        // MonitorFinished(false, false) returns true, and only then re-enables
                         // the controls.
-                        while (UseHeadless && !pageNotFoundEmailed(false, false))
+                        while (UseHeadless && !MonitorFinished(false, false))
                         {
                             Thread.Sleep(100);
                             Application.DoEvents();
@@ -686,7 +686,7 @@ public partial class MainForm : Form
             }
             else
             {
-                // When checkNeedCrush fails at the start, no page is read. Only links already in
+                // When IsBrowserReady fails at the start, no page is read. Only links already in
                 // collectedProfiles are offered, and column sorting is turned back on.
                 if (collectedProfiles.Count > 0)
                 {
@@ -698,9 +698,9 @@ public partial class MainForm : Form
                     }
                 }
 
-                OKtoExit(true, true);
+                StopRequested(true, true);
 
-                while (UseHeadless && !pageNotFoundEmailed(false, false))
+                while (UseHeadless && !MonitorFinished(false, false))
                 {
                     Thread.Sleep(100);
                     Application.DoEvents();
@@ -744,9 +744,9 @@ public partial class MainForm : Form
             }
             setStatusMessage("");
 
-            if (checkNeedCrush())
+            if (IsBrowserReady())
             {
-                if (checkNeedCrush())
+                if (IsBrowserReady())
                 {
                     GetElementText(UiStrings.DirectKeywordFieldId);
                     List<string> lastLinkURLs = links;
@@ -755,7 +755,7 @@ public partial class MainForm : Form
                     int linkTotal2 = lastLinkURLs.Count;
                     foreach (string w in lastLinkURLs)
                     {
-                        if (OKtoExit(false, false))
+                        if (StopRequested(false, false))
                         {
                             break;
                         }
@@ -773,7 +773,7 @@ public partial class MainForm : Form
                         // Same wait as in StartCrawl: it ends on isPipeStopped, a stop request or
                         // pageTimeoutMs, whichever comes first.
                         int timeElapsed = 0;
-                        while (!OKtoExit(false, false) && !isPipeStopped)
+                        while (!StopRequested(false, false) && !isPipeStopped)
                         {
                             Thread.Sleep(100);
                             Application.DoEvents();
@@ -796,14 +796,14 @@ public partial class MainForm : Form
                         {
                             // As in StartCrawl, continue here also skips TickRefreshCountdown for
                             // this link.
-                            if (fixedDelaySeconds <= 0 || OKtoExit(false, false))
+                            if (fixedDelaySeconds <= 0 || StopRequested(false, false))
                             {
                                 continue;
                             }
                             int testingDelay = fixedDelaySeconds * 1000;
                             setStatusMessage(UiStrings.FixedDelayStatusPrefix2 + (testingDelay / 1000));
                             int theMiliSec = 0;
-                            while (theMiliSec < testingDelay && !OKtoExit(false, false))
+                            while (theMiliSec < testingDelay && !StopRequested(false, false))
                             {
                                 Thread.Sleep(10);
                                 theMiliSec += 10;
@@ -813,7 +813,7 @@ public partial class MainForm : Form
                         //Random
                         else
                         {
-                            if ((minDelaySeconds2 <= 0 && maxDelaySeconds <= 0) || OKtoExit(false, false))
+                            if ((minDelaySeconds2 <= 0 && maxDelaySeconds <= 0) || StopRequested(false, false))
                             {
                                 continue;
                             }
@@ -831,7 +831,7 @@ public partial class MainForm : Form
                             }
 
                             int theMiliSec = 0;
-                            while (theMiliSec < delayTime && !OKtoExit(false, false))
+                            while (theMiliSec < delayTime && !StopRequested(false, false))
                             {
                                 Thread.Sleep(10);
                                 theMiliSec += 10;
@@ -851,9 +851,9 @@ public partial class MainForm : Form
                             VisitCollectedUrls();
                         }
                     }
-                    OKtoExit(true, true);
+                    StopRequested(true, true);
 
-                    while (UseHeadless && !pageNotFoundEmailed(false, false))
+                    while (UseHeadless && !MonitorFinished(false, false))
                     {
                         Thread.Sleep(100);
                         Application.DoEvents();
@@ -867,7 +867,7 @@ public partial class MainForm : Form
             }
             else
             {
-                // When checkNeedCrush fails, the supplied list is not visited at all; only
+                // When IsBrowserReady fails, the supplied list is not visited at all; only
                 // profiles already collected are offered.
                 if (collectedProfiles.Count > 0)
                 {
@@ -879,9 +879,9 @@ public partial class MainForm : Form
                     }
                 }
 
-                OKtoExit(true, true);
+                StopRequested(true, true);
 
-                while (UseHeadless && !pageNotFoundEmailed(false, false))
+                while (UseHeadless && !MonitorFinished(false, false))
                 {
                     Thread.Sleep(100);
                     Application.DoEvents();
@@ -943,7 +943,7 @@ public partial class MainForm : Form
             foreach (string url in collectedProfiles)
             {
 
-                if (OKtoExit(false, false))
+                if (StopRequested(false, false))
                 {
                     setButtonEnabled(true);
                     MessageBox.Show(UiStrings.StoppedExportMessage);
@@ -961,7 +961,7 @@ public partial class MainForm : Form
 
                 // A fixed 25 second limit applies here instead of pageTimeoutMs.
                 int timeElapsed = 0;
-                while (!OKtoExit(false, false) && !isPipeStopped)
+                while (!StopRequested(false, false) && !isPipeStopped)
                 {
                     Thread.Sleep(100);
                     Application.DoEvents();
@@ -978,7 +978,7 @@ public partial class MainForm : Form
                     if (fixedDelaySeconds > 0)
                     {
 
-                        if (!OKtoExit(false, false))
+                        if (!StopRequested(false, false))
                         {
                             delayTime = fixedDelaySeconds * 1000;
                             int theMiliSec = 0;
@@ -994,7 +994,7 @@ public partial class MainForm : Form
                 //Random
                 else if ((minDelaySeconds2 > 0) || (maxDelaySeconds > 0))
                 {
-                    if (!OKtoExit(false, false))
+                    if (!StopRequested(false, false))
                     {
                         if (minDelaySeconds2 == maxDelaySeconds)
                         {
@@ -1010,7 +1010,7 @@ public partial class MainForm : Form
                         // crawl loops, so a stop request can take effect up to half a second
                         // later.
                         int theMiliSec = 0;
-                        while (theMiliSec < delayTime && !OKtoExit(false, false))
+                        while (theMiliSec < delayTime && !StopRequested(false, false))
                         {
                             Thread.Sleep(500);
                             theMiliSec += 500;
@@ -1100,7 +1100,7 @@ public partial class MainForm : Form
         }
         catch (Exception e)
         {
-            clLogFile(e);
+            LogError(e);
         }
         return returnValue;
     }
@@ -1123,7 +1123,7 @@ WebBrowserDocumentCompletedEventArgs e)
                             new WebBrowserDocumentCompletedEventHandler(OnWebBrowserDocumentCompleted);
             }
 
-            if (!OKtoExit(false, false))
+            if (!StopRequested(false, false))
             {
                 if (pageType == UiStrings.AttachPageType)
                 {
@@ -1133,7 +1133,7 @@ WebBrowserDocumentCompletedEventArgs e)
         }
         catch (Exception w)
         {
-            clLogFile(w);
+            LogError(w);
         }
     }
 
@@ -1236,11 +1236,11 @@ WebBrowserDocumentCompletedEventArgs e)
         }
 
         int i = 0;
-        while (i < iterations && !OKtoExit(false, false))
+        while (i < iterations && !StopRequested(false, false))
         {
             ScrollFocusedFrame(selector, BatchSize);
             i = i + BatchSize;
-            for (int j = 0; j < ScrollCount && !OKtoExit(false, false); j += 10)
+            for (int j = 0; j < ScrollCount && !StopRequested(false, false); j += 10)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);

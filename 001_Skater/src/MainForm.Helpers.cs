@@ -27,7 +27,7 @@ public partial class MainForm : Form
     /// <summary>The folder, inside the user's application data folder, that holds every data file.</summary>
     private const string DataFolderName = "CrawlerData";
 
-    private bool isStopCompleted;
+    private bool isMonitorFinished;
     private bool isBrowserLoading;
     private string searchRecordIndex = "";
     private readonly ConcurrentQueue<KeyValuePair<string, int>> searchQueries = new ConcurrentQueue<KeyValuePair<string, int>>();
@@ -51,7 +51,7 @@ public partial class MainForm : Form
     /// Appends the exception, with the time and its stack trace, to the day's log file in the data
     /// folder's log folder (which DeleteOldFiles prunes). A failure to write is ignored.
     /// </summary>
-    private void clLogFile(Exception ex)
+    private void LogError(Exception ex)
     {
         try
         {
@@ -73,7 +73,7 @@ public partial class MainForm : Form
     /// The run's stop flag. With set true the flag first takes value; the flag is returned either
     /// way. Loops read it with (false, false); a run clears it when it starts and sets it when it ends.
     /// </summary>
-    private bool OKtoExit(bool set = false, bool value = false)
+    private bool StopRequested(bool set = false, bool value = false)
     {
         lock (stateLock)
         {
@@ -87,24 +87,24 @@ public partial class MainForm : Form
 
     /// <summary>
     /// The finished flag of the headless monitor thread (RestoreResultsData), read and written the
-    /// same way as OKtoExit: a headless run clears it when it starts and waits for it at the end.
+    /// same way as StopRequested: a headless run clears it when it starts and waits for it at the end.
     /// </summary>
-    private bool pageNotFoundEmailed(bool set, bool value)
+    private bool MonitorFinished(bool set, bool value)
     {
         lock (stateLock)
         {
             if (set)
             {
-                isStopCompleted = value;
+                isMonitorFinished = value;
             }
-            return isStopCompleted;
+            return isMonitorFinished;
         }
     }
 
     /// <summary>State 2 asks the run to stop; any other state lets it go on.</summary>
     private void SetStopState(int state)
     {
-        OKtoExit(true, state == 2);
+        StopRequested(true, state == 2);
     }
 
     /// <summary>Shows text in the status line; safe from any thread.</summary>
@@ -138,7 +138,7 @@ public partial class MainForm : Form
     /// The main browser is ready when it has been created and not disposed, has its main frame, and
     /// its last loading-state report (SetIsLoading) says it is not loading. No page script is run.
     /// </summary>
-    private bool checkNeedCrush()
+    private bool IsBrowserReady()
     {
         try
         {
@@ -266,7 +266,7 @@ public partial class MainForm : Form
     private void idleWait()
     {
         Stopwatch watch = Stopwatch.StartNew();
-        while (!checkNeedCrush() && !OKtoExit(false, false) && watch.ElapsedMilliseconds < WaitLimitMs)
+        while (!IsBrowserReady() && !StopRequested(false, false) && watch.ElapsedMilliseconds < WaitLimitMs)
         {
             Thread.Sleep(100);
             Application.DoEvents();
@@ -276,7 +276,7 @@ public partial class MainForm : Form
     /// <summary>Waits milliseconds in 10 ms steps, pumping the message loop; a stop ends it early.</summary>
     private void idleTimer(int milliseconds)
     {
-        for (int waited = 0; waited < milliseconds && !OKtoExit(false, false); waited += 10)
+        for (int waited = 0; waited < milliseconds && !StopRequested(false, false); waited += 10)
         {
             Thread.Sleep(10);
             Application.DoEvents();
@@ -310,7 +310,7 @@ public partial class MainForm : Form
     /// False the first time a page of this kind is reported in this session, true from then on,
     /// so the same error page is handled once.
     /// </summary>
-    private bool sentPageNoFoundErrorEmailAlready(string key)
+    private bool IsAlreadyReported(string key)
     {
         lock (reportedPages)
         {
@@ -361,7 +361,7 @@ public partial class MainForm : Form
         Stopwatch watch = Stopwatch.StartNew();
         try
         {
-            while (!OKtoExit(false, false))
+            while (!StopRequested(false, false))
             {
                 Thread.Sleep(1000);
                 KeyValuePair<string, int> query;
@@ -379,9 +379,9 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
-        pageNotFoundEmailed(true, true);
+        MonitorFinished(true, true);
     }
 
     /// <summary>Before a new results file starts, the visited links are written out when history is kept.</summary>
@@ -517,7 +517,7 @@ public partial class MainForm : Form
     }
 
     /// <summary>
-    /// Records the main browser's loading state for checkNeedCrush; webViewReady is kept in
+    /// Records the main browser's loading state for IsBrowserReady; webViewReady is kept in
     /// isWebViewReady. Touches no control, so any thread may call it.
     /// </summary>
     private void SetIsLoading(bool isLoading, bool webViewReady)

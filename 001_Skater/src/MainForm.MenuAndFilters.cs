@@ -33,7 +33,7 @@ public partial class MainForm : Form
         catch (Exception ex)
         {
             MessageBox.Show(UiStrings.HelpErrorString, UiStrings.ErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -58,7 +58,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -99,7 +99,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -169,7 +169,7 @@ public partial class MainForm : Form
         }
         catch(Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -262,7 +262,7 @@ public partial class MainForm : Form
         {
             // The box shows DisplayDataError followed directly by the exception text.
             MessageBox.Show(UiStrings.DisplayDataError + ex.Message);
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 

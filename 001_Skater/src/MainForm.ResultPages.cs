@@ -40,7 +40,7 @@ public partial class MainForm : Form
             // When images are saved and the browser is ready, the page is first expanded:
             // CrawlPagedResults runs when ᤞᙆ is present, otherwise ScrollAndLoadMore. Either way
             // execution continues below.
-            if (SaveImages && checkNeedCrush())
+            if (SaveImages && IsBrowserReady())
             {
                 if (ElementExists(UiStrings.ᤞᙆ))
                 {
@@ -70,16 +70,16 @@ public partial class MainForm : Form
 
             // When the browser is not ready, the run is wound up in the else branch at the bottom
             // instead of scraping.
-            if (checkNeedCrush())
+            if (IsBrowserReady())
             {
 
-                if (SaveImages && checkNeedCrush())
+                if (SaveImages && IsBrowserReady())
                 {
                     ScrollAndLoadMore();
                 }
 
 
-                if (checkNeedCrush())
+                if (IsBrowserReady())
                 {
                     // If the page contains aky, the run ends here: the controls are restored and a
                     // message is shown before anything is extracted.
@@ -163,7 +163,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (OKtoExit() || links.Count() >= 3)
+                                                if (StopRequested() || links.Count() >= 3)
                                                 {
                                                     break;
                                                 }
@@ -191,7 +191,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (OKtoExit())
+                                                if (StopRequested())
                                                 {
                                                     break;
                                                 }
@@ -229,7 +229,7 @@ public partial class MainForm : Form
                                             RunScript(UiStrings.ᙂᙇ);
                                             for (int i = 0; i < 80; i++)
                                             {
-                                                if (OKtoExit() || links.Count() >= 3)
+                                                if (StopRequested() || links.Count() >= 3)
                                                 {
                                                     break;
                                                 }
@@ -269,7 +269,7 @@ public partial class MainForm : Form
                                                 RunScript(UiStrings.ᙘᙇ);
                                                 for (int i = 0; i < 80; i++)
                                                 {
-                                                    if (OKtoExit())
+                                                    if (StopRequested())
                                                     {
                                                         break;
                                                     }
@@ -329,7 +329,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (OKtoExit())
+                                                if (StopRequested())
                                                 {
                                                     break;
                                                 }
@@ -345,7 +345,7 @@ public partial class MainForm : Form
                                                 // total does not change inside this loop, so the
                                                 // loop either ends at once (total of 5 or more) or
                                                 // runs the whole 8 seconds unless stopped.
-                                                if (total >= 5 || OKtoExit())
+                                                if (total >= 5 || StopRequested())
                                                 {
                                                     break;
                                                 }
@@ -382,7 +382,7 @@ public partial class MainForm : Form
                                             StartSearch(newurl);
                                             for (int i = 0; i < 80; i++)
                                             {
-                                                if (OKtoExit())
+                                                if (StopRequested())
                                                 {
                                                     break;
                                                 }
@@ -402,7 +402,7 @@ public partial class MainForm : Form
                                             RunScript(UiStrings.ᙨᙇ);
                                             for (int i = 0; i < 80; i++)
                                             {
-                                                if (total >= 5 || OKtoExit())
+                                                if (total >= 5 || StopRequested())
                                                 {
                                                     break;
                                                 }
@@ -447,7 +447,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (OKtoExit())
+                                                if (StopRequested())
                                                 {
                                                     break;
                                                 }
@@ -461,7 +461,7 @@ public partial class MainForm : Form
                                             for (int i = 0; i < 80; i++)
                                             {
 
-                                                if (total >= 5 || OKtoExit())
+                                                if (total >= 5 || StopRequested())
                                                 {
                                                     break;
                                                 }
@@ -496,7 +496,7 @@ public partial class MainForm : Form
                                                 StartSearch(newurl);
                                                 for (int i = 0; i < 80; i++)
                                                 {
-                                                    if (OKtoExit())
+                                                    if (StopRequested())
                                                     {
                                                         break;
                                                     }
@@ -513,7 +513,7 @@ public partial class MainForm : Form
                                                 RunScript(UiStrings.amg);
                                                 for (int i = 0; i < 80; i++)
                                                 {
-                                                    if (total >= 5 || OKtoExit())
+                                                    if (total >= 5 || StopRequested())
                                                     {
                                                         break;
                                                     }
@@ -546,7 +546,7 @@ public partial class MainForm : Form
                     int recordIndex = 1;
                     foreach (string s in links)
                     {
-                        if (OKtoExit())
+                        if (StopRequested())
                         {
                             break;
                         }
@@ -575,7 +575,7 @@ public partial class MainForm : Form
                         int timeToWait = 0;
                         while (true)
                         {
-                            if (OKtoExit() || isPipeStopped)
+                            if (StopRequested() || isPipeStopped)
                             {
                                 break;
                             }
@@ -639,7 +639,7 @@ public partial class MainForm : Form
 
                             // continue skips TickRefreshCountdown for this link as well as the
                             // delay, so links with no delay never advance that countdown.
-                            if (fixedDelaySeconds <= 0 || OKtoExit())
+                            if (fixedDelaySeconds <= 0 || StopRequested())
                             {
                                 continue;
                             }
@@ -653,7 +653,7 @@ public partial class MainForm : Form
                             int cx = 0;
                             while (cx < cnt)
                             {
-                                if (OKtoExit())
+                                if (StopRequested())
                                 {
                                     break;
                                 }
@@ -669,7 +669,7 @@ public partial class MainForm : Form
                         }
                         else
                         {
-                            if (minDelaySeconds2 <= 0 && maxDelaySeconds <= 0 || OKtoExit())
+                            if (minDelaySeconds2 <= 0 && maxDelaySeconds <= 0 || StopRequested())
                             {
                                 continue;
                             }
@@ -693,7 +693,7 @@ public partial class MainForm : Form
                             int cx = 0;
                             while (cx < n)
                             {
-                                if (OKtoExit())
+                                if (StopRequested())
                                 {
                                     break;
                                 }
@@ -716,7 +716,7 @@ public partial class MainForm : Form
 
                     // sale means another page was requested above, so the method recurses to
                     // extract that page unless a stop came in.
-                    if (sale && !OKtoExit())
+                    if (sale && !StopRequested())
                     {
                         StartScraping();
                     }
@@ -729,13 +729,13 @@ public partial class MainForm : Form
                         {
                             VisitCollectedUrls();
                         }
-                        // The two-argument IsStopRequested call comes first. Then, only while
-                        // UseHeadless is set, the loop polls IsStopCompleted in 100 ms slices
+                        // The call that sets the stop flag comes first. Then, only while
+                        // UseHeadless is set, the loop polls MonitorFinished in 100 ms slices
                         // until it returns true.
-                        OKtoExit(true, true);
+                        StopRequested(true, true);
                         while (UseHeadless)
                         {
-                            if (pageNotFoundEmailed(false, false))
+                            if (MonitorFinished(false, false))
                             {
                                 break;
                             }
@@ -758,10 +758,10 @@ public partial class MainForm : Form
                 {
                     VisitCollectedUrls();
                 }
-                OKtoExit(true, true);
+                StopRequested(true, true);
                 while (UseHeadless)
                 {
-                    if (pageNotFoundEmailed(false, false))
+                    if (MonitorFinished(false, false))
                     {
                         break;
                     }
@@ -849,7 +849,7 @@ public partial class MainForm : Form
                 int wait = 0;
                 while (wait < 50)
                 {
-                    if (OKtoExit())
+                    if (StopRequested())
                     {
                         break;
                     }
@@ -867,7 +867,7 @@ public partial class MainForm : Form
                 int m = 0;
                 while (m < timeToWait)
                 {
-                    if (OKtoExit())
+                    if (StopRequested())
                     {
                         break;
                     }
@@ -967,7 +967,7 @@ public partial class MainForm : Form
         }
         catch (Exception eeEx)
         {
-            clLogFile(eeEx);
+            LogError(eeEx);
         }
 
         return urls;
@@ -1038,7 +1038,7 @@ public partial class MainForm : Form
         }
         catch (Exception eeEx)
         {
-            clLogFile(eeEx);
+            LogError(eeEx);
         }
 
         return urls;
@@ -1110,7 +1110,7 @@ public partial class MainForm : Form
         }
         catch (Exception eeEx)
         {
-            clLogFile(eeEx);
+            LogError(eeEx);
         }
         // The second pass splits the selected text from ReadPageText on apo and filters each line
         // the same way. Any failure here is ignored, and the first pass's links are still
@@ -1270,7 +1270,7 @@ public partial class MainForm : Form
         }
         catch (Exception eeEx)
         {
-            clLogFile(eeEx);
+            LogError(eeEx);
         }
 
         return urls;

@@ -191,12 +191,12 @@ public partial class MainForm : System.Windows.Forms.Form
                 return;
             }
 
-            if (!checkNeedCrush())
+            if (!IsBrowserReady())
             {
                 return;
             }
 
-            OKtoExit(true, false);
+            StopRequested(true, false);
 
             isWebViewReady = false;
 
@@ -238,7 +238,7 @@ public partial class MainForm : System.Windows.Forms.Form
             // only the elapsed label is shown.
             if (UseHeadless)
             {
-                pageNotFoundEmailed(true, false);
+                MonitorFinished(true, false);
 
                 LastRowIndex = -1;
 
@@ -281,7 +281,7 @@ public partial class MainForm : System.Windows.Forms.Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
 
     }
@@ -439,12 +439,12 @@ MessageBoxIcon.Warning);
                 return;
             }
 
-            if (!checkNeedCrush())
+            if (!IsBrowserReady())
             {
                 return;
             }
 
-            OKtoExit(true, false);
+            StopRequested(true, false);
 
             isWebViewReady = false;
 
@@ -477,7 +477,7 @@ MessageBoxIcon.Warning);
 
             if (UseHeadless)
             {
-                pageNotFoundEmailed(true, false);
+                MonitorFinished(true, false);
 
                 LastRowIndex = -1;
 
@@ -505,7 +505,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
 
     }
@@ -607,7 +607,7 @@ MessageBoxIcon.Warning);
         {
             browser.FrameLoadEnd -= FrameLoadEnded;
 
-            if (!checkNeedCrush())
+            if (!IsBrowserReady())
             {
                 return;
             }
@@ -659,7 +659,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -757,7 +757,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -818,7 +818,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -869,7 +869,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -919,7 +919,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -955,14 +955,14 @@ MessageBoxIcon.Warning);
             // re-checks the page state.
             if (!directMode && SUT_IsSignDefaultTime(0))
             {
-                OKtoExit(true, false);
+                StopRequested(true, false);
 
                 return;
             }
 
             if (isHeadless)
             {
-                OKtoExit(true, false);
+                StopRequested(true, false);
 
                 return;
             }
@@ -1128,9 +1128,9 @@ MessageBoxIcon.Warning);
 
                 isHeadless = true;
 
-                OKtoExit(true, false);
+                StopRequested(true, false);
 
-                pageNotFoundEmailed(true, false);
+                MonitorFinished(true, false);
 
                 isTrialVersion = false;
 
@@ -1148,7 +1148,7 @@ MessageBoxIcon.Warning);
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -1228,7 +1228,7 @@ MessageBoxIcon.Warning);
         }
         catch (System.Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
             return -1;
         }
     }
@@ -1248,11 +1248,11 @@ MessageBoxIcon.Warning);
             if (awb != null)
                 awb.DocumentCompleted -= LicenseCheck;
 
-            OKtoExit(false, false);
+            StopRequested(false, false);
         }
         catch (System.Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
 
         browser.Visible = true;
@@ -1270,7 +1270,7 @@ MessageBoxIcon.Warning);
             if (awb != null)
                 awb.DocumentCompleted -= GetNewFormCompleted;
 
-            if (!OKtoExit(false, false))
+            if (!StopRequested(false, false))
             {
                 if (pageType == UiStrings.NewFormPageType)
                     StartCrawl();
@@ -1278,7 +1278,7 @@ MessageBoxIcon.Warning);
         }
         catch (System.Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -1313,7 +1313,7 @@ MessageBoxIcon.Warning);
             if (awb != null)
                 awb.DocumentCompleted -= GetRowIndex;
 
-            if (!OKtoExit(false, false))
+            if (!StopRequested(false, false))
             {
                 if (pageType == UiStrings.RowIndexPageType)
                     StartCrawl();
@@ -1321,7 +1321,7 @@ MessageBoxIcon.Warning);
         }
         catch (System.Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
         browser.Visible = true;
     }
@@ -1341,7 +1341,7 @@ MessageBoxIcon.Warning);
         {
             SetStopState(2);
 
-            for (int i = 0; i < 15 && !OKtoExit(false, false); i++)
+            for (int i = 0; i < 15 && !StopRequested(false, false); i++)
             {
                 Thread.Sleep(100);
                 Application.DoEvents();

@@ -147,7 +147,7 @@ public partial class MainForm : Form
             }
             catch (Exception ex)
             {
-                clLogFile(ex);
+                LogError(ex);
             }
 
             // Builds a merged set in which dictionary keys remove duplicates, so a link found both
@@ -177,7 +177,7 @@ public partial class MainForm : Form
             }
             catch (Exception ex)
             {
-                clLogFile(ex);
+                LogError(ex);
             }
 
             if (HistoryWriter == null)
@@ -240,7 +240,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -280,7 +280,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -382,7 +382,7 @@ public partial class MainForm : Form
         catch (Exception ex)
         {
             IsExporting = false;
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -479,7 +479,7 @@ public partial class MainForm : Form
         catch (Exception ex)
         {
             IsExporting = false;
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -502,7 +502,7 @@ public partial class MainForm : Form
         catch (Exception ex)
         {
             MessageBox.Show(UiStrings.LinkErrorPrefix + ex.Message);
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -517,7 +517,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -544,7 +544,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -587,7 +587,7 @@ public partial class MainForm : Form
         }
         catch (Exception ex)
         {
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -767,7 +767,7 @@ public partial class MainForm : Form
         catch (Exception ex)
         {
             MessageBox.Show(ex.Message);
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
@@ -887,7 +887,7 @@ public partial class MainForm : Form
         catch (Exception ex)
         {
             MessageBox.Show(ex.Message);
-            clLogFile(ex);
+            LogError(ex);
         }
     }
 
