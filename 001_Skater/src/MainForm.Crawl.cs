@@ -5,7 +5,7 @@
  * thread: every wait is a loop of short Thread.Sleep calls with Application.DoEvents, so the form
  * keeps painting and a stop request read through StopRequested(false, false) can end a loop between
  * steps. Browser values come from CefSharp tasks, whose continuations set a captured flag that
- * blockwhiletasknotdone polls. Shared fields carry state between methods: currentUrl,
+ * WaitForTask polls. Shared fields carry state between methods: currentUrl,
  * currentAttempt and isPipeStopped describe the page being loaded, collectedProfiles gathers new
  * links for VisitCollectedUrls, and StartCrawl calls itself again after a sign-in or a page
  * change.
@@ -23,7 +23,7 @@ using Application = System.Windows.Forms.Application;
 public partial class MainForm : Form
 {
     /// <summary>
-    /// Gives the page a short settling time: one idleTimer call, then at most three 100 ms pauses
+    /// Gives the page a short settling time: one PauseFor call, then at most three 100 ms pauses
     /// that pump the message loop, leaving early once a stop is requested. Any exception is
     /// swallowed, so callers always carry on afterwards.
     /// </summary>
@@ -31,7 +31,7 @@ public partial class MainForm : Form
     {
         try
         {
-            idleTimer(100);
+            PauseFor(100);
             for (int i = 0; i < 3; i++)
             {
                 if (StopRequested(false, false))
@@ -62,7 +62,7 @@ public partial class MainForm : Form
         {
             Task<int> task = FrameExtensions.GetScrollPositionAsync(frame);
             // The continuation writes into locals that the lambda captures, and captured locals
-            // live in a shared closure object. The ref passed to blockwhiletasknotdone therefore
+            // live in a shared closure object. The ref passed to WaitForTask therefore
             // refers to the same flag the continuation sets, so the wait ends once the value has
             // been stored.
             task.ContinueWith(t =>
@@ -71,7 +71,7 @@ public partial class MainForm : Form
                 totalCount = hackValue;
                 done = true;
             });
-            blockwhiletasknotdone(ref done);
+            WaitForTask(ref done);
         }
         catch
         {
@@ -101,7 +101,7 @@ public partial class MainForm : Form
                 totalCount = hackValue;
                 done = true;
             });
-            blockwhiletasknotdone(ref done);
+            WaitForTask(ref done);
         }
         catch
         {
@@ -210,7 +210,7 @@ public partial class MainForm : Form
         // wait and LoadSavedUrl.
         isClosing = false;
         clickButtonByFormID(signInButtonID);
-        idleWait();
+        WaitForBrowserReady();
         LoadSavedUrl();
     }
 
@@ -251,7 +251,7 @@ public partial class MainForm : Form
                 // chooser's own field ids are tried.
                 clickBySelector(UiStrings.AccountChooserButton);
                 isClosing = false;
-                idleWait();
+                WaitForBrowserReady();
                 done = true;
                 RunSearchPhase(UiStrings.ChooserEmailId, UiStrings.ChooserPasswordId, UiStrings.ChooserButtonId);
             }
@@ -403,7 +403,7 @@ public partial class MainForm : Form
                                 // script; with five or more, the run goes straight on.
                                 if (linkURLs.Count < 5)
                                 {
-                                    idleWait();
+                                    WaitForBrowserReady();
                                 }
                                 retyPageNoFound = true;
                             }
@@ -415,7 +415,7 @@ public partial class MainForm : Form
                                 browser.ExecuteScriptAsync(UiStrings.ErrorPageScript);
                                 if (linkURLs.Count < 5)
                                 {
-                                    idleWait();
+                                    WaitForBrowserReady();
                                 }
                                 retyPageNoFound = true;
                             }
@@ -518,7 +518,7 @@ public partial class MainForm : Form
                                     browser.ExecuteScriptAsync(UiStrings.NoResultsScript2);
                                     if (linkURLs.Count < 5)
                                     {
-                                        idleWait();
+                                        WaitForBrowserReady();
                                     }
                                     retyPageNoFound = true;
                                 }
@@ -527,7 +527,7 @@ public partial class MainForm : Form
                                     browser.ExecuteScriptAsync(UiStrings.ErrorPageScript2);
                                     if (linkURLs.Count < 5)
                                     {
-                                        idleWait();
+                                        WaitForBrowserReady();
                                     }
                                     retyPageNoFound = true;
                                 }
@@ -1155,7 +1155,7 @@ WebBrowserDocumentCompletedEventArgs e)
                 htmlContent = hackValue;
                 done = true;
             });
-            blockwhiletasknotdone(ref done);
+            WaitForTask(ref done);
         }
         catch
         {
@@ -1181,7 +1181,7 @@ WebBrowserDocumentCompletedEventArgs e)
                 totalCount = hackValue;
                 done = true;
             });
-            blockwhiletasknotdone(ref done);
+            WaitForTask(ref done);
         }
         catch
         {
@@ -1206,7 +1206,7 @@ WebBrowserDocumentCompletedEventArgs e)
             retv = hackValue;
             done = true;
         });
-        blockwhiletasknotdone(ref done);
+        WaitForTask(ref done);
 
         return retv;
     }

@@ -86,7 +86,7 @@ public partial class MainForm : Form
     }
 
     /// <summary>
-    /// The finished flag of the headless monitor thread (RestoreResultsData), read and written the
+    /// The finished flag of the headless monitor thread (RunHeadlessMonitor), read and written the
     /// same way as StopRequested: a headless run clears it when it starts and waits for it at the end.
     /// </summary>
     private bool MonitorFinished(bool set, bool value)
@@ -168,7 +168,7 @@ public partial class MainForm : Form
     }
 
     /// <summary>
-    /// Runs one query on the main frame and waits for it (blockwhiletasknotdone); failed answers
+    /// Runs one query on the main frame and waits for it (WaitForTask); failed answers
     /// when the query throws, fails or does not finish in time.
     /// </summary>
     private T QueryFrame<T>(Func<IFrame, Task<T>> query, T failed)
@@ -178,7 +178,7 @@ public partial class MainForm : Form
             bool done = false;
             Task<T> task = query(browser.GetMainFrame());
             task.ContinueWith(t => { done = true; });
-            blockwhiletasknotdone(ref done);
+            WaitForTask(ref done);
             return task.Status == TaskStatus.RanToCompletion ? task.Result : failed;
         }
         catch (Exception)
@@ -252,7 +252,7 @@ public partial class MainForm : Form
     /// Waits until done turns true (a task continuation sets it) or WaitLimitMs passes, pumping
     /// the message loop between 10 ms sleeps.
     /// </summary>
-    private void blockwhiletasknotdone(ref bool done)
+    private void WaitForTask(ref bool done)
     {
         Stopwatch watch = Stopwatch.StartNew();
         while (!Volatile.Read(ref done) && watch.ElapsedMilliseconds < WaitLimitMs)
@@ -263,7 +263,7 @@ public partial class MainForm : Form
     }
 
     /// <summary>Waits until the main browser is ready again, a stop is requested or WaitLimitMs passes.</summary>
-    private void idleWait()
+    private void WaitForBrowserReady()
     {
         Stopwatch watch = Stopwatch.StartNew();
         while (!IsBrowserReady() && !StopRequested(false, false) && watch.ElapsedMilliseconds < WaitLimitMs)
@@ -274,7 +274,7 @@ public partial class MainForm : Form
     }
 
     /// <summary>Waits milliseconds in 10 ms steps, pumping the message loop; a stop ends it early.</summary>
-    private void idleTimer(int milliseconds)
+    private void PauseFor(int milliseconds)
     {
         for (int waited = 0; waited < milliseconds && !StopRequested(false, false); waited += 10)
         {
@@ -295,7 +295,7 @@ public partial class MainForm : Form
     #region Settings
 
     /// <summary>True when key holds a value in the Settings section of the settings file.</summary>
-    private bool IsSignValue(string key)
+    private bool HasConfigValue(string key)
     {
         return GetConfigValue(key) != "";
     }
@@ -335,7 +335,7 @@ public partial class MainForm : Form
     }
 
     /// <summary>Empties the previous run's queued searches and page status before a new run.</summary>
-    private void UITextDataClear()
+    private void ClearSearchQueue()
     {
         KeyValuePair<string, int> query;
         while (searchQueries.TryDequeue(out query))
@@ -356,7 +356,7 @@ public partial class MainForm : Form
     /// one becomes the current record) and shows the run's elapsed time. When the run's stop flag
     /// is set it raises the finished flag that the run waits for.
     /// </summary>
-    private void RestoreResultsData()
+    private void RunHeadlessMonitor()
     {
         Stopwatch watch = Stopwatch.StartNew();
         try

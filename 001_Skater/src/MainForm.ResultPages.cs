@@ -1155,8 +1155,8 @@ public partial class MainForm : Form
 
     /// <summary>
     /// Fetches the focused frame's selected text through GetSelectedTextAsync. The continuation
-    /// stores it and sets worked, and WaitFor receives worked by reference so it sees that flag
-    /// change. h is read only after WaitFor returns. On an exception the message is shown in a box
+    /// stores it and sets worked, and WaitForTask receives worked by reference so it sees that flag
+    /// change. h is read only after WaitForTask returns. On an exception the message is shown in a box
     /// and an empty string is returned.
     /// </summary>
     private string ReadPageText()
@@ -1180,7 +1180,7 @@ public partial class MainForm : Form
 
 
             });
-            blockwhiletasknotdone(ref worked);
+            WaitForTask(ref worked);
 
 
 

@@ -37,7 +37,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
         try
         {
-            UITextDataClear();
+            ClearSearchQueue();
             ScheduleNextRefresh();
 
             if (visitedUrls != null && visitedUrls.Any())
@@ -202,7 +202,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             // When browser login is configured and not set to the no-login value, answering Yes in
             // the confirmation dialog cancels the start.
-            if (IsSignValue(UiStrings.BrowserLoginKey))
+            if (HasConfigValue(UiStrings.BrowserLoginKey))
             {
                 if (GetConfigValue(UiStrings.BrowserLoginKeyRead) != UiStrings.NotUseLogin)
                 {
@@ -214,7 +214,7 @@ public partial class MainForm : System.Windows.Forms.Form
                 }
             }
 
-            if (IsSignValue(UiStrings.PipeNameKey))
+            if (HasConfigValue(UiStrings.PipeNameKey))
             {
                 pipeName = GetConfigValue(UiStrings.PipeNameKeyRead);
             }
@@ -234,7 +234,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             SetControlsEnabled(false);
             // Headless runs reset the row marker, filters, error and retry collections, and the
-            // progress labels. They also start RestoreResultsData on its own thread. Otherwise
+            // progress labels. They also start RunHeadlessMonitor on its own thread. Otherwise
             // only the elapsed label is shown.
             if (UseHeadless)
             {
@@ -254,7 +254,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
                 speedLabel.Text = UiStrings.SpeedInit;
 
-                monitorThread = new Thread(RestoreResultsData);
+                monitorThread = new Thread(RunHeadlessMonitor);
 
                 monitorThread.Start();
             }
@@ -297,7 +297,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
         try
         {
-            UITextDataClear();
+            ClearSearchQueue();
             ScheduleNextRefresh();
 
             if (visitedUrls != null && visitedUrls.Any())
@@ -448,7 +448,7 @@ MessageBoxIcon.Warning);
 
             isWebViewReady = false;
 
-            if (IsSignValue(UiStrings.BrowserLoginKeyDirect))
+            if (HasConfigValue(UiStrings.BrowserLoginKeyDirect))
             {
                 if (GetConfigValue(UiStrings.BrowserLoginKeyReadDirect) != UiStrings.NotUseLoginDirect)
                 {
@@ -460,7 +460,7 @@ MessageBoxIcon.Warning);
                 }
             }
 
-            if (IsSignValue(UiStrings.PipeNameKeyDirect))
+            if (HasConfigValue(UiStrings.PipeNameKeyDirect))
             {
                 pipeName = GetConfigValue(UiStrings.PipeNameKeyReadDirect);
             }
@@ -490,7 +490,7 @@ MessageBoxIcon.Warning);
                 remainingLabel.Text = UiStrings.RemainingInitDirect;
                 speedLabel.Text = UiStrings.SpeedInitDirect;
 
-                monitorThread = new Thread(RestoreResultsData);
+                monitorThread = new Thread(RunHeadlessMonitor);
                 monitorThread.Start();
             }
             else
@@ -622,14 +622,14 @@ MessageBoxIcon.Warning);
                 // On the login page, the saved email input is cleared when that key is set.
                 // Credentials are read only when their keys are present, otherwise they default to
                 // empty.
-                if (IsSignValue(UiStrings.SavedEmailKey))
+                if (HasConfigValue(UiStrings.SavedEmailKey))
                 {
                     ClearSensitiveInput(UiStrings.SavedEmailClearKey);
                 }
 
-                string strEmail = IsSignValue(UiStrings.EmailKey) ? GetConfigValue(UiStrings.EmailKeyRead) : "";
+                string strEmail = HasConfigValue(UiStrings.EmailKey) ? GetConfigValue(UiStrings.EmailKeyRead) : "";
 
-                string strPassword = IsSignValue(UiStrings.PasswordKey) ? GetConfigValue(UiStrings.PasswordKeyRead) : "";
+                string strPassword = HasConfigValue(UiStrings.PasswordKey) ? GetConfigValue(UiStrings.PasswordKeyRead) : "";
 
                 // With neither an email nor a password configured, the credential boxes become
                 // read-only and search is disabled, while the start, reset, clear and mode
