@@ -67,8 +67,7 @@ public partial class MainForm : Form
             // been stored.
             task.ContinueWith(t =>
             {
-                int hackValue = task.Result;
-                totalCount = hackValue;
+                totalCount = task.Result;
                 done = true;
             });
             WaitForTask(ref done);
@@ -97,8 +96,7 @@ public partial class MainForm : Form
             Task<int> task = FrameExtensions.GetPageHeightAsync(frame);
             task.ContinueWith(t =>
             {
-                int hackValue = task.Result;
-                totalCount = hackValue;
+                totalCount = task.Result;
                 done = true;
             });
             WaitForTask(ref done);
@@ -1151,8 +1149,7 @@ WebBrowserDocumentCompletedEventArgs e)
             Task<string> task = FrameExtensions.GetAttributeByClassAsync(frame, className);
             task.ContinueWith(t =>
             {
-                string hackValue = task.Result;
-                htmlContent = hackValue;
+                htmlContent = task.Result;
                 done = true;
             });
             WaitForTask(ref done);
@@ -1177,8 +1174,7 @@ WebBrowserDocumentCompletedEventArgs e)
             Task<int> task = FrameExtensions.CountElementsByClassAsync(frame, className);
             task.ContinueWith(t =>
             {
-                int hackValue = task.Result;
-                totalCount = hackValue;
+                totalCount = task.Result;
                 done = true;
             });
             WaitForTask(ref done);
@@ -1202,8 +1198,7 @@ WebBrowserDocumentCompletedEventArgs e)
         Task<bool> task = FrameExtensions.ScrollByClassStepAsync(frame, className, step.ToString());
         task.ContinueWith(t =>
         {
-            bool hackValue = task.Result;
-            retv = hackValue;
+            retv = task.Result;
             done = true;
         });
         WaitForTask(ref done);
