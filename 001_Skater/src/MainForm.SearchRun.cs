@@ -974,13 +974,13 @@ MessageBoxIcon.Warning);
             // later.
             if (strs[2] != "" && SeenUrls.TryAdd(strs[21], null))
             {
-                RowAdder CchtInfo = new RowAdder();
+                RowAdder rowAdder = new RowAdder();
                 SeenUrls.TryAdd(strs[20], null);
 
-                CchtInfo.Rows = resultsGrid.Rows;
+                rowAdder.Rows = resultsGrid.Rows;
 
 
-                CchtInfo.RowValues = new Object[]
+                rowAdder.RowValues = new Object[]
                 {
                     strs[1],
                     strs[2],
@@ -1011,24 +1011,24 @@ MessageBoxIcon.Warning);
                 try
                 {
                     if (strs[19] != "" && strs[19].Length == 2)
-                        CchtInfo.RowValues[18] = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(
+                        rowAdder.RowValues[18] = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(
                                             settingsMap[strs[19].ToUpper()].ToLower());
                     else
-                        CchtInfo.RowValues[18] = strs[19];
+                        rowAdder.RowValues[18] = strs[19];
                 }
                 catch (Exception)
                 {
-                    CchtInfo.RowValues[18] = strs[19];
+                    rowAdder.RowValues[18] = strs[19];
                 }
 
-                CchtInfo.RowValues[19] = pipeName == null ? "" : pipeName.Trim();
+                rowAdder.RowValues[19] = pipeName == null ? "" : pipeName.Trim();
 
-                CchtInfo.RowValues[20] = strs[20];
+                rowAdder.RowValues[20] = strs[20];
 
-                CchtInfo.RowValues[21] = strs[21];
+                rowAdder.RowValues[21] = strs[21];
 
                 // Rows are added through Invoke because records can arrive off the UI thread.
-                resultsGrid.Invoke(new MethodInvoker(CchtInfo.AddRow));
+                resultsGrid.Invoke(new MethodInvoker(rowAdder.AddRow));
 
                 currentAttempt = 1;
 
@@ -1058,11 +1058,11 @@ MessageBoxIcon.Warning);
                 {
                     string query = "";
 
-                    foreach (int index in extractedIds.Where(CchtInfo.IsCellFilled))
+                    foreach (int index in extractedIds.Where(rowAdder.IsCellFilled))
                     {
                         if (index == 7)
                         {
-                            foreach (string str in CchtInfo.RowValues[index].ToString().Trim().Split(' '))
+                            foreach (string str in rowAdder.RowValues[index].ToString().Trim().Split(' '))
                             {
                                 if (CheckURLValid(str))
                                 {
@@ -1074,17 +1074,17 @@ MessageBoxIcon.Warning);
                                     }
 
                                     // Count - 2 is passed as the row index for the query.
-                                    AddSearchQuery(websiteQuery, CchtInfo.Rows.Count - 2);
+                                    AddSearchQuery(websiteQuery, rowAdder.Rows.Count - 2);
                                 }
                             }
                         }
                         else if (query == "")
                         {
-                            query = CchtInfo.RowValues[index].ToString();
+                            query = rowAdder.RowValues[index].ToString();
                         }
                         else
                         {
-                            query = query + " " + CchtInfo.RowValues[index];
+                            query = query + " " + rowAdder.RowValues[index];
                         }
                     }
 
@@ -1095,7 +1095,7 @@ MessageBoxIcon.Warning);
                             query = query + " " + Settings.SearchSuffix;
                         }
 
-                        AddSearchQuery(query, CchtInfo.Rows.Count - 2);
+                        AddSearchQuery(query, rowAdder.Rows.Count - 2);
                     }
                 }
             }
