@@ -1215,9 +1215,9 @@ WebBrowserDocumentCompletedEventArgs e)
     /// </summary>
     private void CrawlPagedResults(string selector)
     {
-        // failedUrls and completedUrls are emptied at the start of every collection.
-        failedUrls.Clear();
-        completedUrls.Clear();
+        // profilePageLinks and profilePageKeys are emptied at the start of every collection.
+        profilePageLinks.Clear();
+        profilePageKeys.Clear();
         setStatusMessage(UiStrings.CollectingStatusText);
         // Which class holds the list depends on which selector the page contains.
         string content = pageContains(UiStrings.ResultListSelector) ? GetFocusedFrameText(UiStrings.ResultListClass) : GetFocusedFrameText(UiStrings.AltResultListClass);

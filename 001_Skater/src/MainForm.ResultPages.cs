@@ -4,8 +4,8 @@
  * HandleProfileData receives the stop command or a timeout passes. StartScraping is the hub: it
  * reads the page number shown, may ask the page for another results page, walks the links with
  * delays, then calls itself again while more pages were requested. The link extractors share the
- * SeenUrls lookup, and ExtractSalesNavigatorProfilePageLinks also grows the failedUrls and
- * completedUrls fields across calls. Between steps the code sleeps in short slices while pumping
+ * SeenUrls lookup, and ExtractSalesNavigatorProfilePageLinks also grows the profilePageLinks and
+ * profilePageKeys fields across calls. Between steps the code sleeps in short slices while pumping
  * Application.DoEvents, and ReloadBrowser swaps in a placeholder page whenever IsMemoryExceeded
  * reports the memory budget is passed.
  */
@@ -104,7 +104,7 @@ public partial class MainForm : Form
                     // alg otherwise. When that text is empty, the full page source in html is
                     // parsed instead.
                     string extractFromThisHtml = sameNetwork ? GetFocusedFrameText(UiStrings.ali) : GetFocusedFrameText(UiStrings.alg);
-                    // When alk is present, the page's links are added to the shared failedUrls
+                    // When alk is present, the page's links are added to the shared profilePageLinks
                     // list, and links is that list itself rather than a copy. Otherwise it is a
                     // fresh list from ExtractSaleNavigatorLinks; both arms of the sale test call it
                     // the same way.
@@ -1048,9 +1048,9 @@ public partial class MainForm : Form
 
 
     /// <summary>
-    /// Writes into the failedUrls and completedUrls fields rather than locals, so results pile up
-    /// across calls and a key recorded once in completedUrls is never added again. It returns
-    /// failedUrls itself, so callers share that list. Links are gathered in two passes: regex aoj
+    /// Writes into the profilePageLinks and profilePageKeys fields rather than locals, so results pile up
+    /// across calls and a key recorded once in profilePageKeys is never added again. It returns
+    /// profilePageLinks itself, so callers share that list. Links are gathered in two passes: regex aoj
     /// over the markup, then the lines of the frame's selected text.
     /// </summary>
     List<string> ExtractSalesNavigatorProfilePageLinks(string html)
@@ -1067,16 +1067,16 @@ public partial class MainForm : Form
                     {
                         if (matches[i].Groups[1].Value.Contains(UiStrings.aou))
                         {
-                            // A match already in failedUrls, raw when it contains aou or prefixed
+                            // A match already in profilePageLinks, raw when it contains aou or prefixed
                             // with aow otherwise, is skipped.
-                            if (failedUrls.Contains(matches[i].Groups[1].Value))
+                            if (profilePageLinks.Contains(matches[i].Groups[1].Value))
                             {
                                 continue;
                             }
                         }
                         else
                         {
-                            if (failedUrls.Contains(UiStrings.aow + matches[i].Groups[1].Value))
+                            if (profilePageLinks.Contains(UiStrings.aow + matches[i].Groups[1].Value))
                             {
                                 continue;
                             }
@@ -1090,14 +1090,14 @@ public partial class MainForm : Form
                         string u = s.Contains(UiStrings.apl) ? s.Substring(0, s.IndexOf('?')) : s.Contains("&") ? s.Substring(0, s.IndexOf('&')) : s;
 
 
-                        // completedUrls is the cross-call key set; failedUrls receives apn
+                        // profilePageKeys is the cross-call key set; profilePageLinks receives apn
                         // followed by the key when the key is not in SeenUrls.
-                        if (!completedUrls.Contains(u))
+                        if (!profilePageKeys.Contains(u))
                         {
-                            completedUrls.Add(u);
+                            profilePageKeys.Add(u);
                             if (!SeenUrls.ContainsKey(u))
                             {
-                                failedUrls.Add(UiStrings.apn + u);
+                                profilePageLinks.Add(UiStrings.apn + u);
                             }
                         }
 
@@ -1123,7 +1123,7 @@ public partial class MainForm : Form
             {
                 if (s.StartsWith(UiStrings.apr) || s.StartsWith(UiStrings.apt) || s.Contains(UiStrings.apv) || s.StartsWith(UiStrings.ᠠᙇ) || s.StartsWith(UiStrings.ᠢᙇ))
                 {
-                    if (!failedUrls.Contains(s) && !failedUrls.Contains(s))
+                    if (!profilePageLinks.Contains(s) && !profilePageLinks.Contains(s))
                     {
 
                         string t = s;
@@ -1133,12 +1133,12 @@ public partial class MainForm : Form
                         string u = t.Contains(UiStrings.ᠲᙇ) ? t.Substring(0, t.IndexOf('?')) : t.Contains("&") ? t.Substring(0, t.IndexOf('&')) : t;
 
 
-                        if (!completedUrls.Contains(u))
+                        if (!profilePageKeys.Contains(u))
                         {
-                            completedUrls.Add(u);
+                            profilePageKeys.Add(u);
                             if (!SeenUrls.ContainsKey(u))
                             {
-                                failedUrls.Add(UiStrings.ᡂᙇ + u);
+                                profilePageLinks.Add(UiStrings.ᡂᙇ + u);
                             }
                         }
 
@@ -1148,7 +1148,7 @@ public partial class MainForm : Form
             }
         }
         catch { }
-        return failedUrls;
+        return profilePageLinks;
     }
 
 
