@@ -167,7 +167,7 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
                                             }
                                             sale = true;
@@ -195,7 +195,7 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
                                             }
                                             sale = true;
@@ -207,7 +207,7 @@ public partial class MainForm : Form
                                         // stale list.
                                         if (sale && currentPageNumber > 2 && currentPageNumber > crr && crr < currentPageNumber)
                                         {
-                                            Thread.Sleep((int)5000);
+                                            Thread.Sleep(5000);
                                             StartScraping();
                                             return;
                                         }
@@ -233,7 +233,7 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
 
                                             }
@@ -242,14 +242,14 @@ public partial class MainForm : Form
                                             // restarts without marking sale.
                                             if (currentPageNumber > 2 && currentPageNumber > crr && (crr < currentPageNumber))
                                             {
-                                                Thread.Sleep((int)5000);
+                                                Thread.Sleep(5000);
                                                 StartScraping();
                                                 return;
                                             }
                                             sale = true;
                                             if (sale && currentPageNumber > 2 && currentPageNumber > crr && crr < currentPageNumber)
                                             {
-                                                Thread.Sleep((int)5000);
+                                                Thread.Sleep(5000);
                                                 StartScraping();
                                                 return;
                                             }
@@ -273,12 +273,12 @@ public partial class MainForm : Form
                                                     {
                                                         break;
                                                     }
-                                                    Thread.Sleep((int)100);
+                                                    Thread.Sleep(100);
                                                     Application.DoEvents();
                                                 }
                                                 if (currentPageNumber > 2 && currentPageNumber > crr && (crr < currentPageNumber))
                                                 {
-                                                    Thread.Sleep((int)5000);
+                                                    Thread.Sleep(5000);
                                                     StartScraping();
                                                     return;
                                                 }
@@ -286,7 +286,7 @@ public partial class MainForm : Form
                                             }
                                             if (sale && currentPageNumber > 2 && currentPageNumber > crr && crr < currentPageNumber)
                                             {
-                                                Thread.Sleep((int)5000);
+                                                Thread.Sleep(5000);
                                                 StartScraping();
                                                 return;
                                             }
@@ -333,7 +333,7 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
                                             }
                                         }
@@ -350,7 +350,7 @@ public partial class MainForm : Form
                                                     break;
                                                 }
 
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
                                             }
                                         }
@@ -361,7 +361,7 @@ public partial class MainForm : Form
                                     // over and returns.
                                     if (sale && currentPageNumber > 2 && crr < currentPageNumber)
                                     {
-                                        Thread.Sleep((int)5000);
+                                        Thread.Sleep(5000);
                                         StartScraping();
                                         return;
                                     }
@@ -386,14 +386,14 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
 
                                             }
                                             // After the navigation wait, the method pauses 5
                                             // seconds and starts over on the new page without
                                             // walking the current links.
-                                            Thread.Sleep((int)5000);
+                                            Thread.Sleep(5000);
                                             StartScraping();
                                             return;
                                         }
@@ -406,7 +406,7 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
                                             }
                                         }
@@ -451,7 +451,7 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
                                             }
                                         }
@@ -465,7 +465,7 @@ public partial class MainForm : Form
                                                 {
                                                     break;
                                                 }
-                                                Thread.Sleep((int)100);
+                                                Thread.Sleep(100);
                                                 Application.DoEvents();
                                             }
                                         }
@@ -475,7 +475,7 @@ public partial class MainForm : Form
                                     // wait 5 seconds and start over.
                                     if (sale && currentPageNumber > 2 && crr < currentPageNumber)
                                     {
-                                        Thread.Sleep((int)5000);
+                                        Thread.Sleep(5000);
                                         StartScraping();
                                         return;
                                     }
@@ -500,11 +500,11 @@ public partial class MainForm : Form
                                                     {
                                                         break;
                                                     }
-                                                    Thread.Sleep((int)100);
+                                                    Thread.Sleep(100);
                                                     Application.DoEvents();
 
                                                 }
-                                                Thread.Sleep((int)5000);
+                                                Thread.Sleep(5000);
                                                 StartScraping();
                                                 return;
                                             }
@@ -518,7 +518,7 @@ public partial class MainForm : Form
                                                         break;
                                                     }
 
-                                                    Thread.Sleep((int)100);
+                                                    Thread.Sleep(100);
                                                     Application.DoEvents();
                                                 }
                                             }
@@ -579,7 +579,7 @@ public partial class MainForm : Form
                             {
                                 break;
                             }
-                            Thread.Sleep((int)100);
+                            Thread.Sleep(100);
                             Application.DoEvents();
 
                             timeToWait += 100;
@@ -618,7 +618,7 @@ public partial class MainForm : Form
                                     {
                                         while (dx < 5)
                                         {
-                                            Thread.Sleep((int)200);
+                                            Thread.Sleep(200);
                                             Application.DoEvents();
                                             dx++;
 
@@ -657,7 +657,7 @@ public partial class MainForm : Form
                                 {
                                     break;
                                 }
-                                Thread.Sleep((int)10);
+                                Thread.Sleep(10);
                                 cx += 10;
 
                                 setStatusMessage(UiStrings.ᝨᙇ + ((cnt - cx) / 1000)); //Title
@@ -697,7 +697,7 @@ public partial class MainForm : Form
                                 {
                                     break;
                                 }
-                                Thread.Sleep((int)10);
+                                Thread.Sleep(10);
                                 cx += 10;
 
                                 setStatusMessage(UiStrings.ᝬᙇ + ((n - cx) / 1000)); //Title
@@ -739,7 +739,7 @@ public partial class MainForm : Form
                             {
                                 break;
                             }
-                            Thread.Sleep((int)100);
+                            Thread.Sleep(100);
                             Application.DoEvents();
                         }
 
@@ -765,7 +765,7 @@ public partial class MainForm : Form
                     {
                         break;
                     }
-                    Thread.Sleep((int)100);
+                    Thread.Sleep(100);
                     Application.DoEvents();
                 }
                 setStatusMessage("");
@@ -853,7 +853,7 @@ public partial class MainForm : Form
                     {
                         break;
                     }
-                    Thread.Sleep((int)100);
+                    Thread.Sleep(100);
                     Application.DoEvents();
                     wait++;
                 }
@@ -873,7 +873,7 @@ public partial class MainForm : Form
                     }
                     setStatusMessage(UiStrings.បᙇ + ((timeToWait - m) / 1000) + UiStrings.ពᙇ);
                     Application.DoEvents();
-                    Thread.Sleep((int)100);
+                    Thread.Sleep(100);
                     m += 100;
                 }
                 browser.Load(url);
