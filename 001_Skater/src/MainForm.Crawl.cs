@@ -154,7 +154,7 @@ public partial class MainForm : Form
     {
         try
         {
-            if (!urlTextBox.Text.ToString().Contains(UiStrings.SavedUrlHostMarker))
+            if (!urlTextBox.Text.Contains(UiStrings.SavedUrlHostMarker))
             {
                 return;
             }

@@ -307,7 +307,7 @@ public partial class MainForm : Form
                             {
                                 // The counter must be plain digits; anything else throws into the
                                 // outer catch.
-                                crr = Convert.ToInt32(Convert.ToInt32(GetElementText(UiStrings.ᙖᙇ)));
+                                crr = Convert.ToInt32(GetElementText(UiStrings.ᙖᙇ));
                                 statusLabel2.Text = UiStrings.ᙀᙇ + crr;
 
                             }
