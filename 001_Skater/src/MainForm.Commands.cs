@@ -244,13 +244,11 @@ public partial class MainForm : Form
                                     {
                                         if (resultsGrid.Rows[i].Cells[l].Value != null)
                                         {
-                                            string value2 = item4 + " " + resultsGrid.Rows[i].Cells[l].Value;
-                                            resultsGrid.Rows[i].Cells[l].Value = value2;
+                                            resultsGrid.Rows[i].Cells[l].Value = item4 + " " + resultsGrid.Rows[i].Cells[l].Value;
                                         }
                                         else
                                         {
-                                            string value3 = item4;
-                                            resultsGrid.Rows[i].Cells[l].Value = value3;
+                                            resultsGrid.Rows[i].Cells[l].Value = item4;
                                         }
                                     }
                                     continue;
@@ -261,13 +259,11 @@ public partial class MainForm : Form
                                     {
                                         if (resultsGrid.Rows[i].Cells[l].Value != null)
                                         {
-                                            string value4 = item5 + " " + resultsGrid.Rows[i].Cells[l].Value;
-                                            resultsGrid.Rows[i].Cells[l].Value = value4;
+                                            resultsGrid.Rows[i].Cells[l].Value = item5 + " " + resultsGrid.Rows[i].Cells[l].Value;
                                         }
                                         else
                                         {
-                                            string value5 = item5;
-                                            resultsGrid.Rows[i].Cells[l].Value = value5;
+                                            resultsGrid.Rows[i].Cells[l].Value = item5;
                                         }
                                     }
                                     break;
@@ -285,13 +281,11 @@ public partial class MainForm : Form
                                     {
                                         if (resultsGrid.Rows[i].Cells[j].Value != null)
                                         {
-                                            string value6 = resultsGrid.Rows[i].Cells[j].Value + " " + item6;
-                                            resultsGrid.Rows[i].Cells[j].Value = value6;
+                                            resultsGrid.Rows[i].Cells[j].Value = resultsGrid.Rows[i].Cells[j].Value + " " + item6;
                                         }
                                         else
                                         {
-                                            string value7 = item6;
-                                            resultsGrid.Rows[i].Cells[j].Value = value7;
+                                            resultsGrid.Rows[i].Cells[j].Value = item6;
                                         }
                                     }
                                     continue;
@@ -302,13 +296,11 @@ public partial class MainForm : Form
                                     {
                                         if (resultsGrid.Rows[i].Cells[j].Value != null)
                                         {
-                                            string value8 = resultsGrid.Rows[i].Cells[j].Value + " " + item7;
-                                            resultsGrid.Rows[i].Cells[j].Value = value8;
+                                            resultsGrid.Rows[i].Cells[j].Value = resultsGrid.Rows[i].Cells[j].Value + " " + item7;
                                         }
                                         else
                                         {
-                                            string value9 = item7;
-                                            resultsGrid.Rows[i].Cells[j].Value = value9;
+                                            resultsGrid.Rows[i].Cells[j].Value = item7;
                                         }
                                     }
                                     break;
@@ -359,13 +351,11 @@ public partial class MainForm : Form
                                     string value;
                                     if (resultsGrid.Rows[i].Cells[j].Value != null)
                                     {
-                                        string text = resultsGrid.Rows[i].Cells[j].Value.ToString();
-                                        value = text;
+                                        value = resultsGrid.Rows[i].Cells[j].Value.ToString();
                                     }
                                     else
                                     {
-                                        string text = string.Empty;
-                                        value = text;
+                                        value = string.Empty;
                                     }
                                     if ((value ?? "").Trim() != string.Empty)
                                     {
