@@ -94,7 +94,7 @@ public class CrawlerSettings : Form
     /// Pushes the main form's run settings into the controls, the reverse of GetSettings. A delay
     /// mode of 1 selects the fixed delay; any other value selects the random delay.
     /// </summary>
-    public void Apply(bool UseProxy, int fixedDelay, bool ExportEnabled, int MaxPages, bool SaveHistory, int delayMode, int minDelay, int maxDelay, bool UseSecondaryAccount, bool UseHeadless, bool SkipDuplicates, bool FilterEnabled, bool SaveImages, int PageSizeIndex, int PageLimit, int MaxDelay, int WaitSeconds, bool ExcludeEmpty, int ColumnWidth, int ColumnOffset, int MaxRows, int MinRows, string FilterText, bool AutoScroll, int BatchSize, int ScrollCount)
+    public void Apply(bool UseProxy, int fixedDelay, bool ExportEnabled, int MaxPages, bool SaveHistory, int delayMode, int minDelay, int maxDelay, bool UseSecondaryAccount, bool UseHeadless, bool SkipDuplicates, bool FilterEnabled, bool SaveImages, int PageSizeIndex, int PageLimit, int MaxDelay, int WaitSeconds, bool PauseEnabled, int MinPagesBetweenPauses, int MaxPagesBetweenPauses, int MinPauseMinutes, int MaxPauseMinutes, string FilterText, bool AutoScroll, int BatchSize, int ScrollCount)
     {
         useProxyCheckBox.Checked = UseProxy;
         fixedDelayTextBox.Text = fixedDelay.ToString();
@@ -122,11 +122,11 @@ public class CrawlerSettings : Form
         pageLimitTextBox.Text = PageLimit.ToString();
         maxDelay2TextBox.Text = MaxDelay.ToString();
         waitSecondsTextBox.Text = WaitSeconds.ToString();
-        excludeEmptyCheckBox.Checked = ExcludeEmpty;
-        columnWidthTextBox.Text = ColumnWidth.ToString();
-        columnOffsetTextBox.Text = ColumnOffset.ToString();
-        maxRowsTextBox.Text = MaxRows.ToString();
-        minRowsTextBox.Text = MinRows.ToString();
+        excludeEmptyCheckBox.Checked = PauseEnabled;
+        columnWidthTextBox.Text = MinPagesBetweenPauses.ToString();
+        columnOffsetTextBox.Text = MaxPagesBetweenPauses.ToString();
+        maxRowsTextBox.Text = MinPauseMinutes.ToString();
+        minRowsTextBox.Text = MaxPauseMinutes.ToString();
         this.FilterText = FilterText;
         autoScrollCheckBox.Checked = AutoScroll;
         batchSizeTextBox.Text = BatchSize.ToString();
@@ -139,7 +139,7 @@ public class CrawlerSettings : Form
     /// Copies the controls out into the caller's variables, in Apply's order without the filter
     /// text. Fixed delay gives delay mode 1 and random gives 2.
     /// </summary>
-    public void GetSettings(ref bool UseProxy, ref int fixedDelay, ref bool ExportEnabled, ref int MaxPages, ref bool SaveHistory, ref int delayMode, ref int minDelay, ref int maxDelay, ref bool UseSecondaryAccount, ref bool UseHeadless, ref bool SkipDuplicates, ref bool FilterEnabled, ref bool SaveImages, ref int PageSizeIndex, ref int PageLimit, ref int MaxDelay, ref int WaitSeconds, ref bool ExcludeEmpty, ref int ColumnWidth, ref int ColumnOffset, ref int MaxRows, ref int MinRows, ref bool AutoScroll, ref int BatchSize, ref int ScrollCount)
+    public void GetSettings(ref bool UseProxy, ref int fixedDelay, ref bool ExportEnabled, ref int MaxPages, ref bool SaveHistory, ref int delayMode, ref int minDelay, ref int maxDelay, ref bool UseSecondaryAccount, ref bool UseHeadless, ref bool SkipDuplicates, ref bool FilterEnabled, ref bool SaveImages, ref int PageSizeIndex, ref int PageLimit, ref int MaxDelay, ref int WaitSeconds, ref bool PauseEnabled, ref int MinPagesBetweenPauses, ref int MaxPagesBetweenPauses, ref int MinPauseMinutes, ref int MaxPauseMinutes, ref bool AutoScroll, ref int BatchSize, ref int ScrollCount)
     {
         UseProxy = useProxyCheckBox.Checked;
         fixedDelay = Convert.ToInt32(fixedDelayTextBox.Text);
@@ -158,11 +158,11 @@ public class CrawlerSettings : Form
         PageLimit = Convert.ToInt32(pageLimitTextBox.Text);
         MaxDelay = Convert.ToInt32(maxDelay2TextBox.Text);
         WaitSeconds = Convert.ToInt32(waitSecondsTextBox.Text);
-        ExcludeEmpty = excludeEmptyCheckBox.Checked;
-        ColumnWidth = Convert.ToInt32(columnWidthTextBox.Text);
-        ColumnOffset = Convert.ToInt32(columnOffsetTextBox.Text);
-        MaxRows = Convert.ToInt32(maxRowsTextBox.Text);
-        MinRows = Convert.ToInt32(minRowsTextBox.Text);
+        PauseEnabled = excludeEmptyCheckBox.Checked;
+        MinPagesBetweenPauses = Convert.ToInt32(columnWidthTextBox.Text);
+        MaxPagesBetweenPauses = Convert.ToInt32(columnOffsetTextBox.Text);
+        MinPauseMinutes = Convert.ToInt32(maxRowsTextBox.Text);
+        MaxPauseMinutes = Convert.ToInt32(minRowsTextBox.Text);
         AutoScroll = autoScrollCheckBox.Checked;
         BatchSize = Convert.ToInt32(batchSizeTextBox.Text);
         ScrollCount = Convert.ToInt32(scrollCountTextBox.Text);

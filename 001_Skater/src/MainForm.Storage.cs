@@ -579,11 +579,11 @@ public partial class MainForm : Form
             crawler.WriteConfig(UiStrings.SaveMaxPagesSection, UiStrings.SaveMaxPagesKey, MaxPages.ToString(), CodeFunc(UiStrings.SaveMaxPagesPath));
             crawler.WriteConfig(UiStrings.SavePageLimitSection, UiStrings.SavePageLimitKey, PageLimit.ToString(), CodeFunc(UiStrings.SavePageLimitPath));
             crawler.WriteConfig(UiStrings.SavePageSizeIndexSection, UiStrings.SavePageSizeIndexKey, PageSizeIndex.ToString(), CodeFunc(UiStrings.SavePageSizeIndexPath));
-            crawler.WriteConfig(UiStrings.SaveExcludeEmptySection, UiStrings.SaveExcludeEmptyKey, ExcludeEmpty ? UiStrings.SaveExcludeEmptyOn : UiStrings.SaveExcludeEmptyOff, CodeFunc(UiStrings.SaveExcludeEmptyPath));
-            crawler.WriteConfig(UiStrings.SaveMaxRowsSection, UiStrings.SaveMaxRowsKey, MaxRows.ToString(), CodeFunc(UiStrings.SaveMaxRowsPath));
-            crawler.WriteConfig(UiStrings.SaveMinRowsSection, UiStrings.SaveMinRowsKey, MinRows.ToString(), CodeFunc(UiStrings.SaveMinRowsPath));
-            crawler.WriteConfig(UiStrings.SaveColumnWidthSection, UiStrings.SaveColumnWidthKey, ColumnWidth.ToString(), CodeFunc(UiStrings.SaveColumnWidthPath));
-            crawler.WriteConfig(UiStrings.SaveColumnOffsetSection, UiStrings.SaveColumnOffsetKey, ColumnOffset.ToString(), CodeFunc(UiStrings.SaveColumnOffsetPath));
+            crawler.WriteConfig(UiStrings.SaveExcludeEmptySection, UiStrings.SaveExcludeEmptyKey, PauseEnabled ? UiStrings.SaveExcludeEmptyOn : UiStrings.SaveExcludeEmptyOff, CodeFunc(UiStrings.SaveExcludeEmptyPath));
+            crawler.WriteConfig(UiStrings.SaveMaxRowsSection, UiStrings.SaveMaxRowsKey, MinPauseMinutes.ToString(), CodeFunc(UiStrings.SaveMaxRowsPath));
+            crawler.WriteConfig(UiStrings.SaveMinRowsSection, UiStrings.SaveMinRowsKey, MaxPauseMinutes.ToString(), CodeFunc(UiStrings.SaveMinRowsPath));
+            crawler.WriteConfig(UiStrings.SaveColumnWidthSection, UiStrings.SaveColumnWidthKey, MinPagesBetweenPauses.ToString(), CodeFunc(UiStrings.SaveColumnWidthPath));
+            crawler.WriteConfig(UiStrings.SaveColumnOffsetSection, UiStrings.SaveColumnOffsetKey, MaxPagesBetweenPauses.ToString(), CodeFunc(UiStrings.SaveColumnOffsetPath));
         }
         catch (Exception ex)
         {
@@ -700,7 +700,7 @@ public partial class MainForm : Form
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadHeadlessSection, UiStrings.ReadHeadlessKey, UiStrings.ReadHeadlessDefault, 10000, CodeFunc(UiStrings.ReadHeadlessPath));
             // UseHeadless is assigned directly, so it becomes false whenever the On constant is
-            // absent. ExcludeEmpty below works the same way.
+            // absent. PauseEnabled below works the same way.
             UseHeadless = sdisableCss.Contains(UiStrings.ReadHeadlessOn);
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadUseProfileSection, UiStrings.ReadUseProfileKey, UiStrings.ReadUseProfileDefault, 10000, CodeFunc(UiStrings.ReadUseProfilePath));
@@ -728,26 +728,26 @@ public partial class MainForm : Form
             }
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadExcludeEmptySection, UiStrings.ReadExcludeEmptyKey, UiStrings.ReadExcludeEmptyDefault, 10000, CodeFunc(UiStrings.ReadExcludeEmptyPath));
-            ExcludeEmpty = sdisableCss.Contains(UiStrings.ReadExcludeEmptyOn);
+            PauseEnabled = sdisableCss.Contains(UiStrings.ReadExcludeEmptyOn);
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadMaxRowsSection, UiStrings.ReadMaxRowsKey, UiStrings.ReadMaxRowsDefault, 10000, CodeFunc(UiStrings.ReadMaxRowsPath));
-            MaxRows = Convert.ToInt32(sdisableCss);
+            MinPauseMinutes = Convert.ToInt32(sdisableCss);
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadMinRowsSection, UiStrings.ReadMinRowsKey, UiStrings.ReadMinRowsDefault, 10000, CodeFunc(UiStrings.ReadMinRowsPath));
-            MinRows = Convert.ToInt32(sdisableCss);
+            MaxPauseMinutes = Convert.ToInt32(sdisableCss);
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadColumnWidthSection, UiStrings.ReadColumnWidthKey, UiStrings.ReadColumnWidthDefault, 10000, CodeFunc(UiStrings.ReadColumnWidthPath));
-            ColumnWidth = Convert.ToInt32(sdisableCss);
+            MinPagesBetweenPauses = Convert.ToInt32(sdisableCss);
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadColumnOffsetSection, UiStrings.ReadColumnOffsetKey, UiStrings.ReadColumnOffsetDefault, 10000, CodeFunc(UiStrings.ReadColumnOffsetPath));
-            ColumnOffset = Convert.ToInt32(sdisableCss);
+            MaxPagesBetweenPauses = Convert.ToInt32(sdisableCss);
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadFilterTextSection, UiStrings.ReadFilterTextKey, UiStrings.ReadFilterTextDefault, 10000, CodeFunc(UiStrings.ReadFilterTextPath));
             Settings.FilterText = sdisableCss;
 
             // Settings.Apply receives every flag and number read above. It is skipped if any
             // earlier read throws.
-            Settings.Apply(UseProxy, fixedDelaySeconds, ExportEnabled, MaxPages, SaveHistory, delayMode, minDelaySeconds2, maxDelaySeconds, UseSecondaryAccount, UseHeadless, SkipDuplicates, FilterEnabled, SaveImages, PageSizeIndex, PageLimit, MaxDelay, WaitSeconds, ExcludeEmpty, ColumnWidth, ColumnOffset, MaxRows, MinRows, Settings.FilterText, AutoScroll, BatchSize, ScrollCount);
+            Settings.Apply(UseProxy, fixedDelaySeconds, ExportEnabled, MaxPages, SaveHistory, delayMode, minDelaySeconds2, maxDelaySeconds, UseSecondaryAccount, UseHeadless, SkipDuplicates, FilterEnabled, SaveImages, PageSizeIndex, PageLimit, MaxDelay, WaitSeconds, PauseEnabled, MinPagesBetweenPauses, MaxPagesBetweenPauses, MinPauseMinutes, MaxPauseMinutes, Settings.FilterText, AutoScroll, BatchSize, ScrollCount);
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadUserNameSection, UiStrings.ReadUserNameKey, "", 10000, CodeFunc(UiStrings.ReadUserNamePath));
             UserNameBox.Text = sdisableCss;

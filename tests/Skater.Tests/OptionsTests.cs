@@ -56,7 +56,7 @@ public class OptionsTests : FreshDataFolder
             ["SaveHistory"] = true, ["delayMode"] = 2, ["minDelaySeconds2"] = 3, ["maxDelaySeconds"] = 9,
             ["UseSecondaryAccount"] = true, ["UseHeadless"] = true, ["SkipDuplicates"] = true, ["FilterEnabled"] = true,
             ["SaveImages"] = true, ["PageSizeIndex"] = 4, ["PageLimit"] = 45, ["MaxDelay"] = 6, ["WaitSeconds"] = 12,
-            ["ExcludeEmpty"] = true, ["ColumnWidth"] = 3, ["ColumnOffset"] = 8, ["MaxRows"] = 2, ["MinRows"] = 5,
+            ["PauseEnabled"] = true, ["MinPagesBetweenPauses"] = 3, ["MaxPagesBetweenPauses"] = 8, ["MinPauseMinutes"] = 2, ["MaxPauseMinutes"] = 5,
             ["AutoScroll"] = true, ["BatchSize"] = 120, ["ScrollCount"] = 450,
         };
         var boxes = new Dictionary<string, string>
