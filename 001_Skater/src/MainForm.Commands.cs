@@ -501,7 +501,7 @@ public partial class MainForm : Form
     {
         try
         {
-            ThreadCount += 15;
+            ExtraColumnWidth += 15;
             if (resultsGrid == null || resultsGrid.ColumnCount <= 0)
             {
                 return;
@@ -509,9 +509,9 @@ public partial class MainForm : Form
             int num = (resultsGrid.Width - 65) / 16;
             for (int i = 0; i < 16; i++)
             {
-                resultsGrid.Columns[i].Width = num + ThreadCount;
+                resultsGrid.Columns[i].Width = num + ExtraColumnWidth;
             }
-            crawler.WriteConfig(UiStrings.WidenSection, UiStrings.WidenKey, ThreadCount.ToString(), CodeFunc(UiStrings.WidenConfigFile));
+            crawler.WriteConfig(UiStrings.WidenSection, UiStrings.WidenKey, ExtraColumnWidth.ToString(), CodeFunc(UiStrings.WidenConfigFile));
             overlayPanel.Left = footerPanel.ClientRectangle.Width / 2 - overlayPanel.Width / 2;
             overlayPanel.Top = footerPanel.ClientRectangle.Height / 2 - overlayPanel.Height / 2;
         }
@@ -525,18 +525,18 @@ public partial class MainForm : Form
     {
         try
         {
-            if (ThreadCount > 0)
+            if (ExtraColumnWidth > 0)
             {
-                ThreadCount -= 15;
+                ExtraColumnWidth -= 15;
             }
             if (resultsGrid != null && resultsGrid.ColumnCount > 0)
             {
                 int num = (resultsGrid.Width - 65) / 16;
                 for (int i = 0; i < 16; i++)
                 {
-                    resultsGrid.Columns[i].Width = num + ThreadCount;
+                    resultsGrid.Columns[i].Width = num + ExtraColumnWidth;
                 }
-                crawler.WriteConfig(UiStrings.NarrowSection, UiStrings.NarrowKey, ThreadCount.ToString(), CodeFunc(UiStrings.NarrowConfigFile));
+                crawler.WriteConfig(UiStrings.NarrowSection, UiStrings.NarrowKey, ExtraColumnWidth.ToString(), CodeFunc(UiStrings.NarrowConfigFile));
                 overlayPanel.Left = footerPanel.ClientRectangle.Width / 2 - overlayPanel.Width / 2;
                 overlayPanel.Top = footerPanel.ClientRectangle.Height / 2 - overlayPanel.Height / 2;
             }

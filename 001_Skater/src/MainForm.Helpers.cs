@@ -398,19 +398,19 @@ public partial class MainForm : Form
     #region Start-up and layout
 
     /// <summary>
-    /// Applies the column widening saved by WidenColumns / NarrowColumns (ThreadCount) to the new
+    /// Applies the column widening saved by WidenColumns / NarrowColumns (ExtraColumnWidth) to the new
     /// grid.
     /// </summary>
     private void clf()
     {
-        if (ThreadCount <= 0)
+        if (ExtraColumnWidth <= 0)
         {
             return;
         }
         int width = (resultsGrid.Width - 65) / 16;
         for (int i = 0; i < 16; i++)
         {
-            resultsGrid.Columns[i].Width = width + ThreadCount;
+            resultsGrid.Columns[i].Width = width + ExtraColumnWidth;
         }
     }
 

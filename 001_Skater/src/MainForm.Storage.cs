@@ -754,7 +754,7 @@ public partial class MainForm : Form
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadPasswordSection, UiStrings.ReadPasswordKey, "", 10000, CodeFunc(UiStrings.ReadPasswordPath));
             // A password that is not valid Base64, or that fails to decrypt, throws here. The
-            // logged-in flag and thread count are then left unread.
+            // logged-in flag and extra column width are then left unread.
             PasswordBox.Text = DecryptText(sdisableCss);
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadLoggedInSection, UiStrings.ReadLoggedInKey, "", 10000, CodeFunc(UiStrings.ReadLoggedInPath));
@@ -762,7 +762,7 @@ public partial class MainForm : Form
             IsLoggedIn = sdisableCss.Contains("1");
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadThreadCountSection, UiStrings.ReadThreadCountKey, "0", 10000, CodeFunc(UiStrings.ReadThreadCountPath));
-            ThreadCount = Convert.ToInt32(sdisableCss);
+            ExtraColumnWidth = Convert.ToInt32(sdisableCss);
         }
         catch (Exception ex)
         {
