@@ -6,7 +6,7 @@
  * keeps painting and a stop request read through StopRequested(false, false) can end a loop between
  * steps. Browser values come from CefSharp tasks, whose continuations set a captured flag that
  * WaitForTask polls. Shared fields carry state between methods: currentUrl,
- * currentAttempt and isPipeStopped describe the page being loaded, collectedProfiles gathers new
+ * currentAttempt and isLinkDone describe the page being loaded, collectedProfiles gathers new
  * links for VisitCollectedUrls, and StartCrawl calls itself again after a sign-in or a page
  * change.
  */
@@ -555,20 +555,20 @@ public partial class MainForm : Form
                         // with colons, commas and line breaks swapped for their encoded forms.
                         // This same string is loaded, shown and normalised below.
                         currentUrl = w.Replace(UiStrings.AmpToken, "&").Replace(":", UiStrings.ColonEncoded).Replace(",", UiStrings.CommaEncoded).Replace(UiStrings.CrLfToken, UiStrings.CrLfEncoded).Replace(UiStrings.LfToken, UiStrings.LfEncoded);
-                        // currentAttempt is set to 1 for crawl visits, and isPipeStopped is
+                        // currentAttempt is set to 1 for crawl visits, and isLinkDone is
                         // cleared so that the wait below ends only when the flag turns true again
                         // for this link.
                         currentAttempt = 1;
-                        isPipeStopped = false;
+                        isLinkDone = false;
                         setStatusMessage("[" + linkCount++ + "/" + linkTotal + "]" + currentUrl);
 
                         configStore.Load(currentUrl);
 
                         int timeElapsed = 0;
-                        // Waits in 100 ms steps until isPipeStopped turns true, a stop is
+                        // Waits in 100 ms steps until isLinkDone turns true, a stop is
                         // requested, or pageTimeoutMs passes. The count is checked after each
                         // sleep, so the real wait can run up to 100 ms past the timeout.
-                        while (!StopRequested(false, false) && !isPipeStopped)
+                        while (!StopRequested(false, false) && !isLinkDone)
                         {
                             Thread.Sleep(100);
                             Application.DoEvents();
@@ -763,15 +763,15 @@ public partial class MainForm : Form
                         // strings.
                         currentUrl = w.Replace(UiStrings.AmpToken2, "&").Replace(":", UiStrings.ColonEncoded2).Replace(",", UiStrings.CommaEncoded2).Replace(UiStrings.CrLfToken2, UiStrings.CrLfEncoded2).Replace(UiStrings.LfToken2, UiStrings.LfEncoded2);
                         currentAttempt = 1;
-                        isPipeStopped = false;
+                        isLinkDone = false;
                         setStatusMessage("[" + linkCount2++ + "/" + linkTotal2 + "]" + currentUrl);
 
                         configStore.Load(currentUrl);
 
-                        // Same wait as in StartCrawl: it ends on isPipeStopped, a stop request or
+                        // Same wait as in StartCrawl: it ends on isLinkDone, a stop request or
                         // pageTimeoutMs, whichever comes first.
                         int timeElapsed = 0;
-                        while (!StopRequested(false, false) && !isPipeStopped)
+                        while (!StopRequested(false, false) && !isLinkDone)
                         {
                             Thread.Sleep(100);
                             Application.DoEvents();
@@ -954,12 +954,12 @@ public partial class MainForm : Form
                     .Replace(",", UiStrings.CommaEncoded3).Replace(UiStrings.CrLfToken3, UiStrings.CrLfEncoded3).Replace(UiStrings.LfToken3, UiStrings.LfEncoded3);
                 setStatusMessage(currentUrl);
                 currentAttempt = 0;
-                isPipeStopped = false;
+                isLinkDone = false;
                 configStore.Load(currentUrl);
 
                 // A fixed 25 second limit applies here instead of pageTimeoutMs.
                 int timeElapsed = 0;
-                while (!StopRequested(false, false) && !isPipeStopped)
+                while (!StopRequested(false, false) && !isLinkDone)
                 {
                     Thread.Sleep(100);
                     Application.DoEvents();

@@ -554,11 +554,11 @@ public partial class MainForm : Form
                         // The replacements run left to right, so each Replace works on the output
                         // of the one before it. Reordering them can change the URL handed on.
                         currentUrl = s.Replace(UiStrings.ᝀᙇ, "&").Replace(":", UiStrings.aml).Replace(",", UiStrings.amn).Replace(UiStrings.amp, UiStrings.ᝠᙇ).Replace(UiStrings.ᝢᙇ, UiStrings.ᝤᙇ);
-                        // currentAttempt and isPipeStopped are reset for every link.
-                        // HandleProfileData sets isPipeStopped when its stop command arrives,
+                        // currentAttempt and isLinkDone are reset for every link.
+                        // HandleProfileData sets isLinkDone when its stop command arrives,
                         // which ends the wait below.
                         currentAttempt = 1;
-                        isPipeStopped = false;
+                        isLinkDone = false;
                         setStatusMessage("[" + (recordIndex++) + "/" + total + "]" + currentUrl);
 
 
@@ -575,7 +575,7 @@ public partial class MainForm : Form
                         int timeToWait = 0;
                         while (true)
                         {
-                            if (StopRequested() || isPipeStopped)
+                            if (StopRequested() || isLinkDone)
                             {
                                 break;
                             }
@@ -1281,7 +1281,7 @@ public partial class MainForm : Form
     /// <summary>
     /// Takes one message, split on lineSeparators, with field 0 as the command. A data command
     /// followed by at least one more field passes the whole array, command included, to
-    /// AddResultRow. The stop command sets isPipeStopped, which releases the per-link wait in
+    /// WriteLinkedInMobile. The stop command sets isLinkDone, which releases the per-link wait in
     /// StartScraping. Any other command is ignored.
     /// </summary>
     public void HandleProfileData(string profileData)
@@ -1303,7 +1303,7 @@ public partial class MainForm : Form
         }
         else if (command == UiStrings.ᡪᙇ)
         {
-            isPipeStopped = true;
+            isLinkDone = true;
         }
 
     }

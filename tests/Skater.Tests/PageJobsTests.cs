@@ -199,7 +199,7 @@ public class PageJobsTests : FreshDataFolder
             {
                 site.Page("/in/ada", ProfilePage(form, "Ada", "Lovelace"));
                 var view = Field<ExportValidator>(form, "configStore");
-                var stopped = typeof(MainForm).GetField("isPipeStopped", Own);
+                var stopped = typeof(MainForm).GetField("isLinkDone", Own);
 
                 // The page view opens the link, captures the record and answers the window; the
                 // licence check in WriteLinkedInMobile drops it, and the trial's notice never shows.
