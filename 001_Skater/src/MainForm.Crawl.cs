@@ -443,7 +443,7 @@ public partial class MainForm : Form
 
                         // A restart happens only past page 2 and repeats the whole crawl from the
                         // current address.
-                        if (retyPageNoFound && currentPageNumber > 2 && !isLoggedIn)
+                        if (retyPageNoFound && startPageNumber > 2 && !isLoggedIn)
                         {
                             if (StopRequested(false, false))
                             {
@@ -465,16 +465,16 @@ public partial class MainForm : Form
                         // non-numeric value throws and ends the run through the outer catch.
                         int pageIndex = pageValue != "" ? Convert.ToInt32(pageValue) : -1;
                         statusLabel2.Text = UiStrings.PageStatusPrefix + pageIndex;
-                        // Moves forward when currentPageNumber is above 2 and beyond the address's
-                        // page. Example: an address at page 2 with currentPageNumber 5 has its
+                        // Moves forward when startPageNumber is above 2 and beyond the address's
+                        // page. Example: an address at page 2 with startPageNumber 5 has its
                         // page part rewritten to 5; the method navigates, waits up to 8 s, and
                         // then restarts the crawl on the new page.
-                        if (pageIndex > -1 && currentPageNumber > 2 && currentPageNumber > pageIndex && pageIndex < currentPageNumber && !isLoggedIn)
+                        if (pageIndex > -1 && startPageNumber > 2 && startPageNumber > pageIndex && pageIndex < startPageNumber && !isLoggedIn)
                         {
                             // The text formed by the first prefix and the old index is replaced
-                            // with the second prefix and currentPageNumber; if that text is
+                            // with the second prefix and startPageNumber; if that text is
                             // absent, the address stays unchanged.
-                            string nextUrl = new Uri(sc.Replace(UiStrings.PageParameterPrefix + pageIndex, UiStrings.PageParameterPrefix2 + currentPageNumber)).AbsoluteUri;
+                            string nextUrl = new Uri(sc.Replace(UiStrings.PageParameterPrefix + pageIndex, UiStrings.PageParameterPrefix2 + startPageNumber)).AbsoluteUri;
                             setStatusMessage(nextUrl);
                             urlTextBox.Text = nextUrl;
                             StartSearch(nextUrl);

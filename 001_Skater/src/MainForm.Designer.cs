@@ -62,10 +62,10 @@ public partial class MainForm
         this.disconnectToolButton = new ToolStripButton();
         this.urlTextBox = new ToolStripTextBox();
         this.optionsGroupBox = new GroupBox();
-        this.delayLabel = new Label();
-        this.DelayBox = new TextBox();
-        this.searchLabel = new Label();
-        this.PageCountBox = new TextBox();
+        this.startPageLabel = new Label();
+        this.StartPageBox = new TextBox();
+        this.endPageLabel = new Label();
+        this.EndPageBox = new TextBox();
         this.modeComboBox = new ComboBox();
         this.keywordLabel = new Label();
         this.UserNameBox = new TextBox();
@@ -208,18 +208,18 @@ public partial class MainForm
         this.optionsGroupBox.Height = 84;
         this.optionsGroupBox.Text = "Run";
         this.optionsGroupBox.Controls.AddRange(new Control[] {
-            this.delayLabel, this.DelayBox, this.searchLabel, this.PageCountBox, this.modeComboBox, this.searchButton,
+            this.startPageLabel, this.StartPageBox, this.endPageLabel, this.EndPageBox, this.modeComboBox, this.searchButton,
             this.keywordLabel, this.UserNameBox, this.locationLabel, this.PasswordBox, this.RememberLoginCheckBox,
             this.startButton, this.clearButton, this.applyButton, this.browseButton, this.reportButton, this.cancelButton,
             this.aboutButton, this.resetButton, this.testButton });
-        this.delayLabel.Text = "From page";
-        this.delayLabel.SetBounds(8, 22, 70, 20);
-        this.DelayBox.SetBounds(80, 20, 50, 23);
-        this.DelayBox.KeyPress += new KeyPressEventHandler(this.OnDigitKeyPress);
-        this.searchLabel.Text = "To page";
-        this.searchLabel.SetBounds(138, 22, 56, 20);
-        this.PageCountBox.SetBounds(196, 20, 50, 23);
-        this.PageCountBox.KeyPress += new KeyPressEventHandler(this.OnDigitKeyPress);
+        this.startPageLabel.Text = "From page";
+        this.startPageLabel.SetBounds(8, 22, 70, 20);
+        this.StartPageBox.SetBounds(80, 20, 50, 23);
+        this.StartPageBox.KeyPress += new KeyPressEventHandler(this.OnDigitKeyPress);
+        this.endPageLabel.Text = "To page";
+        this.endPageLabel.SetBounds(138, 22, 56, 20);
+        this.EndPageBox.SetBounds(196, 20, 50, 23);
+        this.EndPageBox.KeyPress += new KeyPressEventHandler(this.OnDigitKeyPress);
         this.modeComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
         this.modeComboBox.Items.AddRange(new object[] { "People search", "Sales Navigator search" });
         this.modeComboBox.SetBounds(256, 20, 170, 23);

@@ -176,14 +176,14 @@ public partial class MainForm : Form
                                         else if (ElementExists(UiStrings.ᥢᙆ) && !ElementExists(UiStrings.ᥤᙆ))
                                         {
                                             // The jump only happens when the target
-                                            // currentPageNumber is past 2 and ahead of the page
-                                            // shown. For example, currentPageNumber 7 with crr 3
-                                            // sends ᥦᙆ + "7" + ᥨᙆ, while currentPageNumber 2 or
+                                            // startPageNumber is past 2 and ahead of the page
+                                            // shown. For example, startPageNumber 7 with crr 3
+                                            // sends ᥦᙆ + "7" + ᥨᙆ, while startPageNumber 2 or
                                             // crr 7 skips it. ExecuteScriptAsync returns without
                                             // waiting for the script.
-                                            if (currentPageNumber > 2 && currentPageNumber > crr && (crr < currentPageNumber))
+                                            if (startPageNumber > 2 && startPageNumber > crr && (crr < startPageNumber))
                                             {
-                                                browser.ExecuteScriptAsync(UiStrings.ᥦᙆ + currentPageNumber.ToString() + UiStrings.ᥨᙆ);
+                                                browser.ExecuteScriptAsync(UiStrings.ᥦᙆ + startPageNumber.ToString() + UiStrings.ᥨᙆ);
                                             }
                                             // This wait has no link-count exit: it runs the full 8
                                             // seconds unless a stop is requested.
@@ -200,12 +200,12 @@ public partial class MainForm : Form
                                             }
                                             sale = true;
                                         }
-                                        // After a jump toward currentPageNumber, the links already
+                                        // After a jump toward startPageNumber, the links already
                                         // extracted belong to the old page. The method pauses 5
                                         // seconds and restarts to re-read the page number and
                                         // links, and the return keeps this frame from walking the
                                         // stale list.
-                                        if (sale && currentPageNumber > 2 && currentPageNumber > crr && crr < currentPageNumber)
+                                        if (sale && startPageNumber > 2 && startPageNumber > crr && crr < startPageNumber)
                                         {
                                             Thread.Sleep(5000);
                                             StartScraping();
@@ -240,14 +240,14 @@ public partial class MainForm : Form
                                             // Here the restart test runs before sale is set, so
                                             // when the page is behind the target the method
                                             // restarts without marking sale.
-                                            if (currentPageNumber > 2 && currentPageNumber > crr && (crr < currentPageNumber))
+                                            if (startPageNumber > 2 && startPageNumber > crr && (crr < startPageNumber))
                                             {
                                                 Thread.Sleep(5000);
                                                 StartScraping();
                                                 return;
                                             }
                                             sale = true;
-                                            if (sale && currentPageNumber > 2 && currentPageNumber > crr && crr < currentPageNumber)
+                                            if (sale && startPageNumber > 2 && startPageNumber > crr && crr < startPageNumber)
                                             {
                                                 Thread.Sleep(5000);
                                                 StartScraping();
@@ -262,9 +262,9 @@ public partial class MainForm : Form
                                             // in this branch.
                                             if (!ElementExists(UiStrings.ᙆᙇ))
                                             {
-                                                if (currentPageNumber > 2 && currentPageNumber > crr && (crr < currentPageNumber))
+                                                if (startPageNumber > 2 && startPageNumber > crr && (crr < startPageNumber))
                                                 {
-                                                    browser.ExecuteScriptAsync(UiStrings.ᙈᙇ + currentPageNumber.ToString() + UiStrings.ᙊᙇ);
+                                                    browser.ExecuteScriptAsync(UiStrings.ᙈᙇ + startPageNumber.ToString() + UiStrings.ᙊᙇ);
                                                 }
                                                 RunScript(UiStrings.ᙘᙇ);
                                                 for (int i = 0; i < 80; i++)
@@ -276,7 +276,7 @@ public partial class MainForm : Form
                                                     Thread.Sleep(100);
                                                     Application.DoEvents();
                                                 }
-                                                if (currentPageNumber > 2 && currentPageNumber > crr && (crr < currentPageNumber))
+                                                if (startPageNumber > 2 && startPageNumber > crr && (crr < startPageNumber))
                                                 {
                                                     Thread.Sleep(5000);
                                                     StartScraping();
@@ -284,7 +284,7 @@ public partial class MainForm : Form
                                                 }
                                                 sale = true;
                                             }
-                                            if (sale && currentPageNumber > 2 && currentPageNumber > crr && crr < currentPageNumber)
+                                            if (sale && startPageNumber > 2 && startPageNumber > crr && crr < startPageNumber)
                                             {
                                                 Thread.Sleep(5000);
                                                 StartScraping();
@@ -319,11 +319,11 @@ public partial class MainForm : Form
                                 {
                                     if (ElementExists(UiStrings.ᙙᙇ) && !csNxt)
                                     {
-                                        // When behind the target page (currentPageNumber above 2
+                                        // When behind the target page (startPageNumber above 2
                                         // and crr below it), ᙞᙇ runs with a full 8-second wait.
                                         // Otherwise ᙠᙇ runs, and its wait is skipped when total
                                         // was already 5 or more.
-                                        if (currentPageNumber > 2 && crr < currentPageNumber)
+                                        if (startPageNumber > 2 && crr < startPageNumber)
                                         {
                                             RunScript(UiStrings.ᙞᙇ);
                                             for (int i = 0; i < 80; i++)
@@ -359,7 +359,7 @@ public partial class MainForm : Form
                                     // Being behind the target page means the links in hand are
                                     // from the wrong page, so after 5 seconds the method starts
                                     // over and returns.
-                                    if (sale && currentPageNumber > 2 && crr < currentPageNumber)
+                                    if (sale && startPageNumber > 2 && crr < startPageNumber)
                                     {
                                         Thread.Sleep(5000);
                                         StartScraping();
@@ -370,15 +370,15 @@ public partial class MainForm : Form
                                 {
                                     if (ElementExists(UiStrings.ᙢᙇ) && !csNxt)
                                     {
-                                        if (currentPageNumber > 2 && crr < currentPageNumber)
+                                        if (startPageNumber > 2 && crr < startPageNumber)
                                         {
                                             // For URLs containing ᙚᙇ, the page is chosen by
                                             // rewriting the URL taken from the text box, which
                                             // holds the normalized form. Every occurrence of ᙤᙇ
                                             // followed by crr becomes ᙦᙇ followed by
-                                            // currentPageNumber; with crr 3 and target 7, ᙤᙇ plus
+                                            // startPageNumber; with crr 3 and target 7, ᙤᙇ plus
                                             // 3 becomes ᙦᙇ plus 7.
-                                            string newurl = urlTextBox.Text.Replace(UiStrings.ᙤᙇ + crr, UiStrings.ᙦᙇ + currentPageNumber);
+                                            string newurl = urlTextBox.Text.Replace(UiStrings.ᙤᙇ + crr, UiStrings.ᙦᙇ + startPageNumber);
                                             StartSearch(newurl);
                                             for (int i = 0; i < 80; i++)
                                             {
@@ -441,7 +441,7 @@ public partial class MainForm : Form
 
                                     if (ElementExists(UiStrings.ᝈᙇ) && !csPrev)
                                     {
-                                        if (currentPageNumber > 2 && crr < currentPageNumber)
+                                        if (startPageNumber > 2 && crr < startPageNumber)
                                         {
                                             RunScript(UiStrings.ᝊᙇ);
                                             for (int i = 0; i < 80; i++)
@@ -473,7 +473,7 @@ public partial class MainForm : Form
                                     }
                                     // Same restart rule as the ᙎᙇ layout: behind the target page,
                                     // wait 5 seconds and start over.
-                                    if (sale && currentPageNumber > 2 && crr < currentPageNumber)
+                                    if (sale && startPageNumber > 2 && crr < startPageNumber)
                                     {
                                         Thread.Sleep(5000);
                                         StartScraping();
@@ -487,12 +487,12 @@ public partial class MainForm : Form
                                     {
                                         if (!csPrev)
                                         {
-                                            if (currentPageNumber > 2 && crr < currentPageNumber)
+                                            if (startPageNumber > 2 && crr < startPageNumber)
                                             {
                                                 // Same URL rewrite as the ᙎᙇ layout, using amc and
                                                 // ame: amc plus crr becomes ame plus
-                                                // currentPageNumber.
-                                                string newurl = urlTextBox.Text.Replace(UiStrings.amc + crr, UiStrings.ame + currentPageNumber);
+                                                // startPageNumber.
+                                                string newurl = urlTextBox.Text.Replace(UiStrings.amc + crr, UiStrings.ame + startPageNumber);
                                                 StartSearch(newurl);
                                                 for (int i = 0; i < 80; i++)
                                                 {

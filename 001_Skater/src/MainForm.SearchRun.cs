@@ -65,24 +65,24 @@ public partial class MainForm : System.Windows.Forms.Form
 
             SaveLoginConfig();
 
-            if (DelayBox.Text == "")
+            if (StartPageBox.Text == "")
             {
 
                 MessageBox.Show(this.Parent, UiStrings.StartNumberRequired, UiStrings.StartNumberTitle);
 
-                DelayBox.Focus();
+                StartPageBox.Focus();
 
                 return;
 
             }
 
 
-            if (PageCountBox.Text == "")
+            if (EndPageBox.Text == "")
             {
 
                 MessageBox.Show(this.Parent, UiStrings.EndNumberRequired, UiStrings.EndNumberTitle);
 
-                PageCountBox.Focus();
+                EndPageBox.Focus();
 
                 return;
 
@@ -90,24 +90,24 @@ public partial class MainForm : System.Windows.Forms.Form
 
             // A start number above the end number is rejected, so a range such as 5 to 3 never
             // reaches the crawl. Equal values, such as 3 to 3, are allowed.
-            if (Convert.ToInt32(DelayBox.Text) > Convert.ToInt32(PageCountBox.Text))
+            if (Convert.ToInt32(StartPageBox.Text) > Convert.ToInt32(EndPageBox.Text))
             {
 
                 MessageBox.Show(this.Parent, UiStrings.StartAfterEndMessage, UiStrings.StartAfterEndTitle);
 
-                DelayBox.Focus();
+                StartPageBox.Focus();
 
                 return;
 
             }
 
 
-            currentPageNumber = Convert.ToInt32(DelayBox.Text);
+            startPageNumber = Convert.ToInt32(StartPageBox.Text);
 
-            totalRowCount = Convert.ToInt32(PageCountBox.Text);
+            endPageNumber = Convert.ToInt32(EndPageBox.Text);
 
             // maxPageCount starts equal to the requested end number.
-            maxPageCount = totalRowCount;
+            maxPageCount = endPageNumber;
 
             collectedProfiles.Clear();
 
@@ -320,46 +320,46 @@ public partial class MainForm : System.Windows.Forms.Form
 
             SaveLoginConfig();
 
-            if (DelayBox.Text == "")
+            if (StartPageBox.Text == "")
             {
 
                 MessageBox.Show(this.Parent, UiStrings.StartNumberRequiredDirect, UiStrings.StartNumberTitleDirect);
 
-                DelayBox.Focus();
+                StartPageBox.Focus();
 
                 return;
 
             }
 
 
-            if (PageCountBox.Text == "")
+            if (EndPageBox.Text == "")
             {
 
                 MessageBox.Show(this.Parent, UiStrings.EndNumberRequiredDirect, UiStrings.EndNumberTitleDirect);
 
-                PageCountBox.Focus();
+                EndPageBox.Focus();
 
                 return;
 
             }
 
-            if (Convert.ToInt32(DelayBox.Text) > Convert.ToInt32(PageCountBox.Text))
+            if (Convert.ToInt32(StartPageBox.Text) > Convert.ToInt32(EndPageBox.Text))
             {
 
                 MessageBox.Show(this.Parent, UiStrings.StartAfterEndMessageDirect, UiStrings.StartAfterEndTitleDirect);
 
-                DelayBox.Focus();
+                StartPageBox.Focus();
 
                 return;
 
             }
 
 
-            currentPageNumber = Convert.ToInt32(DelayBox.Text);
+            startPageNumber = Convert.ToInt32(StartPageBox.Text);
 
-            totalRowCount = Convert.ToInt32(PageCountBox.Text);
+            endPageNumber = Convert.ToInt32(EndPageBox.Text);
 
-            maxPageCount = totalRowCount;
+            maxPageCount = endPageNumber;
 
             collectedProfiles.Clear();
 

@@ -512,8 +512,8 @@ public partial class MainForm : Form
         {
             // The text boxes are stored exactly as typed. LoadAllConfig later parses them with
             // Convert.ToInt32.
-            crawler.WriteConfig(UiStrings.SaveDelaySection, UiStrings.SaveDelayKey, DelayBox.Text, CodeFunc(UiStrings.SaveDelayPath));
-            crawler.WriteConfig(UiStrings.SavePageCountSection, UiStrings.SavePageCountKey, PageCountBox.Text, CodeFunc(UiStrings.SavePageCountPath));
+            crawler.WriteConfig(UiStrings.SaveDelaySection, UiStrings.SaveDelayKey, StartPageBox.Text, CodeFunc(UiStrings.SaveDelayPath));
+            crawler.WriteConfig(UiStrings.SavePageCountSection, UiStrings.SavePageCountKey, EndPageBox.Text, CodeFunc(UiStrings.SavePageCountPath));
         }
         catch (Exception ex)
         {
@@ -670,10 +670,10 @@ public partial class MainForm : Form
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadDelaySection, UiStrings.ReadDelayKey, "1", 10000, CodeFunc(UiStrings.ReadDelayPath));
             // Passing the value through an int normalizes it, so a stored "007" is shown as "7".
-            DelayBox.Text = Convert.ToInt32(sdisableCss).ToString();
+            StartPageBox.Text = Convert.ToInt32(sdisableCss).ToString();
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadPageCountSection, UiStrings.ReadPageCountKey, UiStrings.ReadPageCountDefault, 10000, CodeFunc(UiStrings.ReadPageCountPath));
-            PageCountBox.Text = Convert.ToInt32(sdisableCss).ToString();
+            EndPageBox.Text = Convert.ToInt32(sdisableCss).ToString();
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadRetryLimitSection, UiStrings.ReadRetryLimitKey, "1", 10000, CodeFunc(UiStrings.ReadRetryLimitPath));
             RetryLimit = Convert.ToInt32(sdisableCss);

@@ -111,8 +111,8 @@ public class PageJobsTests : FreshDataFolder
                 site.Page("/in/ada", ProfilePage(form, "Ada", "Lovelace"));
                 site.Page("/in/bob", ProfilePage(form, "Bob", "Babbage"));
                 site.Page("/in/none", Html("No record", "nothing here"));
-                Field<TextBox>(form, "DelayBox").Text = "1";
-                Field<TextBox>(form, "PageCountBox").Text = "1";
+                Field<TextBox>(form, "StartPageBox").Text = "1";
+                Field<TextBox>(form, "EndPageBox").Text = "1";
 
                 // The extractor dialog gets the links pasted (one twice) with the alternate-address
                 // option, which keeps each full address that carries the markers.
@@ -162,15 +162,15 @@ public class PageJobsTests : FreshDataFolder
             {
                 int before = site.Requests.Count;
                 var start = Field<Button>(form, "startButton");
-                Field<TextBox>(form, "DelayBox").Text = "";
-                Field<TextBox>(form, "PageCountBox").Text = "3";
+                Field<TextBox>(form, "StartPageBox").Text = "";
+                Field<TextBox>(form, "EndPageBox").Text = "3";
                 using (var box = new ModalAnswer())
                 {
                     start.PerformClick();
                     Assert.Equal(UiStrings.StartNumberRequired, box.Shown);
                 }
 
-                Field<TextBox>(form, "DelayBox").Text = "1";
+                Field<TextBox>(form, "StartPageBox").Text = "1";
                 using (var box = new ModalAnswer())
                 {
                     start.PerformClick();
