@@ -35,7 +35,7 @@ public partial class MainForm : Form
     {
         try
         {
-            configStore.Reset();
+            profileView.Reset();
             if (!ExportEnabled)
             {
                 return;
@@ -792,21 +792,21 @@ public partial class MainForm : Form
                     lastReplyLine = parts[3];
                     if (parts.Length > 4)
                     {
-                        configStore.Headline = parts[4];
+                        profileView.Headline = parts[4];
                     }
                     else
                     {
-                        configStore.Headline = "";
+                        profileView.Headline = "";
                     }
                     if (parts.Length > 5)
                     {
-                        configStore.Details = parts[5];
+                        profileView.Details = parts[5];
                     }
                     else
                     {
-                        configStore.Details = "";
+                        profileView.Details = "";
                     }
-                    configStore.Show();
+                    profileView.Show();
                     Invoke(new Action(delegate
                     {
                         Updates_MouseMove(null, null);

@@ -426,14 +426,14 @@ public partial class MainForm : Form
                         {
                             try
                             {
-                                // The limit warning shows only while isLoggedIn is false. Setting
-                                // isLoggedIn afterwards keeps the box from appearing again, and it
+                                // The limit warning shows only while limitWarningShown is false. Setting
+                                // limitWarningShown afterwards keeps the box from appearing again, and it
                                 // also blocks the restart checks below, which all require
-                                // isLoggedIn to be false.
-                                if (pageContains(UiStrings.LimitWarningSelector) && !isLoggedIn)
+                                // limitWarningShown to be false.
+                                if (pageContains(UiStrings.LimitWarningSelector) && !limitWarningShown)
                                 {
                                     MessageBox.Show(UiStrings.LimitWarningLine1 + Environment.NewLine + Environment.NewLine + UiStrings.LimitWarningLine2 + Environment.NewLine + Environment.NewLine + UiStrings.LimitWarningLine3, UiStrings.LimitWarningTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                                    isLoggedIn = true;
+                                    limitWarningShown = true;
                                 }
                             }
                             catch (Exception)
@@ -443,7 +443,7 @@ public partial class MainForm : Form
 
                         // A restart happens only past page 2 and repeats the whole crawl from the
                         // current address.
-                        if (retyPageNoFound && startPageNumber > 2 && !isLoggedIn)
+                        if (retyPageNoFound && startPageNumber > 2 && !limitWarningShown)
                         {
                             if (StopRequested(false, false))
                             {
@@ -469,7 +469,7 @@ public partial class MainForm : Form
                         // page. Example: an address at page 2 with startPageNumber 5 has its
                         // page part rewritten to 5; the method navigates, waits up to 8 s, and
                         // then restarts the crawl on the new page.
-                        if (pageIndex > -1 && startPageNumber > 2 && startPageNumber > pageIndex && pageIndex < startPageNumber && !isLoggedIn)
+                        if (pageIndex > -1 && startPageNumber > 2 && startPageNumber > pageIndex && pageIndex < startPageNumber && !limitWarningShown)
                         {
                             // The text formed by the first prefix and the old index is replaced
                             // with the second prefix and startPageNumber; if that text is
@@ -538,7 +538,7 @@ public partial class MainForm : Form
 
                     setStatusMessage(UiStrings.CrawlingStatusText);
                     // The browser is reloaded once before the visits; each link is then loaded
-                    // through configStore.Load rather than through the address box.
+                    // through profileView.Load rather than through the address box.
                     ReloadBrowser();
 
                     int linkCount = 1;
@@ -562,7 +562,7 @@ public partial class MainForm : Form
                         isLinkDone = false;
                         setStatusMessage("[" + linkCount++ + "/" + linkTotal + "]" + currentUrl);
 
-                        configStore.Load(currentUrl);
+                        profileView.Load(currentUrl);
 
                         int timeElapsed = 0;
                         // Waits in 100 ms steps until isLinkDone turns true, a stop is
@@ -766,7 +766,7 @@ public partial class MainForm : Form
                         isLinkDone = false;
                         setStatusMessage("[" + linkCount2++ + "/" + linkTotal2 + "]" + currentUrl);
 
-                        configStore.Load(currentUrl);
+                        profileView.Load(currentUrl);
 
                         // Same wait as in StartCrawl: it ends on isLinkDone, a stop request or
                         // pageTimeoutMs, whichever comes first.
@@ -955,7 +955,7 @@ public partial class MainForm : Form
                 setStatusMessage(currentUrl);
                 currentAttempt = 0;
                 isLinkDone = false;
-                configStore.Load(currentUrl);
+                profileView.Load(currentUrl);
 
                 // A fixed 25 second limit applies here instead of pageTimeoutMs.
                 int timeElapsed = 0;

@@ -434,7 +434,7 @@ public partial class MainForm : Form
         overlayPanel.Top = footerPanel.ClientRectangle.Height / 2 - overlayPanel.Height / 2;
     }
 
-    /// <summary>Brings the notice shown in configStore into view in place of the grid.</summary>
+    /// <summary>Brings the notice shown in profileView into view in place of the grid.</summary>
     private void Updates_MouseMove(object sender, MouseEventArgs e)
     {
         if (resultsGrid.Visible)

@@ -1,6 +1,6 @@
 /*
  * Drives the embedded browser over a search-results page, pulls candidate links out of the page
- * markup, and hands them one at a time to configStore.Load. After each hand-off it waits until
+ * markup, and hands them one at a time to profileView.Load. After each hand-off it waits until
  * HandleProfileData receives the stop command or a timeout passes. StartScraping is the hub: it
  * reads the page number shown, may ask the page for another results page, walks the links with
  * delays, then calls itself again while more pages were requested. The link extractors share the
@@ -564,9 +564,9 @@ public partial class MainForm : Form
 
 
 
-                        // Hands the link to configStore; result rows for it come back through
+                        // Hands the link to profileView; result rows for it come back through
                         // HandleProfileData.
-                        configStore.Load(currentUrl);
+                        profileView.Load(currentUrl);
 
 
                         // Waits in 100 ms slices until a stop request, the stop command or
@@ -791,8 +791,8 @@ public partial class MainForm : Form
 
     /// <summary>
     /// Adds the private memory of this process to that of every process id returned by the WMI
-    /// query built from the current process id. The limit is maxQueueSize mebibytes for a 32-bit
-    /// process and twice that for a 64-bit one. With maxQueueSize 1024, it trips above
+    /// query built from the current process id. The limit is memoryLimitMb mebibytes for a 32-bit
+    /// process and twice that for a 64-bit one. With memoryLimitMb 1024, it trips above
     /// 1,073,741,824 bytes in 32-bit and 2,147,483,648 in 64-bit.
     /// </summary>
     private bool IsMemoryExceeded()
@@ -816,11 +816,11 @@ public partial class MainForm : Form
                 { }
             }
 
-            if (Environment.Is64BitProcess && totalMemory > 2L * maxQueueSize * 1048576L)
+            if (Environment.Is64BitProcess && totalMemory > 2L * memoryLimitMb * 1048576L)
             {
                 return true;
             }
-            else if (!Environment.Is64BitProcess && totalMemory > (long)maxQueueSize * 1048576L)
+            else if (!Environment.Is64BitProcess && totalMemory > (long)memoryLimitMb * 1048576L)
             {
                 return true;
             }

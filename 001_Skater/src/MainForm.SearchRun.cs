@@ -40,8 +40,8 @@ public partial class MainForm : System.Windows.Forms.Form
             ClearSearchQueue();
             ScheduleNextRefresh();
 
-            if (visitedUrls != null && visitedUrls.Any())
-                visitedUrls.Clear();
+            if (filterEntries != null && filterEntries.Any())
+                filterEntries.Clear();
 
             if (Settings.FilterText != null)
             {
@@ -55,13 +55,13 @@ public partial class MainForm : System.Windows.Forms.Form
                     .ToList();
 
                 // A filter that yields no entries stores null rather than an empty list, so later
-                // code must null-check visitedUrls.
-                visitedUrls = listCompanyurlIdSplit.Any() ? listCompanyurlIdSplit : null;
+                // code must null-check filterEntries.
+                filterEntries = listCompanyurlIdSplit.Any() ? listCompanyurlIdSplit : null;
             }
 
             statusLabel.Text = UiStrings.ObtainingToken;
 
-            isLoggedIn = false;
+            limitWarningShown = false;
 
             SaveLoginConfig();
 
@@ -174,15 +174,15 @@ public partial class MainForm : System.Windows.Forms.Form
             }
 
 
-            extractedIds.Clear();
+            queryColumns.Clear();
 
             // Records the index of every column, except the last, whose header text appears in
-            // LastUrl. Later, WriteLinkedInMobile builds search queries only from these columns.
+            // QueryColumnNames. Later, WriteLinkedInMobile builds search queries only from these columns.
             for (int i = 0; i < resultsGrid.Columns.Count - 1; i++)
             {
-                if (LastUrl.Contains(resultsGrid.Columns[i].HeaderText))
+                if (QueryColumnNames.Contains(resultsGrid.Columns[i].HeaderText))
                 {
-                    extractedIds.Add(i);
+                    queryColumns.Add(i);
                 }
             }
 
@@ -300,8 +300,8 @@ public partial class MainForm : System.Windows.Forms.Form
             ClearSearchQueue();
             ScheduleNextRefresh();
 
-            if (visitedUrls != null && visitedUrls.Any())
-                visitedUrls.Clear();
+            if (filterEntries != null && filterEntries.Any())
+                filterEntries.Clear();
 
             if (Settings.FilterText != null)
             {
@@ -311,12 +311,12 @@ public partial class MainForm : System.Windows.Forms.Form
                     .Where(r => !string.IsNullOrEmpty(r))
                     .ToList();
 
-                visitedUrls = listCompanyurlIdSplit.Any() ? listCompanyurlIdSplit : null;
+                filterEntries = listCompanyurlIdSplit.Any() ? listCompanyurlIdSplit : null;
             }
 
             statusLabel.Text = UiStrings.ObtainingTokenDirect;
 
-            isLoggedIn = false;
+            limitWarningShown = false;
 
             SaveLoginConfig();
 
@@ -422,15 +422,15 @@ MessageBoxIcon.Warning);
             }
 
 
-            extractedIds.Clear();
+            queryColumns.Clear();
 
             // The same column-to-query mapping as the page-range path, so direct runs also queue
             // follow-up queries in headless mode.
             for (int i = 0; i < resultsGrid.Columns.Count - 1; i++)
             {
-                if (LastUrl.Contains(resultsGrid.Columns[i].HeaderText))
+                if (QueryColumnNames.Contains(resultsGrid.Columns[i].HeaderText))
                 {
-                    extractedIds.Add(i);
+                    queryColumns.Add(i);
                 }
             }
 
@@ -1054,11 +1054,11 @@ MessageBoxIcon.Warning);
                 // spaces, and each absolute URL becomes its own website query. The other columns
                 // are joined with spaces into one query, for example "Acme" and "Berlin" give
                 // "Acme Berlin" plus the optional suffix.
-                if (UseHeadless && extractedIds.Count > 0)
+                if (UseHeadless && queryColumns.Count > 0)
                 {
                     string query = "";
 
-                    foreach (int index in extractedIds.Where(rowAdder.IsCellFilled))
+                    foreach (int index in queryColumns.Where(rowAdder.IsCellFilled))
                     {
                         if (index == 7)
                         {

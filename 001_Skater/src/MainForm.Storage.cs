@@ -573,7 +573,7 @@ public partial class MainForm : Form
             crawler.WriteConfig(UiStrings.SaveMaxDelaySection, UiStrings.SaveMaxDelayKey, MaxDelay.ToString(), CodeFunc(UiStrings.SaveMaxDelayPath));
             crawler.WriteConfig(UiStrings.SaveFilterTextSection, UiStrings.SaveFilterTextKey, Settings.FilterText, CodeFunc(UiStrings.SaveFilterTextPath));
             crawler.WriteConfig(UiStrings.SaveWaitSecondsSection, UiStrings.SaveWaitSecondsKey, WaitSeconds.ToString(), CodeFunc(UiStrings.SaveWaitSecondsPath));
-            crawler.WriteConfig(UiStrings.SaveLastUrlSection, UiStrings.SaveLastUrlKey, LastUrl, CodeFunc(UiStrings.SaveLastUrlPath));
+            crawler.WriteConfig(UiStrings.SaveLastUrlSection, UiStrings.SaveLastUrlKey, QueryColumnNames, CodeFunc(UiStrings.SaveLastUrlPath));
             crawler.WriteConfig(UiStrings.SaveProfileFolderSection, UiStrings.SaveProfileFolderKey, Settings.ProfileFolder, CodeFunc(UiStrings.SaveProfileFolderPath));
             crawler.WriteConfig(UiStrings.SaveUseProfileSection, UiStrings.SaveUseProfileKey, Settings.UseProfile ? UiStrings.SaveUseProfileOn : UiStrings.SaveUseProfileOff, CodeFunc(UiStrings.SaveUseProfilePath));
             crawler.WriteConfig(UiStrings.SaveMaxPagesSection, UiStrings.SaveMaxPagesKey, MaxPages.ToString(), CodeFunc(UiStrings.SaveMaxPagesPath));
@@ -713,7 +713,7 @@ public partial class MainForm : Form
             Settings.ProfileFolder = sdisableCss;
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadLastUrlSection, UiStrings.ReadLastUrlKey, UiStrings.ReadLastUrlDefault, 10000, CodeFunc(UiStrings.ReadLastUrlPath));
-            LastUrl = sdisableCss;
+            QueryColumnNames = sdisableCss;
 
             sdisableCss = crawler.ReadConfig(UiStrings.ReadSkipDuplicatesSection, UiStrings.ReadSkipDuplicatesKey, UiStrings.ReadSkipDuplicatesDefault, 10000, CodeFunc(UiStrings.ReadSkipDuplicatesPath));
             if (sdisableCss.Contains(UiStrings.ReadSkipDuplicatesOn))

@@ -198,7 +198,7 @@ public class PageJobsTests : FreshDataFolder
             try
             {
                 site.Page("/in/ada", ProfilePage(form, "Ada", "Lovelace"));
-                var view = Field<ExportValidator>(form, "configStore");
+                var view = Field<ExportValidator>(form, "profileView");
                 var stopped = typeof(MainForm).GetField("isLinkDone", Own);
 
                 // The page view opens the link, captures the record and answers the window; the
