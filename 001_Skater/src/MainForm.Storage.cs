@@ -601,168 +601,168 @@ public partial class MainForm : Form
             // Every setting is read with a default value for when it is missing. A number that
             // Convert.ToInt32 cannot parse throws a FormatException, which jumps to the catch,
             // shows the message and leaves all later settings unread.
-            string sdisableCss = crawler.ReadConfig(UiStrings.ReadUseProxySection, UiStrings.ReadUseProxyKey, UiStrings.ReadUseProxyDefault, 10000, CodeFunc(UiStrings.ReadUseProxyPath));
+            string setting = crawler.ReadConfig(UiStrings.ReadUseProxySection, UiStrings.ReadUseProxyKey, UiStrings.ReadUseProxyDefault, 10000, CodeFunc(UiStrings.ReadUseProxyPath));
             // Most flags are only ever set to true here, so a stored Off value leaves the field's
             // current value in place.
-            if (sdisableCss.Contains(UiStrings.ReadUseProxyOn))
+            if (setting.Contains(UiStrings.ReadUseProxyOn))
             {
                 UseProxy = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadFixedDelaySection, UiStrings.ReadFixedDelayKey, "0", 10000, CodeFunc(UiStrings.ReadFixedDelayPath));
-            fixedDelaySeconds = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadFixedDelaySection, UiStrings.ReadFixedDelayKey, "0", 10000, CodeFunc(UiStrings.ReadFixedDelayPath));
+            fixedDelaySeconds = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadDelayModeSection, UiStrings.ReadDelayModeKey, "1", 10000, CodeFunc(UiStrings.ReadDelayModePath));
-            delayMode = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadDelayModeSection, UiStrings.ReadDelayModeKey, "1", 10000, CodeFunc(UiStrings.ReadDelayModePath));
+            delayMode = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadMinDelaySection, UiStrings.ReadMinDelayKey, "0", 10000, CodeFunc(UiStrings.ReadMinDelayPath));
-            minDelaySeconds2 = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadMinDelaySection, UiStrings.ReadMinDelayKey, "0", 10000, CodeFunc(UiStrings.ReadMinDelayPath));
+            minDelaySeconds2 = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadMaxDelaySecondsSection, UiStrings.ReadMaxDelaySecondsKey, "5", 10000, CodeFunc(UiStrings.ReadMaxDelaySecondsPath));
-            maxDelaySeconds = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadMaxDelaySecondsSection, UiStrings.ReadMaxDelaySecondsKey, "5", 10000, CodeFunc(UiStrings.ReadMaxDelaySecondsPath));
+            maxDelaySeconds = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadMaxDelaySection, UiStrings.ReadMaxDelayKey, "3", 10000, CodeFunc(UiStrings.ReadMaxDelayPath));
-            MaxDelay = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadMaxDelaySection, UiStrings.ReadMaxDelayKey, "3", 10000, CodeFunc(UiStrings.ReadMaxDelayPath));
+            MaxDelay = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadWaitSecondsSection, UiStrings.ReadWaitSecondsKey, UiStrings.ReadWaitSecondsDefault, 10000, CodeFunc(UiStrings.ReadWaitSecondsPath));
-            WaitSeconds = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadWaitSecondsSection, UiStrings.ReadWaitSecondsKey, UiStrings.ReadWaitSecondsDefault, 10000, CodeFunc(UiStrings.ReadWaitSecondsPath));
+            WaitSeconds = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadMaxPagesSection, UiStrings.ReadMaxPagesKey, UiStrings.ReadMaxPagesDefault, 10000, CodeFunc(UiStrings.ReadMaxPagesPath));
-            MaxPages = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadMaxPagesSection, UiStrings.ReadMaxPagesKey, UiStrings.ReadMaxPagesDefault, 10000, CodeFunc(UiStrings.ReadMaxPagesPath));
+            MaxPages = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadPageLimitSection, UiStrings.ReadPageLimitKey, UiStrings.ReadPageLimitDefault, 10000, CodeFunc(UiStrings.ReadPageLimitPath));
-            PageLimit = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadPageLimitSection, UiStrings.ReadPageLimitKey, UiStrings.ReadPageLimitDefault, 10000, CodeFunc(UiStrings.ReadPageLimitPath));
+            PageLimit = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadPageSizeIndexSection, UiStrings.ReadPageSizeIndexKey, "2", 10000, CodeFunc(UiStrings.ReadPageSizeIndexPath));
-            PageSizeIndex = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadPageSizeIndexSection, UiStrings.ReadPageSizeIndexKey, "2", 10000, CodeFunc(UiStrings.ReadPageSizeIndexPath));
+            PageSizeIndex = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadSaveImagesSection, UiStrings.ReadSaveImagesKey, UiStrings.ReadSaveImagesDefault, 10000, CodeFunc(UiStrings.ReadSaveImagesPath));
-            if (sdisableCss.Contains(UiStrings.ReadSaveImagesOn))
+            setting = crawler.ReadConfig(UiStrings.ReadSaveImagesSection, UiStrings.ReadSaveImagesKey, UiStrings.ReadSaveImagesDefault, 10000, CodeFunc(UiStrings.ReadSaveImagesPath));
+            if (setting.Contains(UiStrings.ReadSaveImagesOn))
             {
                 SaveImages = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadAutoScrollSection, UiStrings.ReadAutoScrollKey, UiStrings.ReadAutoScrollDefault, 10000, CodeFunc(UiStrings.ReadAutoScrollPath));
-            if (sdisableCss.Contains(UiStrings.ReadAutoScrollOn))
+            setting = crawler.ReadConfig(UiStrings.ReadAutoScrollSection, UiStrings.ReadAutoScrollKey, UiStrings.ReadAutoScrollDefault, 10000, CodeFunc(UiStrings.ReadAutoScrollPath));
+            if (setting.Contains(UiStrings.ReadAutoScrollOn))
             {
                 AutoScroll = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadScrollCountSection, UiStrings.ReadScrollCountKey, UiStrings.ReadScrollCountDefault, 10000, CodeFunc(UiStrings.ReadScrollCountPath));
-            ScrollCount = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadScrollCountSection, UiStrings.ReadScrollCountKey, UiStrings.ReadScrollCountDefault, 10000, CodeFunc(UiStrings.ReadScrollCountPath));
+            ScrollCount = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadBatchSizeSection, UiStrings.ReadBatchSizeKey, UiStrings.ReadBatchSizeDefault, 10000, CodeFunc(UiStrings.ReadBatchSizePath));
-            BatchSize = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadBatchSizeSection, UiStrings.ReadBatchSizeKey, UiStrings.ReadBatchSizeDefault, 10000, CodeFunc(UiStrings.ReadBatchSizePath));
+            BatchSize = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadExportEnabledSection, UiStrings.ReadExportEnabledKey, UiStrings.ReadExportEnabledDefault, 10000, CodeFunc(UiStrings.ReadExportEnabledPath));
+            setting = crawler.ReadConfig(UiStrings.ReadExportEnabledSection, UiStrings.ReadExportEnabledKey, UiStrings.ReadExportEnabledDefault, 10000, CodeFunc(UiStrings.ReadExportEnabledPath));
             // ExportEnabled works the other way: it is only cleared, when the stored text contains
             // the Off constant.
-            if (sdisableCss.Contains(UiStrings.ReadExportEnabledOff))
+            if (setting.Contains(UiStrings.ReadExportEnabledOff))
             {
                 ExportEnabled = false;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadSaveHistorySection, UiStrings.ReadSaveHistoryKey, UiStrings.ReadSaveHistoryDefault, 10000, CodeFunc(UiStrings.ReadSaveHistoryPath));
-            if (sdisableCss.Contains(UiStrings.ReadSaveHistoryOn))
+            setting = crawler.ReadConfig(UiStrings.ReadSaveHistorySection, UiStrings.ReadSaveHistoryKey, UiStrings.ReadSaveHistoryDefault, 10000, CodeFunc(UiStrings.ReadSaveHistoryPath));
+            if (setting.Contains(UiStrings.ReadSaveHistoryOn))
             {
                 SaveHistory = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadDelaySection, UiStrings.ReadDelayKey, "1", 10000, CodeFunc(UiStrings.ReadDelayPath));
+            setting = crawler.ReadConfig(UiStrings.ReadDelaySection, UiStrings.ReadDelayKey, "1", 10000, CodeFunc(UiStrings.ReadDelayPath));
             // Passing the value through an int normalizes it, so a stored "007" is shown as "7".
-            StartPageBox.Text = Convert.ToInt32(sdisableCss).ToString();
+            StartPageBox.Text = Convert.ToInt32(setting).ToString();
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadPageCountSection, UiStrings.ReadPageCountKey, UiStrings.ReadPageCountDefault, 10000, CodeFunc(UiStrings.ReadPageCountPath));
-            EndPageBox.Text = Convert.ToInt32(sdisableCss).ToString();
+            setting = crawler.ReadConfig(UiStrings.ReadPageCountSection, UiStrings.ReadPageCountKey, UiStrings.ReadPageCountDefault, 10000, CodeFunc(UiStrings.ReadPageCountPath));
+            EndPageBox.Text = Convert.ToInt32(setting).ToString();
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadRetryLimitSection, UiStrings.ReadRetryLimitKey, "1", 10000, CodeFunc(UiStrings.ReadRetryLimitPath));
-            RetryLimit = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadRetryLimitSection, UiStrings.ReadRetryLimitKey, "1", 10000, CodeFunc(UiStrings.ReadRetryLimitPath));
+            RetryLimit = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadRememberSection, UiStrings.ReadRememberKey, "0", 10000, CodeFunc(UiStrings.ReadRememberPath));
+            setting = crawler.ReadConfig(UiStrings.ReadRememberSection, UiStrings.ReadRememberKey, "0", 10000, CodeFunc(UiStrings.ReadRememberPath));
 
-            if (Convert.ToInt32(sdisableCss) == 1)
+            if (Convert.ToInt32(setting) == 1)
             {
                 RememberLoginCheckBox.Checked = true;
             }
 
             // A second key can also turn SaveHistory on; it can never turn it off.
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadSaveHistorySection2, UiStrings.ReadSaveHistoryKey2, UiStrings.ReadSaveHistoryDefault2, 10000, CodeFunc(UiStrings.ReadSaveHistoryPath2));
-            if (sdisableCss.Contains(UiStrings.ReadSaveHistoryOn2))
+            setting = crawler.ReadConfig(UiStrings.ReadSaveHistorySection2, UiStrings.ReadSaveHistoryKey2, UiStrings.ReadSaveHistoryDefault2, 10000, CodeFunc(UiStrings.ReadSaveHistoryPath2));
+            if (setting.Contains(UiStrings.ReadSaveHistoryOn2))
             {
                 SaveHistory = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadSecondaryAccountSection, UiStrings.ReadSecondaryAccountKey, UiStrings.ReadSecondaryAccountDefault, 10000, CodeFunc(UiStrings.ReadSecondaryAccountPath));
-            if (sdisableCss.Contains(UiStrings.ReadSecondaryAccountOn))
+            setting = crawler.ReadConfig(UiStrings.ReadSecondaryAccountSection, UiStrings.ReadSecondaryAccountKey, UiStrings.ReadSecondaryAccountDefault, 10000, CodeFunc(UiStrings.ReadSecondaryAccountPath));
+            if (setting.Contains(UiStrings.ReadSecondaryAccountOn))
             {
                 UseSecondaryAccount = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadHeadlessSection, UiStrings.ReadHeadlessKey, UiStrings.ReadHeadlessDefault, 10000, CodeFunc(UiStrings.ReadHeadlessPath));
+            setting = crawler.ReadConfig(UiStrings.ReadHeadlessSection, UiStrings.ReadHeadlessKey, UiStrings.ReadHeadlessDefault, 10000, CodeFunc(UiStrings.ReadHeadlessPath));
             // UseHeadless is assigned directly, so it becomes false whenever the On constant is
             // absent. PauseEnabled below works the same way.
-            UseHeadless = sdisableCss.Contains(UiStrings.ReadHeadlessOn);
+            UseHeadless = setting.Contains(UiStrings.ReadHeadlessOn);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadUseProfileSection, UiStrings.ReadUseProfileKey, UiStrings.ReadUseProfileDefault, 10000, CodeFunc(UiStrings.ReadUseProfilePath));
-            if (sdisableCss.Contains(UiStrings.ReadUseProfileOn))
+            setting = crawler.ReadConfig(UiStrings.ReadUseProfileSection, UiStrings.ReadUseProfileKey, UiStrings.ReadUseProfileDefault, 10000, CodeFunc(UiStrings.ReadUseProfilePath));
+            if (setting.Contains(UiStrings.ReadUseProfileOn))
             {
                 Settings.UseProfile = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadProfileFolderSection, UiStrings.ReadProfileFolderKey, UiStrings.ReadProfileFolderDefault, 10000, CodeFunc(UiStrings.ReadProfileFolderPath));
-            Settings.ProfileFolder = sdisableCss;
+            setting = crawler.ReadConfig(UiStrings.ReadProfileFolderSection, UiStrings.ReadProfileFolderKey, UiStrings.ReadProfileFolderDefault, 10000, CodeFunc(UiStrings.ReadProfileFolderPath));
+            Settings.ProfileFolder = setting;
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadLastUrlSection, UiStrings.ReadLastUrlKey, UiStrings.ReadLastUrlDefault, 10000, CodeFunc(UiStrings.ReadLastUrlPath));
-            QueryColumnNames = sdisableCss;
+            setting = crawler.ReadConfig(UiStrings.ReadLastUrlSection, UiStrings.ReadLastUrlKey, UiStrings.ReadLastUrlDefault, 10000, CodeFunc(UiStrings.ReadLastUrlPath));
+            QueryColumnNames = setting;
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadSkipDuplicatesSection, UiStrings.ReadSkipDuplicatesKey, UiStrings.ReadSkipDuplicatesDefault, 10000, CodeFunc(UiStrings.ReadSkipDuplicatesPath));
-            if (sdisableCss.Contains(UiStrings.ReadSkipDuplicatesOn))
+            setting = crawler.ReadConfig(UiStrings.ReadSkipDuplicatesSection, UiStrings.ReadSkipDuplicatesKey, UiStrings.ReadSkipDuplicatesDefault, 10000, CodeFunc(UiStrings.ReadSkipDuplicatesPath));
+            if (setting.Contains(UiStrings.ReadSkipDuplicatesOn))
             {
                 SkipDuplicates = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadFilterEnabledSection, UiStrings.ReadFilterEnabledKey, UiStrings.ReadFilterEnabledDefault, 10000, CodeFunc(UiStrings.ReadFilterEnabledPath));
-            if (sdisableCss.Contains(UiStrings.ReadFilterEnabledOn))
+            setting = crawler.ReadConfig(UiStrings.ReadFilterEnabledSection, UiStrings.ReadFilterEnabledKey, UiStrings.ReadFilterEnabledDefault, 10000, CodeFunc(UiStrings.ReadFilterEnabledPath));
+            if (setting.Contains(UiStrings.ReadFilterEnabledOn))
             {
                 FilterEnabled = true;
             }
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadExcludeEmptySection, UiStrings.ReadExcludeEmptyKey, UiStrings.ReadExcludeEmptyDefault, 10000, CodeFunc(UiStrings.ReadExcludeEmptyPath));
-            PauseEnabled = sdisableCss.Contains(UiStrings.ReadExcludeEmptyOn);
+            setting = crawler.ReadConfig(UiStrings.ReadExcludeEmptySection, UiStrings.ReadExcludeEmptyKey, UiStrings.ReadExcludeEmptyDefault, 10000, CodeFunc(UiStrings.ReadExcludeEmptyPath));
+            PauseEnabled = setting.Contains(UiStrings.ReadExcludeEmptyOn);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadMaxRowsSection, UiStrings.ReadMaxRowsKey, UiStrings.ReadMaxRowsDefault, 10000, CodeFunc(UiStrings.ReadMaxRowsPath));
-            MinPauseMinutes = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadMaxRowsSection, UiStrings.ReadMaxRowsKey, UiStrings.ReadMaxRowsDefault, 10000, CodeFunc(UiStrings.ReadMaxRowsPath));
+            MinPauseMinutes = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadMinRowsSection, UiStrings.ReadMinRowsKey, UiStrings.ReadMinRowsDefault, 10000, CodeFunc(UiStrings.ReadMinRowsPath));
-            MaxPauseMinutes = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadMinRowsSection, UiStrings.ReadMinRowsKey, UiStrings.ReadMinRowsDefault, 10000, CodeFunc(UiStrings.ReadMinRowsPath));
+            MaxPauseMinutes = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadColumnWidthSection, UiStrings.ReadColumnWidthKey, UiStrings.ReadColumnWidthDefault, 10000, CodeFunc(UiStrings.ReadColumnWidthPath));
-            MinPagesBetweenPauses = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadColumnWidthSection, UiStrings.ReadColumnWidthKey, UiStrings.ReadColumnWidthDefault, 10000, CodeFunc(UiStrings.ReadColumnWidthPath));
+            MinPagesBetweenPauses = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadColumnOffsetSection, UiStrings.ReadColumnOffsetKey, UiStrings.ReadColumnOffsetDefault, 10000, CodeFunc(UiStrings.ReadColumnOffsetPath));
-            MaxPagesBetweenPauses = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadColumnOffsetSection, UiStrings.ReadColumnOffsetKey, UiStrings.ReadColumnOffsetDefault, 10000, CodeFunc(UiStrings.ReadColumnOffsetPath));
+            MaxPagesBetweenPauses = Convert.ToInt32(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadFilterTextSection, UiStrings.ReadFilterTextKey, UiStrings.ReadFilterTextDefault, 10000, CodeFunc(UiStrings.ReadFilterTextPath));
-            Settings.FilterText = sdisableCss;
+            setting = crawler.ReadConfig(UiStrings.ReadFilterTextSection, UiStrings.ReadFilterTextKey, UiStrings.ReadFilterTextDefault, 10000, CodeFunc(UiStrings.ReadFilterTextPath));
+            Settings.FilterText = setting;
 
             // Settings.Apply receives every flag and number read above. It is skipped if any
             // earlier read throws.
             Settings.Apply(UseProxy, fixedDelaySeconds, ExportEnabled, MaxPages, SaveHistory, delayMode, minDelaySeconds2, maxDelaySeconds, UseSecondaryAccount, UseHeadless, SkipDuplicates, FilterEnabled, SaveImages, PageSizeIndex, PageLimit, MaxDelay, WaitSeconds, PauseEnabled, MinPagesBetweenPauses, MaxPagesBetweenPauses, MinPauseMinutes, MaxPauseMinutes, Settings.FilterText, AutoScroll, BatchSize, ScrollCount);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadUserNameSection, UiStrings.ReadUserNameKey, "", 10000, CodeFunc(UiStrings.ReadUserNamePath));
-            UserNameBox.Text = sdisableCss;
+            setting = crawler.ReadConfig(UiStrings.ReadUserNameSection, UiStrings.ReadUserNameKey, "", 10000, CodeFunc(UiStrings.ReadUserNamePath));
+            UserNameBox.Text = setting;
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadPasswordSection, UiStrings.ReadPasswordKey, "", 10000, CodeFunc(UiStrings.ReadPasswordPath));
+            setting = crawler.ReadConfig(UiStrings.ReadPasswordSection, UiStrings.ReadPasswordKey, "", 10000, CodeFunc(UiStrings.ReadPasswordPath));
             // A password that is not valid Base64, or that fails to decrypt, throws here. The
             // logged-in flag and extra column width are then left unread.
-            PasswordBox.Text = DecryptText(sdisableCss);
+            PasswordBox.Text = DecryptText(setting);
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadLoggedInSection, UiStrings.ReadLoggedInKey, "", 10000, CodeFunc(UiStrings.ReadLoggedInPath));
+            setting = crawler.ReadConfig(UiStrings.ReadLoggedInSection, UiStrings.ReadLoggedInKey, "", 10000, CodeFunc(UiStrings.ReadLoggedInPath));
             // Any stored value containing "1" counts as logged in.
-            IsLoggedIn = sdisableCss.Contains("1");
+            IsLoggedIn = setting.Contains("1");
 
-            sdisableCss = crawler.ReadConfig(UiStrings.ReadThreadCountSection, UiStrings.ReadThreadCountKey, "0", 10000, CodeFunc(UiStrings.ReadThreadCountPath));
-            ExtraColumnWidth = Convert.ToInt32(sdisableCss);
+            setting = crawler.ReadConfig(UiStrings.ReadThreadCountSection, UiStrings.ReadThreadCountKey, "0", 10000, CodeFunc(UiStrings.ReadThreadCountPath));
+            ExtraColumnWidth = Convert.ToInt32(setting);
         }
         catch (Exception ex)
         {
