@@ -46,7 +46,7 @@ public partial class MainForm : Form
                 ExportWriter = null;
             }
             PrepareExportFile();
-            StreamWriter writer = new StreamWriter(File.Open(CodeFunc(UiStrings.ExportFileName), FileMode.Create), Encoding.UTF8);
+            StreamWriter writer = new StreamWriter(File.Open(DataFilePath(UiStrings.ExportFileName), FileMode.Create), Encoding.UTF8);
             StringBuilder stringBuilder = new StringBuilder();
             for (int i = 0; i < resultsGrid.Columns.Count; i++)
             {
@@ -454,7 +454,7 @@ public partial class MainForm : Form
         }
         try
         {
-            crawler.WriteConfig(UiStrings.SaveSection, UiStrings.SaveKey, UiStrings.SaveValue, CodeFunc(UiStrings.SaveConfigFile));
+            crawler.WriteConfig(UiStrings.SaveSection, UiStrings.SaveKey, UiStrings.SaveValue, DataFilePath(UiStrings.SaveConfigFile));
             Application.Exit();
         }
         catch (Exception ex)
@@ -465,7 +465,7 @@ public partial class MainForm : Form
 
     private void LoadSavedData(object sender, EventArgs e)
     {
-        string text = crawler.ReadConfig(UiStrings.LoadSection, UiStrings.LoadKey, "", 10000u, CodeFunc(UiStrings.LoadConfigFile));
+        string text = crawler.ReadConfig(UiStrings.LoadSection, UiStrings.LoadKey, "", 10000u, DataFilePath(UiStrings.LoadConfigFile));
         if (text.Trim().Length <= 20)
         {
             MessageBox.Show(UiStrings.NoSavedDataText);
@@ -511,7 +511,7 @@ public partial class MainForm : Form
             {
                 resultsGrid.Columns[i].Width = num + ExtraColumnWidth;
             }
-            crawler.WriteConfig(UiStrings.WidenSection, UiStrings.WidenKey, ExtraColumnWidth.ToString(), CodeFunc(UiStrings.WidenConfigFile));
+            crawler.WriteConfig(UiStrings.WidenSection, UiStrings.WidenKey, ExtraColumnWidth.ToString(), DataFilePath(UiStrings.WidenConfigFile));
             overlayPanel.Left = footerPanel.ClientRectangle.Width / 2 - overlayPanel.Width / 2;
             overlayPanel.Top = footerPanel.ClientRectangle.Height / 2 - overlayPanel.Height / 2;
         }
@@ -536,7 +536,7 @@ public partial class MainForm : Form
                 {
                     resultsGrid.Columns[i].Width = num + ExtraColumnWidth;
                 }
-                crawler.WriteConfig(UiStrings.NarrowSection, UiStrings.NarrowKey, ExtraColumnWidth.ToString(), CodeFunc(UiStrings.NarrowConfigFile));
+                crawler.WriteConfig(UiStrings.NarrowSection, UiStrings.NarrowKey, ExtraColumnWidth.ToString(), DataFilePath(UiStrings.NarrowConfigFile));
                 overlayPanel.Left = footerPanel.ClientRectangle.Width / 2 - overlayPanel.Width / 2;
                 overlayPanel.Top = footerPanel.ClientRectangle.Height / 2 - overlayPanel.Height / 2;
             }

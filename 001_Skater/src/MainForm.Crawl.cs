@@ -159,7 +159,7 @@ public partial class MainForm : Form
                 return;
             }
             string json = crawler.ReadConfig(UiStrings.SavedUrlSection, UiStrings.SavedUrlKey, "", 10000,
-                CodeFunc(UiStrings.SavedUrlDefault));
+                DataFilePath(UiStrings.SavedUrlDefault));
             if (json.Contains(UiStrings.SavedUrlMarker) && json.Trim().Length > 20)
             {
                 StartSearch(json);
@@ -185,10 +185,10 @@ public partial class MainForm : Form
         bool validPasswordForm = ElementExists(passwordFormID);
         bool validSigninButton = ElementExists(signInButtonID);
         bool validUserNameForm = ElementExists(usernameFormID);
-        string AK_UN = crawler.ReadConfig(UiStrings.AccountSection, UiStrings.AccountUserKey, "", 10000, CodeFunc(UiStrings.AccountUserDefault));
+        string AK_UN = crawler.ReadConfig(UiStrings.AccountSection, UiStrings.AccountUserKey, "", 10000, DataFilePath(UiStrings.AccountUserDefault));
         // The stored password is read from its own config section and passed through DecryptText
         // before it is typed.
-        string AK_PW = DecryptText(crawler.ReadConfig(UiStrings.AccountSection2, UiStrings.AccountPasswordKey, "", 10000, CodeFunc(UiStrings.AccountPasswordDefault)));
+        string AK_PW = DecryptText(crawler.ReadConfig(UiStrings.AccountSection2, UiStrings.AccountPasswordKey, "", 10000, DataFilePath(UiStrings.AccountPasswordDefault)));
         if (validUserNameForm)
         {
             retypeIntoElementByID(usernameFormID, AK_UN);
@@ -317,7 +317,7 @@ public partial class MainForm : Form
             // The typed address is saved to config unless it contains the search marker.
             if (!sc.Contains(UiStrings.SearchUrlMarker))
             {
-                crawler.WriteConfig(UiStrings.SearchConfigSection, UiStrings.SearchConfigKey, sc, CodeFunc(UiStrings.SearchConfigDefault));
+                crawler.WriteConfig(UiStrings.SearchConfigSection, UiStrings.SearchConfigKey, sc, DataFilePath(UiStrings.SearchConfigDefault));
             }
             setStatusMessage("");
 
@@ -738,7 +738,7 @@ public partial class MainForm : Form
             // The address is saved to config unless it contains the direct-list marker.
             if (!sc.Contains(UiStrings.DirectUrlMarker))
             {
-                crawler.WriteConfig(UiStrings.DirectUrlSection, UiStrings.DirectUrlKey, sc, CodeFunc(UiStrings.DirectUrlDefault));
+                crawler.WriteConfig(UiStrings.DirectUrlSection, UiStrings.DirectUrlKey, sc, DataFilePath(UiStrings.DirectUrlDefault));
             }
             setStatusMessage("");
 

@@ -40,7 +40,7 @@ public partial class MainForm : Form
     /// DataFolderName of the common application data folder, where OpenOutputFolder looks; the
     /// folder is created when missing.
     /// </summary>
-    private string CodeFunc(string fileName)
+    private string DataFilePath(string fileName)
     {
         string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), DataFolderName);
         Directory.CreateDirectory(folder);
@@ -55,7 +55,7 @@ public partial class MainForm : Form
     {
         try
         {
-            string folder = CodeFunc(UiStrings.CleanupFolder2);
+            string folder = DataFilePath(UiStrings.CleanupFolder2);
             Directory.CreateDirectory(folder);
             File.AppendAllText(Path.Combine(folder, DateTime.Now.ToString("yyyyMMdd") + ".log"),
                 "[" + DateTime.Now + "] " + ex.Message + Environment.NewLine + ex.StackTrace + Environment.NewLine);
@@ -303,7 +303,7 @@ public partial class MainForm : Form
     /// <summary>The value of key in the Settings section of the settings file, "" when missing.</summary>
     private string GetConfigValue(string key)
     {
-        return crawler.ReadConfig(UiStrings.SaveSection, key, "", 10000, CodeFunc(UiStrings.SaveConfigFile)).Trim();
+        return crawler.ReadConfig(UiStrings.SaveSection, key, "", 10000, DataFilePath(UiStrings.SaveConfigFile)).Trim();
     }
 
     /// <summary>

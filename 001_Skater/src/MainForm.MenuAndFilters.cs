@@ -150,7 +150,7 @@ public partial class MainForm : Form
             // A fresh dictionary replaces the cleared one, so any code still holding the old
             // reference keeps an empty, detached instance.
             SeenUrls = new ConcurrentDictionary<string, object>();
-            if (!File.Exists(CodeFunc(UiStrings.OutputstorageFileName)))
+            if (!File.Exists(DataFilePath(UiStrings.OutputstorageFileName)))
             {
                 return;
             }
@@ -163,7 +163,7 @@ public partial class MainForm : Form
             }
             // FileMode.Create truncates an existing file to zero length. Closing straight away
             // without writing leaves the stored history emptied.
-            HistoryWriter = new StreamWriter(File.Open(CodeFunc(UiStrings.OutputstorageFileName1), FileMode.Create), Encoding.UTF8);
+            HistoryWriter = new StreamWriter(File.Open(DataFilePath(UiStrings.OutputstorageFileName1), FileMode.Create), Encoding.UTF8);
             HistoryWriter.Close();
             HistoryWriter = null;
         }
@@ -187,7 +187,7 @@ public partial class MainForm : Form
             {
                 if (ExportWriter == null)
                 {
-                    ExportWriter = new StreamWriter(File.Open(CodeFunc(UiStrings.ExportFileName), FileMode.Create), Encoding.UTF8);
+                    ExportWriter = new StreamWriter(File.Open(DataFilePath(UiStrings.ExportFileName), FileMode.Create), Encoding.UTF8);
                 }
                 if (ExportWriter == null)
                 {
@@ -197,7 +197,7 @@ public partial class MainForm : Form
                 return;
             }
             // Returns quietly when no results file exists, leaving the grid unchanged.
-            string resultspath = CodeFunc(UiStrings.ExistingResultsFileName);
+            string resultspath = DataFilePath(UiStrings.ExistingResultsFileName);
             if (!File.Exists(resultspath))
             {
                 return;

@@ -63,7 +63,7 @@ public partial class MainForm : Form
             // akq.
             if (!url.Contains(UiStrings.akq))
             {
-                crawler.WriteConfig(UiStrings.aks, UiStrings.aku, url, CodeFunc(UiStrings.akw));
+                crawler.WriteConfig(UiStrings.aks, UiStrings.aku, url, DataFilePath(UiStrings.akw));
             }
 
             setStatusMessage(""); //title

@@ -5,7 +5,7 @@
  * and rewrites the file. LoadSeenUrls reads it back into memory. AppendNewRows and ExportRows
  * write result-grid rows to CSV; they share ExportWriter, IsExporting and ExportStartRow, so each
  * export resumes where the previous one stopped. Settings go through crawler.WriteConfig and
- * crawler.ReadConfig, with paths built by CodeFunc, and the saved password passes through
+ * crawler.ReadConfig, with paths built by DataFilePath, and the saved password passes through
  * EncryptText and DecryptText, which must derive the same AES key and IV for a round trip.
  */
 using System;
@@ -33,10 +33,10 @@ public partial class MainForm : Form
     {
         try
         {
-            // The path from CodeFunc has UiStrings.ArchiveBaseTrim removed and then serves as a
+            // The path from DataFilePath has UiStrings.ArchiveBaseTrim removed and then serves as a
             // prefix. File and folder names are joined to it by plain string concatenation, not
             // Path.Combine.
-            string pathConfig = CodeFunc(UiStrings.ArchiveBasePath).Replace(UiStrings.ArchiveBaseTrim, "");
+            string pathConfig = DataFilePath(UiStrings.ArchiveBasePath).Replace(UiStrings.ArchiveBaseTrim, "");
             if (File.Exists(pathConfig + UiStrings.SeenUrlsFile))
             {
                 // The stamp comes from the file's last write time, not its creation time, whatever
@@ -80,7 +80,7 @@ public partial class MainForm : Form
     {
         try
         {
-            string pathConfig = CodeFunc(UiStrings.CleanupBasePath).Replace(UiStrings.CleanupBaseTrim, "");
+            string pathConfig = DataFilePath(UiStrings.CleanupBasePath).Replace(UiStrings.CleanupBaseTrim, "");
             if (!Directory.Exists(pathConfig + UiStrings.CleanupFolder))
             {
                 // This return leaves the whole method, so when the first folder is missing the
@@ -108,7 +108,7 @@ public partial class MainForm : Form
         {
             // The second pass has the same shape as the first, with the alternate path, pattern
             // and IsFileStaleAlt predicate.
-            string pathConfig = CodeFunc(UiStrings.CleanupBasePath2).Replace(UiStrings.CleanupBaseTrim2, "");
+            string pathConfig = DataFilePath(UiStrings.CleanupBasePath2).Replace(UiStrings.CleanupBaseTrim2, "");
             if (!Directory.Exists(pathConfig + UiStrings.CleanupFolder2))
             {
                 // This return only skips the second pass, because the first pass has already
@@ -162,7 +162,7 @@ public partial class MainForm : Form
                 }
 
                 //doc url tren file dinh ve
-                var pathnamecheck = CodeFunc(UiStrings.SeenUrlsReadPath);
+                var pathnamecheck = DataFilePath(UiStrings.SeenUrlsReadPath);
                 // The file on disk is read completely here, before ArchiveOldFiles moves it away.
                 // That order lets the rewritten file keep links from earlier sessions that were
                 // never loaded into SeenUrls.
@@ -188,7 +188,7 @@ public partial class MainForm : Form
                     // archiving fails, Create truncates the existing file instead, but its lines
                     // are already held in newWriteFileCrawled.
                     ArchiveOldFiles();
-                    HistoryWriter = new StreamWriter(File.Open(CodeFunc(UiStrings.SeenUrlsWritePath),
+                    HistoryWriter = new StreamWriter(File.Open(DataFilePath(UiStrings.SeenUrlsWritePath),
                     FileMode.Create), System.Text.Encoding.UTF8);
                 }
                 catch (Exception ex)
@@ -256,7 +256,7 @@ public partial class MainForm : Form
             if (!SaveHistory)
                 return;
 
-            var pathnamecheck = CodeFunc(UiStrings.SeenUrlsLoadPath);
+            var pathnamecheck = DataFilePath(UiStrings.SeenUrlsLoadPath);
             if (File.Exists(pathnamecheck))
             {
                 var lines = File.ReadLines(pathnamecheck);
@@ -321,7 +321,7 @@ public partial class MainForm : Form
             if (ExportWriter == null)
             {
                 // FileMode.Append creates the file if it is missing and otherwise adds to its end.
-                ExportWriter = new StreamWriter(File.Open(CodeFunc(UiStrings.AppendExportPath),
+                ExportWriter = new StreamWriter(File.Open(DataFilePath(UiStrings.AppendExportPath),
             FileMode.Append), System.Text.Encoding.UTF8);
             }
 
@@ -409,7 +409,7 @@ public partial class MainForm : Form
             {
                 if (ExportWriter == null)
                 {
-                    ExportWriter = new StreamWriter(File.Open(CodeFunc(UiStrings.ExportResetPath),
+                    ExportWriter = new StreamWriter(File.Open(DataFilePath(UiStrings.ExportResetPath),
                 FileMode.Create), System.Text.Encoding.UTF8);
                 }
 
@@ -430,7 +430,7 @@ public partial class MainForm : Form
 
             if (ExportWriter == null)
             {
-                ExportWriter = new StreamWriter(File.Open(CodeFunc(UiStrings.ExportAppendPath),
+                ExportWriter = new StreamWriter(File.Open(DataFilePath(UiStrings.ExportAppendPath),
             FileMode.Append), System.Text.Encoding.UTF8);
             }
 
@@ -512,8 +512,8 @@ public partial class MainForm : Form
         {
             // The text boxes are stored exactly as typed. LoadAllConfig later parses them with
             // Convert.ToInt32.
-            crawler.WriteConfig(UiStrings.SaveDelaySection, UiStrings.SaveDelayKey, StartPageBox.Text, CodeFunc(UiStrings.SaveDelayPath));
-            crawler.WriteConfig(UiStrings.SavePageCountSection, UiStrings.SavePageCountKey, EndPageBox.Text, CodeFunc(UiStrings.SavePageCountPath));
+            crawler.WriteConfig(UiStrings.SaveDelaySection, UiStrings.SaveDelayKey, StartPageBox.Text, DataFilePath(UiStrings.SaveDelayPath));
+            crawler.WriteConfig(UiStrings.SavePageCountSection, UiStrings.SavePageCountKey, EndPageBox.Text, DataFilePath(UiStrings.SavePageCountPath));
         }
         catch (Exception ex)
         {
@@ -529,17 +529,17 @@ public partial class MainForm : Form
             // are saved; otherwise the flag is set to "0" and both fields are blanked.
             if (RememberLoginCheckBox.Checked)
             {
-                crawler.WriteConfig(UiStrings.SaveRememberSection, UiStrings.SaveRememberKey, "1", CodeFunc(UiStrings.SaveRememberPath));
-                crawler.WriteConfig(UiStrings.SaveUserNameSection, UiStrings.SaveUserNameKey, UserNameBox.Text, CodeFunc(UiStrings.SaveUserNamePath));
+                crawler.WriteConfig(UiStrings.SaveRememberSection, UiStrings.SaveRememberKey, "1", DataFilePath(UiStrings.SaveRememberPath));
+                crawler.WriteConfig(UiStrings.SaveUserNameSection, UiStrings.SaveUserNameKey, UserNameBox.Text, DataFilePath(UiStrings.SaveUserNamePath));
                 // EncryptText returns Base64, so the encrypted password stays on one line of text
                 // in the config.
-                crawler.WriteConfig(UiStrings.SavePasswordSection, UiStrings.SavePasswordKey, EncryptText(PasswordBox.Text), CodeFunc(UiStrings.SavePasswordPath));
+                crawler.WriteConfig(UiStrings.SavePasswordSection, UiStrings.SavePasswordKey, EncryptText(PasswordBox.Text), DataFilePath(UiStrings.SavePasswordPath));
             }
             else
             {
-                crawler.WriteConfig(UiStrings.ClearRememberSection, UiStrings.ClearRememberKey, "0", CodeFunc(UiStrings.ClearRememberPath));
-                crawler.WriteConfig(UiStrings.ClearUserNameSection, UiStrings.ClearUserNameKey, "", CodeFunc(UiStrings.ClearUserNamePath));
-                crawler.WriteConfig(UiStrings.ClearPasswordSection, UiStrings.ClearPasswordKey, "", CodeFunc(UiStrings.ClearPasswordPath));
+                crawler.WriteConfig(UiStrings.ClearRememberSection, UiStrings.ClearRememberKey, "0", DataFilePath(UiStrings.ClearRememberPath));
+                crawler.WriteConfig(UiStrings.ClearUserNameSection, UiStrings.ClearUserNameKey, "", DataFilePath(UiStrings.ClearUserNamePath));
+                crawler.WriteConfig(UiStrings.ClearPasswordSection, UiStrings.ClearPasswordKey, "", DataFilePath(UiStrings.ClearPasswordPath));
             }
         }
         catch (Exception ex)
@@ -555,35 +555,35 @@ public partial class MainForm : Form
             // Each flag is written as its On or Off constant, and LoadAllConfig tests for it with
             // Contains. Numbers are written with ToString. If any write throws, the remaining
             // settings are not saved.
-            crawler.WriteConfig(UiStrings.SaveUseProxySection, UiStrings.SaveUseProxyKey, UseProxy ? UiStrings.SaveUseProxyOn : UiStrings.SaveUseProxyOff, CodeFunc(UiStrings.SaveUseProxyPath));
-            crawler.WriteConfig(UiStrings.SaveExportEnabledSection, UiStrings.SaveExportEnabledKey, ExportEnabled ? UiStrings.SaveExportEnabledOn : UiStrings.SaveExportEnabledOff, CodeFunc(UiStrings.SaveExportEnabledPath));
-            crawler.WriteConfig(UiStrings.SaveSaveHistorySection, UiStrings.SaveSaveHistoryKey, SaveHistory ? UiStrings.SaveSaveHistoryOn : UiStrings.SaveSaveHistoryOff, CodeFunc(UiStrings.SaveSaveHistoryPath));
-            crawler.WriteConfig(UiStrings.SaveSkipDuplicatesSection, UiStrings.SaveSkipDuplicatesKey, SkipDuplicates ? UiStrings.SaveSkipDuplicatesOn : UiStrings.SaveSkipDuplicatesOff, CodeFunc(UiStrings.SaveSkipDuplicatesPath));
-            crawler.WriteConfig(UiStrings.SaveSaveImagesSection, UiStrings.SaveSaveImagesKey, SaveImages ? UiStrings.SaveSaveImagesOn : UiStrings.SaveSaveImagesOff, CodeFunc(UiStrings.SaveSaveImagesPath));
-            crawler.WriteConfig(UiStrings.SaveAutoScrollSection, UiStrings.SaveAutoScrollKey, AutoScroll ? UiStrings.SaveAutoScrollOn : UiStrings.SaveAutoScrollOff, CodeFunc(UiStrings.SaveAutoScrollPath));
-            crawler.WriteConfig(UiStrings.SaveScrollCountSection, UiStrings.SaveScrollCountKey, ScrollCount.ToString(), CodeFunc(UiStrings.SaveScrollCountPath));
-            crawler.WriteConfig(UiStrings.SaveBatchSizeSection, UiStrings.SaveBatchSizeKey, BatchSize.ToString(), CodeFunc(UiStrings.SaveBatchSizePath));
-            crawler.WriteConfig(UiStrings.SaveSecondaryAccountSection, UiStrings.SaveSecondaryAccountKey, UseSecondaryAccount ? UiStrings.SaveSecondaryAccountOn : UiStrings.SaveSecondaryAccountOff, CodeFunc(UiStrings.SaveSecondaryAccountPath));
-            crawler.WriteConfig(UiStrings.SaveFilterEnabledSection, UiStrings.SaveFilterEnabledKey, FilterEnabled ? UiStrings.SaveFilterEnabledOn : UiStrings.SaveFilterEnabledOff, CodeFunc(UiStrings.SaveFilterEnabledPath));
-            crawler.WriteConfig(UiStrings.SaveHeadlessSection, UiStrings.SaveHeadlessKey, UseHeadless ? UiStrings.SaveHeadlessOn : UiStrings.SaveHeadlessOff, CodeFunc(UiStrings.SaveHeadlessPath));
-            crawler.WriteConfig(UiStrings.SaveFixedDelaySection, UiStrings.SaveFixedDelayKey, fixedDelaySeconds.ToString(), CodeFunc(UiStrings.SaveFixedDelayPath));
-            crawler.WriteConfig(UiStrings.SaveDelayModeSection, UiStrings.SaveDelayModeKey, delayMode.ToString(), CodeFunc(UiStrings.SaveDelayModePath));
-            crawler.WriteConfig(UiStrings.SaveMinDelaySection, UiStrings.SaveMinDelayKey, minDelaySeconds2.ToString(), CodeFunc(UiStrings.SaveMinDelayPath));
-            crawler.WriteConfig(UiStrings.SaveMaxDelaySecondsSection, UiStrings.SaveMaxDelaySecondsKey, maxDelaySeconds.ToString(), CodeFunc(UiStrings.SaveMaxDelaySecondsPath));
-            crawler.WriteConfig(UiStrings.SaveMaxDelaySection, UiStrings.SaveMaxDelayKey, MaxDelay.ToString(), CodeFunc(UiStrings.SaveMaxDelayPath));
-            crawler.WriteConfig(UiStrings.SaveFilterTextSection, UiStrings.SaveFilterTextKey, Settings.FilterText, CodeFunc(UiStrings.SaveFilterTextPath));
-            crawler.WriteConfig(UiStrings.SaveWaitSecondsSection, UiStrings.SaveWaitSecondsKey, WaitSeconds.ToString(), CodeFunc(UiStrings.SaveWaitSecondsPath));
-            crawler.WriteConfig(UiStrings.SaveLastUrlSection, UiStrings.SaveLastUrlKey, QueryColumnNames, CodeFunc(UiStrings.SaveLastUrlPath));
-            crawler.WriteConfig(UiStrings.SaveProfileFolderSection, UiStrings.SaveProfileFolderKey, Settings.ProfileFolder, CodeFunc(UiStrings.SaveProfileFolderPath));
-            crawler.WriteConfig(UiStrings.SaveUseProfileSection, UiStrings.SaveUseProfileKey, Settings.UseProfile ? UiStrings.SaveUseProfileOn : UiStrings.SaveUseProfileOff, CodeFunc(UiStrings.SaveUseProfilePath));
-            crawler.WriteConfig(UiStrings.SaveMaxPagesSection, UiStrings.SaveMaxPagesKey, MaxPages.ToString(), CodeFunc(UiStrings.SaveMaxPagesPath));
-            crawler.WriteConfig(UiStrings.SavePageLimitSection, UiStrings.SavePageLimitKey, PageLimit.ToString(), CodeFunc(UiStrings.SavePageLimitPath));
-            crawler.WriteConfig(UiStrings.SavePageSizeIndexSection, UiStrings.SavePageSizeIndexKey, PageSizeIndex.ToString(), CodeFunc(UiStrings.SavePageSizeIndexPath));
-            crawler.WriteConfig(UiStrings.SaveExcludeEmptySection, UiStrings.SaveExcludeEmptyKey, PauseEnabled ? UiStrings.SaveExcludeEmptyOn : UiStrings.SaveExcludeEmptyOff, CodeFunc(UiStrings.SaveExcludeEmptyPath));
-            crawler.WriteConfig(UiStrings.SaveMaxRowsSection, UiStrings.SaveMaxRowsKey, MinPauseMinutes.ToString(), CodeFunc(UiStrings.SaveMaxRowsPath));
-            crawler.WriteConfig(UiStrings.SaveMinRowsSection, UiStrings.SaveMinRowsKey, MaxPauseMinutes.ToString(), CodeFunc(UiStrings.SaveMinRowsPath));
-            crawler.WriteConfig(UiStrings.SaveColumnWidthSection, UiStrings.SaveColumnWidthKey, MinPagesBetweenPauses.ToString(), CodeFunc(UiStrings.SaveColumnWidthPath));
-            crawler.WriteConfig(UiStrings.SaveColumnOffsetSection, UiStrings.SaveColumnOffsetKey, MaxPagesBetweenPauses.ToString(), CodeFunc(UiStrings.SaveColumnOffsetPath));
+            crawler.WriteConfig(UiStrings.SaveUseProxySection, UiStrings.SaveUseProxyKey, UseProxy ? UiStrings.SaveUseProxyOn : UiStrings.SaveUseProxyOff, DataFilePath(UiStrings.SaveUseProxyPath));
+            crawler.WriteConfig(UiStrings.SaveExportEnabledSection, UiStrings.SaveExportEnabledKey, ExportEnabled ? UiStrings.SaveExportEnabledOn : UiStrings.SaveExportEnabledOff, DataFilePath(UiStrings.SaveExportEnabledPath));
+            crawler.WriteConfig(UiStrings.SaveSaveHistorySection, UiStrings.SaveSaveHistoryKey, SaveHistory ? UiStrings.SaveSaveHistoryOn : UiStrings.SaveSaveHistoryOff, DataFilePath(UiStrings.SaveSaveHistoryPath));
+            crawler.WriteConfig(UiStrings.SaveSkipDuplicatesSection, UiStrings.SaveSkipDuplicatesKey, SkipDuplicates ? UiStrings.SaveSkipDuplicatesOn : UiStrings.SaveSkipDuplicatesOff, DataFilePath(UiStrings.SaveSkipDuplicatesPath));
+            crawler.WriteConfig(UiStrings.SaveSaveImagesSection, UiStrings.SaveSaveImagesKey, SaveImages ? UiStrings.SaveSaveImagesOn : UiStrings.SaveSaveImagesOff, DataFilePath(UiStrings.SaveSaveImagesPath));
+            crawler.WriteConfig(UiStrings.SaveAutoScrollSection, UiStrings.SaveAutoScrollKey, AutoScroll ? UiStrings.SaveAutoScrollOn : UiStrings.SaveAutoScrollOff, DataFilePath(UiStrings.SaveAutoScrollPath));
+            crawler.WriteConfig(UiStrings.SaveScrollCountSection, UiStrings.SaveScrollCountKey, ScrollCount.ToString(), DataFilePath(UiStrings.SaveScrollCountPath));
+            crawler.WriteConfig(UiStrings.SaveBatchSizeSection, UiStrings.SaveBatchSizeKey, BatchSize.ToString(), DataFilePath(UiStrings.SaveBatchSizePath));
+            crawler.WriteConfig(UiStrings.SaveSecondaryAccountSection, UiStrings.SaveSecondaryAccountKey, UseSecondaryAccount ? UiStrings.SaveSecondaryAccountOn : UiStrings.SaveSecondaryAccountOff, DataFilePath(UiStrings.SaveSecondaryAccountPath));
+            crawler.WriteConfig(UiStrings.SaveFilterEnabledSection, UiStrings.SaveFilterEnabledKey, FilterEnabled ? UiStrings.SaveFilterEnabledOn : UiStrings.SaveFilterEnabledOff, DataFilePath(UiStrings.SaveFilterEnabledPath));
+            crawler.WriteConfig(UiStrings.SaveHeadlessSection, UiStrings.SaveHeadlessKey, UseHeadless ? UiStrings.SaveHeadlessOn : UiStrings.SaveHeadlessOff, DataFilePath(UiStrings.SaveHeadlessPath));
+            crawler.WriteConfig(UiStrings.SaveFixedDelaySection, UiStrings.SaveFixedDelayKey, fixedDelaySeconds.ToString(), DataFilePath(UiStrings.SaveFixedDelayPath));
+            crawler.WriteConfig(UiStrings.SaveDelayModeSection, UiStrings.SaveDelayModeKey, delayMode.ToString(), DataFilePath(UiStrings.SaveDelayModePath));
+            crawler.WriteConfig(UiStrings.SaveMinDelaySection, UiStrings.SaveMinDelayKey, minDelaySeconds2.ToString(), DataFilePath(UiStrings.SaveMinDelayPath));
+            crawler.WriteConfig(UiStrings.SaveMaxDelaySecondsSection, UiStrings.SaveMaxDelaySecondsKey, maxDelaySeconds.ToString(), DataFilePath(UiStrings.SaveMaxDelaySecondsPath));
+            crawler.WriteConfig(UiStrings.SaveMaxDelaySection, UiStrings.SaveMaxDelayKey, MaxDelay.ToString(), DataFilePath(UiStrings.SaveMaxDelayPath));
+            crawler.WriteConfig(UiStrings.SaveFilterTextSection, UiStrings.SaveFilterTextKey, Settings.FilterText, DataFilePath(UiStrings.SaveFilterTextPath));
+            crawler.WriteConfig(UiStrings.SaveWaitSecondsSection, UiStrings.SaveWaitSecondsKey, WaitSeconds.ToString(), DataFilePath(UiStrings.SaveWaitSecondsPath));
+            crawler.WriteConfig(UiStrings.SaveLastUrlSection, UiStrings.SaveLastUrlKey, QueryColumnNames, DataFilePath(UiStrings.SaveLastUrlPath));
+            crawler.WriteConfig(UiStrings.SaveProfileFolderSection, UiStrings.SaveProfileFolderKey, Settings.ProfileFolder, DataFilePath(UiStrings.SaveProfileFolderPath));
+            crawler.WriteConfig(UiStrings.SaveUseProfileSection, UiStrings.SaveUseProfileKey, Settings.UseProfile ? UiStrings.SaveUseProfileOn : UiStrings.SaveUseProfileOff, DataFilePath(UiStrings.SaveUseProfilePath));
+            crawler.WriteConfig(UiStrings.SaveMaxPagesSection, UiStrings.SaveMaxPagesKey, MaxPages.ToString(), DataFilePath(UiStrings.SaveMaxPagesPath));
+            crawler.WriteConfig(UiStrings.SavePageLimitSection, UiStrings.SavePageLimitKey, PageLimit.ToString(), DataFilePath(UiStrings.SavePageLimitPath));
+            crawler.WriteConfig(UiStrings.SavePageSizeIndexSection, UiStrings.SavePageSizeIndexKey, PageSizeIndex.ToString(), DataFilePath(UiStrings.SavePageSizeIndexPath));
+            crawler.WriteConfig(UiStrings.SaveExcludeEmptySection, UiStrings.SaveExcludeEmptyKey, PauseEnabled ? UiStrings.SaveExcludeEmptyOn : UiStrings.SaveExcludeEmptyOff, DataFilePath(UiStrings.SaveExcludeEmptyPath));
+            crawler.WriteConfig(UiStrings.SaveMaxRowsSection, UiStrings.SaveMaxRowsKey, MinPauseMinutes.ToString(), DataFilePath(UiStrings.SaveMaxRowsPath));
+            crawler.WriteConfig(UiStrings.SaveMinRowsSection, UiStrings.SaveMinRowsKey, MaxPauseMinutes.ToString(), DataFilePath(UiStrings.SaveMinRowsPath));
+            crawler.WriteConfig(UiStrings.SaveColumnWidthSection, UiStrings.SaveColumnWidthKey, MinPagesBetweenPauses.ToString(), DataFilePath(UiStrings.SaveColumnWidthPath));
+            crawler.WriteConfig(UiStrings.SaveColumnOffsetSection, UiStrings.SaveColumnOffsetKey, MaxPagesBetweenPauses.ToString(), DataFilePath(UiStrings.SaveColumnOffsetPath));
         }
         catch (Exception ex)
         {
@@ -601,7 +601,7 @@ public partial class MainForm : Form
             // Every setting is read with a default value for when it is missing. A number that
             // Convert.ToInt32 cannot parse throws a FormatException, which jumps to the catch,
             // shows the message and leaves all later settings unread.
-            string setting = crawler.ReadConfig(UiStrings.ReadUseProxySection, UiStrings.ReadUseProxyKey, UiStrings.ReadUseProxyDefault, 10000, CodeFunc(UiStrings.ReadUseProxyPath));
+            string setting = crawler.ReadConfig(UiStrings.ReadUseProxySection, UiStrings.ReadUseProxyKey, UiStrings.ReadUseProxyDefault, 10000, DataFilePath(UiStrings.ReadUseProxyPath));
             // Most flags are only ever set to true here, so a stored Off value leaves the field's
             // current value in place.
             if (setting.Contains(UiStrings.ReadUseProxyOn))
@@ -609,52 +609,52 @@ public partial class MainForm : Form
                 UseProxy = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadFixedDelaySection, UiStrings.ReadFixedDelayKey, "0", 10000, CodeFunc(UiStrings.ReadFixedDelayPath));
+            setting = crawler.ReadConfig(UiStrings.ReadFixedDelaySection, UiStrings.ReadFixedDelayKey, "0", 10000, DataFilePath(UiStrings.ReadFixedDelayPath));
             fixedDelaySeconds = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadDelayModeSection, UiStrings.ReadDelayModeKey, "1", 10000, CodeFunc(UiStrings.ReadDelayModePath));
+            setting = crawler.ReadConfig(UiStrings.ReadDelayModeSection, UiStrings.ReadDelayModeKey, "1", 10000, DataFilePath(UiStrings.ReadDelayModePath));
             delayMode = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadMinDelaySection, UiStrings.ReadMinDelayKey, "0", 10000, CodeFunc(UiStrings.ReadMinDelayPath));
+            setting = crawler.ReadConfig(UiStrings.ReadMinDelaySection, UiStrings.ReadMinDelayKey, "0", 10000, DataFilePath(UiStrings.ReadMinDelayPath));
             minDelaySeconds2 = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadMaxDelaySecondsSection, UiStrings.ReadMaxDelaySecondsKey, "5", 10000, CodeFunc(UiStrings.ReadMaxDelaySecondsPath));
+            setting = crawler.ReadConfig(UiStrings.ReadMaxDelaySecondsSection, UiStrings.ReadMaxDelaySecondsKey, "5", 10000, DataFilePath(UiStrings.ReadMaxDelaySecondsPath));
             maxDelaySeconds = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadMaxDelaySection, UiStrings.ReadMaxDelayKey, "3", 10000, CodeFunc(UiStrings.ReadMaxDelayPath));
+            setting = crawler.ReadConfig(UiStrings.ReadMaxDelaySection, UiStrings.ReadMaxDelayKey, "3", 10000, DataFilePath(UiStrings.ReadMaxDelayPath));
             MaxDelay = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadWaitSecondsSection, UiStrings.ReadWaitSecondsKey, UiStrings.ReadWaitSecondsDefault, 10000, CodeFunc(UiStrings.ReadWaitSecondsPath));
+            setting = crawler.ReadConfig(UiStrings.ReadWaitSecondsSection, UiStrings.ReadWaitSecondsKey, UiStrings.ReadWaitSecondsDefault, 10000, DataFilePath(UiStrings.ReadWaitSecondsPath));
             WaitSeconds = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadMaxPagesSection, UiStrings.ReadMaxPagesKey, UiStrings.ReadMaxPagesDefault, 10000, CodeFunc(UiStrings.ReadMaxPagesPath));
+            setting = crawler.ReadConfig(UiStrings.ReadMaxPagesSection, UiStrings.ReadMaxPagesKey, UiStrings.ReadMaxPagesDefault, 10000, DataFilePath(UiStrings.ReadMaxPagesPath));
             MaxPages = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadPageLimitSection, UiStrings.ReadPageLimitKey, UiStrings.ReadPageLimitDefault, 10000, CodeFunc(UiStrings.ReadPageLimitPath));
+            setting = crawler.ReadConfig(UiStrings.ReadPageLimitSection, UiStrings.ReadPageLimitKey, UiStrings.ReadPageLimitDefault, 10000, DataFilePath(UiStrings.ReadPageLimitPath));
             PageLimit = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadPageSizeIndexSection, UiStrings.ReadPageSizeIndexKey, "2", 10000, CodeFunc(UiStrings.ReadPageSizeIndexPath));
+            setting = crawler.ReadConfig(UiStrings.ReadPageSizeIndexSection, UiStrings.ReadPageSizeIndexKey, "2", 10000, DataFilePath(UiStrings.ReadPageSizeIndexPath));
             PageSizeIndex = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadSaveImagesSection, UiStrings.ReadSaveImagesKey, UiStrings.ReadSaveImagesDefault, 10000, CodeFunc(UiStrings.ReadSaveImagesPath));
+            setting = crawler.ReadConfig(UiStrings.ReadSaveImagesSection, UiStrings.ReadSaveImagesKey, UiStrings.ReadSaveImagesDefault, 10000, DataFilePath(UiStrings.ReadSaveImagesPath));
             if (setting.Contains(UiStrings.ReadSaveImagesOn))
             {
                 SaveImages = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadAutoScrollSection, UiStrings.ReadAutoScrollKey, UiStrings.ReadAutoScrollDefault, 10000, CodeFunc(UiStrings.ReadAutoScrollPath));
+            setting = crawler.ReadConfig(UiStrings.ReadAutoScrollSection, UiStrings.ReadAutoScrollKey, UiStrings.ReadAutoScrollDefault, 10000, DataFilePath(UiStrings.ReadAutoScrollPath));
             if (setting.Contains(UiStrings.ReadAutoScrollOn))
             {
                 AutoScroll = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadScrollCountSection, UiStrings.ReadScrollCountKey, UiStrings.ReadScrollCountDefault, 10000, CodeFunc(UiStrings.ReadScrollCountPath));
+            setting = crawler.ReadConfig(UiStrings.ReadScrollCountSection, UiStrings.ReadScrollCountKey, UiStrings.ReadScrollCountDefault, 10000, DataFilePath(UiStrings.ReadScrollCountPath));
             ScrollCount = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadBatchSizeSection, UiStrings.ReadBatchSizeKey, UiStrings.ReadBatchSizeDefault, 10000, CodeFunc(UiStrings.ReadBatchSizePath));
+            setting = crawler.ReadConfig(UiStrings.ReadBatchSizeSection, UiStrings.ReadBatchSizeKey, UiStrings.ReadBatchSizeDefault, 10000, DataFilePath(UiStrings.ReadBatchSizePath));
             BatchSize = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadExportEnabledSection, UiStrings.ReadExportEnabledKey, UiStrings.ReadExportEnabledDefault, 10000, CodeFunc(UiStrings.ReadExportEnabledPath));
+            setting = crawler.ReadConfig(UiStrings.ReadExportEnabledSection, UiStrings.ReadExportEnabledKey, UiStrings.ReadExportEnabledDefault, 10000, DataFilePath(UiStrings.ReadExportEnabledPath));
             // ExportEnabled works the other way: it is only cleared, when the stored text contains
             // the Off constant.
             if (setting.Contains(UiStrings.ReadExportEnabledOff))
@@ -662,23 +662,23 @@ public partial class MainForm : Form
                 ExportEnabled = false;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadSaveHistorySection, UiStrings.ReadSaveHistoryKey, UiStrings.ReadSaveHistoryDefault, 10000, CodeFunc(UiStrings.ReadSaveHistoryPath));
+            setting = crawler.ReadConfig(UiStrings.ReadSaveHistorySection, UiStrings.ReadSaveHistoryKey, UiStrings.ReadSaveHistoryDefault, 10000, DataFilePath(UiStrings.ReadSaveHistoryPath));
             if (setting.Contains(UiStrings.ReadSaveHistoryOn))
             {
                 SaveHistory = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadDelaySection, UiStrings.ReadDelayKey, "1", 10000, CodeFunc(UiStrings.ReadDelayPath));
+            setting = crawler.ReadConfig(UiStrings.ReadDelaySection, UiStrings.ReadDelayKey, "1", 10000, DataFilePath(UiStrings.ReadDelayPath));
             // Passing the value through an int normalizes it, so a stored "007" is shown as "7".
             StartPageBox.Text = Convert.ToInt32(setting).ToString();
 
-            setting = crawler.ReadConfig(UiStrings.ReadPageCountSection, UiStrings.ReadPageCountKey, UiStrings.ReadPageCountDefault, 10000, CodeFunc(UiStrings.ReadPageCountPath));
+            setting = crawler.ReadConfig(UiStrings.ReadPageCountSection, UiStrings.ReadPageCountKey, UiStrings.ReadPageCountDefault, 10000, DataFilePath(UiStrings.ReadPageCountPath));
             EndPageBox.Text = Convert.ToInt32(setting).ToString();
 
-            setting = crawler.ReadConfig(UiStrings.ReadRetryLimitSection, UiStrings.ReadRetryLimitKey, "1", 10000, CodeFunc(UiStrings.ReadRetryLimitPath));
+            setting = crawler.ReadConfig(UiStrings.ReadRetryLimitSection, UiStrings.ReadRetryLimitKey, "1", 10000, DataFilePath(UiStrings.ReadRetryLimitPath));
             RetryLimit = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadRememberSection, UiStrings.ReadRememberKey, "0", 10000, CodeFunc(UiStrings.ReadRememberPath));
+            setting = crawler.ReadConfig(UiStrings.ReadRememberSection, UiStrings.ReadRememberKey, "0", 10000, DataFilePath(UiStrings.ReadRememberPath));
 
             if (Convert.ToInt32(setting) == 1)
             {
@@ -686,82 +686,82 @@ public partial class MainForm : Form
             }
 
             // A second key can also turn SaveHistory on; it can never turn it off.
-            setting = crawler.ReadConfig(UiStrings.ReadSaveHistorySection2, UiStrings.ReadSaveHistoryKey2, UiStrings.ReadSaveHistoryDefault2, 10000, CodeFunc(UiStrings.ReadSaveHistoryPath2));
+            setting = crawler.ReadConfig(UiStrings.ReadSaveHistorySection2, UiStrings.ReadSaveHistoryKey2, UiStrings.ReadSaveHistoryDefault2, 10000, DataFilePath(UiStrings.ReadSaveHistoryPath2));
             if (setting.Contains(UiStrings.ReadSaveHistoryOn2))
             {
                 SaveHistory = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadSecondaryAccountSection, UiStrings.ReadSecondaryAccountKey, UiStrings.ReadSecondaryAccountDefault, 10000, CodeFunc(UiStrings.ReadSecondaryAccountPath));
+            setting = crawler.ReadConfig(UiStrings.ReadSecondaryAccountSection, UiStrings.ReadSecondaryAccountKey, UiStrings.ReadSecondaryAccountDefault, 10000, DataFilePath(UiStrings.ReadSecondaryAccountPath));
             if (setting.Contains(UiStrings.ReadSecondaryAccountOn))
             {
                 UseSecondaryAccount = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadHeadlessSection, UiStrings.ReadHeadlessKey, UiStrings.ReadHeadlessDefault, 10000, CodeFunc(UiStrings.ReadHeadlessPath));
+            setting = crawler.ReadConfig(UiStrings.ReadHeadlessSection, UiStrings.ReadHeadlessKey, UiStrings.ReadHeadlessDefault, 10000, DataFilePath(UiStrings.ReadHeadlessPath));
             // UseHeadless is assigned directly, so it becomes false whenever the On constant is
             // absent. PauseEnabled below works the same way.
             UseHeadless = setting.Contains(UiStrings.ReadHeadlessOn);
 
-            setting = crawler.ReadConfig(UiStrings.ReadUseProfileSection, UiStrings.ReadUseProfileKey, UiStrings.ReadUseProfileDefault, 10000, CodeFunc(UiStrings.ReadUseProfilePath));
+            setting = crawler.ReadConfig(UiStrings.ReadUseProfileSection, UiStrings.ReadUseProfileKey, UiStrings.ReadUseProfileDefault, 10000, DataFilePath(UiStrings.ReadUseProfilePath));
             if (setting.Contains(UiStrings.ReadUseProfileOn))
             {
                 Settings.UseProfile = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadProfileFolderSection, UiStrings.ReadProfileFolderKey, UiStrings.ReadProfileFolderDefault, 10000, CodeFunc(UiStrings.ReadProfileFolderPath));
+            setting = crawler.ReadConfig(UiStrings.ReadProfileFolderSection, UiStrings.ReadProfileFolderKey, UiStrings.ReadProfileFolderDefault, 10000, DataFilePath(UiStrings.ReadProfileFolderPath));
             Settings.ProfileFolder = setting;
 
-            setting = crawler.ReadConfig(UiStrings.ReadLastUrlSection, UiStrings.ReadLastUrlKey, UiStrings.ReadLastUrlDefault, 10000, CodeFunc(UiStrings.ReadLastUrlPath));
+            setting = crawler.ReadConfig(UiStrings.ReadLastUrlSection, UiStrings.ReadLastUrlKey, UiStrings.ReadLastUrlDefault, 10000, DataFilePath(UiStrings.ReadLastUrlPath));
             QueryColumnNames = setting;
 
-            setting = crawler.ReadConfig(UiStrings.ReadSkipDuplicatesSection, UiStrings.ReadSkipDuplicatesKey, UiStrings.ReadSkipDuplicatesDefault, 10000, CodeFunc(UiStrings.ReadSkipDuplicatesPath));
+            setting = crawler.ReadConfig(UiStrings.ReadSkipDuplicatesSection, UiStrings.ReadSkipDuplicatesKey, UiStrings.ReadSkipDuplicatesDefault, 10000, DataFilePath(UiStrings.ReadSkipDuplicatesPath));
             if (setting.Contains(UiStrings.ReadSkipDuplicatesOn))
             {
                 SkipDuplicates = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadFilterEnabledSection, UiStrings.ReadFilterEnabledKey, UiStrings.ReadFilterEnabledDefault, 10000, CodeFunc(UiStrings.ReadFilterEnabledPath));
+            setting = crawler.ReadConfig(UiStrings.ReadFilterEnabledSection, UiStrings.ReadFilterEnabledKey, UiStrings.ReadFilterEnabledDefault, 10000, DataFilePath(UiStrings.ReadFilterEnabledPath));
             if (setting.Contains(UiStrings.ReadFilterEnabledOn))
             {
                 FilterEnabled = true;
             }
 
-            setting = crawler.ReadConfig(UiStrings.ReadExcludeEmptySection, UiStrings.ReadExcludeEmptyKey, UiStrings.ReadExcludeEmptyDefault, 10000, CodeFunc(UiStrings.ReadExcludeEmptyPath));
+            setting = crawler.ReadConfig(UiStrings.ReadExcludeEmptySection, UiStrings.ReadExcludeEmptyKey, UiStrings.ReadExcludeEmptyDefault, 10000, DataFilePath(UiStrings.ReadExcludeEmptyPath));
             PauseEnabled = setting.Contains(UiStrings.ReadExcludeEmptyOn);
 
-            setting = crawler.ReadConfig(UiStrings.ReadMaxRowsSection, UiStrings.ReadMaxRowsKey, UiStrings.ReadMaxRowsDefault, 10000, CodeFunc(UiStrings.ReadMaxRowsPath));
+            setting = crawler.ReadConfig(UiStrings.ReadMaxRowsSection, UiStrings.ReadMaxRowsKey, UiStrings.ReadMaxRowsDefault, 10000, DataFilePath(UiStrings.ReadMaxRowsPath));
             MinPauseMinutes = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadMinRowsSection, UiStrings.ReadMinRowsKey, UiStrings.ReadMinRowsDefault, 10000, CodeFunc(UiStrings.ReadMinRowsPath));
+            setting = crawler.ReadConfig(UiStrings.ReadMinRowsSection, UiStrings.ReadMinRowsKey, UiStrings.ReadMinRowsDefault, 10000, DataFilePath(UiStrings.ReadMinRowsPath));
             MaxPauseMinutes = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadColumnWidthSection, UiStrings.ReadColumnWidthKey, UiStrings.ReadColumnWidthDefault, 10000, CodeFunc(UiStrings.ReadColumnWidthPath));
+            setting = crawler.ReadConfig(UiStrings.ReadColumnWidthSection, UiStrings.ReadColumnWidthKey, UiStrings.ReadColumnWidthDefault, 10000, DataFilePath(UiStrings.ReadColumnWidthPath));
             MinPagesBetweenPauses = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadColumnOffsetSection, UiStrings.ReadColumnOffsetKey, UiStrings.ReadColumnOffsetDefault, 10000, CodeFunc(UiStrings.ReadColumnOffsetPath));
+            setting = crawler.ReadConfig(UiStrings.ReadColumnOffsetSection, UiStrings.ReadColumnOffsetKey, UiStrings.ReadColumnOffsetDefault, 10000, DataFilePath(UiStrings.ReadColumnOffsetPath));
             MaxPagesBetweenPauses = Convert.ToInt32(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadFilterTextSection, UiStrings.ReadFilterTextKey, UiStrings.ReadFilterTextDefault, 10000, CodeFunc(UiStrings.ReadFilterTextPath));
+            setting = crawler.ReadConfig(UiStrings.ReadFilterTextSection, UiStrings.ReadFilterTextKey, UiStrings.ReadFilterTextDefault, 10000, DataFilePath(UiStrings.ReadFilterTextPath));
             Settings.FilterText = setting;
 
             // Settings.Apply receives every flag and number read above. It is skipped if any
             // earlier read throws.
             Settings.Apply(UseProxy, fixedDelaySeconds, ExportEnabled, MaxPages, SaveHistory, delayMode, minDelaySeconds2, maxDelaySeconds, UseSecondaryAccount, UseHeadless, SkipDuplicates, FilterEnabled, SaveImages, PageSizeIndex, PageLimit, MaxDelay, WaitSeconds, PauseEnabled, MinPagesBetweenPauses, MaxPagesBetweenPauses, MinPauseMinutes, MaxPauseMinutes, Settings.FilterText, AutoScroll, BatchSize, ScrollCount);
 
-            setting = crawler.ReadConfig(UiStrings.ReadUserNameSection, UiStrings.ReadUserNameKey, "", 10000, CodeFunc(UiStrings.ReadUserNamePath));
+            setting = crawler.ReadConfig(UiStrings.ReadUserNameSection, UiStrings.ReadUserNameKey, "", 10000, DataFilePath(UiStrings.ReadUserNamePath));
             UserNameBox.Text = setting;
 
-            setting = crawler.ReadConfig(UiStrings.ReadPasswordSection, UiStrings.ReadPasswordKey, "", 10000, CodeFunc(UiStrings.ReadPasswordPath));
+            setting = crawler.ReadConfig(UiStrings.ReadPasswordSection, UiStrings.ReadPasswordKey, "", 10000, DataFilePath(UiStrings.ReadPasswordPath));
             // A password that is not valid Base64, or that fails to decrypt, throws here. The
             // logged-in flag and extra column width are then left unread.
             PasswordBox.Text = DecryptText(setting);
 
-            setting = crawler.ReadConfig(UiStrings.ReadLoggedInSection, UiStrings.ReadLoggedInKey, "", 10000, CodeFunc(UiStrings.ReadLoggedInPath));
+            setting = crawler.ReadConfig(UiStrings.ReadLoggedInSection, UiStrings.ReadLoggedInKey, "", 10000, DataFilePath(UiStrings.ReadLoggedInPath));
             // Any stored value containing "1" counts as logged in.
             IsLoggedIn = setting.Contains("1");
 
-            setting = crawler.ReadConfig(UiStrings.ReadThreadCountSection, UiStrings.ReadThreadCountKey, "0", 10000, CodeFunc(UiStrings.ReadThreadCountPath));
+            setting = crawler.ReadConfig(UiStrings.ReadThreadCountSection, UiStrings.ReadThreadCountKey, "0", 10000, DataFilePath(UiStrings.ReadThreadCountPath));
             ExtraColumnWidth = Convert.ToInt32(setting);
         }
         catch (Exception ex)

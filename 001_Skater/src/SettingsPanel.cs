@@ -38,7 +38,7 @@ public partial class MainForm
             {
                 return;
             }
-            string path = owner.CodeFunc(UiStrings.ReadUseProxyPath);
+            string path = owner.DataFilePath(UiStrings.ReadUseProxyPath);
             settingsTextBox.Text = File.Exists(path) ? File.ReadAllText(path) : "";
         }
     }

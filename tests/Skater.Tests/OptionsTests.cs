@@ -20,7 +20,7 @@ public class OptionsTests : FreshDataFolder
     static object Field(MainForm form, string name) => typeof(MainForm).GetField(name, Own).GetValue(form);
 
     static string SettingsFile(MainForm form) =>
-        (string)typeof(MainForm).GetMethod("CodeFunc", Own).Invoke(form, new object[] { UiStrings.SaveUseProxyPath });
+        (string)typeof(MainForm).GetMethod("DataFilePath", Own).Invoke(form, new object[] { UiStrings.SaveUseProxyPath });
 
     // Opens the Options dialog through the form's handler; while it is shown, answer() gets it.
     static void ConfigureSettings(MainForm form, Action<CrawlerSettings> answer)
