@@ -94,12 +94,12 @@ public class CrawlerSettings : Form
     /// Pushes the main form's run settings into the controls, the reverse of GetSettings. A delay
     /// mode of 1 selects the fixed delay; any other value selects the random delay.
     /// </summary>
-    public void Apply(bool UseProxy, int fixedDelay, bool ExportEnabled, int MaxPages, bool SaveHistory, int delayMode, int minDelay, int maxDelay, bool UseSecondaryAccount, bool UseHeadless, bool SkipDuplicates, bool FilterEnabled, bool SaveImages, int PageSizeIndex, int PageLimit, int MaxDelay, int WaitSeconds, bool PauseEnabled, int MinPagesBetweenPauses, int MaxPagesBetweenPauses, int MinPauseMinutes, int MaxPauseMinutes, string FilterText, bool AutoScroll, int BatchSize, int ScrollCount)
+    public void Apply(bool UseProxy, int fixedDelay, bool ExportEnabled, int RowsPerExport, bool SaveHistory, int delayMode, int minDelay, int maxDelay, bool UseSecondaryAccount, bool UseHeadless, bool SkipDuplicates, bool FilterEnabled, bool SaveImages, int LinksPerBatch, int PageTimeoutSeconds, int MaxDelay, int WaitSeconds, bool PauseEnabled, int MinPagesBetweenPauses, int MaxPagesBetweenPauses, int MinPauseMinutes, int MaxPauseMinutes, string FilterText, bool AutoScroll, int ScrollStep, int ScrollPauseMs)
     {
         useProxyCheckBox.Checked = UseProxy;
         fixedDelayTextBox.Text = fixedDelay.ToString();
         exportCheckBox.Checked = ExportEnabled;
-        maxPagesTextBox.Text = MaxPages.ToString();
+        maxPagesTextBox.Text = RowsPerExport.ToString();
         saveHistoryCheckBox.Checked = SaveHistory;
 
         if (delayMode == 1)
@@ -118,8 +118,8 @@ public class CrawlerSettings : Form
         skipDuplicatesCheckBox.Checked = SkipDuplicates;
         filterEnabledCheckBox.Checked = FilterEnabled;
         saveImagesCheckBox.Checked = SaveImages;
-        pageSizeTextBox.Text = PageSizeIndex.ToString();
-        pageLimitTextBox.Text = PageLimit.ToString();
+        pageSizeTextBox.Text = LinksPerBatch.ToString();
+        pageLimitTextBox.Text = PageTimeoutSeconds.ToString();
         maxDelay2TextBox.Text = MaxDelay.ToString();
         waitSecondsTextBox.Text = WaitSeconds.ToString();
         excludeEmptyCheckBox.Checked = PauseEnabled;
@@ -129,8 +129,8 @@ public class CrawlerSettings : Form
         minRowsTextBox.Text = MaxPauseMinutes.ToString();
         this.FilterText = FilterText;
         autoScrollCheckBox.Checked = AutoScroll;
-        batchSizeTextBox.Text = BatchSize.ToString();
-        scrollCountTextBox.Text = ScrollCount.ToString();
+        batchSizeTextBox.Text = ScrollStep.ToString();
+        scrollCountTextBox.Text = ScrollPauseMs.ToString();
 
         DelayType_CheckedChanged(null, null);
     }
@@ -139,12 +139,12 @@ public class CrawlerSettings : Form
     /// Copies the controls out into the caller's variables, in Apply's order without the filter
     /// text. Fixed delay gives delay mode 1 and random gives 2.
     /// </summary>
-    public void GetSettings(ref bool UseProxy, ref int fixedDelay, ref bool ExportEnabled, ref int MaxPages, ref bool SaveHistory, ref int delayMode, ref int minDelay, ref int maxDelay, ref bool UseSecondaryAccount, ref bool UseHeadless, ref bool SkipDuplicates, ref bool FilterEnabled, ref bool SaveImages, ref int PageSizeIndex, ref int PageLimit, ref int MaxDelay, ref int WaitSeconds, ref bool PauseEnabled, ref int MinPagesBetweenPauses, ref int MaxPagesBetweenPauses, ref int MinPauseMinutes, ref int MaxPauseMinutes, ref bool AutoScroll, ref int BatchSize, ref int ScrollCount)
+    public void GetSettings(ref bool UseProxy, ref int fixedDelay, ref bool ExportEnabled, ref int RowsPerExport, ref bool SaveHistory, ref int delayMode, ref int minDelay, ref int maxDelay, ref bool UseSecondaryAccount, ref bool UseHeadless, ref bool SkipDuplicates, ref bool FilterEnabled, ref bool SaveImages, ref int LinksPerBatch, ref int PageTimeoutSeconds, ref int MaxDelay, ref int WaitSeconds, ref bool PauseEnabled, ref int MinPagesBetweenPauses, ref int MaxPagesBetweenPauses, ref int MinPauseMinutes, ref int MaxPauseMinutes, ref bool AutoScroll, ref int ScrollStep, ref int ScrollPauseMs)
     {
         UseProxy = useProxyCheckBox.Checked;
         fixedDelay = Convert.ToInt32(fixedDelayTextBox.Text);
         ExportEnabled = exportCheckBox.Checked;
-        MaxPages = Convert.ToInt32(maxPagesTextBox.Text);
+        RowsPerExport = Convert.ToInt32(maxPagesTextBox.Text);
         SaveHistory = saveHistoryCheckBox.Checked;
         delayMode = fixedDelayRadioButton.Checked ? 1 : 2;
         minDelay = Convert.ToInt32(minDelayTextBox.Text);
@@ -154,8 +154,8 @@ public class CrawlerSettings : Form
         SkipDuplicates = skipDuplicatesCheckBox.Checked;
         FilterEnabled = filterEnabledCheckBox.Checked;
         SaveImages = saveImagesCheckBox.Checked;
-        PageSizeIndex = Convert.ToInt32(pageSizeTextBox.Text);
-        PageLimit = Convert.ToInt32(pageLimitTextBox.Text);
+        LinksPerBatch = Convert.ToInt32(pageSizeTextBox.Text);
+        PageTimeoutSeconds = Convert.ToInt32(pageLimitTextBox.Text);
         MaxDelay = Convert.ToInt32(maxDelay2TextBox.Text);
         WaitSeconds = Convert.ToInt32(waitSecondsTextBox.Text);
         PauseEnabled = excludeEmptyCheckBox.Checked;
@@ -164,8 +164,8 @@ public class CrawlerSettings : Form
         MinPauseMinutes = Convert.ToInt32(maxRowsTextBox.Text);
         MaxPauseMinutes = Convert.ToInt32(minRowsTextBox.Text);
         AutoScroll = autoScrollCheckBox.Checked;
-        BatchSize = Convert.ToInt32(batchSizeTextBox.Text);
-        ScrollCount = Convert.ToInt32(scrollCountTextBox.Text);
+        ScrollStep = Convert.ToInt32(batchSizeTextBox.Text);
+        ScrollPauseMs = Convert.ToInt32(scrollCountTextBox.Text);
     }
 
     /// <summary>

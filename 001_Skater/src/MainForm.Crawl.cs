@@ -109,9 +109,9 @@ public partial class MainForm : Form
     }
 
     /// <summary>
-    /// Scrolls the page down in BatchSize steps until the target passes the page height, pausing
-    /// about ScrollCount ms after each step so newly loaded results can appear. Example: height
-    /// 3000, offset 0 and BatchSize 500 give targets 1000, 1500, 2000, 2500 and 3000, and then the
+    /// Scrolls the page down in ScrollStep steps until the target passes the page height, pausing
+    /// about ScrollPauseMs ms after each step so newly loaded results can appear. Example: height
+    /// 3000, offset 0 and ScrollStep 500 give targets 1000, 1500, 2000, 2500 and 3000, and then the
     /// loop ends.
     /// </summary>
     private void ScrollAndLoadMore()
@@ -128,16 +128,16 @@ public partial class MainForm : Form
         // Starts one batch past the current position, and the loop adds another batch before the
         // first script runs. Scrolling therefore never targets a point above where the page
         // already is.
-        int i = totalCount2 > 0 ? totalCount2 + BatchSize : BatchSize;
+        int i = totalCount2 > 0 ? totalCount2 + ScrollStep : ScrollStep;
         while (i < iterations && !StopRequested(false, false))
         {
-            i = i + BatchSize;
+            i = i + ScrollStep;
             // The target is placed between the prefix and suffix script text, so the script
             // receives an absolute position rather than a relative step.
             browser.ExecuteScriptAsync(UiStrings.ScrollScriptPrefix + i + UiStrings.ScrollScriptSuffix);
-            // j grows by 10 for each 10 ms sleep, so the wait lasts roughly ScrollCount
+            // j grows by 10 for each 10 ms sleep, so the wait lasts roughly ScrollPauseMs
             // milliseconds and ends early on a stop request.
-            for (int j = 0; j < ScrollCount && !StopRequested(false, false); j += 10)
+            for (int j = 0; j < ScrollPauseMs && !StopRequested(false, false); j += 10)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
@@ -1208,9 +1208,9 @@ WebBrowserDocumentCompletedEventArgs e)
 
     /// <summary>
     /// Gathers profile links from a result list that grows as it is scrolled. It extracts links
-    /// from the current list, then scrolls in BatchSize steps and extracts again after each pause.
+    /// from the current list, then scrolls in ScrollStep steps and extracts again after each pause.
     /// When the step count reaches the element count, it recounts, so the loop continues while new
-    /// elements keep appearing. Example: 25 elements and BatchSize 10 give steps 10, 20 and 30; at
+    /// elements keep appearing. Example: 25 elements and ScrollStep 10 give steps 10, 20 and 30; at
     /// 30, a recount of 25 ends the loop, while a recount of 40 would keep it going.
     /// </summary>
     private void CrawlPagedResults(string selector)
@@ -1233,9 +1233,9 @@ WebBrowserDocumentCompletedEventArgs e)
         int i = 0;
         while (i < iterations && !StopRequested(false, false))
         {
-            ScrollFocusedFrame(selector, BatchSize);
-            i = i + BatchSize;
-            for (int j = 0; j < ScrollCount && !StopRequested(false, false); j += 10)
+            ScrollFocusedFrame(selector, ScrollStep);
+            i = i + ScrollStep;
+            for (int j = 0; j < ScrollPauseMs && !StopRequested(false, false); j += 10)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);

@@ -53,7 +53,7 @@ public partial class MainForm : Form
             // GetSettings' parameter order; two swapped fields of the same type would compile and
             // silently receive each other's values. SaveAllConfig runs after this call, so it
             // persists the values just written.
-            Settings.GetSettings(ref UseProxy, ref fixedDelaySeconds, ref ExportEnabled, ref MaxPages, ref SaveHistory, ref delayMode, ref minDelaySeconds2, ref maxDelaySeconds, ref UseSecondaryAccount, ref UseHeadless, ref SkipDuplicates, ref FilterEnabled, ref SaveImages, ref PageSizeIndex, ref PageLimit, ref MaxDelay, ref WaitSeconds, ref PauseEnabled, ref MinPagesBetweenPauses, ref MaxPagesBetweenPauses, ref MinPauseMinutes, ref MaxPauseMinutes, ref AutoScroll, ref BatchSize, ref ScrollCount);
+            Settings.GetSettings(ref UseProxy, ref fixedDelaySeconds, ref ExportEnabled, ref RowsPerExport, ref SaveHistory, ref delayMode, ref minDelaySeconds2, ref maxDelaySeconds, ref UseSecondaryAccount, ref UseHeadless, ref SkipDuplicates, ref FilterEnabled, ref SaveImages, ref LinksPerBatch, ref PageTimeoutSeconds, ref MaxDelay, ref WaitSeconds, ref PauseEnabled, ref MinPagesBetweenPauses, ref MaxPagesBetweenPauses, ref MinPauseMinutes, ref MaxPauseMinutes, ref AutoScroll, ref ScrollStep, ref ScrollPauseMs);
             SaveAllConfig();
         }
         catch (Exception ex)

@@ -598,14 +598,14 @@ public partial class MainForm : Form
                         }
 
 
-                        // A PageSizeIndex above 0 groups links into batches. With 10, a batch ends
+                        // A LinksPerBatch above 0 groups links into batches. With 10, a batch ends
                         // after the 10th, 20th and 30th link, and pageCounter returns to 0 each
                         // time.
-                        if (PageSizeIndex > 0)
+                        if (LinksPerBatch > 0)
                         {
 
                             {
-                                if (++pageCounter == PageSizeIndex)
+                                if (++pageCounter == LinksPerBatch)
                                 {
                                     pageCounter = 0;
                                     int dx = 0;

@@ -111,8 +111,8 @@ public partial class MainForm : System.Windows.Forms.Form
 
             collectedProfiles.Clear();
 
-            // PageLimit is in seconds; for example, 30 gives a 30000 ms page timeout.
-            pageTimeoutMs = PageLimit * 1000;
+            // PageTimeoutSeconds is in seconds; for example, 30 gives a 30000 ms page timeout.
+            pageTimeoutMs = PageTimeoutSeconds * 1000;
 
 
             if (SystemHelper.IsInternetAvailable() == 0)
@@ -363,7 +363,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             collectedProfiles.Clear();
 
-            pageTimeoutMs = PageLimit * 1000;
+            pageTimeoutMs = PageTimeoutSeconds * 1000;
 
 
             if (SystemHelper.IsInternetAvailable() == 0)
@@ -1040,10 +1040,10 @@ MessageBoxIcon.Warning);
                 }));
 
                 // Unless both headless and secondary-account modes are on, reaching ExportStartRow
-                // + MaxPages rows appends the new rows. For example, 50 + 10 triggers at 60 rows.
+                // + RowsPerExport rows appends the new rows. For example, 50 + 10 triggers at 60 rows.
                 if (!UseHeadless || !UseSecondaryAccount)
                 {
-                    if (resultsGrid.RowCount >= ExportStartRow + MaxPages)
+                    if (resultsGrid.RowCount >= ExportStartRow + RowsPerExport)
                     {
                         AppendNewRows();
                     }

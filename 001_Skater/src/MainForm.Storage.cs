@@ -561,8 +561,8 @@ public partial class MainForm : Form
             crawler.WriteConfig(UiStrings.SaveSkipDuplicatesSection, UiStrings.SaveSkipDuplicatesKey, SkipDuplicates ? UiStrings.SaveSkipDuplicatesOn : UiStrings.SaveSkipDuplicatesOff, DataFilePath(UiStrings.SaveSkipDuplicatesPath));
             crawler.WriteConfig(UiStrings.SaveSaveImagesSection, UiStrings.SaveSaveImagesKey, SaveImages ? UiStrings.SaveSaveImagesOn : UiStrings.SaveSaveImagesOff, DataFilePath(UiStrings.SaveSaveImagesPath));
             crawler.WriteConfig(UiStrings.SaveAutoScrollSection, UiStrings.SaveAutoScrollKey, AutoScroll ? UiStrings.SaveAutoScrollOn : UiStrings.SaveAutoScrollOff, DataFilePath(UiStrings.SaveAutoScrollPath));
-            crawler.WriteConfig(UiStrings.SaveScrollCountSection, UiStrings.SaveScrollCountKey, ScrollCount.ToString(), DataFilePath(UiStrings.SaveScrollCountPath));
-            crawler.WriteConfig(UiStrings.SaveBatchSizeSection, UiStrings.SaveBatchSizeKey, BatchSize.ToString(), DataFilePath(UiStrings.SaveBatchSizePath));
+            crawler.WriteConfig(UiStrings.SaveScrollCountSection, UiStrings.SaveScrollCountKey, ScrollPauseMs.ToString(), DataFilePath(UiStrings.SaveScrollCountPath));
+            crawler.WriteConfig(UiStrings.SaveBatchSizeSection, UiStrings.SaveBatchSizeKey, ScrollStep.ToString(), DataFilePath(UiStrings.SaveBatchSizePath));
             crawler.WriteConfig(UiStrings.SaveSecondaryAccountSection, UiStrings.SaveSecondaryAccountKey, UseSecondaryAccount ? UiStrings.SaveSecondaryAccountOn : UiStrings.SaveSecondaryAccountOff, DataFilePath(UiStrings.SaveSecondaryAccountPath));
             crawler.WriteConfig(UiStrings.SaveFilterEnabledSection, UiStrings.SaveFilterEnabledKey, FilterEnabled ? UiStrings.SaveFilterEnabledOn : UiStrings.SaveFilterEnabledOff, DataFilePath(UiStrings.SaveFilterEnabledPath));
             crawler.WriteConfig(UiStrings.SaveHeadlessSection, UiStrings.SaveHeadlessKey, UseHeadless ? UiStrings.SaveHeadlessOn : UiStrings.SaveHeadlessOff, DataFilePath(UiStrings.SaveHeadlessPath));
@@ -576,9 +576,9 @@ public partial class MainForm : Form
             crawler.WriteConfig(UiStrings.SaveLastUrlSection, UiStrings.SaveLastUrlKey, QueryColumnNames, DataFilePath(UiStrings.SaveLastUrlPath));
             crawler.WriteConfig(UiStrings.SaveProfileFolderSection, UiStrings.SaveProfileFolderKey, Settings.ProfileFolder, DataFilePath(UiStrings.SaveProfileFolderPath));
             crawler.WriteConfig(UiStrings.SaveUseProfileSection, UiStrings.SaveUseProfileKey, Settings.UseProfile ? UiStrings.SaveUseProfileOn : UiStrings.SaveUseProfileOff, DataFilePath(UiStrings.SaveUseProfilePath));
-            crawler.WriteConfig(UiStrings.SaveMaxPagesSection, UiStrings.SaveMaxPagesKey, MaxPages.ToString(), DataFilePath(UiStrings.SaveMaxPagesPath));
-            crawler.WriteConfig(UiStrings.SavePageLimitSection, UiStrings.SavePageLimitKey, PageLimit.ToString(), DataFilePath(UiStrings.SavePageLimitPath));
-            crawler.WriteConfig(UiStrings.SavePageSizeIndexSection, UiStrings.SavePageSizeIndexKey, PageSizeIndex.ToString(), DataFilePath(UiStrings.SavePageSizeIndexPath));
+            crawler.WriteConfig(UiStrings.SaveMaxPagesSection, UiStrings.SaveMaxPagesKey, RowsPerExport.ToString(), DataFilePath(UiStrings.SaveMaxPagesPath));
+            crawler.WriteConfig(UiStrings.SavePageLimitSection, UiStrings.SavePageLimitKey, PageTimeoutSeconds.ToString(), DataFilePath(UiStrings.SavePageLimitPath));
+            crawler.WriteConfig(UiStrings.SavePageSizeIndexSection, UiStrings.SavePageSizeIndexKey, LinksPerBatch.ToString(), DataFilePath(UiStrings.SavePageSizeIndexPath));
             crawler.WriteConfig(UiStrings.SaveExcludeEmptySection, UiStrings.SaveExcludeEmptyKey, PauseEnabled ? UiStrings.SaveExcludeEmptyOn : UiStrings.SaveExcludeEmptyOff, DataFilePath(UiStrings.SaveExcludeEmptyPath));
             crawler.WriteConfig(UiStrings.SaveMaxRowsSection, UiStrings.SaveMaxRowsKey, MinPauseMinutes.ToString(), DataFilePath(UiStrings.SaveMaxRowsPath));
             crawler.WriteConfig(UiStrings.SaveMinRowsSection, UiStrings.SaveMinRowsKey, MaxPauseMinutes.ToString(), DataFilePath(UiStrings.SaveMinRowsPath));
@@ -628,13 +628,13 @@ public partial class MainForm : Form
             WaitSeconds = Convert.ToInt32(setting);
 
             setting = crawler.ReadConfig(UiStrings.ReadMaxPagesSection, UiStrings.ReadMaxPagesKey, UiStrings.ReadMaxPagesDefault, 10000, DataFilePath(UiStrings.ReadMaxPagesPath));
-            MaxPages = Convert.ToInt32(setting);
+            RowsPerExport = Convert.ToInt32(setting);
 
             setting = crawler.ReadConfig(UiStrings.ReadPageLimitSection, UiStrings.ReadPageLimitKey, UiStrings.ReadPageLimitDefault, 10000, DataFilePath(UiStrings.ReadPageLimitPath));
-            PageLimit = Convert.ToInt32(setting);
+            PageTimeoutSeconds = Convert.ToInt32(setting);
 
             setting = crawler.ReadConfig(UiStrings.ReadPageSizeIndexSection, UiStrings.ReadPageSizeIndexKey, "2", 10000, DataFilePath(UiStrings.ReadPageSizeIndexPath));
-            PageSizeIndex = Convert.ToInt32(setting);
+            LinksPerBatch = Convert.ToInt32(setting);
 
             setting = crawler.ReadConfig(UiStrings.ReadSaveImagesSection, UiStrings.ReadSaveImagesKey, UiStrings.ReadSaveImagesDefault, 10000, DataFilePath(UiStrings.ReadSaveImagesPath));
             if (setting.Contains(UiStrings.ReadSaveImagesOn))
@@ -649,10 +649,10 @@ public partial class MainForm : Form
             }
 
             setting = crawler.ReadConfig(UiStrings.ReadScrollCountSection, UiStrings.ReadScrollCountKey, UiStrings.ReadScrollCountDefault, 10000, DataFilePath(UiStrings.ReadScrollCountPath));
-            ScrollCount = Convert.ToInt32(setting);
+            ScrollPauseMs = Convert.ToInt32(setting);
 
             setting = crawler.ReadConfig(UiStrings.ReadBatchSizeSection, UiStrings.ReadBatchSizeKey, UiStrings.ReadBatchSizeDefault, 10000, DataFilePath(UiStrings.ReadBatchSizePath));
-            BatchSize = Convert.ToInt32(setting);
+            ScrollStep = Convert.ToInt32(setting);
 
             setting = crawler.ReadConfig(UiStrings.ReadExportEnabledSection, UiStrings.ReadExportEnabledKey, UiStrings.ReadExportEnabledDefault, 10000, DataFilePath(UiStrings.ReadExportEnabledPath));
             // ExportEnabled works the other way: it is only cleared, when the stored text contains
@@ -747,7 +747,7 @@ public partial class MainForm : Form
 
             // Settings.Apply receives every flag and number read above. It is skipped if any
             // earlier read throws.
-            Settings.Apply(UseProxy, fixedDelaySeconds, ExportEnabled, MaxPages, SaveHistory, delayMode, minDelaySeconds2, maxDelaySeconds, UseSecondaryAccount, UseHeadless, SkipDuplicates, FilterEnabled, SaveImages, PageSizeIndex, PageLimit, MaxDelay, WaitSeconds, PauseEnabled, MinPagesBetweenPauses, MaxPagesBetweenPauses, MinPauseMinutes, MaxPauseMinutes, Settings.FilterText, AutoScroll, BatchSize, ScrollCount);
+            Settings.Apply(UseProxy, fixedDelaySeconds, ExportEnabled, RowsPerExport, SaveHistory, delayMode, minDelaySeconds2, maxDelaySeconds, UseSecondaryAccount, UseHeadless, SkipDuplicates, FilterEnabled, SaveImages, LinksPerBatch, PageTimeoutSeconds, MaxDelay, WaitSeconds, PauseEnabled, MinPagesBetweenPauses, MaxPagesBetweenPauses, MinPauseMinutes, MaxPauseMinutes, Settings.FilterText, AutoScroll, ScrollStep, ScrollPauseMs);
 
             setting = crawler.ReadConfig(UiStrings.ReadUserNameSection, UiStrings.ReadUserNameKey, "", 10000, DataFilePath(UiStrings.ReadUserNamePath));
             UserNameBox.Text = setting;

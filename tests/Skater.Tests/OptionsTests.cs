@@ -52,12 +52,12 @@ public class OptionsTests : FreshDataFolder
     {
         var expected = new Dictionary<string, object>
         {
-            ["UseProxy"] = true, ["fixedDelaySeconds"] = 7, ["ExportEnabled"] = false, ["MaxPages"] = 25,
+            ["UseProxy"] = true, ["fixedDelaySeconds"] = 7, ["ExportEnabled"] = false, ["RowsPerExport"] = 25,
             ["SaveHistory"] = true, ["delayMode"] = 2, ["minDelaySeconds2"] = 3, ["maxDelaySeconds"] = 9,
             ["UseSecondaryAccount"] = true, ["UseHeadless"] = true, ["SkipDuplicates"] = true, ["FilterEnabled"] = true,
-            ["SaveImages"] = true, ["PageSizeIndex"] = 4, ["PageLimit"] = 45, ["MaxDelay"] = 6, ["WaitSeconds"] = 12,
+            ["SaveImages"] = true, ["LinksPerBatch"] = 4, ["PageTimeoutSeconds"] = 45, ["MaxDelay"] = 6, ["WaitSeconds"] = 12,
             ["PauseEnabled"] = true, ["MinPagesBetweenPauses"] = 3, ["MaxPagesBetweenPauses"] = 8, ["MinPauseMinutes"] = 2, ["MaxPauseMinutes"] = 5,
-            ["AutoScroll"] = true, ["BatchSize"] = 120, ["ScrollCount"] = 450,
+            ["AutoScroll"] = true, ["ScrollStep"] = 120, ["ScrollPauseMs"] = 450,
         };
         var boxes = new Dictionary<string, string>
         {
@@ -113,7 +113,7 @@ public class OptionsTests : FreshDataFolder
         var form = new MainForm();
         string file = SettingsFile(form);
         File.Delete(file);
-        int maxPages = (int)Field(form, "MaxPages");
+        int maxPages = (int)Field(form, "RowsPerExport");
         var typed = new List<bool>();
         bool stayedOpen = false;
         using (var answer = new ModalAnswer())
@@ -146,7 +146,7 @@ public class OptionsTests : FreshDataFolder
 
         Assert.Equal(new[] { true, false }, typed);
         Assert.True(stayedOpen);
-        Assert.Equal(maxPages, (int)Field(form, "MaxPages"));
+        Assert.Equal(maxPages, (int)Field(form, "RowsPerExport"));
         Assert.Equal(maxPages.ToString(), ((TextBox)((CrawlerSettings)Field(form, "Settings")).Controls.Find("maxPagesTextBox", true).Single()).Text);
         Assert.True(!File.Exists(file) || !File.ReadAllText(file).Contains(UiStrings.SaveMaxPagesKey));
         form.Dispose();
