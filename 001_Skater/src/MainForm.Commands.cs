@@ -31,7 +31,7 @@ public partial class MainForm : Form
         }
     }
 
-    private void ExportGridToCsv()
+    private void StartResultsFile()
     {
         try
         {
@@ -472,7 +472,7 @@ public partial class MainForm : Form
         }
         else
         {
-            StartSearch(text);
+            NavigateTo(text);
         }
     }
 
@@ -555,7 +555,7 @@ public partial class MainForm : Form
         }
         else
         {
-            StartSearch(modeComboBox.SelectedIndex == 1 ? UiStrings.AlternateModeUrl : UiStrings.DefaultModeUrl);
+            NavigateTo(modeComboBox.SelectedIndex == 1 ? UiStrings.AlternateModeUrl : UiStrings.DefaultModeUrl);
         }
     }
 
@@ -565,7 +565,7 @@ public partial class MainForm : Form
         {
             if (urlTextBox.Text.Trim() != "")
             {
-                StartSearch(urlTextBox.Text.Trim());
+                NavigateTo(urlTextBox.Text.Trim());
             }
         }
         catch (Exception)
@@ -587,7 +587,7 @@ public partial class MainForm : Form
         {
             if (urlTextBox.Text.Trim() != "")
             {
-                StartSearch(urlTextBox.Text.Trim());
+                NavigateTo(urlTextBox.Text.Trim());
             }
         }
         catch (Exception)
@@ -809,7 +809,7 @@ public partial class MainForm : Form
                     profileView.Show();
                     Invoke(new Action(delegate
                     {
-                        Updates_MouseMove(null, null);
+                        ShowNoticeView(null, null);
                     }));
                 }));
             }

@@ -162,7 +162,7 @@ public partial class MainForm : Form
                 DataFilePath(UiStrings.SavedUrlDefault));
             if (json.Contains(UiStrings.SavedUrlMarker) && json.Trim().Length > 20)
             {
-                StartSearch(json);
+                NavigateTo(json);
             }
         }
         catch (Exception e)
@@ -175,7 +175,7 @@ public partial class MainForm : Form
     /// saved address. A field whose id is not found on the page is skipped. Without a valid button,
     /// the method returns after typing and the form is never sent.
     /// </summary>
-    private void RunSearchPhase(string usernameFormID, string passwordFormID, string signInButtonID)
+    private void SignInWithForm(string usernameFormID, string passwordFormID, string signInButtonID)
     {
         if (!IsBrowserReady())
         {
@@ -214,12 +214,12 @@ public partial class MainForm : Form
 
     /// <summary>
     /// Works out which of three sign-in layouts the page shows and passes that layout's ids to
-    /// RunSearchPhase. The layouts are the Login form, the form whose ids begin with Sales, and an
+    /// SignInWithForm. The layouts are the Login form, the form whose ids begin with Sales, and an
     /// account chooser that needs one click before its form appears. When none matches, the method
     /// loads the login page and calls itself again, so it keeps retrying until a layout is
     /// recognised.
     /// </summary>
-    private void RunNextPhase()
+    private void SignIn()
     {
         bool done = false;
 
@@ -231,7 +231,7 @@ public partial class MainForm : Form
         if (haveUserNameForm && havePassword && haveSignIn)
         {
             done = true;
-            RunSearchPhase(UiStrings.LoginEmailId, UiStrings.LoginPasswordId, UiStrings.LoginButtonId);
+            SignInWithForm(UiStrings.LoginEmailId, UiStrings.LoginPasswordId, UiStrings.LoginButtonId);
         }
         else
         {
@@ -241,7 +241,7 @@ public partial class MainForm : Form
             if (haveSalesForm && haveUserNameForm && haveSignIn)
             {
                 done = true;
-                RunSearchPhase(UiStrings.SalesEmailId, UiStrings.SalesPasswordId, UiStrings.SalesButtonId);
+                SignInWithForm(UiStrings.SalesEmailId, UiStrings.SalesPasswordId, UiStrings.SalesButtonId);
             }
             else if (pageContains(UiStrings.AccountChooserSelector))
             {
@@ -251,7 +251,7 @@ public partial class MainForm : Form
                 isClosing = false;
                 WaitForBrowserReady();
                 done = true;
-                RunSearchPhase(UiStrings.ChooserEmailId, UiStrings.ChooserPasswordId, UiStrings.ChooserButtonId);
+                SignInWithForm(UiStrings.ChooserEmailId, UiStrings.ChooserPasswordId, UiStrings.ChooserButtonId);
             }
         }
 
@@ -261,8 +261,8 @@ public partial class MainForm : Form
         }
         // Reached only when no layout matched; the recursive call repeats the detection on the
         // freshly loaded login page.
-        StartSearch(UiStrings.LoginPageUrl);
-        RunNextPhase();
+        NavigateTo(UiStrings.LoginPageUrl);
+        SignIn();
     }
 
     /// <summary>
@@ -350,7 +350,7 @@ public partial class MainForm : Form
                     // meantime.
                     if (ElementExists(UiStrings.LoginFormMarker1) || ElementExists(UiStrings.LoginFormMarker2) || ElementExists(UiStrings.LoginFormMarker3) || ElementExists(UiStrings.LoginFormMarker4) || ElementExists(UiStrings.LoginFormMarker5))
                     {
-                        RunNextPhase();
+                        SignIn();
                         for (int i = 0; i < 50; i++)
                         {
                             Thread.Sleep(100);
@@ -377,7 +377,7 @@ public partial class MainForm : Form
 
                     // Set when the page shows no results or an error. At the end it decides
                     // whether the crawl restarts instead of finishing.
-                    bool retyPageNoFound = false;
+                    bool restartCrawl = false;
                     // Without a page parameter, the page is checked for no-results or error
                     // content. With one, the page number drives the branch below.
                     if (!sc.Contains(UiStrings.PageParameterMarker))
@@ -403,7 +403,7 @@ public partial class MainForm : Form
                                 {
                                     WaitForBrowserReady();
                                 }
-                                retyPageNoFound = true;
+                                restartCrawl = true;
                             }
                             else if (pageContains(UiStrings.ErrorPageSelector) && !IsAlreadyReported(UiStrings.ErrorPageReportKey))
                             {
@@ -415,7 +415,7 @@ public partial class MainForm : Form
                                 {
                                     WaitForBrowserReady();
                                 }
-                                retyPageNoFound = true;
+                                restartCrawl = true;
                             }
                         }
                         catch (Exception)
@@ -443,7 +443,7 @@ public partial class MainForm : Form
 
                         // A restart happens only past page 2 and repeats the whole crawl from the
                         // current address.
-                        if (retyPageNoFound && startPageNumber > 2 && !limitWarningShown)
+                        if (restartCrawl && startPageNumber > 2 && !limitWarningShown)
                         {
                             if (StopRequested(false, false))
                             {
@@ -477,7 +477,7 @@ public partial class MainForm : Form
                             string nextUrl = new Uri(sc.Replace(UiStrings.PageParameterPrefix + pageIndex, UiStrings.PageParameterPrefix2 + startPageNumber)).AbsoluteUri;
                             setStatusMessage(nextUrl);
                             urlTextBox.Text = nextUrl;
-                            StartSearch(nextUrl);
+                            NavigateTo(nextUrl);
                             // 80 steps of 100 ms give the new page up to eight seconds, ending
                             // early on a stop request.
                             for (int i = 0; i < 80 && !StopRequested(false, false); i++)
@@ -518,7 +518,7 @@ public partial class MainForm : Form
                                     {
                                         WaitForBrowserReady();
                                     }
-                                    retyPageNoFound = true;
+                                    restartCrawl = true;
                                 }
                                 else if (pageContains(UiStrings.ErrorPageSelector2) && !IsAlreadyReported(UiStrings.ErrorPageReportKey2))
                                 {
@@ -527,7 +527,7 @@ public partial class MainForm : Form
                                     {
                                         WaitForBrowserReady();
                                     }
-                                    retyPageNoFound = true;
+                                    restartCrawl = true;
                                 }
                             }
                             catch (Exception)
@@ -647,7 +647,7 @@ public partial class MainForm : Form
 
                     // A flagged no-results or error page restarts the crawl instead of finishing;
                     // otherwise the run ends with the export offer.
-                    if (retyPageNoFound && !StopRequested(false, false))
+                    if (restartCrawl && !StopRequested(false, false))
                     {
                         StartCrawl();
                     }
@@ -1164,7 +1164,7 @@ WebBrowserDocumentCompletedEventArgs e)
     /// Counts elements with className in the main frame rather than the focused one; returns 0 on
     /// failure.
     /// </summary>
-    private int GetMainFramePageCount(string className)
+    private int CountElementsByClass(string className)
     {
         int totalCount = 0;
         try
@@ -1222,7 +1222,7 @@ WebBrowserDocumentCompletedEventArgs e)
         // Which class holds the list depends on which selector the page contains.
         string content = pageContains(UiStrings.ResultListSelector) ? GetFocusedFrameText(UiStrings.ResultListClass) : GetFocusedFrameText(UiStrings.AltResultListClass);
         ExtractSalesNavigatorProfilePageLinks(content);
-        int allready = GetMainFramePageCount(selector);
+        int allready = CountElementsByClass(selector);
         // Default limit, used when the count is 0 or cannot be read.
         int iterations = 1000;
         if (allready > 0)
@@ -1243,7 +1243,7 @@ WebBrowserDocumentCompletedEventArgs e)
 
             if (i >= iterations)
             {
-                iterations = GetMainFramePageCount(selector);
+                iterations = CountElementsByClass(selector);
             }
             content = pageContains(UiStrings.ResultListSelector2) ? GetFocusedFrameText(UiStrings.ResultListClass2) : GetFocusedFrameText(UiStrings.AltResultListClass2);
             ExtractSalesNavigatorProfilePageLinks(content);

@@ -151,7 +151,7 @@ public partial class MainForm : Form
     }
 
     /// <summary>Opens url in the main browser; the address box and caption follow its events.</summary>
-    private void StartSearch(string url)
+    private void NavigateTo(string url)
     {
         browser.Load(url);
     }
@@ -435,7 +435,7 @@ public partial class MainForm : Form
     }
 
     /// <summary>Brings the notice shown in profileView into view in place of the grid.</summary>
-    private void Updates_MouseMove(object sender, MouseEventArgs e)
+    private void ShowNoticeView(object sender, MouseEventArgs e)
     {
         if (resultsGrid.Visible)
         {

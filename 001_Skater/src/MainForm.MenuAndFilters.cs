@@ -6,7 +6,7 @@
  * copies the settings text into the keyword lists that MatchesFilters reads. currentPageIndex
  * picks starts-with (0), ends-with (1) or contains (2) matching, so LoadFilters must run before
  * filtering for current lists to apply. IsDateToken checks configured date patterns.
- * PostStatusMessage marshals text onto the grid's UI thread.
+ * AppendToLastCell marshals text onto the grid's UI thread.
  */
 using System;
 using System.IO;
@@ -757,7 +757,7 @@ public partial class MainForm : Form
     /// and blocks the caller until it finishes, so worker threads can call this. Every exception is
     /// swallowed, for example when the grid's handle no longer exists during shutdown.
     /// </summary>
-    private void PostStatusMessage(string data, bool showmessage = true)
+    private void AppendToLastCell(string data, bool showmessage = true)
     {
         GridCellUpdater adv = new GridCellUpdater();
         adv.Owner = this;

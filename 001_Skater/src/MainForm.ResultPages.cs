@@ -379,7 +379,7 @@ public partial class MainForm : Form
                                             // startPageNumber; with crr 3 and target 7, ᙤᙇ plus
                                             // 3 becomes ᙦᙇ plus 7.
                                             string newurl = urlTextBox.Text.Replace(UiStrings.ᙤᙇ + crr, UiStrings.ᙦᙇ + startPageNumber);
-                                            StartSearch(newurl);
+                                            NavigateTo(newurl);
                                             for (int i = 0; i < 80; i++)
                                             {
                                                 if (StopRequested())
@@ -493,7 +493,7 @@ public partial class MainForm : Form
                                                 // ame: amc plus crr becomes ame plus
                                                 // startPageNumber.
                                                 string newurl = urlTextBox.Text.Replace(UiStrings.amc + crr, UiStrings.ame + startPageNumber);
-                                                StartSearch(newurl);
+                                                NavigateTo(newurl);
                                                 for (int i = 0; i < 80; i++)
                                                 {
                                                     if (StopRequested())

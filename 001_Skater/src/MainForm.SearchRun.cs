@@ -63,7 +63,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             limitWarningShown = false;
 
-            SaveLoginConfig();
+            SavePageRange();
 
             if (StartPageBox.Text == "")
             {
@@ -221,12 +221,12 @@ public partial class MainForm : System.Windows.Forms.Form
 
             // pageType must be set before the crawl starts, because the frame and document
             // completion handlers branch on it.
-            ExportGridToCsv();
+            StartResultsFile();
             pageType = UiStrings.SearchPageType;
 
             isTimerRunning = true;
 
-            // The timer flag is set before the thread starts so the first ResetSearchStopwatch
+            // The timer flag is set before the thread starts so the first IsStopwatchRunning
             // check in BeginStopwatch sees true.
             workerThread = new Thread(BeginStopwatch);
             workerThread.Start();
@@ -318,7 +318,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             limitWarningShown = false;
 
-            SaveLoginConfig();
+            SavePageRange();
 
             if (StartPageBox.Text == "")
             {
@@ -465,7 +465,7 @@ MessageBoxIcon.Warning);
                 pipeName = GetConfigValue(UiStrings.PipeNameKeyReadDirect);
             }
 
-            ExportGridToCsv();
+            StartResultsFile();
             pageType = UiStrings.SearchPageTypeDirect;
 
             isTimerRunning = true;
@@ -515,7 +515,7 @@ MessageBoxIcon.Warning);
     /// Calling it with true is how a run ends the stopwatch loop. Once the flag is false it stays
     /// false until a setup method sets it again.
     /// </summary>
-    bool ResetSearchStopwatch(bool stop = false)
+    bool IsStopwatchRunning(bool stop = false)
     {
         lock (refreshLock)
         {
@@ -539,9 +539,9 @@ MessageBoxIcon.Warning);
         elapsedTimer = new Stopwatch();
         elapsedTimer.Start(); // Measure the elapsed time taken to execute the method.
 
-        while (ResetSearchStopwatch())
+        while (IsStopwatchRunning())
         {
-            GetTimer();
+            ShowElapsedTime();
             Thread.Sleep(1000);
         };
         elapsedTimer.Stop();
@@ -551,13 +551,13 @@ MessageBoxIcon.Warning);
     /// Formats the elapsed hours, minutes and seconds and marshals the text onto the UI thread
     /// through an ElapsedState holder. It re-checks the flag so no update is posted after a stop.
     /// </summary>
-    private void GetTimer()
+    private void ShowElapsedTime()
     {
         ElapsedState b = new ElapsedState();
 
         b.Owner = this;
 
-        if (!ResetSearchStopwatch())
+        if (!IsStopwatchRunning())
         {
             return;
         }

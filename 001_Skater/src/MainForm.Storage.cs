@@ -506,7 +506,7 @@ public partial class MainForm : Form
         }
     }
 
-    private void SaveLoginConfig()
+    private void SavePageRange()
     {
         try
         {
@@ -521,7 +521,7 @@ public partial class MainForm : Form
         }
     }
 
-    private void SaveCheckboxConfig()
+    private void SaveRememberedLogin()
     {
         try
         {

@@ -113,7 +113,7 @@ public class OptionsTests : FreshDataFolder
         var form = new MainForm();
         string file = SettingsFile(form);
         File.Delete(file);
-        int maxPages = (int)Field(form, "RowsPerExport");
+        int rowsPerExport = (int)Field(form, "RowsPerExport");
         var typed = new List<bool>();
         bool stayedOpen = false;
         using (var answer = new ModalAnswer())
@@ -146,8 +146,8 @@ public class OptionsTests : FreshDataFolder
 
         Assert.Equal(new[] { true, false }, typed);
         Assert.True(stayedOpen);
-        Assert.Equal(maxPages, (int)Field(form, "RowsPerExport"));
-        Assert.Equal(maxPages.ToString(), ((TextBox)((CrawlerSettings)Field(form, "Settings")).Controls.Find("maxPagesTextBox", true).Single()).Text);
+        Assert.Equal(rowsPerExport, (int)Field(form, "RowsPerExport"));
+        Assert.Equal(rowsPerExport.ToString(), ((TextBox)((CrawlerSettings)Field(form, "Settings")).Controls.Find("maxPagesTextBox", true).Single()).Text);
         Assert.True(!File.Exists(file) || !File.ReadAllText(file).Contains(UiStrings.SaveMaxPagesKey));
         form.Dispose();
     }
