@@ -3,7 +3,7 @@
  * The menu commands open help, the settings dialog and the output folder, and shut down the
  * worker. Other commands clear the seen-URL set and history file, reload an earlier results CSV
  * into the grid, and pass URLs picked in an extractor dialog to a direct search. LoadFilters
- * copies the settings text into the keyword lists that MatchesFilters reads. currentPageIndex
+ * copies the settings text into the keyword lists that MatchesFilters reads. filterMatchMode
  * picks starts-with (0), ends-with (1) or contains (2) matching, so LoadFilters must run before
  * filtering for current lists to apply. IsDateToken checks configured date patterns.
  * AppendToLastCell marshals text onto the grid's UI thread.
@@ -285,7 +285,7 @@ public partial class MainForm : Form
         StartDirectURLSearchSetup(SelUrls);
     }
     /// <summary>
-    /// Tests a name in up to four stages, using the mode chosen by currentPageIndex. Any other
+    /// Tests a name in up to four stages, using the mode chosen by filterMatchMode. Any other
     /// index value matches no case, so every test is skipped and its flag stays true. Matching is
     /// case-sensitive, because LoadFilters trims the entries but does not lowercase them. Empty
     /// entries were dropped there too, which matters because an empty string would match every
@@ -303,7 +303,7 @@ public partial class MainForm : Form
             // and later stages set or return their own result.
             if (excludedCompanies.Count > 0)
             {
-                switch (currentPageIndex)
+                switch (filterMatchMode)
                 {
                     case 0:
                         {
@@ -349,7 +349,7 @@ public partial class MainForm : Form
                         bool foundstringmatch = false;
                         foreach (string l1 in excludedCompanies)
                         {
-                            switch (currentPageIndex)
+                            switch (filterMatchMode)
                             {
                                 case 0:
                                     if (hdata.StartsWith(l1))
@@ -401,7 +401,7 @@ public partial class MainForm : Form
                     b = true;
                     if (includedKeywords.Count > 0)
                     {
-                        switch (currentPageIndex)
+                        switch (filterMatchMode)
                         {
                             case 0:
                                 if (!(includedKeywords.Any(hdata.StartsWith)))
@@ -435,7 +435,7 @@ public partial class MainForm : Form
                     b = true;
                     if (blockedDomains.Count > 0)
                     {
-                        switch (currentPageIndex)
+                        switch (filterMatchMode)
                         {
                             case 0:
                                 if (!(blockedDomains.Any(hdata.StartsWith)))
@@ -467,7 +467,7 @@ public partial class MainForm : Form
             // one included keyword, or it is rejected.
             if ((!Settings.includefilter && Settings.containfilter) && includedKeywords.Count > 0)
             {
-                switch (currentPageIndex)
+                switch (filterMatchMode)
                 {
                     case 0:
                         if (!(includedKeywords.Any(hdata.StartsWith)))
@@ -498,7 +498,7 @@ public partial class MainForm : Form
             // one blockedDomains entry, or it is rejected.
             if ((Settings.includefilter && !Settings.containfilter) && blockedDomains.Count > 0)
             {
-                switch (currentPageIndex)
+                switch (filterMatchMode)
                 {
                     case 0:
                         if (!(blockedDomains.Any(hdata.StartsWith)))
@@ -644,7 +644,7 @@ public partial class MainForm : Form
         Settings.GetSettingstoSingleton();
         maxNameLength = Settings.countnum;
         maxTitleLength = Settings.searchmode;
-        currentPageIndex = Settings.companysearchoptionsbox;
+        filterMatchMode = Settings.companysearchoptionsbox;
 
         // Builds the default search text around the configured count; for example, a count of 25
         // gives vnextbuttonstring + "25" + vnextbuttonstring1.
