@@ -14,7 +14,7 @@ using CefSharp;
 using JsonTool;
 using Microsoft.Win32;
 
-// The settings helper's namespace that LinkedInRecruiterExtractor/CrawlerForm.cs imports; nothing
+// The settings helper's namespace that CrawlerForm.GridSetupAndRunStart.cs imports; nothing
 // in it is used.
 namespace OSVersionInfo
 {
@@ -501,8 +501,9 @@ public partial class CrawlerForm
     }
 
     /// <summary>
-    /// Holds one page-script answer for the query helpers of CrawlerForm.11: the task's result, or
-    /// the value the helper preset when the task failed, then completed for WaitForFlag.
+    /// Holds one page-script answer for the query helpers of
+    /// CrawlerForm.ScriptQueriesAndBatchCrawl.cs: the task's result, or the value the helper preset
+    /// when the task failed, then completed for WaitForFlag.
     /// </summary>
     private abstract class ScriptContinuation<T>
     {
