@@ -23,14 +23,20 @@ namespace OSVersionInfo
 public partial class CrawlerForm
 {
     // Section, keys and file of the grid headers that LoadGridColumns reads; the run settings are
-    // kept in the same section under their field names.
+    // kept in the same section under their field names or the keys below.
     private const string SettingsFile = "Settings";
     private const string SettingSectionGridExportHeader = "GridExportHeader";
     private const string SettingSectionGridUser = "GridUser";
     private const string SettingsFileName = UiText.SettingsFile;
-    // INI keys ignore case, so timeoutSeconds (the most pages before a long pause) cannot be kept
-    // under its own name beside TimeoutSeconds.
+    // INI keys ignore case, so pagesBeforePauseMax (the most pages before a long pause) cannot be
+    // kept under its earlier field name timeoutSeconds beside TimeoutSeconds.
     private const string PagesBeforePauseMaxKey = "PagesBeforePauseMax";
+    // The other long-pause settings stay under the keys they were first saved with, the earlier
+    // names of their fields, so settings saved before still load.
+    private const string LongPauseEnabledKey = "isLoadingPage";
+    private const string PagesBeforePauseMinKey = "retryLimit";
+    private const string LongPauseMinutesMinKey = "loginAttempts";
+    private const string LongPauseMinutesMaxKey = "captchaCount";
 
     /// <summary>
     /// Pixels added to every column's share of the grid width; the zoom buttons change it in steps
@@ -47,8 +53,8 @@ public partial class CrawlerForm
     }
 
     /// <summary>
-    /// Writes the run settings under their field names, so that RestoreLayout reads them back in
-    /// the next session.
+    /// Writes the run settings under their field names or keys, so that RestoreLayout reads them
+    /// back in the next session.
     /// </summary>
     private void SaveSettings()
     {
@@ -65,11 +71,11 @@ public partial class CrawlerForm
         WriteSetting(SettingsFile, nameof(TimeoutSeconds), TimeoutSeconds.ToString(), file);
         WriteSetting(SettingsFile, nameof(ExtractEmails), ExtractEmails.ToString(), file);
         WriteSetting(SettingsFile, nameof(isAutomated), isAutomated.ToString(), file);
-        WriteSetting(SettingsFile, nameof(isLoadingPage), isLoadingPage.ToString(), file);
-        WriteSetting(SettingsFile, nameof(retryLimit), retryLimit.ToString(), file);
-        WriteSetting(SettingsFile, PagesBeforePauseMaxKey, timeoutSeconds.ToString(), file);
-        WriteSetting(SettingsFile, nameof(loginAttempts), loginAttempts.ToString(), file);
-        WriteSetting(SettingsFile, nameof(captchaCount), captchaCount.ToString(), file);
+        WriteSetting(SettingsFile, LongPauseEnabledKey, longPauseEnabled.ToString(), file);
+        WriteSetting(SettingsFile, PagesBeforePauseMinKey, pagesBeforePauseMin.ToString(), file);
+        WriteSetting(SettingsFile, PagesBeforePauseMaxKey, pagesBeforePauseMax.ToString(), file);
+        WriteSetting(SettingsFile, LongPauseMinutesMinKey, longPauseMinutesMin.ToString(), file);
+        WriteSetting(SettingsFile, LongPauseMinutesMaxKey, longPauseMinutesMax.ToString(), file);
         WriteSetting(SettingsFile, nameof(isCapturing), isCapturing.ToString(), file);
         WriteSetting(SettingsFile, nameof(OutputColumn), OutputColumn.ToString(), file);
         WriteSetting(SettingsFile, nameof(scrollStep), scrollStep.ToString(), file);
@@ -99,12 +105,12 @@ public partial class CrawlerForm
         {
             // The dialog has one box for both dontRecrawl and saveHistory, so both come from and
             // go back to isSearching; ManualEmulation is not shown by the dialog.
-            jobScheduler.ApplySettings(UseProxy, networkMode, isSearching, delaySeconds, logEnabled, maxItems, isSearching, delayMode, minDelaySeconds, maxDelaySeconds, isDirty, TimeoutSeconds, ExtractEmails, isAutomated, isLoadingPage, retryLimit, timeoutSeconds, loginAttempts, captchaCount, isCapturing, OutputColumn, scrollStep, ExtractPhones, memoryLimitMb.ToString());
+            jobScheduler.ApplySettings(UseProxy, networkMode, isSearching, delaySeconds, logEnabled, maxItems, isSearching, delayMode, minDelaySeconds, maxDelaySeconds, isDirty, TimeoutSeconds, ExtractEmails, isAutomated, longPauseEnabled, pagesBeforePauseMin, pagesBeforePauseMax, longPauseMinutesMin, longPauseMinutesMax, isCapturing, OutputColumn, scrollStep, ExtractPhones, memoryLimitMb.ToString());
             if (jobScheduler.ShowDialog(this) != DialogResult.OK)
             {
                 return;
             }
-            jobScheduler.ReadSettings(ref UseProxy, ref networkMode, ref isSearching, ref delaySeconds, ref logEnabled, ref maxItems, ref isSearching, ref delayMode, ref minDelaySeconds, ref maxDelaySeconds, ref TimeoutSeconds, ref ExtractEmails, ref isAutomated, ref isLoadingPage, ref retryLimit, ref timeoutSeconds, ref loginAttempts, ref captchaCount, ref isCapturing, ref OutputColumn, ref scrollStep, ref ExtractPhones, ref memoryLimitMb);
+            jobScheduler.ReadSettings(ref UseProxy, ref networkMode, ref isSearching, ref delaySeconds, ref logEnabled, ref maxItems, ref isSearching, ref delayMode, ref minDelaySeconds, ref maxDelaySeconds, ref TimeoutSeconds, ref ExtractEmails, ref isAutomated, ref longPauseEnabled, ref pagesBeforePauseMin, ref pagesBeforePauseMax, ref longPauseMinutesMin, ref longPauseMinutesMax, ref isCapturing, ref OutputColumn, ref scrollStep, ref ExtractPhones, ref memoryLimitMb);
             SaveSettings();
             recordList = jobScheduler.GetExportItems();
         }
@@ -134,11 +140,11 @@ public partial class CrawlerForm
             TimeoutSeconds = ReadIntSetting(nameof(TimeoutSeconds), TimeoutSeconds);
             ExtractEmails = ReadBoolSetting(nameof(ExtractEmails), ExtractEmails);
             isAutomated = ReadBoolSetting(nameof(isAutomated), isAutomated);
-            isLoadingPage = ReadBoolSetting(nameof(isLoadingPage), isLoadingPage);
-            retryLimit = ReadIntSetting(nameof(retryLimit), retryLimit);
-            timeoutSeconds = ReadIntSetting(PagesBeforePauseMaxKey, timeoutSeconds);
-            loginAttempts = ReadIntSetting(nameof(loginAttempts), loginAttempts);
-            captchaCount = ReadIntSetting(nameof(captchaCount), captchaCount);
+            longPauseEnabled = ReadBoolSetting(LongPauseEnabledKey, longPauseEnabled);
+            pagesBeforePauseMin = ReadIntSetting(PagesBeforePauseMinKey, pagesBeforePauseMin);
+            pagesBeforePauseMax = ReadIntSetting(PagesBeforePauseMaxKey, pagesBeforePauseMax);
+            longPauseMinutesMin = ReadIntSetting(LongPauseMinutesMinKey, longPauseMinutesMin);
+            longPauseMinutesMax = ReadIntSetting(LongPauseMinutesMaxKey, longPauseMinutesMax);
             isCapturing = ReadBoolSetting(nameof(isCapturing), isCapturing);
             OutputColumn = ReadIntSetting(nameof(OutputColumn), OutputColumn);
             scrollStep = ReadIntSetting(nameof(scrollStep), scrollStep);

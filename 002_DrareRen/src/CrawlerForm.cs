@@ -393,21 +393,21 @@ public partial class CrawlerForm : Form
 
     private bool isBrowserReady;
 
-    private bool isLoadingPage;
+    private bool longPauseEnabled;
 
-    private int retryLimit;
+    private int pagesBeforePauseMin;
 
-    private int timeoutSeconds;
+    private int pagesBeforePauseMax;
 
-    private int loginAttempts;
+    private int longPauseMinutesMin;
 
-    private int captchaCount;
+    private int longPauseMinutesMax;
 
-    private int windowWidth;
+    private int longPauseMs;
 
-    private int windowHeight;
+    private int pagesBeforePause;
 
-    private int scrollOffset;
+    private int pagesSincePause;
 
     private bool isSalesNavigatorMode;
 
