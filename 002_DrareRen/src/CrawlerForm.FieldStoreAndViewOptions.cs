@@ -602,10 +602,10 @@ public partial class CrawlerForm : Form
     }
     /// <summary>
     /// Mirrors StoreEducation for experience entries. After four substrings are removed from the
-    /// value, the first key fills ExperienceCompanyOne, ExperienceCompanyTwo and then Caption. A
-    /// further arrival sets CurrentIndex to 4, and from then on the outer guard ignores every key.
-    /// The other keys write the field for the current CurrentIndex (1 to 3), overwriting any
-    /// earlier value at that index.
+    /// value, the first key fills ExperienceCompanyOne, ExperienceCompanyTwo and then
+    /// ExperienceCompanyThree. A further arrival sets CurrentIndex to 4, and from then on the outer
+    /// guard ignores every key. The other keys write the field for the current CurrentIndex (1 to
+    /// 3), overwriting any earlier value at that index.
     /// </summary>
     private void StoreExperience(string key, string value)
     {
@@ -631,9 +631,9 @@ public partial class CrawlerForm : Form
                             {
                                 ExperienceCompanyTwo = value;
                             }
-                            else if (Caption == "")
+                            else if (ExperienceCompanyThree == "")
                             {
-                                Caption = value;
+                                ExperienceCompanyThree = value;
                             }
                             else
                             {
@@ -647,7 +647,7 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        Category = value;
+                                        ExperienceTitleOne = value;
                                     }
                                     break;
                                 case 2:
@@ -680,7 +680,7 @@ public partial class CrawlerForm : Form
                                     break;
                                 case 3:
                                     {
-                                        Comment = value;
+                                        ExperienceDatesThree = value;
                                     }
                                     break;
                                 default: break;
@@ -693,17 +693,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        AddressLine = value;
+                                        ExperienceRangeOne = value;
                                     }
                                     break;
                                 case 2:
                                     {
-                                        AddressCity = value;
+                                        ExperienceRangeTwo = value;
                                     }
                                     break;
                                 case 3:
                                     {
-                                        AddressRegion = value;
+                                        ExperienceRangeThree = value;
                                     }
                                     break;
                                 default: break;
@@ -716,17 +716,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        CertificateOne = value;
+                                        ExperienceEndYearOne = value;
                                     }
                                     break;
                                 case 2:
                                     {
-                                        CertificateTwo = value;
+                                        ExperienceEndYearTwo = value;
                                     }
                                     break;
                                 case 3:
                                     {
-                                        CertificateThree = value;
+                                        ExperienceEndYearThree = value;
                                     }
                                     break;
                                 default: break;
@@ -739,17 +739,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        AwardOne = value;
+                                        ExperienceStartMonthOne = value;
                                     }
                                     break;
                                 case 2:
                                     {
-                                        AwardTwo = value;
+                                        ExperienceStartMonthTwo = value;
                                     }
                                     break;
                                 case 3:
                                     {
-                                        AwardThree = value;
+                                        ExperienceStartMonthThree = value;
                                     }
                                     break;
                                 default: break;
@@ -762,17 +762,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        LanguageOne = value;
+                                        ExperienceEndMonthOne = value;
                                     }
                                     break;
                                 case 2:
                                     {
-                                        EndYearOffset = value;
+                                        ExperienceEndMonthTwo = value;
                                     }
                                     break;
                                 case 3:
                                     {
-                                        EndDayOffset = value;
+                                        ExperienceEndMonthThree = value;
                                     }
                                     break;
                                 default: break;

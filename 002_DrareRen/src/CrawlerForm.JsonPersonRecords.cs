@@ -112,25 +112,25 @@ public partial class CrawlerForm : Form
 									// Each start/end pair is ordered so the span always runs from
 									// the earlier year to the later one. When the years are equal,
 									// the pair is formatted in its given order.
-									int startYear = (string.IsNullOrEmpty(AddressLine) ? 0 : Convert.ToInt32(AddressLine));
-									int endYear = (string.IsNullOrEmpty(CertificateOne) ? 0 : Convert.ToInt32(CertificateOne));
-									int startMonth = (string.IsNullOrEmpty(AwardOne) ? 0 : Convert.ToInt32(AwardOne));
-									int endMonth = (string.IsNullOrEmpty(LanguageOne) ? 0 : Convert.ToInt32(LanguageOne));
+									int startYear = (string.IsNullOrEmpty(ExperienceRangeOne) ? 0 : Convert.ToInt32(ExperienceRangeOne));
+									int endYear = (string.IsNullOrEmpty(ExperienceEndYearOne) ? 0 : Convert.ToInt32(ExperienceEndYearOne));
+									int startMonth = (string.IsNullOrEmpty(ExperienceStartMonthOne) ? 0 : Convert.ToInt32(ExperienceStartMonthOne));
+									int endMonth = (string.IsNullOrEmpty(ExperienceEndMonthOne) ? 0 : Convert.ToInt32(ExperienceEndMonthOne));
 									try
 									{
 										if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
 										{
 											// For example, start 2019/2 with end 2015/6 is swapped
-											// into FormatSpan(2015, 6, 2019, 2). AddressLine then
-											// reads as the 2015 month text, the separator text,
-											// and then the 2019 month text.
-											DateRangeStart = FormatSpan(endYear, endMonth, startYear, startMonth);
-											AddressLine = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡂᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear;
+											// into FormatSpan(2015, 6, 2019, 2). ExperienceRangeOne
+											// then reads as the 2015 month text, the separator
+											// text, and then the 2019 month text.
+											ExperienceSpanOne = FormatSpan(endYear, endMonth, startYear, startMonth);
+											ExperienceRangeOne = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡂᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear;
 										}
 										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
 										{
-											DateRangeStart = FormatSpan(startYear, startMonth, endYear, endMonth);
-											AddressLine = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear + UiText.ᡄᙔ + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
+											ExperienceSpanOne = FormatSpan(startYear, startMonth, endYear, endMonth);
+											ExperienceRangeOne = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear + UiText.ᡄᙔ + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
 										}
 										else if (startYear != 0 && endYear == 0)
 										{
@@ -138,8 +138,8 @@ public partial class CrawlerForm : Form
 											// open. Its span is measured up to today's year and
 											// month, so the same data yields a different span on a
 											// later run.
-											DateRangeStart = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
-											AddressLine = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear + UiText.ᡆᙔ;
+											ExperienceSpanOne = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
+											ExperienceRangeOne = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear + UiText.ᡆᙔ;
 										}
 									}
 									catch
@@ -149,24 +149,24 @@ public partial class CrawlerForm : Form
 									// pair leaves the other pairs still formatted.
 									try
 									{
-										startYear = (string.IsNullOrEmpty(AddressCity) ? 0 : Convert.ToInt32(AddressCity));
-										endYear = (string.IsNullOrEmpty(CertificateTwo) ? 0 : Convert.ToInt32(CertificateTwo));
-										startMonth = (string.IsNullOrEmpty(AwardTwo) ? 0 : Convert.ToInt32(AwardTwo));
-										endMonth = (string.IsNullOrEmpty(EndYearOffset) ? 0 : Convert.ToInt32(EndYearOffset));
+										startYear = (string.IsNullOrEmpty(ExperienceRangeTwo) ? 0 : Convert.ToInt32(ExperienceRangeTwo));
+										endYear = (string.IsNullOrEmpty(ExperienceEndYearTwo) ? 0 : Convert.ToInt32(ExperienceEndYearTwo));
+										startMonth = (string.IsNullOrEmpty(ExperienceStartMonthTwo) ? 0 : Convert.ToInt32(ExperienceStartMonthTwo));
+										endMonth = (string.IsNullOrEmpty(ExperienceEndMonthTwo) ? 0 : Convert.ToInt32(ExperienceEndMonthTwo));
 										if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
 										{
-											OriginalDateRange = FormatSpan(endYear, endMonth, startYear, startMonth);
-											AddressCity = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡈᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString();
+											ExperienceSpanTwo = FormatSpan(endYear, endMonth, startYear, startMonth);
+											ExperienceRangeTwo = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡈᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString();
 										}
 										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
 										{
-											OriginalDateRange = FormatSpan(startYear, startMonth, endYear, endMonth);
-											AddressCity = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.ᡊᙔ + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
+											ExperienceSpanTwo = FormatSpan(startYear, startMonth, endYear, endMonth);
+											ExperienceRangeTwo = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.ᡊᙔ + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
 										}
 										else if (startYear != 0 && endYear == 0)
 										{
-											OriginalDateRange = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
-											AddressCity = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.ᡘᙔ;
+											ExperienceSpanTwo = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
+											ExperienceRangeTwo = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.ᡘᙔ;
 										}
 									}
 									catch
@@ -174,24 +174,24 @@ public partial class CrawlerForm : Form
 									}
 									try
 									{
-										startYear = (string.IsNullOrEmpty(AddressRegion) ? 0 : Convert.ToInt32(AddressRegion));
-										endYear = (string.IsNullOrEmpty(CertificateThree) ? 0 : Convert.ToInt32(CertificateThree));
-										startMonth = (string.IsNullOrEmpty(AwardThree) ? 0 : Convert.ToInt32(AwardThree));
-										endMonth = (string.IsNullOrEmpty(EndDayOffset) ? 0 : Convert.ToInt32(EndDayOffset));
+										startYear = (string.IsNullOrEmpty(ExperienceRangeThree) ? 0 : Convert.ToInt32(ExperienceRangeThree));
+										endYear = (string.IsNullOrEmpty(ExperienceEndYearThree) ? 0 : Convert.ToInt32(ExperienceEndYearThree));
+										startMonth = (string.IsNullOrEmpty(ExperienceStartMonthThree) ? 0 : Convert.ToInt32(ExperienceStartMonthThree));
+										endMonth = (string.IsNullOrEmpty(ExperienceEndMonthThree) ? 0 : Convert.ToInt32(ExperienceEndMonthThree));
 										if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
 										{
-											ReleaseDateRange = FormatSpan(endYear, endMonth, startYear, startMonth);
-											AddressRegion = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡎᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString();
+											ExperienceSpanThree = FormatSpan(endYear, endMonth, startYear, startMonth);
+											ExperienceRangeThree = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡎᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString();
 										}
 										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
 										{
-											ReleaseDateRange = FormatSpan(startYear, startMonth, endYear, endMonth);
-											AddressRegion = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.dlo + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
+											ExperienceSpanThree = FormatSpan(startYear, startMonth, endYear, endMonth);
+											ExperienceRangeThree = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.dlo + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
 										}
 										else if (startYear != 0 && endYear == 0)
 										{
-											ReleaseDateRange = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
-											AddressRegion = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.ᡒᙔ;
+											ExperienceSpanThree = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
+											ExperienceRangeThree = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.ᡒᙔ;
 										}
 									}
 									catch
@@ -226,7 +226,7 @@ public partial class CrawlerForm : Form
 								// Column order is fixed by this concatenation, and adjacent
 								// Separator pairs produce empty columns. Inserting or moving a
 								// field shifts every later column for whatever reads these rows.
-								string row = UiText.ᡖᙔ + Separator + ProfileUrl + Separator + CurrentTitle + Separator + CurrentCompany + Separator + Skills + Separator + Experience + Separator + Education + Separator + Notes + Separator + Birthday + Separator + Foreword + Separator + EducationOne + Separator + EducationDegree + Separator + CourseOne + Separator + VolumeText + Separator + Bibliography + Separator + Sponsor + Separator + Cover + Separator + FootNote + Separator + EducationTwo + Separator + EducationField + Separator + CourseTwo + Separator + IssueText + Separator + CitationText + Separator + Annotation + Separator + Acknowledgement + Separator + EducationThree + Separator + EducationNotes + Separator + CourseThree + Separator + Pagination + Separator + Keyword + Separator + Quotation + Separator + Affiliation + Separator + ExperienceCompanyOne + Separator + Category + Separator + AddressLine + Separator + DateRangeStart + Separator + Appendix + Separator + ExperienceDatesOne + Separator + Copyright + Separator + ExperienceCompanyTwo + Separator + ExperienceTitleTwo + Separator + AddressCity + Separator + OriginalDateRange + Separator + Glossary + Separator + ExperienceDatesTwo + Separator + Reference + Separator + Caption + Separator + ExperienceTitleThree + Separator + AddressRegion + Separator + ReleaseDateRange + Separator + Preface + Separator + Comment + Separator + Review + Separator + Connections + Separator + Abstract + Separator + Excerpt + Separator + Url + Separator + Edition + Separator + Email + Separator + Identifier + Separator + Contributors + Separator + companyText + Separator + countryName + Separator + Separator + CompanySlug + Separator + About + Separator + Separator + Separator + Separator;
+								string row = UiText.ᡖᙔ + Separator + ProfileUrl + Separator + CurrentTitle + Separator + CurrentCompany + Separator + Skills + Separator + Experience + Separator + Education + Separator + Notes + Separator + Birthday + Separator + Foreword + Separator + EducationOne + Separator + EducationDegree + Separator + CourseOne + Separator + VolumeText + Separator + Bibliography + Separator + Sponsor + Separator + Cover + Separator + FootNote + Separator + EducationTwo + Separator + EducationField + Separator + CourseTwo + Separator + IssueText + Separator + CitationText + Separator + Annotation + Separator + Acknowledgement + Separator + EducationThree + Separator + EducationNotes + Separator + CourseThree + Separator + Pagination + Separator + Keyword + Separator + Quotation + Separator + Affiliation + Separator + ExperienceCompanyOne + Separator + ExperienceTitleOne + Separator + ExperienceRangeOne + Separator + ExperienceSpanOne + Separator + Appendix + Separator + ExperienceDatesOne + Separator + Copyright + Separator + ExperienceCompanyTwo + Separator + ExperienceTitleTwo + Separator + ExperienceRangeTwo + Separator + ExperienceSpanTwo + Separator + Glossary + Separator + ExperienceDatesTwo + Separator + Reference + Separator + ExperienceCompanyThree + Separator + ExperienceTitleThree + Separator + ExperienceRangeThree + Separator + ExperienceSpanThree + Separator + Preface + Separator + ExperienceDatesThree + Separator + Review + Separator + Connections + Separator + Abstract + Separator + Excerpt + Separator + Url + Separator + Edition + Separator + Email + Separator + Identifier + Separator + Contributors + Separator + companyText + Separator + countryName + Separator + Separator + CompanySlug + Separator + About + Separator + Separator + Separator + Separator;
 								// In collect mode the caller receives all rows at once through the
 								// ref list. Otherwise each row is handed to HandleMessage as soon
 								// as it is built.

@@ -453,46 +453,48 @@ public partial class CrawlerForm : Form
                                         }
                                         catch { }
 
-                                        // The first date range reads AddressLine and
-                                        // CertificateOne as years, and AwardOne and LanguageOne as
+                                        // The first date range reads ExperienceRangeOne and
+                                        // ExperienceEndYearOne as years, and
+                                        // ExperienceStartMonthOne and ExperienceEndMonthOne as
                                         // their months.
-                                        int si_total = !string.IsNullOrEmpty(AddressLine) ? Convert.ToInt32(AddressLine) : 0;
-                                        int si2_total = !string.IsNullOrEmpty(CertificateOne) ? Convert.ToInt32(CertificateOne) : 0;
-                                        int si_total_month_education = !string.IsNullOrEmpty(AwardOne) ? Convert.ToInt32(AwardOne) : 0;
-                                        int si2_total_month_education = !string.IsNullOrEmpty(LanguageOne) ? Convert.ToInt32(LanguageOne) : 0;
+                                        int startYear = !string.IsNullOrEmpty(ExperienceRangeOne) ? Convert.ToInt32(ExperienceRangeOne) : 0;
+                                        int endYear = !string.IsNullOrEmpty(ExperienceEndYearOne) ? Convert.ToInt32(ExperienceEndYearOne) : 0;
+                                        int startMonth = !string.IsNullOrEmpty(ExperienceStartMonthOne) ? Convert.ToInt32(ExperienceStartMonthOne) : 0;
+                                        int endMonth = !string.IsNullOrEmpty(ExperienceEndMonthOne) ? Convert.ToInt32(ExperienceEndMonthOne) : 0;
 
 
                                         try
                                         {
                                             // The larger year is treated as the end, so the range
                                             // comes out ordered whichever field holds it. For
-                                            // example, AddressLine "2020" with AwardOne "3" and
-                                            // CertificateOne "2017" with LanguageOne "9" call
-                                            // FormatSpan(2017, 9, 2020, 3). AddressLine then
+                                            // example, ExperienceRangeOne "2020" with
+                                            // ExperienceStartMonthOne "3" and ExperienceEndYearOne
+                                            // "2017" with ExperienceEndMonthOne "9" call
+                                            // FormatSpan(2017, 9, 2020, 3). ExperienceRangeOne then
                                             // becomes monthNames[8]'s prefix + " 2017" + UiText.ᣀᙓ
                                             // + monthNames[2]'s prefix + " 2020". Two equal
                                             // non-zero years match no branch and leave both fields
                                             // unchanged.
-                                            if (si_total != 0 && si2_total != 0 && Convert.ToInt32(si_total) > Convert.ToInt32(si2_total))
+                                            if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
                                             {
-                                                DateRangeStart = FormatSpan(si2_total, si2_total_month_education, si_total, si_total_month_education);
-                                                AddressLine = monthNames[si2_total_month_education > 0 ? si2_total_month_education - 1 : 0].Substring(0, 3) + " " + si2_total.ToString() + UiText.ᣀᙓ + monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString();
+                                                ExperienceSpanOne = FormatSpan(endYear, endMonth, startYear, startMonth);
+                                                ExperienceRangeOne = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣀᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (si_total != 0 && si2_total != 0 && Convert.ToInt32(si_total) < Convert.ToInt32(si2_total))
+                                            else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
                                             {
-                                                DateRangeStart = FormatSpan(si_total, si_total_month_education, si2_total, si2_total_month_education);
-                                                AddressLine = monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString() + UiText.ᣚᙓ + monthNames[si2_total_month_education > 0 ? si2_total_month_education - 1 : 0].Substring(0, 3) + " " + si2_total.ToString();
+                                                ExperienceSpanOne = FormatSpan(startYear, startMonth, endYear, endMonth);
+                                                ExperienceRangeOne = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣚᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();
                                             }
-                                            else if (si_total != 0 && si2_total == 0)
+                                            else if (startYear != 0 && endYear == 0)
                                             {
                                                 // With no second year the range is open-ended and
                                                 // measured up to today's year and month, and
-                                                // AddressLine gets UiText.ᣙᙓ after the start. A zero
-                                                // first year leaves everything unchanged, even when
-                                                // the second year is set.
-                                                DateRangeStart = FormatSpan(si_total, si_total_month_education, DateTime.Today.Year, DateTime.Today.Month);
-                                                AddressLine = monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString() + UiText.ᣙᙓ;
+                                                // ExperienceRangeOne gets UiText.ᣙᙓ after the
+                                                // start. A zero first year leaves everything
+                                                // unchanged, even when the second year is set.
+                                                ExperienceSpanOne = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
+                                                ExperienceRangeOne = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣙᙓ;
                                             }
 
 
@@ -502,33 +504,34 @@ public partial class CrawlerForm : Form
 
                                         try
                                         {
-                                            // For the second range, AddressCity and CertificateTwo
-                                            // are the years and AwardTwo and EndYearOffset the
-                                            // months. The span goes to OriginalDateRange under the
+                                            // For the second range, ExperienceRangeTwo and
+                                            // ExperienceEndYearTwo are the years and
+                                            // ExperienceStartMonthTwo and ExperienceEndMonthTwo the
+                                            // months. The span goes to ExperienceSpanTwo under the
                                             // same ordering rules as the first range.
-                                            si_total = !string.IsNullOrEmpty(AddressCity) ? Convert.ToInt32(AddressCity) : 0;
-                                            si2_total = !string.IsNullOrEmpty(CertificateTwo) ? Convert.ToInt32(CertificateTwo) : 0;
+                                            startYear = !string.IsNullOrEmpty(ExperienceRangeTwo) ? Convert.ToInt32(ExperienceRangeTwo) : 0;
+                                            endYear = !string.IsNullOrEmpty(ExperienceEndYearTwo) ? Convert.ToInt32(ExperienceEndYearTwo) : 0;
 
 
-                                            si_total_month_education = !string.IsNullOrEmpty(AwardTwo) ? Convert.ToInt32(AwardTwo) : 0;
-                                            si2_total_month_education = !string.IsNullOrEmpty(EndYearOffset) ? Convert.ToInt32(EndYearOffset) : 0;
+                                            startMonth = !string.IsNullOrEmpty(ExperienceStartMonthTwo) ? Convert.ToInt32(ExperienceStartMonthTwo) : 0;
+                                            endMonth = !string.IsNullOrEmpty(ExperienceEndMonthTwo) ? Convert.ToInt32(ExperienceEndMonthTwo) : 0;
 
 
-                                            if (si_total != 0 && si2_total != 0 && Convert.ToInt32(si_total) > Convert.ToInt32(si2_total))
+                                            if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
                                             {
-                                                OriginalDateRange = FormatSpan(si2_total, si2_total_month_education, si_total, si_total_month_education);
-                                                AddressCity = monthNames[si2_total_month_education > 0 ? si2_total_month_education - 1 : 0].Substring(0, 3) + " " + si2_total.ToString() + UiText.ᣞᙓ + monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString();
+                                                ExperienceSpanTwo = FormatSpan(endYear, endMonth, startYear, startMonth);
+                                                ExperienceRangeTwo = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣞᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (si_total != 0 && si2_total != 0 && Convert.ToInt32(si_total) < Convert.ToInt32(si2_total))
+                                            else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
                                             {
-                                                OriginalDateRange = FormatSpan(si_total, si_total_month_education, si2_total, si2_total_month_education);
-                                                AddressCity = monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString() + UiText.ᣠᙓ + monthNames[si2_total_month_education > 0 ? si2_total_month_education - 1 : 0].Substring(0, 3) + " " + si2_total.ToString();
+                                                ExperienceSpanTwo = FormatSpan(startYear, startMonth, endYear, endMonth);
+                                                ExperienceRangeTwo = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣠᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();
                                             }
-                                            else if (si_total != 0 && si2_total == 0)
+                                            else if (startYear != 0 && endYear == 0)
                                             {
-                                                OriginalDateRange = FormatSpan(si_total, si_total_month_education, DateTime.Today.Year, DateTime.Today.Month);
-                                                AddressCity = monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString() + UiText.ᣢᙓ;
+                                                ExperienceSpanTwo = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
+                                                ExperienceRangeTwo = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣢᙓ;
                                             }
 
                                         }
@@ -536,33 +539,34 @@ public partial class CrawlerForm : Form
 
                                         try
                                         {
-                                            // For the third range, AddressRegion and
-                                            // CertificateThree are the years and AwardThree and
-                                            // EndDayOffset the months. The span goes to
-                                            // ReleaseDateRange under the same rules.
-                                            si_total = !string.IsNullOrEmpty(AddressRegion) ? Convert.ToInt32(AddressRegion) : 0;
-                                            si2_total = !string.IsNullOrEmpty(CertificateThree) ? Convert.ToInt32(CertificateThree) : 0;
+                                            // For the third range, ExperienceRangeThree and
+                                            // ExperienceEndYearThree are the years and
+                                            // ExperienceStartMonthThree and ExperienceEndMonthThree
+                                            // the months. The span goes to ExperienceSpanThree
+                                            // under the same rules.
+                                            startYear = !string.IsNullOrEmpty(ExperienceRangeThree) ? Convert.ToInt32(ExperienceRangeThree) : 0;
+                                            endYear = !string.IsNullOrEmpty(ExperienceEndYearThree) ? Convert.ToInt32(ExperienceEndYearThree) : 0;
 
 
-                                            si_total_month_education = !string.IsNullOrEmpty(AwardThree) ? Convert.ToInt32(AwardThree) : 0;
-                                            si2_total_month_education = !string.IsNullOrEmpty(EndDayOffset) ? Convert.ToInt32(EndDayOffset) : 0;
+                                            startMonth = !string.IsNullOrEmpty(ExperienceStartMonthThree) ? Convert.ToInt32(ExperienceStartMonthThree) : 0;
+                                            endMonth = !string.IsNullOrEmpty(ExperienceEndMonthThree) ? Convert.ToInt32(ExperienceEndMonthThree) : 0;
 
 
-                                            if (si_total != 0 && si2_total != 0 && Convert.ToInt32(si_total) > Convert.ToInt32(si2_total))
+                                            if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
                                             {
-                                                ReleaseDateRange = FormatSpan(si2_total, si2_total_month_education, si_total, si_total_month_education);
-                                                AddressRegion = monthNames[si2_total_month_education > 0 ? si2_total_month_education - 1 : 0].Substring(0, 3) + " " + si2_total.ToString() + UiText.ᣤᙓ + monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString();
+                                                ExperienceSpanThree = FormatSpan(endYear, endMonth, startYear, startMonth);
+                                                ExperienceRangeThree = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣤᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (si_total != 0 && si2_total != 0 && Convert.ToInt32(si_total) < Convert.ToInt32(si2_total))
+                                            else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
                                             {
-                                                ReleaseDateRange = FormatSpan(si_total, si_total_month_education, si2_total, si2_total_month_education);
-                                                AddressRegion = monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString() + UiText.ᣦᙓ + monthNames[si2_total_month_education > 0 ? si2_total_month_education - 1 : 0].Substring(0, 3) + " " + si2_total.ToString();
+                                                ExperienceSpanThree = FormatSpan(startYear, startMonth, endYear, endMonth);
+                                                ExperienceRangeThree = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣦᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();
                                             }
-                                            else if (si_total != 0 && si2_total == 0)
+                                            else if (startYear != 0 && endYear == 0)
                                             {
-                                                ReleaseDateRange = FormatSpan(si_total, si_total_month_education, DateTime.Today.Year, DateTime.Today.Month);
-                                                AddressRegion = monthNames[si_total_month_education > 0 ? si_total_month_education - 1 : 0].Substring(0, 3) + " " + si_total.ToString() + UiText.ᣨᙓ;
+                                                ExperienceSpanThree = FormatSpan(startYear, startMonth, DateTime.Today.Year, DateTime.Today.Month);
+                                                ExperienceRangeThree = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣨᙓ;
                                             }
 
                                         }
@@ -609,7 +613,7 @@ public partial class CrawlerForm : Form
                                     // starts with UiText.ᣬᙓ. Consecutive Separators emit empty
                                     // columns, and adding or moving a field shifts every later
                                     // column.
-                                    var mut = UiText.ᣬᙓ + Separator + ProfileUrl + Separator + CurrentTitle + Separator + CurrentCompany + Separator + Skills + Separator + Experience + Separator + Education + Separator + Notes + Separator + Birthday + Separator + Foreword + Separator + EducationOne + Separator + EducationDegree + Separator + CourseOne + Separator + VolumeText + Separator + Bibliography + Separator + Sponsor + Separator + Cover + Separator + FootNote + Separator + EducationTwo + Separator + EducationField + Separator + CourseTwo + Separator + IssueText + Separator + CitationText + Separator + Annotation + Separator + Acknowledgement + Separator + EducationThree + Separator + EducationNotes + Separator + CourseThree + Separator + Pagination + Separator + Keyword + Separator + Quotation + Separator + Affiliation + Separator + ExperienceCompanyOne + Separator + Category + Separator + AddressLine + Separator + DateRangeStart + Separator + Appendix + Separator + ExperienceDatesOne + Separator + Copyright + Separator + ExperienceCompanyTwo + Separator + ExperienceTitleTwo + Separator + AddressCity + Separator + OriginalDateRange + Separator + Glossary + Separator + ExperienceDatesTwo + Separator + Reference + Separator + Caption + Separator + ExperienceTitleThree + Separator + AddressRegion + Separator + ReleaseDateRange + Separator + Preface + Separator + Comment + Separator + Review + Separator + Connections + Separator + Abstract + Separator + Excerpt + Separator + Url + Separator + Edition + Separator + Email + Separator + Identifier + Separator + Contributors + Separator + Separator + Separator + Separator + CompanySlug + Separator + About + Separator + Separator + Separator + Separator;
+                                    var mut = UiText.ᣬᙓ + Separator + ProfileUrl + Separator + CurrentTitle + Separator + CurrentCompany + Separator + Skills + Separator + Experience + Separator + Education + Separator + Notes + Separator + Birthday + Separator + Foreword + Separator + EducationOne + Separator + EducationDegree + Separator + CourseOne + Separator + VolumeText + Separator + Bibliography + Separator + Sponsor + Separator + Cover + Separator + FootNote + Separator + EducationTwo + Separator + EducationField + Separator + CourseTwo + Separator + IssueText + Separator + CitationText + Separator + Annotation + Separator + Acknowledgement + Separator + EducationThree + Separator + EducationNotes + Separator + CourseThree + Separator + Pagination + Separator + Keyword + Separator + Quotation + Separator + Affiliation + Separator + ExperienceCompanyOne + Separator + ExperienceTitleOne + Separator + ExperienceRangeOne + Separator + ExperienceSpanOne + Separator + Appendix + Separator + ExperienceDatesOne + Separator + Copyright + Separator + ExperienceCompanyTwo + Separator + ExperienceTitleTwo + Separator + ExperienceRangeTwo + Separator + ExperienceSpanTwo + Separator + Glossary + Separator + ExperienceDatesTwo + Separator + Reference + Separator + ExperienceCompanyThree + Separator + ExperienceTitleThree + Separator + ExperienceRangeThree + Separator + ExperienceSpanThree + Separator + Preface + Separator + ExperienceDatesThree + Separator + Review + Separator + Connections + Separator + Abstract + Separator + Excerpt + Separator + Url + Separator + Edition + Separator + Email + Separator + Identifier + Separator + Contributors + Separator + Separator + Separator + Separator + CompanySlug + Separator + About + Separator + Separator + Separator + Separator;
 
                                     // need decides whether rows are collected in result for the
                                     // caller or handed to HandleMessage one at a time as each is

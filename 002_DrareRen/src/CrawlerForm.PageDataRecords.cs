@@ -109,91 +109,93 @@ public partial class CrawlerForm : Form
                 catch
                 {
                 }
-                // First job range: AddressLine holds one year and CertificateOne the other, with
-                // AwardOne and LanguageOne as their months. These reads sit outside the inner try
-                // blocks, so a non-numeric value here also skips the two ranges below.
-                int firstYear = !string.IsNullOrEmpty(this.AddressLine) ? Convert.ToInt32(this.AddressLine) : 0;
-                int secondYear = !string.IsNullOrEmpty(this.CertificateOne) ? Convert.ToInt32(this.CertificateOne) : 0;
-                int firstMonth = !string.IsNullOrEmpty(this.AwardOne) ? Convert.ToInt32(this.AwardOne) : 0;
-                int secondMonth = !string.IsNullOrEmpty(this.LanguageOne) ? Convert.ToInt32(this.LanguageOne) : 0;
+                // First job range: ExperienceRangeOne holds one year and ExperienceEndYearOne the
+                // other, with ExperienceStartMonthOne and ExperienceEndMonthOne as their months.
+                // These reads sit outside the inner try blocks, so a non-numeric value here also
+                // skips the two ranges below.
+                int firstYear = !string.IsNullOrEmpty(this.ExperienceRangeOne) ? Convert.ToInt32(this.ExperienceRangeOne) : 0;
+                int secondYear = !string.IsNullOrEmpty(this.ExperienceEndYearOne) ? Convert.ToInt32(this.ExperienceEndYearOne) : 0;
+                int firstMonth = !string.IsNullOrEmpty(this.ExperienceStartMonthOne) ? Convert.ToInt32(this.ExperienceStartMonthOne) : 0;
+                int secondMonth = !string.IsNullOrEmpty(this.ExperienceEndMonthOne) ? Convert.ToInt32(this.ExperienceEndMonthOne) : 0;
                 try
                 {
                     // The branches put the earlier year first, comparing years only, so months
                     // never change the order. Example: firstYear 2020 with month 5 and secondYear
-                    // 2016 with month 2 give FormatSpan(2016, 2, 2020, 5), and the text starts
-                    // with the abbreviation for month 2 and 2016. With no start year no branch
-                    // matches, and AddressLine keeps its raw number even when an end year exists.
+                    // 2016 with month 2 give FormatSpan(2016, 2, 2020, 5), and the text starts with
+                    // the abbreviation for month 2 and 2016. With no start year no branch matches,
+                    // and ExperienceRangeOne keeps its raw number even when an end year exists.
                     if (firstYear != 0 && secondYear != 0 && firstYear > secondYear)
                     {
-                        this.DateRangeStart = this.FormatSpan(secondYear, secondMonth, firstYear, firstMonth);
-                        this.AddressLine = this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString() + UiText.AddressLineRangeSeparator + this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString();
+                        this.ExperienceSpanOne = this.FormatSpan(secondYear, secondMonth, firstYear, firstMonth);
+                        this.ExperienceRangeOne = this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString() + UiText.AddressLineRangeSeparator + this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString();
                     }
                     else if (firstYear != 0 && secondYear != 0 && firstYear <= secondYear)
                     {
-                        this.DateRangeStart = this.FormatSpan(firstYear, firstMonth, secondYear, secondMonth);
-                        this.AddressLine = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressLineRangeSeparatorB + this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString();
+                        this.ExperienceSpanOne = this.FormatSpan(firstYear, firstMonth, secondYear, secondMonth);
+                        this.ExperienceRangeOne = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressLineRangeSeparatorB + this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString();
                     }
                     else if (firstYear != 0 && secondYear == 0)
                     {
                         // With no end year the range runs to today, and the text ends with the
                         // present suffix.
-                        this.DateRangeStart = this.FormatSpan(firstYear, firstMonth, DateTime.Today.Year, DateTime.Today.Month);
-                        this.AddressLine = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressLinePresentSuffix;
+                        this.ExperienceSpanOne = this.FormatSpan(firstYear, firstMonth, DateTime.Today.Year, DateTime.Today.Month);
+                        this.ExperienceRangeOne = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressLinePresentSuffix;
                     }
                 }
                 catch
                 {
                 }
-                // Second job range, same rules, read from AddressCity, CertificateTwo, AwardTwo
-                // and EndYearOffset. It has its own try, so a bad value here leaves the first
-                // range done and still lets the third run.
+                // Second job range, same rules, read from ExperienceRangeTwo, ExperienceEndYearTwo,
+                // ExperienceStartMonthTwo and ExperienceEndMonthTwo. It has its own try, so a bad
+                // value here leaves the first range done and still lets the third run.
                 try
                 {
-                    firstYear = !string.IsNullOrEmpty(this.AddressCity) ? Convert.ToInt32(this.AddressCity) : 0;
-                    secondYear = !string.IsNullOrEmpty(this.CertificateTwo) ? Convert.ToInt32(this.CertificateTwo) : 0;
-                    firstMonth = !string.IsNullOrEmpty(this.AwardTwo) ? Convert.ToInt32(this.AwardTwo) : 0;
-                    secondMonth = !string.IsNullOrEmpty(this.EndYearOffset) ? Convert.ToInt32(this.EndYearOffset) : 0;
+                    firstYear = !string.IsNullOrEmpty(this.ExperienceRangeTwo) ? Convert.ToInt32(this.ExperienceRangeTwo) : 0;
+                    secondYear = !string.IsNullOrEmpty(this.ExperienceEndYearTwo) ? Convert.ToInt32(this.ExperienceEndYearTwo) : 0;
+                    firstMonth = !string.IsNullOrEmpty(this.ExperienceStartMonthTwo) ? Convert.ToInt32(this.ExperienceStartMonthTwo) : 0;
+                    secondMonth = !string.IsNullOrEmpty(this.ExperienceEndMonthTwo) ? Convert.ToInt32(this.ExperienceEndMonthTwo) : 0;
                     if (firstYear != 0 && secondYear != 0 && firstYear > secondYear)
                     {
-                        this.OriginalDateRange = this.FormatSpan(secondYear, secondMonth, firstYear, firstMonth);
-                        this.AddressCity = this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString() + UiText.AddressCityRangeSeparator + this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString();
+                        this.ExperienceSpanTwo = this.FormatSpan(secondYear, secondMonth, firstYear, firstMonth);
+                        this.ExperienceRangeTwo = this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString() + UiText.AddressCityRangeSeparator + this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString();
                     }
                     else if (firstYear != 0 && secondYear != 0 && firstYear <= secondYear)
                     {
-                        this.OriginalDateRange = this.FormatSpan(firstYear, firstMonth, secondYear, secondMonth);
-                        this.AddressCity = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressCityRangeSeparatorB + this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString();
+                        this.ExperienceSpanTwo = this.FormatSpan(firstYear, firstMonth, secondYear, secondMonth);
+                        this.ExperienceRangeTwo = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressCityRangeSeparatorB + this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString();
                     }
                     else if (firstYear != 0 && secondYear == 0)
                     {
-                        this.OriginalDateRange = this.FormatSpan(firstYear, firstMonth, DateTime.Today.Year, DateTime.Today.Month);
-                        this.AddressCity = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressCityPresentSuffix;
+                        this.ExperienceSpanTwo = this.FormatSpan(firstYear, firstMonth, DateTime.Today.Year, DateTime.Today.Month);
+                        this.ExperienceRangeTwo = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressCityPresentSuffix;
                     }
                 }
                 catch
                 {
                 }
-                // Third range, read from AddressRegion, CertificateThree, AwardThree and
-                // EndDayOffset, with its span stored in ReleaseDateRange.
+                // Third range, read from ExperienceRangeThree, ExperienceEndYearThree,
+                // ExperienceStartMonthThree and ExperienceEndMonthThree, with its span stored in
+                // ExperienceSpanThree.
                 try
                 {
-                    firstYear = !string.IsNullOrEmpty(this.AddressRegion) ? Convert.ToInt32(this.AddressRegion) : 0;
-                    secondYear = !string.IsNullOrEmpty(this.CertificateThree) ? Convert.ToInt32(this.CertificateThree) : 0;
-                    firstMonth = !string.IsNullOrEmpty(this.AwardThree) ? Convert.ToInt32(this.AwardThree) : 0;
-                    secondMonth = !string.IsNullOrEmpty(this.EndDayOffset) ? Convert.ToInt32(this.EndDayOffset) : 0;
+                    firstYear = !string.IsNullOrEmpty(this.ExperienceRangeThree) ? Convert.ToInt32(this.ExperienceRangeThree) : 0;
+                    secondYear = !string.IsNullOrEmpty(this.ExperienceEndYearThree) ? Convert.ToInt32(this.ExperienceEndYearThree) : 0;
+                    firstMonth = !string.IsNullOrEmpty(this.ExperienceStartMonthThree) ? Convert.ToInt32(this.ExperienceStartMonthThree) : 0;
+                    secondMonth = !string.IsNullOrEmpty(this.ExperienceEndMonthThree) ? Convert.ToInt32(this.ExperienceEndMonthThree) : 0;
                     if (firstYear != 0 && secondYear != 0 && firstYear > secondYear)
                     {
-                        this.ReleaseDateRange = this.FormatSpan(secondYear, secondMonth, firstYear, firstMonth);
-                        this.AddressRegion = this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString() + UiText.AddressRegionRangeSeparator + this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString();
+                        this.ExperienceSpanThree = this.FormatSpan(secondYear, secondMonth, firstYear, firstMonth);
+                        this.ExperienceRangeThree = this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString() + UiText.AddressRegionRangeSeparator + this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString();
                     }
                     else if (firstYear != 0 && secondYear != 0 && firstYear <= secondYear)
                     {
-                        this.ReleaseDateRange = this.FormatSpan(firstYear, firstMonth, secondYear, secondMonth);
-                        this.AddressRegion = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressRegionRangeSeparatorB + this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString();
+                        this.ExperienceSpanThree = this.FormatSpan(firstYear, firstMonth, secondYear, secondMonth);
+                        this.ExperienceRangeThree = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressRegionRangeSeparatorB + this.monthNames[secondMonth > 0 ? secondMonth - 1 : 0].Substring(0, 3) + " " + secondYear.ToString();
                     }
                     else if (firstYear != 0 && secondYear == 0)
                     {
-                        this.ReleaseDateRange = this.FormatSpan(firstYear, firstMonth, DateTime.Today.Year, DateTime.Today.Month);
-                        this.AddressRegion = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressRegionPresentSuffix;
+                        this.ExperienceSpanThree = this.FormatSpan(firstYear, firstMonth, DateTime.Today.Year, DateTime.Today.Month);
+                        this.ExperienceRangeThree = this.monthNames[firstMonth > 0 ? firstMonth - 1 : 0].Substring(0, 3) + " " + firstYear.ToString() + UiText.AddressRegionPresentSuffix;
                     }
                 }
                 catch
@@ -221,11 +223,11 @@ public partial class CrawlerForm : Form
                 + this.CourseTwo + this.Separator + this.IssueText + this.Separator + this.CitationText + this.Separator + this.Annotation + this.Separator
                 + this.Acknowledgement + this.Separator + this.EducationThree + this.Separator + this.EducationNotes + this.Separator + this.CourseThree + this.Separator
                 + this.Pagination + this.Separator + this.Keyword + this.Separator + this.Quotation + this.Separator + this.Affiliation + this.Separator
-                + this.ExperienceCompanyOne + this.Separator + this.Category + this.Separator + this.AddressLine + this.Separator + this.DateRangeStart + this.Separator
+                + this.ExperienceCompanyOne + this.Separator + this.ExperienceTitleOne + this.Separator + this.ExperienceRangeOne + this.Separator + this.ExperienceSpanOne + this.Separator
                 + this.Appendix + this.Separator + this.ExperienceDatesOne + this.Separator + this.Copyright + this.Separator + this.ExperienceCompanyTwo + this.Separator
-                + this.ExperienceTitleTwo + this.Separator + this.AddressCity + this.Separator + this.OriginalDateRange + this.Separator + this.Glossary + this.Separator
-                + this.ExperienceDatesTwo + this.Separator + this.Reference + this.Separator + this.Caption + this.Separator + this.ExperienceTitleThree + this.Separator
-                + this.AddressRegion + this.Separator + this.ReleaseDateRange + this.Separator + this.Preface + this.Separator + this.Comment + this.Separator
+                + this.ExperienceTitleTwo + this.Separator + this.ExperienceRangeTwo + this.Separator + this.ExperienceSpanTwo + this.Separator + this.Glossary + this.Separator
+                + this.ExperienceDatesTwo + this.Separator + this.Reference + this.Separator + this.ExperienceCompanyThree + this.Separator + this.ExperienceTitleThree + this.Separator
+                + this.ExperienceRangeThree + this.Separator + this.ExperienceSpanThree + this.Separator + this.Preface + this.Separator + this.ExperienceDatesThree + this.Separator
                 + this.Review + this.Separator + this.Connections + this.Separator + this.Abstract + this.Separator + this.Excerpt + this.Separator
                 + this.Url + this.Separator + this.Edition + this.Separator + this.Email + this.Separator + this.Identifier + this.Separator
                 + this.Contributors + this.Separator + this.companyText + this.Separator + this.countryName + this.Separator + this.Separator

@@ -518,9 +518,9 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			{
 				return;
 			}
-			// Companies fill ExperienceCompanyOne, then ExperienceCompanyTwo, then Caption. A
-			// fourth company with all three filled sets CurrentIndex to 4 and shuts this method
-			// off.
+			// Companies fill ExperienceCompanyOne, then ExperienceCompanyTwo, then
+			// ExperienceCompanyThree. A fourth company with all three filled sets CurrentIndex to 4
+			// and shuts this method off.
 			if (key == UiText.IndexedKeyCompany)
 			{
 				if (this.ExperienceCompanyOne == "")
@@ -531,9 +531,9 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				{
 					this.ExperienceCompanyTwo = value;
 				}
-				else if (this.Caption == "")
+				else if (this.ExperienceCompanyThree == "")
 				{
-					this.Caption = value;
+					this.ExperienceCompanyThree = value;
 				}
 				else
 				{
@@ -547,7 +547,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				switch (this.CurrentIndex)
 				{
 					case 1:
-						this.Category = value;
+						this.ExperienceTitleOne = value;
 						break;
 					case 2:
 						this.ExperienceTitleTwo = value;
@@ -568,7 +568,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 						this.ExperienceDatesTwo = value;
 						break;
 					case 3:
-						this.Comment = value;
+						this.ExperienceDatesThree = value;
 						break;
 				}
 			}
@@ -577,13 +577,13 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				switch (this.CurrentIndex)
 				{
 					case 1:
-						this.AddressLine = value;
+						this.ExperienceRangeOne = value;
 						break;
 					case 2:
-						this.AddressCity = value;
+						this.ExperienceRangeTwo = value;
 						break;
 					case 3:
-						this.AddressRegion = value;
+						this.ExperienceRangeThree = value;
 						break;
 				}
 			}
@@ -592,13 +592,13 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				switch (this.CurrentIndex)
 				{
 					case 1:
-						this.AwardOne = value;
+						this.ExperienceStartMonthOne = value;
 						break;
 					case 2:
-						this.AwardTwo = value;
+						this.ExperienceStartMonthTwo = value;
 						break;
 					case 3:
-						this.AwardThree = value;
+						this.ExperienceStartMonthThree = value;
 						break;
 				}
 			}
@@ -607,29 +607,28 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				switch (this.CurrentIndex)
 				{
 					case 1:
-						this.CertificateOne = value;
+						this.ExperienceEndYearOne = value;
 						break;
 					case 2:
-						this.CertificateTwo = value;
+						this.ExperienceEndYearTwo = value;
 						break;
 					case 3:
-						this.CertificateThree = value;
+						this.ExperienceEndYearThree = value;
 						break;
 				}
 			}
 			else if (key == UiText.IndexedKeyLanguage)
 			{
-				// Slot 1 is LanguageOne, while slots 2 and 3 go to EndYearOffset and EndDayOffset.
 				switch (this.CurrentIndex)
 				{
 					case 1:
-						this.LanguageOne = value;
+						this.ExperienceEndMonthOne = value;
 						break;
 					case 2:
-						this.EndYearOffset = value;
+						this.ExperienceEndMonthTwo = value;
 						break;
 					case 3:
-						this.EndDayOffset = value;
+						this.ExperienceEndMonthThree = value;
 						break;
 				}
 			}

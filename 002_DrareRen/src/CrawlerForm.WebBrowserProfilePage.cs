@@ -479,7 +479,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 												ExperienceCompanyTwo = child.InnerText.Trim();
 												break;
 												case 3:
-												Caption = child.InnerText.Trim();
+												ExperienceCompanyThree = child.InnerText.Trim();
 												break;
 											}
 										}
@@ -495,21 +495,21 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 										foreach (System.Windows.Forms.HtmlElement link in child.All.Cast<System.Windows.Forms.HtmlElement>().Where(DelegateCache.Instance.IsAnchor))
 										{
 											// Slot 1 stores its attribute and text in
-											// ExperienceDatesOne and Category, and slot 3 in
-											// Comment and ExperienceTitleThree. When a child has
-											// several anchors, the last one wins.
+											// ExperienceDatesOne and ExperienceTitleOne, and slot 3
+											// in ExperienceDatesThree and ExperienceTitleThree.
+											// When a child has several anchors, the last one wins.
 											switch (experienceIndex)
 											{
 												case 1:
 												ExperienceDatesOne = link.GetAttribute(UiText.cal);
-												Category = link.InnerText.Trim();
+												ExperienceTitleOne = link.InnerText.Trim();
 												break;
 												case 2:
 												ExperienceDatesTwo = link.GetAttribute(UiText.can);
 												ExperienceTitleTwo = link.InnerText.Trim();
 												break;
 												case 3:
-												Comment = link.GetAttribute(UiText.cap);
+												ExperienceDatesThree = link.GetAttribute(UiText.cap);
 												ExperienceTitleThree = link.InnerText.Trim();
 												break;
 											}
@@ -674,14 +674,14 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 				}
 				else if (CurrentIndex == 3)
 				{
-					Caption = value;
+					ExperienceCompanyThree = value;
 				}
 			}
 			else if (name == UiText.cca)
 			{
 				if (CurrentIndex == 1)
 				{
-					Category = value;
+					ExperienceTitleOne = value;
 				}
 				else if (CurrentIndex == 2)
 				{
@@ -704,7 +704,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 				}
 				else if (CurrentIndex == 3)
 				{
-					Comment = value;
+					ExperienceDatesThree = value;
 				}
 			}
 		}

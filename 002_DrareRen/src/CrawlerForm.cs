@@ -204,7 +204,7 @@ public partial class CrawlerForm : Form
 
     private string ExperienceCompanyOne;
 
-    private string Category;
+    private string ExperienceTitleOne;
 
     private string ExperienceDatesOne;
 
@@ -218,11 +218,11 @@ public partial class CrawlerForm : Form
 
     private string Reference;
 
-    private string Caption;
+    private string ExperienceCompanyThree;
 
     private string ExperienceTitleThree;
 
-    private string Comment;
+    private string ExperienceDatesThree;
 
     private string Review;
 
@@ -250,35 +250,41 @@ public partial class CrawlerForm : Form
     /// </summary>
     private List<string> excludedWords;
 
-    private string AddressLine;
+    /// <summary>
+    /// Work-history entries 1 to 3, picked by CurrentIndex: each range field first holds the
+    /// entry's start year, with the start month, end year and end month beside it, and the row
+    /// builders then rewrite it as month-year range text and put the length of the range in the
+    /// matching span field.
+    /// </summary>
+    private string ExperienceRangeOne;
 
-    private string AddressRegion;
+    private string ExperienceRangeThree;
 
-    private string AddressCity;
+    private string ExperienceRangeTwo;
 
-    private string AwardOne;
+    private string ExperienceStartMonthOne;
 
-    private string AwardTwo;
+    private string ExperienceStartMonthTwo;
 
-    private string AwardThree;
+    private string ExperienceStartMonthThree;
 
-    private string CertificateOne;
+    private string ExperienceEndYearOne;
 
-    private string CertificateThree;
+    private string ExperienceEndYearThree;
 
-    private string CertificateTwo;
+    private string ExperienceEndYearTwo;
 
-    private string LanguageOne;
+    private string ExperienceEndMonthOne;
 
-    private string EndYearOffset;
+    private string ExperienceEndMonthTwo;
 
-    private string EndDayOffset;
+    private string ExperienceEndMonthThree;
 
-    private string DateRangeStart;
+    private string ExperienceSpanOne;
 
-    private string OriginalDateRange;
+    private string ExperienceSpanTwo;
 
-    private string ReleaseDateRange;
+    private string ExperienceSpanThree;
 
     private string CourseOne;
 
@@ -866,16 +872,16 @@ public partial class CrawlerForm : Form
         EducationField = "";
         EducationNotes = "";
         ExperienceCompanyOne = "";
-        Category = "";
+        ExperienceTitleOne = "";
         ExperienceDatesOne = "";
         Copyright = "";
         ExperienceCompanyTwo = "";
         ExperienceTitleTwo = "";
         ExperienceDatesTwo = "";
         Reference = "";
-        Caption = "";
+        ExperienceCompanyThree = "";
         ExperienceTitleThree = "";
-        Comment = "";
+        ExperienceDatesThree = "";
         Review = "";
         Excerpt = "";
         Connections = "";
