@@ -412,7 +412,7 @@ public partial class CrawlerForm : Form
                             }
                         }
                         break;
-                    // Unlike the name slots, degree, field and notes are chosen by EducationIndex
+                    // Unlike the name slots, the degree slots are chosen by EducationIndex
                     // rather than by which slot is empty, so a later call at the same index
                     // overwrites the earlier value.
                     case UiText.dhx:
@@ -421,17 +421,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        EducationDegree = Regex.Replace(value, UiText.ᝦᙔ, string.Empty);
+                                        EducationDegreeOne = Regex.Replace(value, UiText.ᝦᙔ, string.Empty);
                                     }
                                     break;
                                 case 2:
                                     {
-                                        EducationField = Regex.Replace(value, UiText.ᝨᙔ, string.Empty);
+                                        EducationDegreeTwo = Regex.Replace(value, UiText.ᝨᙔ, string.Empty);
                                     }
                                     break;
                                 case 3:
                                     {
-                                        EducationNotes = Regex.Replace(value, UiText.ᝪᙔ, string.Empty);
+                                        EducationDegreeThree = Regex.Replace(value, UiText.ᝪᙔ, string.Empty);
                                     }
                                     break;
                                 default: break;
@@ -444,17 +444,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        CourseOne = value;
+                                        EducationStartOne = value;
                                     }
                                     break;
                                 case 2:
                                     {
-                                        CourseTwo = value;
+                                        EducationStartTwo = value;
                                     }
                                     break;
                                 case 3:
                                     {
-                                        CourseThree = value;
+                                        EducationStartThree = value;
                                     }
                                     break;
                                 default: break;
@@ -467,17 +467,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        HonorOne = value;
+                                        EducationStartMonthOne = value;
                                     }
                                     break;
                                 case 2:
                                     {
-                                        HonorTwo = value;
+                                        EducationStartMonthTwo = value;
                                     }
                                     break;
                                 case 3:
                                     {
-                                        HonorThree = value;
+                                        EducationStartMonthThree = value;
                                     }
                                     break;
                                 default: break;
@@ -490,17 +490,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        EditionNumber = value;
+                                        EducationYearsOne = value;
                                     }
                                     break;
                                 case 2:
                                     {
-                                        EditionText = value;
+                                        EducationYearsTwo = value;
                                     }
                                     break;
                                 case 3:
                                     {
-                                        InterestThree = value;
+                                        EducationYearsThree = value;
                                     }
                                     break;
                                 default: break;
@@ -513,17 +513,17 @@ public partial class CrawlerForm : Form
                             {
                                 case 1:
                                     {
-                                        VolumeText = value;
+                                        EducationSpanOne = value;
                                     }
                                     break;
                                 case 2:
                                     {
-                                        IssueText = value;
+                                        EducationSpanTwo = value;
                                     }
                                     break;
                                 case 3:
                                     {
-                                        Pagination = value;
+                                        EducationSpanThree = value;
                                     }
                                     break;
                                 default: break;

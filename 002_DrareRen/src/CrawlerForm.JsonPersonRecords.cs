@@ -65,45 +65,45 @@ public partial class CrawlerForm : Form
 									// These parses sit outside the inner try blocks. Non-numeric
 									// text throws to the outer catch, which skips all the date
 									// formatting below, but the row is still built.
-									int year = ((!string.IsNullOrEmpty(CourseOne)) ? Convert.ToInt32(CourseOne) : 0);
-									int month = ((!string.IsNullOrEmpty(HonorOne)) ? Convert.ToInt32(HonorOne) : 0);
+									int year = ((!string.IsNullOrEmpty(EducationStartOne)) ? Convert.ToInt32(EducationStartOne) : 0);
+									int month = ((!string.IsNullOrEmpty(EducationStartMonthOne)) ? Convert.ToInt32(EducationStartMonthOne) : 0);
 									try
 									{
 										// Each number gets one of two suffixes, chosen by whether
-										// it equals "1". For example, EditionNumber "3" gives "3"
-										// plus UiText.dlh. VolumeText becomes the EditionNumber
-										// part, then UiText.ᠾᙔ when both are set, then the
-										// VolumeText part; an empty part contributes nothing. The
-										// next two lines have the same shape.
-										VolumeText = (((EditionNumber != "") ? (EditionNumber + ((EditionNumber != "1") ? UiText.dlh : UiText.dlg)) : "") + ((EditionNumber != "" && VolumeText != "") ? UiText.ᠾᙔ : "") + ((VolumeText != "") ? (VolumeText + ((VolumeText != "1") ? UiText.dle : UiText.dlc)) : ""));
-										IssueText = (((EditionText != "") ? (EditionText + ((EditionText != "1") ? UiText.ᠢᙔ : UiText.ᠠᙔ)) : "") + ((EditionText != "" && IssueText != "") ? UiText.dlj : "") + ((IssueText != "") ? (IssueText + ((IssueText != "1") ? UiText.dln : UiText.dll)) : ""));
-										Pagination = (((InterestThree != "") ? (InterestThree + ((InterestThree != "1") ? UiText.ᠬᙔ : UiText.ᠪᙔ)) : "") + ((InterestThree != "" && Pagination != "") ? UiText.ᠤᙔ : "") + ((Pagination != "") ? (Pagination + ((Pagination != "1") ? UiText.ᠨᙔ : UiText.ᠦᙔ)) : ""));
+										// it equals "1". For example, EducationYearsOne "3" gives
+										// "3" plus UiText.dlh. EducationSpanOne becomes the
+										// EducationYearsOne part, then UiText.ᠾᙔ when both are set,
+										// then the EducationSpanOne part; an empty part contributes
+										// nothing. The next two lines have the same shape.
+										EducationSpanOne = (((EducationYearsOne != "") ? (EducationYearsOne + ((EducationYearsOne != "1") ? UiText.dlh : UiText.dlg)) : "") + ((EducationYearsOne != "" && EducationSpanOne != "") ? UiText.ᠾᙔ : "") + ((EducationSpanOne != "") ? (EducationSpanOne + ((EducationSpanOne != "1") ? UiText.dle : UiText.dlc)) : ""));
+										EducationSpanTwo = (((EducationYearsTwo != "") ? (EducationYearsTwo + ((EducationYearsTwo != "1") ? UiText.ᠢᙔ : UiText.ᠠᙔ)) : "") + ((EducationYearsTwo != "" && EducationSpanTwo != "") ? UiText.dlj : "") + ((EducationSpanTwo != "") ? (EducationSpanTwo + ((EducationSpanTwo != "1") ? UiText.dln : UiText.dll)) : ""));
+										EducationSpanThree = (((EducationYearsThree != "") ? (EducationYearsThree + ((EducationYearsThree != "1") ? UiText.ᠬᙔ : UiText.ᠪᙔ)) : "") + ((EducationYearsThree != "" && EducationSpanThree != "") ? UiText.ᠤᙔ : "") + ((EducationSpanThree != "") ? (EducationSpanThree + ((EducationSpanThree != "1") ? UiText.ᠨᙔ : UiText.ᠦᙔ)) : ""));
 									}
 									catch
 									{
 									}
 									try
 									{
-										// A year of 0, meaning empty, leaves the field untouched.
-										// A month of 0 or empty falls back to index 0. For
-										// example, CourseOne "2018" with HonorOne "3" becomes the
-										// first three characters of monthNames[2], then " 2018",
-										// then the suffix.
+										// A year of 0, meaning empty, leaves the field untouched. A
+										// month of 0 or empty falls back to index 0. For example,
+										// EducationStartOne "2018" with EducationStartMonthOne "3"
+										// becomes the first three characters of monthNames[2], then
+										// " 2018", then the suffix.
 										if (year != 0)
 										{
-											CourseOne = monthNames[((month > 0) ? (month - 1) : 0)].Substring(0, 3) + " " + year.ToString() + UiText.ᠮᙔ;
+											EducationStartOne = monthNames[((month > 0) ? (month - 1) : 0)].Substring(0, 3) + " " + year.ToString() + UiText.ᠮᙔ;
 										}
-										year = (string.IsNullOrEmpty(CourseTwo) ? 0 : Convert.ToInt32(CourseTwo));
-										month = (string.IsNullOrEmpty(HonorTwo) ? 0 : Convert.ToInt32(HonorTwo));
+										year = (string.IsNullOrEmpty(EducationStartTwo) ? 0 : Convert.ToInt32(EducationStartTwo));
+										month = (string.IsNullOrEmpty(EducationStartMonthTwo) ? 0 : Convert.ToInt32(EducationStartMonthTwo));
 										if (year != 0)
 										{
-											CourseTwo = monthNames[((month > 0) ? (month - 1) : 0)].Substring(0, 3) + " " + year.ToString() + UiText.ᠰᙔ;
+											EducationStartTwo = monthNames[((month > 0) ? (month - 1) : 0)].Substring(0, 3) + " " + year.ToString() + UiText.ᠰᙔ;
 										}
-										year = (string.IsNullOrEmpty(CourseThree) ? 0 : Convert.ToInt32(CourseThree));
-										month = (string.IsNullOrEmpty(HonorThree) ? 0 : Convert.ToInt32(HonorThree));
+										year = (string.IsNullOrEmpty(EducationStartThree) ? 0 : Convert.ToInt32(EducationStartThree));
+										month = (string.IsNullOrEmpty(EducationStartMonthThree) ? 0 : Convert.ToInt32(EducationStartMonthThree));
 										if (year != 0)
 										{
-											CourseThree = monthNames[((month > 0) ? (month - 1) : 0)].Substring(0, 3) + " " + year.ToString() + UiText.ᠲᙔ;
+											EducationStartThree = monthNames[((month > 0) ? (month - 1) : 0)].Substring(0, 3) + " " + year.ToString() + UiText.ᠲᙔ;
 										}
 									}
 									catch
@@ -226,7 +226,7 @@ public partial class CrawlerForm : Form
 								// Column order is fixed by this concatenation, and adjacent
 								// Separator pairs produce empty columns. Inserting or moving a
 								// field shifts every later column for whatever reads these rows.
-								string row = UiText.ᡖᙔ + Separator + ProfileUrl + Separator + CurrentTitle + Separator + CurrentCompany + Separator + Skills + Separator + Experience + Separator + Education + Separator + Notes + Separator + Birthday + Separator + Foreword + Separator + EducationOne + Separator + EducationDegree + Separator + CourseOne + Separator + VolumeText + Separator + Bibliography + Separator + Sponsor + Separator + Cover + Separator + FootNote + Separator + EducationTwo + Separator + EducationField + Separator + CourseTwo + Separator + IssueText + Separator + CitationText + Separator + Annotation + Separator + Acknowledgement + Separator + EducationThree + Separator + EducationNotes + Separator + CourseThree + Separator + Pagination + Separator + Keyword + Separator + Quotation + Separator + Affiliation + Separator + ExperienceCompanyOne + Separator + ExperienceTitleOne + Separator + ExperienceRangeOne + Separator + ExperienceSpanOne + Separator + Appendix + Separator + ExperienceDatesOne + Separator + Copyright + Separator + ExperienceCompanyTwo + Separator + ExperienceTitleTwo + Separator + ExperienceRangeTwo + Separator + ExperienceSpanTwo + Separator + Glossary + Separator + ExperienceDatesTwo + Separator + Reference + Separator + ExperienceCompanyThree + Separator + ExperienceTitleThree + Separator + ExperienceRangeThree + Separator + ExperienceSpanThree + Separator + Preface + Separator + ExperienceDatesThree + Separator + Review + Separator + Connections + Separator + Abstract + Separator + Excerpt + Separator + Url + Separator + Edition + Separator + Email + Separator + Identifier + Separator + Contributors + Separator + companyText + Separator + countryName + Separator + Separator + CompanySlug + Separator + About + Separator + Separator + Separator + Separator;
+								string row = UiText.ᡖᙔ + Separator + ProfileUrl + Separator + CurrentTitle + Separator + CurrentCompany + Separator + Skills + Separator + Experience + Separator + Education + Separator + Notes + Separator + Birthday + Separator + Foreword + Separator + EducationOne + Separator + EducationDegreeOne + Separator + EducationStartOne + Separator + EducationSpanOne + Separator + Bibliography + Separator + Sponsor + Separator + Cover + Separator + FootNote + Separator + EducationTwo + Separator + EducationDegreeTwo + Separator + EducationStartTwo + Separator + EducationSpanTwo + Separator + CitationText + Separator + Annotation + Separator + Acknowledgement + Separator + EducationThree + Separator + EducationDegreeThree + Separator + EducationStartThree + Separator + EducationSpanThree + Separator + Keyword + Separator + Quotation + Separator + Affiliation + Separator + ExperienceCompanyOne + Separator + ExperienceTitleOne + Separator + ExperienceRangeOne + Separator + ExperienceSpanOne + Separator + Appendix + Separator + ExperienceDatesOne + Separator + Copyright + Separator + ExperienceCompanyTwo + Separator + ExperienceTitleTwo + Separator + ExperienceRangeTwo + Separator + ExperienceSpanTwo + Separator + Glossary + Separator + ExperienceDatesTwo + Separator + Reference + Separator + ExperienceCompanyThree + Separator + ExperienceTitleThree + Separator + ExperienceRangeThree + Separator + ExperienceSpanThree + Separator + Preface + Separator + ExperienceDatesThree + Separator + Review + Separator + Connections + Separator + Abstract + Separator + Excerpt + Separator + Url + Separator + Edition + Separator + Email + Separator + Identifier + Separator + Contributors + Separator + companyText + Separator + countryName + Separator + Separator + CompanySlug + Separator + About + Separator + Separator + Separator + Separator;
 								// In collect mode the caller receives all rows at once through the
 								// ref list. Otherwise each row is handed to HandleMessage as soon
 								// as it is built.

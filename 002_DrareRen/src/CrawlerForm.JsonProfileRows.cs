@@ -391,27 +391,28 @@ public partial class CrawlerForm : Form
                                 {
                                     try
                                     {
-                                        // CourseOne and HonorOne are read as a year and a month
-                                        // number. A non-numeric value throws here, and the outer
-                                        // catch then skips every date conversion below, but the
-                                        // row is still built.
-                                        int si = !string.IsNullOrEmpty(CourseOne) ? Convert.ToInt32(CourseOne) : 0;
-                                        int si2 = !string.IsNullOrEmpty(HonorOne) ? Convert.ToInt32(HonorOne) : 0;
+                                        // EducationStartOne and EducationStartMonthOne are read as
+                                        // a year and a month number. A non-numeric value throws
+                                        // here, and the outer catch then skips every date
+                                        // conversion below, but the row is still built.
+                                        int year = !string.IsNullOrEmpty(EducationStartOne) ? Convert.ToInt32(EducationStartOne) : 0;
+                                        int month = !string.IsNullOrEmpty(EducationStartMonthOne) ? Convert.ToInt32(EducationStartMonthOne) : 0;
 
                                         try
                                         {
 
-                                            // VolumeText becomes the EditionNumber part (plus
-                                            // UiText.dga, or UiText.dfy when it is "1"), then
-                                            // UiText.ᢦᙓ when both are set, then the VolumeText
-                                            // part (plus UiText.ᢪᙓ, or UiText.ᢨᙓ when it is "1").
-                                            // An empty part contributes nothing. For
-                                            // example, EditionNumber "" and VolumeText "1" give
-                                            // "1" + UiText.ᢨᙓ. The next two lines have the same
-                                            // shape for IssueText and Pagination.
-                                            VolumeText = (EditionNumber != "" ? EditionNumber + (EditionNumber != "1" ? UiText.dga : UiText.dfy) : "") + (EditionNumber != "" && VolumeText != "" ? UiText.ᢦᙓ : "") + (VolumeText != "" ? VolumeText + (VolumeText != "1" ? UiText.ᢪᙓ : UiText.ᢨᙓ) : "");
-                                            IssueText = (EditionText != "" ? EditionText + (EditionText != "1" ? UiText.ᣆᙓ : UiText.ᣄᙓ) : "") + (EditionText != "" && IssueText != "" ? UiText.ᢰᙓ : "") + (IssueText != "" ? IssueText + (IssueText != "1" ? UiText.ᣂᙓ : UiText.ᢲᙓ) : "");
-                                            Pagination = (InterestThree != "" ? InterestThree + (InterestThree != "1" ? UiText.dgb : UiText.ᣎᙓ) : "") + (InterestThree != "" && Pagination != "" ? UiText.ᣈᙓ : "") + (Pagination != "" ? Pagination + (Pagination != "1" ? UiText.ᣘᙓ : UiText.ᣊᙓ) : "");
+                                            // EducationSpanOne becomes the EducationYearsOne part
+                                            // (plus UiText.dga, or UiText.dfy when it is "1"), then
+                                            // UiText.ᢦᙓ when both are set, then the
+                                            // EducationSpanOne part (plus UiText.ᢪᙓ, or UiText.ᢨᙓ
+                                            // when it is "1"). An empty part contributes nothing.
+                                            // For example, EducationYearsOne "" and
+                                            // EducationSpanOne "1" give "1" + UiText.ᢨᙓ. The next
+                                            // two lines have the same shape for EducationSpanTwo
+                                            // and EducationSpanThree.
+                                            EducationSpanOne = (EducationYearsOne != "" ? EducationYearsOne + (EducationYearsOne != "1" ? UiText.dga : UiText.dfy) : "") + (EducationYearsOne != "" && EducationSpanOne != "" ? UiText.ᢦᙓ : "") + (EducationSpanOne != "" ? EducationSpanOne + (EducationSpanOne != "1" ? UiText.ᢪᙓ : UiText.ᢨᙓ) : "");
+                                            EducationSpanTwo = (EducationYearsTwo != "" ? EducationYearsTwo + (EducationYearsTwo != "1" ? UiText.ᣆᙓ : UiText.ᣄᙓ) : "") + (EducationYearsTwo != "" && EducationSpanTwo != "" ? UiText.ᢰᙓ : "") + (EducationSpanTwo != "" ? EducationSpanTwo + (EducationSpanTwo != "1" ? UiText.ᣂᙓ : UiText.ᢲᙓ) : "");
+                                            EducationSpanThree = (EducationYearsThree != "" ? EducationYearsThree + (EducationYearsThree != "1" ? UiText.dgb : UiText.ᣎᙓ) : "") + (EducationYearsThree != "" && EducationSpanThree != "" ? UiText.ᣈᙓ : "") + (EducationSpanThree != "" ? EducationSpanThree + (EducationSpanThree != "1" ? UiText.ᣘᙓ : UiText.ᣊᙓ) : "");
 
 
                                         }
@@ -420,34 +421,36 @@ public partial class CrawlerForm : Form
 
                                         try
                                         {
-                                            if (si != 0)
+                                            if (year != 0)
                                             {
-                                                // Rewrites CourseOne as the first three characters
-                                                // of the monthNames entry for the month, a space,
-                                                // the year and UiText.ᣒᙓ; a month of 0 or a missing
-                                                // month uses the first entry. CourseOne "2015" with
-                                                // HonorOne "6" gives monthNames[5]'s first three
-                                                // characters + " 2015" + UiText.ᣒᙓ. A month number
-                                                // outside monthNames throws, which skips the
-                                                // remaining course conversions in this block.
-                                                CourseOne = monthNames[si2 > 0 ? si2 - 1 : 0].Substring(0, 3) + " " + si.ToString() + UiText.ᣒᙓ;
+                                                // Rewrites EducationStartOne as the first three
+                                                // characters of the monthNames entry for the month,
+                                                // a space, the year and UiText.ᣒᙓ; a month of 0 or
+                                                // a missing month uses the first entry.
+                                                // EducationStartOne "2015" with
+                                                // EducationStartMonthOne "6" gives monthNames[5]'s
+                                                // first three characters + " 2015" + UiText.ᣒᙓ. A
+                                                // month number outside monthNames throws, which
+                                                // skips the remaining course conversions in this
+                                                // block.
+                                                EducationStartOne = monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.ᣒᙓ;
                                             }
 
-                                            // si and si2 are reused for the second and third
+                                            // year and month are reused for the second and third
                                             // course pairs, and each pair is converted only when
                                             // its year is non-zero.
-                                            si = !string.IsNullOrEmpty(CourseTwo) ? Convert.ToInt32(CourseTwo) : 0;
-                                            si2 = !string.IsNullOrEmpty(HonorTwo) ? Convert.ToInt32(HonorTwo) : 0;
-                                            if (si != 0)
+                                            year = !string.IsNullOrEmpty(EducationStartTwo) ? Convert.ToInt32(EducationStartTwo) : 0;
+                                            month = !string.IsNullOrEmpty(EducationStartMonthTwo) ? Convert.ToInt32(EducationStartMonthTwo) : 0;
+                                            if (year != 0)
                                             {
-                                                CourseTwo = monthNames[si2 > 0 ? si2 - 1 : 0].Substring(0, 3) + " " + si.ToString() + UiText.ᣔᙓ;
+                                                EducationStartTwo = monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.ᣔᙓ;
                                             }
 
-                                            si = !string.IsNullOrEmpty(CourseThree) ? Convert.ToInt32(CourseThree) : 0;
-                                            si2 = !string.IsNullOrEmpty(HonorThree) ? Convert.ToInt32(HonorThree) : 0;
-                                            if (si != 0)
+                                            year = !string.IsNullOrEmpty(EducationStartThree) ? Convert.ToInt32(EducationStartThree) : 0;
+                                            month = !string.IsNullOrEmpty(EducationStartMonthThree) ? Convert.ToInt32(EducationStartMonthThree) : 0;
+                                            if (year != 0)
                                             {
-                                                CourseThree = monthNames[si2 > 0 ? si2 - 1 : 0].Substring(0, 3) + " " + si.ToString() + UiText.ᣖᙓ;
+                                                EducationStartThree = monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.ᣖᙓ;
                                             }
 
                                         }
@@ -613,7 +616,7 @@ public partial class CrawlerForm : Form
                                     // starts with UiText.ᣬᙓ. Consecutive Separators emit empty
                                     // columns, and adding or moving a field shifts every later
                                     // column.
-                                    var mut = UiText.ᣬᙓ + Separator + ProfileUrl + Separator + CurrentTitle + Separator + CurrentCompany + Separator + Skills + Separator + Experience + Separator + Education + Separator + Notes + Separator + Birthday + Separator + Foreword + Separator + EducationOne + Separator + EducationDegree + Separator + CourseOne + Separator + VolumeText + Separator + Bibliography + Separator + Sponsor + Separator + Cover + Separator + FootNote + Separator + EducationTwo + Separator + EducationField + Separator + CourseTwo + Separator + IssueText + Separator + CitationText + Separator + Annotation + Separator + Acknowledgement + Separator + EducationThree + Separator + EducationNotes + Separator + CourseThree + Separator + Pagination + Separator + Keyword + Separator + Quotation + Separator + Affiliation + Separator + ExperienceCompanyOne + Separator + ExperienceTitleOne + Separator + ExperienceRangeOne + Separator + ExperienceSpanOne + Separator + Appendix + Separator + ExperienceDatesOne + Separator + Copyright + Separator + ExperienceCompanyTwo + Separator + ExperienceTitleTwo + Separator + ExperienceRangeTwo + Separator + ExperienceSpanTwo + Separator + Glossary + Separator + ExperienceDatesTwo + Separator + Reference + Separator + ExperienceCompanyThree + Separator + ExperienceTitleThree + Separator + ExperienceRangeThree + Separator + ExperienceSpanThree + Separator + Preface + Separator + ExperienceDatesThree + Separator + Review + Separator + Connections + Separator + Abstract + Separator + Excerpt + Separator + Url + Separator + Edition + Separator + Email + Separator + Identifier + Separator + Contributors + Separator + Separator + Separator + Separator + CompanySlug + Separator + About + Separator + Separator + Separator + Separator;
+                                    var mut = UiText.ᣬᙓ + Separator + ProfileUrl + Separator + CurrentTitle + Separator + CurrentCompany + Separator + Skills + Separator + Experience + Separator + Education + Separator + Notes + Separator + Birthday + Separator + Foreword + Separator + EducationOne + Separator + EducationDegreeOne + Separator + EducationStartOne + Separator + EducationSpanOne + Separator + Bibliography + Separator + Sponsor + Separator + Cover + Separator + FootNote + Separator + EducationTwo + Separator + EducationDegreeTwo + Separator + EducationStartTwo + Separator + EducationSpanTwo + Separator + CitationText + Separator + Annotation + Separator + Acknowledgement + Separator + EducationThree + Separator + EducationDegreeThree + Separator + EducationStartThree + Separator + EducationSpanThree + Separator + Keyword + Separator + Quotation + Separator + Affiliation + Separator + ExperienceCompanyOne + Separator + ExperienceTitleOne + Separator + ExperienceRangeOne + Separator + ExperienceSpanOne + Separator + Appendix + Separator + ExperienceDatesOne + Separator + Copyright + Separator + ExperienceCompanyTwo + Separator + ExperienceTitleTwo + Separator + ExperienceRangeTwo + Separator + ExperienceSpanTwo + Separator + Glossary + Separator + ExperienceDatesTwo + Separator + Reference + Separator + ExperienceCompanyThree + Separator + ExperienceTitleThree + Separator + ExperienceRangeThree + Separator + ExperienceSpanThree + Separator + Preface + Separator + ExperienceDatesThree + Separator + Review + Separator + Connections + Separator + Abstract + Separator + Excerpt + Separator + Url + Separator + Edition + Separator + Email + Separator + Identifier + Separator + Contributors + Separator + Separator + Separator + Separator + CompanySlug + Separator + About + Separator + Separator + Separator + Separator;
 
                                     // need decides whether rows are collected in result for the
                                     // caller or handed to HandleMessage one at a time as each is

@@ -50,60 +50,61 @@ public partial class CrawlerForm : Form
                 {
                     this.Email = "";
                 }
-                // At this point CourseOne and HonorOne hold a year and a month as digit strings,
-                // and a missing value counts as 0. A non-numeric value throws here and jumps to
-                // the outer catch, which skips all date formatting. The row is still built from
-                // the raw fields.
-                int year = !string.IsNullOrEmpty(this.CourseOne) ? Convert.ToInt32(this.CourseOne) : 0;
-                int month = !string.IsNullOrEmpty(this.HonorOne) ? Convert.ToInt32(this.HonorOne) : 0;
+                // At this point EducationStartOne and EducationStartMonthOne hold a year and a
+                // month as digit strings, and a missing value counts as 0. A non-numeric value
+                // throws here and jumps to the outer catch, which skips all date formatting. The
+                // row is still built from the raw fields.
+                int year = !string.IsNullOrEmpty(this.EducationStartOne) ? Convert.ToInt32(this.EducationStartOne) : 0;
+                int month = !string.IsNullOrEmpty(this.EducationStartMonthOne) ? Convert.ToInt32(this.EducationStartMonthOne) : 0;
                 int currentMonth = DateTime.Now.Month;
                 int currentYear = DateTime.Now.Year;
                 try
                 {
-                    // Spans must be computed while the Course fields still hold plain numbers,
-                    // because Convert.ToInt32 would throw once the next block rewrites them as
-                    // text. Each span is taken by FormatSpan from the start year and month to the
-                    // current year and month.
-                    if (!string.IsNullOrEmpty(this.CourseOne))
+                    // Spans must be computed while the EducationStart fields still hold plain
+                    // numbers, because Convert.ToInt32 would throw once the next block rewrites
+                    // them as text. Each span is taken by FormatSpan from the start year and month
+                    // to the current year and month.
+                    if (!string.IsNullOrEmpty(this.EducationStartOne))
                     {
-                        this.VolumeText = this.FormatSpan(!string.IsNullOrEmpty(this.CourseOne) ? Convert.ToInt32(this.CourseOne) : 0, !string.IsNullOrEmpty(this.HonorOne) ? Convert.ToInt32(this.HonorOne) : 0, currentYear, currentMonth);
+                        this.EducationSpanOne = this.FormatSpan(!string.IsNullOrEmpty(this.EducationStartOne) ? Convert.ToInt32(this.EducationStartOne) : 0, !string.IsNullOrEmpty(this.EducationStartMonthOne) ? Convert.ToInt32(this.EducationStartMonthOne) : 0, currentYear, currentMonth);
                     }
-                    if (!string.IsNullOrEmpty(this.CourseTwo))
+                    if (!string.IsNullOrEmpty(this.EducationStartTwo))
                     {
-                        this.IssueText = this.FormatSpan(!string.IsNullOrEmpty(this.CourseTwo) ? Convert.ToInt32(this.CourseTwo) : 0, !string.IsNullOrEmpty(this.HonorTwo) ? Convert.ToInt32(this.HonorTwo) : 0, currentYear, currentMonth);
+                        this.EducationSpanTwo = this.FormatSpan(!string.IsNullOrEmpty(this.EducationStartTwo) ? Convert.ToInt32(this.EducationStartTwo) : 0, !string.IsNullOrEmpty(this.EducationStartMonthTwo) ? Convert.ToInt32(this.EducationStartMonthTwo) : 0, currentYear, currentMonth);
                     }
-                    if (!string.IsNullOrEmpty(this.CourseThree))
+                    if (!string.IsNullOrEmpty(this.EducationStartThree))
                     {
-                        this.Pagination = this.FormatSpan(!string.IsNullOrEmpty(this.CourseThree) ? Convert.ToInt32(this.CourseThree) : 0, !string.IsNullOrEmpty(this.HonorThree) ? Convert.ToInt32(this.HonorThree) : 0, currentYear, currentMonth);
+                        this.EducationSpanThree = this.FormatSpan(!string.IsNullOrEmpty(this.EducationStartThree) ? Convert.ToInt32(this.EducationStartThree) : 0, !string.IsNullOrEmpty(this.EducationStartMonthThree) ? Convert.ToInt32(this.EducationStartMonthThree) : 0, currentYear, currentMonth);
                     }
                 }
                 catch
                 {
                 }
-                // Rewrites each Course field as the first three letters of a month name, a space,
-                // the year and a suffix. A month of 0 falls back to monthNames[0]. A month past
-                // the end of monthNames throws, and the catch then leaves this and the later
-                // Course fields as numbers. Example: CourseOne "2018" with HonorOne "3" gives the
-                // first three letters of monthNames[2], then " 2018", then CourseOneDateSuffix.
+                // Rewrites each EducationStart field as the first three letters of a month name, a
+                // space, the year and a suffix. A month of 0 falls back to monthNames[0]. A month
+                // past the end of monthNames throws, and the catch then leaves this and the later
+                // EducationStart fields as numbers. Example: EducationStartOne "2018" with
+                // EducationStartMonthOne "3" gives the first three letters of monthNames[2], then "
+                // 2018", then CourseOneDateSuffix.
                 try
                 {
                     if (year != 0)
                     {
-                        this.CourseOne = this.monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.CourseOneDateSuffix;
+                        this.EducationStartOne = this.monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.CourseOneDateSuffix;
                     }
                     // year and month are reused for the second and third entries, and a year of 0
                     // leaves that field untouched.
-                    year = !string.IsNullOrEmpty(this.CourseTwo) ? Convert.ToInt32(this.CourseTwo) : 0;
-                    month = !string.IsNullOrEmpty(this.HonorTwo) ? Convert.ToInt32(this.HonorTwo) : 0;
+                    year = !string.IsNullOrEmpty(this.EducationStartTwo) ? Convert.ToInt32(this.EducationStartTwo) : 0;
+                    month = !string.IsNullOrEmpty(this.EducationStartMonthTwo) ? Convert.ToInt32(this.EducationStartMonthTwo) : 0;
                     if (year != 0)
                     {
-                        this.CourseTwo = this.monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.CourseTwoDateSuffix;
+                        this.EducationStartTwo = this.monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.CourseTwoDateSuffix;
                     }
-                    year = !string.IsNullOrEmpty(this.CourseThree) ? Convert.ToInt32(this.CourseThree) : 0;
-                    month = !string.IsNullOrEmpty(this.HonorThree) ? Convert.ToInt32(this.HonorThree) : 0;
+                    year = !string.IsNullOrEmpty(this.EducationStartThree) ? Convert.ToInt32(this.EducationStartThree) : 0;
+                    month = !string.IsNullOrEmpty(this.EducationStartMonthThree) ? Convert.ToInt32(this.EducationStartMonthThree) : 0;
                     if (year != 0)
                     {
-                        this.CourseThree = this.monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.CourseThreeDateSuffix;
+                        this.EducationStartThree = this.monthNames[month > 0 ? month - 1 : 0].Substring(0, 3) + " " + year.ToString() + UiText.CourseThreeDateSuffix;
                     }
                 }
                 catch
@@ -217,12 +218,12 @@ public partial class CrawlerForm : Form
             // Constructing the final row string for the record
             rowString = UiText.RowPrefix + this.Separator + this.ProfileUrl + this.Separator + this.CurrentTitle + this.Separator + this.CurrentCompany + this.Separator
                 + this.Skills + this.Separator + this.Experience + this.Separator + this.Education + this.Separator + this.Notes + this.Separator
-                + this.Birthday + this.Separator + this.Foreword + this.Separator + this.EducationOne + this.Separator + this.EducationDegree + this.Separator
-                + this.CourseOne + this.Separator + this.VolumeText + this.Separator + this.Bibliography + this.Separator + this.Sponsor + this.Separator
-                + this.Cover + this.Separator + this.FootNote + this.Separator + this.EducationTwo + this.Separator + this.EducationField + this.Separator
-                + this.CourseTwo + this.Separator + this.IssueText + this.Separator + this.CitationText + this.Separator + this.Annotation + this.Separator
-                + this.Acknowledgement + this.Separator + this.EducationThree + this.Separator + this.EducationNotes + this.Separator + this.CourseThree + this.Separator
-                + this.Pagination + this.Separator + this.Keyword + this.Separator + this.Quotation + this.Separator + this.Affiliation + this.Separator
+                + this.Birthday + this.Separator + this.Foreword + this.Separator + this.EducationOne + this.Separator + this.EducationDegreeOne + this.Separator
+                + this.EducationStartOne + this.Separator + this.EducationSpanOne + this.Separator + this.Bibliography + this.Separator + this.Sponsor + this.Separator
+                + this.Cover + this.Separator + this.FootNote + this.Separator + this.EducationTwo + this.Separator + this.EducationDegreeTwo + this.Separator
+                + this.EducationStartTwo + this.Separator + this.EducationSpanTwo + this.Separator + this.CitationText + this.Separator + this.Annotation + this.Separator
+                + this.Acknowledgement + this.Separator + this.EducationThree + this.Separator + this.EducationDegreeThree + this.Separator + this.EducationStartThree + this.Separator
+                + this.EducationSpanThree + this.Separator + this.Keyword + this.Separator + this.Quotation + this.Separator + this.Affiliation + this.Separator
                 + this.ExperienceCompanyOne + this.Separator + this.ExperienceTitleOne + this.Separator + this.ExperienceRangeOne + this.Separator + this.ExperienceSpanOne + this.Separator
                 + this.Appendix + this.Separator + this.ExperienceDatesOne + this.Separator + this.Copyright + this.Separator + this.ExperienceCompanyTwo + this.Separator
                 + this.ExperienceTitleTwo + this.Separator + this.ExperienceRangeTwo + this.Separator + this.ExperienceSpanTwo + this.Separator + this.Glossary + this.Separator

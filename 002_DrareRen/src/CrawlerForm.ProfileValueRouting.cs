@@ -389,13 +389,13 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				switch (this.EducationIndex)
 				{
 					case 1:
-						this.EducationDegree = Regex.Replace(value, UiText.DegreePatternOne, string.Empty);
+						this.EducationDegreeOne = Regex.Replace(value, UiText.DegreePatternOne, string.Empty);
 						break;
 					case 2:
-						this.EducationField = Regex.Replace(value, UiText.DegreePatternTwo, string.Empty);
+						this.EducationDegreeTwo = Regex.Replace(value, UiText.DegreePatternTwo, string.Empty);
 						break;
 					case 3:
-						this.EducationNotes = Regex.Replace(value, UiText.DegreePatternThree, string.Empty);
+						this.EducationDegreeThree = Regex.Replace(value, UiText.DegreePatternThree, string.Empty);
 						break;
 				}
 			}
@@ -421,13 +421,13 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				switch (this.EducationIndex)
 				{
 					case 1:
-						this.CourseOne = value;
+						this.EducationStartOne = value;
 						break;
 					case 2:
-						this.CourseTwo = value;
+						this.EducationStartTwo = value;
 						break;
 					case 3:
-						this.CourseThree = value;
+						this.EducationStartThree = value;
 						break;
 				}
 			}
@@ -436,30 +436,28 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				switch (this.EducationIndex)
 				{
 					case 1:
-						this.HonorOne = value;
+						this.EducationStartMonthOne = value;
 						break;
 					case 2:
-						this.HonorTwo = value;
+						this.EducationStartMonthTwo = value;
 						break;
 					case 3:
-						this.HonorThree = value;
+						this.EducationStartMonthThree = value;
 						break;
 				}
 			}
 			else if (key == UiText.OrdinalKeyEdition)
 			{
-				// Each slot goes to a differently named field, so the three values are not kept as
-				// a matched set.
 				switch (this.EducationIndex)
 				{
 					case 1:
-						this.EditionNumber = value;
+						this.EducationYearsOne = value;
 						break;
 					case 2:
-						this.EditionText = value;
+						this.EducationYearsTwo = value;
 						break;
 					case 3:
-						this.InterestThree = value;
+						this.EducationYearsThree = value;
 						break;
 				}
 			}
@@ -468,13 +466,13 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				switch (this.EducationIndex)
 				{
 					case 1:
-						this.VolumeText = value;
+						this.EducationSpanOne = value;
 						break;
 					case 2:
-						this.IssueText = value;
+						this.EducationSpanTwo = value;
 						break;
 					case 3:
-						this.Pagination = value;
+						this.EducationSpanThree = value;
 						break;
 				}
 			}

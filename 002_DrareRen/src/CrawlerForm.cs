@@ -196,11 +196,11 @@ public partial class CrawlerForm : Form
 
     private string EducationThree;
 
-    private string EducationDegree;
+    private string EducationDegreeOne;
 
-    private string EducationField;
+    private string EducationDegreeTwo;
 
-    private string EducationNotes;
+    private string EducationDegreeThree;
 
     private string ExperienceCompanyOne;
 
@@ -286,29 +286,35 @@ public partial class CrawlerForm : Form
 
     private string ExperienceSpanThree;
 
-    private string CourseOne;
+    /// <summary>
+    /// Entries 1 to 3 of the group picked by EducationIndex: each start field first holds the
+    /// entry's start year, with its start month beside it, and the row builders rewrite it as
+    /// month-year text. A span field holds a month count or the length of the entry up to today,
+    /// and the years fields the year count that goes in front of it.
+    /// </summary>
+    private string EducationStartOne;
 
-    private string CourseTwo;
+    private string EducationStartTwo;
 
-    private string CourseThree;
+    private string EducationStartThree;
 
-    private string HonorOne;
+    private string EducationStartMonthOne;
 
-    private string HonorTwo;
+    private string EducationStartMonthTwo;
 
-    private string HonorThree;
+    private string EducationStartMonthThree;
 
-    private string EditionNumber;
+    private string EducationYearsOne;
 
-    private string EditionText;
+    private string EducationYearsTwo;
 
-    private string InterestThree;
+    private string EducationYearsThree;
 
-    private string VolumeText;
+    private string EducationSpanOne;
 
-    private string IssueText;
+    private string EducationSpanTwo;
 
-    private string Pagination;
+    private string EducationSpanThree;
 
     private string Cover;
 
@@ -868,9 +874,9 @@ public partial class CrawlerForm : Form
         EducationOne = "";
         EducationTwo = "";
         EducationThree = "";
-        EducationDegree = "";
-        EducationField = "";
-        EducationNotes = "";
+        EducationDegreeOne = "";
+        EducationDegreeTwo = "";
+        EducationDegreeThree = "";
         ExperienceCompanyOne = "";
         ExperienceTitleOne = "";
         ExperienceDatesOne = "";
