@@ -743,10 +743,10 @@ public partial class CrawlerForm : Form
                     {
                     }
                 }
-                // Goes on only when sorting is on, the text holds marker A or B plus marker C, and
-                // it ends with a closing brace. NavigateToUrl then runs on a new thread, so this
-                // handler returns without waiting for it.
-                if (!this.isSorted || (!context.url.Contains(UiText.SortedMarkerA) && !context.url.Contains(UiText.SortedMarkerB)) || (!context.url.Contains(UiText.SortedMarkerC) || !context.url.EndsWith("}")))
+                // Goes on only when profiles open on the search page, the text holds marker A or B
+                // plus marker C, and it ends with a closing brace. NavigateToUrl then runs on a new
+                // thread, so this handler returns without waiting for it.
+                if (!this.openProfileOnSearchPage || (!context.url.Contains(UiText.SortedMarkerA) && !context.url.Contains(UiText.SortedMarkerB)) || (!context.url.Contains(UiText.SortedMarkerC) || !context.url.EndsWith("}")))
                     return;
                 if (DebugLog._degbug == 3)
                     DebugLog.WriteText(context.url);

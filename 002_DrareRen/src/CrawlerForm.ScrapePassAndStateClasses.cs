@@ -7,7 +7,8 @@
  * page change. The other nested classes carry the state that error display, match exclusion,
  * connection endpoint rotation, grid column filters, WMI property checks, the update flow and
  * browser loading events each need. All of them read and write shared fields on the owning
- * CrawlerForm, such as ProcessedCount, statusCode, isSorted, pageLoaded and failedProfiles.
+ * CrawlerForm, such as ProcessedCount, statusCode, openProfileOnSearchPage, pageLoaded and
+ * failedProfiles.
  */
 using CefSharp;
 using CefSharp.WinForms;
@@ -36,7 +37,7 @@ public partial class CrawlerForm : Form
             // Collects the parsed result rows. It is passed by ref to the parse methods and to
             // CheckOutofNetworkProfileSales, which can add to it.
             List<string> rows = new List<string>();
-            if (!Owner.isSorted)
+            if (!Owner.openProfileOnSearchPage)
             {
                 Owner.WaitForLoad();
                 Owner.WaitForIdle();
@@ -148,7 +149,7 @@ public partial class CrawlerForm : Form
                 bool restartRequested = false;
                 // -1 means no result-type check matched, and the count is not read. Values 0 to 2
                 // choose a regex pattern. Value 3 reads the count through a query and forces
-                // isSorted.
+                // openProfileOnSearchPage.
                 int countMode = -1;
                 if (Owner.TryFillFocusedField(UiText.ResultTypeCheck0))
                 {
@@ -165,12 +166,12 @@ public partial class CrawlerForm : Form
                 else if (Owner.IsFocusedFrameTrue(UiText.ScrollModeCheck))
                 {
                     countMode = 3;
-                    Owner.isSorted = true;
+                    Owner.openProfileOnSearchPage = true;
                 }
                 // Chooses the link source: regex extraction from the page source, which also fills
                 // totalCount by ref, or links gathered by scrolling.
-                List<string> links = (!Owner.isSorted) ? Owner.ExtractRecruiterPageLinks(pageSource, Owner.isSorted, ref totalCount) : Owner.GetLinksWithScroll();
-                if (Owner.isSorted)
+                List<string> links = (!Owner.openProfileOnSearchPage) ? Owner.ExtractRecruiterPageLinks(pageSource, Owner.openProfileOnSearchPage, ref totalCount) : Owner.GetLinksWithScroll();
+                if (Owner.openProfileOnSearchPage)
                 {
                     // With scrolled links, the total shown in the "[i/total]" status is simply the
                     // number of links collected.
@@ -251,7 +252,7 @@ public partial class CrawlerForm : Form
                                 return;
                             }
                         }
-                        else if (!Owner.isSorted && Owner.IsFocusedFrameTrue(UiText.NextButtonCheck))
+                        else if (!Owner.openProfileOnSearchPage && Owner.IsFocusedFrameTrue(UiText.NextButtonCheck))
                         {
                             // ExecuteScriptAsync does not wait for the click to finish. Only when
                             // fewer than 5 links were found does the pass block in WaitForReady
@@ -266,7 +267,7 @@ public partial class CrawlerForm : Form
                             // instead of reporting completion.
                             pageChanged = true;
                         }
-                        else if (!Owner.isSorted && Owner.IsFocusedFrameTrue(UiText.AltNextButtonCheck))
+                        else if (!Owner.openProfileOnSearchPage && Owner.IsFocusedFrameTrue(UiText.AltNextButtonCheck))
                         {
                             WebBrowserExtensions.ExecuteScriptAsync(Owner.browser, UiText.AltNextButtonScript);
                             if (links.Count < 5)
@@ -324,10 +325,10 @@ public partial class CrawlerForm : Form
                         // Cleared before navigating. The wait loop below only ends early once this
                         // has become true again.
                         Owner.pageLoaded = false;
-                        // In sorted mode the profile is not opened by URL. The profile id is cut
-                        // out of the link and set as a value on the page, and the navigator is
-                        // refreshed after each successful set.
-                        if (Owner.isSorted)
+                        // When profiles open on the search page, the profile is not opened by URL.
+                        // The profile id is cut out of the link and set as a value on the page, and
+                        // the navigator is refreshed after each successful set.
+                        if (Owner.openProfileOnSearchPage)
                         {
                             // Strips the two known URL prefixes to leave the id part of the link.
                             string profileId = profileLink.Replace(UiText.ProfileUrlPrefix1, "").Replace(UiText.ProfileUrlPrefix2, "");
@@ -358,7 +359,7 @@ public partial class CrawlerForm : Form
                         }
                         else
                         {
-                            // In unsorted mode the profile URL is opened directly.
+                            // Otherwise the profile URL is opened directly.
                             Owner.navigator.LoadUrl(Owner.CurrentProfileUrl);
                         }
                         // Counts the wait in 100 ms steps. For example, with pageTimeoutMs 30000
@@ -424,7 +425,7 @@ public partial class CrawlerForm : Form
                     }
                     // Once every link on the page is done, this moves to the next page while the
                     // count is within CurrentPageLimit.
-                    if (Owner.isSorted && resultCount <= Owner.CurrentPageLimit)
+                    if (Owner.openProfileOnSearchPage && resultCount <= Owner.CurrentPageLimit)
                     {
                         if (Owner.IsFocusedFrameTrue(UiText.NextPageCheck1) || Owner.IsFocusedFrameTrue(UiText.NextPageCheck2))
                         {
@@ -474,7 +475,7 @@ public partial class CrawlerForm : Form
                 {
                     // Sales mode pages forward once per pass, using its own next-page script and a
                     // 5 second settle wait, and only while the count is below CurrentPageLimit.
-                    if (Owner.isSorted && resultCount < Owner.CurrentPageLimit && Owner.IsFocusedFrameTrue(UiText.SalesNextCheck))
+                    if (Owner.openProfileOnSearchPage && resultCount < Owner.CurrentPageLimit && Owner.IsFocusedFrameTrue(UiText.SalesNextCheck))
                     {
                         WebBrowserExtensions.ExecuteScriptAsync(Owner.browser, UiText.SalesNextScript);
                         Owner.UpdateStatusBar(UiText.SalesNextStatus);

@@ -483,7 +483,7 @@ public partial class CrawlerForm : Form
 
     private int ProcessedCount;
 
-    private bool isSorted;
+    private bool openProfileOnSearchPage;
 
     private int sortColumn;
 
