@@ -441,10 +441,10 @@ public partial class CrawlerForm : Form
                 // targets the start value plus one more step.
                 num4 += this.scrollStep;
                 this.browser.ExecuteScriptAsync(UiText.cjb + num4.ToString() + UiText.cjd);
-                // Waits about OutputColumn milliseconds in 10 ms slices while pumping messages so
-                // the form stays responsive. For example, 500 gives 50 slices. The wait stops
+                // Waits about scrollStepDelayMs milliseconds in 10 ms slices while pumping messages
+                // so the form stays responsive. For example, 500 gives 50 slices. The wait stops
                 // early when getTS(false, false) returns true.
-                for (int i = 0; i < this.OutputColumn; i += 10)
+                for (int i = 0; i < this.scrollStepDelayMs; i += 10)
                 {
                     if (getTS(false, false))
                     {

@@ -481,7 +481,7 @@ public partial class CrawlerForm : Form {
                 iTotalScrolled += scrollStep;
                 browser.ExecuteScriptAsync(UiText.ScrollScriptPrefix + iTotalScrolled.ToString() + UiText.ScrollScriptSuffix);
 
-                for (int j = 0; j < OutputColumn && !getTS(false, false); j += 10) {
+                for (int j = 0; j < scrollStepDelayMs && !getTS(false, false); j += 10) {
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
@@ -525,7 +525,7 @@ public partial class CrawlerForm : Form {
             ScrollSalesNavigatorResults(sUrl, scrollStep, bSalesNavigator);
             iTotalScrolled += scrollStep;
 
-            for (int j = 0; j < OutputColumn && !getTS(false, false); j += 10) {
+            for (int j = 0; j < scrollStepDelayMs && !getTS(false, false); j += 10) {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }

@@ -503,7 +503,7 @@ public partial class CrawlerForm : Form
             }
             bool extractEmails = ExtractEmails;
             bool extractPhones = ExtractPhones;
-            navigator.SetOptions(useProxy, extractEmails, extractPhones, scrollStep, OutputColumn, mode);
+            navigator.SetOptions(useProxy, extractEmails, extractPhones, scrollStep, scrollStepDelayMs, mode);
         }
         catch
         {
@@ -798,7 +798,7 @@ public partial class CrawlerForm : Form
                     bool useProxy = UseProxy;
                     bool extractEmails = ExtractEmails;
                     bool extractPhones = ExtractPhones;
-                    navigator.SetOptions(useProxy, extractEmails, extractPhones, scrollStep, OutputColumn, 3);
+                    navigator.SetOptions(useProxy, extractEmails, extractPhones, scrollStep, scrollStepDelayMs, 3);
                 }
                 catch
                 {

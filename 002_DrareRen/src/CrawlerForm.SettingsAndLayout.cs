@@ -31,12 +31,13 @@ public partial class CrawlerForm
     // INI keys ignore case, so pagesBeforePauseMax (the most pages before a long pause) cannot be
     // kept under its earlier field name timeoutSeconds beside TimeoutSeconds.
     private const string PagesBeforePauseMaxKey = "PagesBeforePauseMax";
-    // The other long-pause settings stay under the keys they were first saved with, the earlier
-    // names of their fields, so settings saved before still load.
+    // The other long-pause settings and the scroll step delay stay under the keys they were first
+    // saved with, the earlier names of their fields, so settings saved before still load.
     private const string LongPauseEnabledKey = "isLoadingPage";
     private const string PagesBeforePauseMinKey = "retryLimit";
     private const string LongPauseMinutesMinKey = "loginAttempts";
     private const string LongPauseMinutesMaxKey = "captchaCount";
+    private const string ScrollStepDelayMsKey = "OutputColumn";
 
     /// <summary>
     /// Pixels added to every column's share of the grid width; the zoom buttons change it in steps
@@ -77,7 +78,7 @@ public partial class CrawlerForm
         WriteSetting(SettingsFile, LongPauseMinutesMinKey, longPauseMinutesMin.ToString(), file);
         WriteSetting(SettingsFile, LongPauseMinutesMaxKey, longPauseMinutesMax.ToString(), file);
         WriteSetting(SettingsFile, nameof(isCapturing), isCapturing.ToString(), file);
-        WriteSetting(SettingsFile, nameof(OutputColumn), OutputColumn.ToString(), file);
+        WriteSetting(SettingsFile, ScrollStepDelayMsKey, scrollStepDelayMs.ToString(), file);
         WriteSetting(SettingsFile, nameof(scrollStep), scrollStep.ToString(), file);
         WriteSetting(SettingsFile, nameof(ExtractPhones), ExtractPhones.ToString(), file);
         WriteSetting(SettingsFile, nameof(memoryLimitMb), memoryLimitMb.ToString(), file);
@@ -105,12 +106,12 @@ public partial class CrawlerForm
         {
             // The dialog has one box for both dontRecrawl and saveHistory, so both come from and
             // go back to isSearching; ManualEmulation is not shown by the dialog.
-            jobScheduler.ApplySettings(UseProxy, networkMode, isSearching, delaySeconds, logEnabled, maxItems, isSearching, delayMode, minDelaySeconds, maxDelaySeconds, isDirty, TimeoutSeconds, ExtractEmails, isAutomated, longPauseEnabled, pagesBeforePauseMin, pagesBeforePauseMax, longPauseMinutesMin, longPauseMinutesMax, isCapturing, OutputColumn, scrollStep, ExtractPhones, memoryLimitMb.ToString());
+            jobScheduler.ApplySettings(UseProxy, networkMode, isSearching, delaySeconds, logEnabled, maxItems, isSearching, delayMode, minDelaySeconds, maxDelaySeconds, isDirty, TimeoutSeconds, ExtractEmails, isAutomated, longPauseEnabled, pagesBeforePauseMin, pagesBeforePauseMax, longPauseMinutesMin, longPauseMinutesMax, isCapturing, scrollStepDelayMs, scrollStep, ExtractPhones, memoryLimitMb.ToString());
             if (jobScheduler.ShowDialog(this) != DialogResult.OK)
             {
                 return;
             }
-            jobScheduler.ReadSettings(ref UseProxy, ref networkMode, ref isSearching, ref delaySeconds, ref logEnabled, ref maxItems, ref isSearching, ref delayMode, ref minDelaySeconds, ref maxDelaySeconds, ref TimeoutSeconds, ref ExtractEmails, ref isAutomated, ref longPauseEnabled, ref pagesBeforePauseMin, ref pagesBeforePauseMax, ref longPauseMinutesMin, ref longPauseMinutesMax, ref isCapturing, ref OutputColumn, ref scrollStep, ref ExtractPhones, ref memoryLimitMb);
+            jobScheduler.ReadSettings(ref UseProxy, ref networkMode, ref isSearching, ref delaySeconds, ref logEnabled, ref maxItems, ref isSearching, ref delayMode, ref minDelaySeconds, ref maxDelaySeconds, ref TimeoutSeconds, ref ExtractEmails, ref isAutomated, ref longPauseEnabled, ref pagesBeforePauseMin, ref pagesBeforePauseMax, ref longPauseMinutesMin, ref longPauseMinutesMax, ref isCapturing, ref scrollStepDelayMs, ref scrollStep, ref ExtractPhones, ref memoryLimitMb);
             SaveSettings();
             recordList = jobScheduler.GetExportItems();
         }
@@ -146,7 +147,7 @@ public partial class CrawlerForm
             longPauseMinutesMin = ReadIntSetting(LongPauseMinutesMinKey, longPauseMinutesMin);
             longPauseMinutesMax = ReadIntSetting(LongPauseMinutesMaxKey, longPauseMinutesMax);
             isCapturing = ReadBoolSetting(nameof(isCapturing), isCapturing);
-            OutputColumn = ReadIntSetting(nameof(OutputColumn), OutputColumn);
+            scrollStepDelayMs = ReadIntSetting(ScrollStepDelayMsKey, scrollStepDelayMs);
             scrollStep = ReadIntSetting(nameof(scrollStep), scrollStep);
             ExtractPhones = ReadBoolSetting(nameof(ExtractPhones), ExtractPhones);
             memoryLimitMb = ReadIntSetting(nameof(memoryLimitMb), memoryLimitMb);
@@ -393,7 +394,7 @@ public partial class CrawlerForm
         try
         {
             isSalesNavigatorMode = mode == 2;
-            navigator.SetOptions(UseProxy, ExtractEmails, ExtractPhones, scrollStep, OutputColumn, mode);
+            navigator.SetOptions(UseProxy, ExtractEmails, ExtractPhones, scrollStep, scrollStepDelayMs, mode);
         }
         catch (Exception ex)
         {

@@ -423,7 +423,7 @@ public partial class CrawlerForm : Form
 
     private bool isSalesNavigatorMode;
 
-    private int OutputColumn;
+    private int scrollStepDelayMs;
 
     private int scrollStep;
 
