@@ -118,7 +118,7 @@ public partial class CrawlerForm : Form
 									int endMonth = (string.IsNullOrEmpty(ExperienceEndMonthOne) ? 0 : Convert.ToInt32(ExperienceEndMonthOne));
 									try
 									{
-										if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
+										if (startYear != 0 && endYear != 0 && startYear > endYear)
 										{
 											// For example, start 2019/2 with end 2015/6 is swapped
 											// into FormatSpan(2015, 6, 2019, 2). ExperienceRangeOne
@@ -127,7 +127,7 @@ public partial class CrawlerForm : Form
 											ExperienceSpanOne = FormatSpan(endYear, endMonth, startYear, startMonth);
 											ExperienceRangeOne = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡂᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear;
 										}
-										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
+										else if (startYear != 0 && endYear != 0 && startYear <= endYear)
 										{
 											ExperienceSpanOne = FormatSpan(startYear, startMonth, endYear, endMonth);
 											ExperienceRangeOne = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear + UiText.ᡄᙔ + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
@@ -153,12 +153,12 @@ public partial class CrawlerForm : Form
 										endYear = (string.IsNullOrEmpty(ExperienceEndYearTwo) ? 0 : Convert.ToInt32(ExperienceEndYearTwo));
 										startMonth = (string.IsNullOrEmpty(ExperienceStartMonthTwo) ? 0 : Convert.ToInt32(ExperienceStartMonthTwo));
 										endMonth = (string.IsNullOrEmpty(ExperienceEndMonthTwo) ? 0 : Convert.ToInt32(ExperienceEndMonthTwo));
-										if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
+										if (startYear != 0 && endYear != 0 && startYear > endYear)
 										{
 											ExperienceSpanTwo = FormatSpan(endYear, endMonth, startYear, startMonth);
 											ExperienceRangeTwo = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡈᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString();
 										}
-										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
+										else if (startYear != 0 && endYear != 0 && startYear <= endYear)
 										{
 											ExperienceSpanTwo = FormatSpan(startYear, startMonth, endYear, endMonth);
 											ExperienceRangeTwo = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.ᡊᙔ + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();
@@ -178,12 +178,12 @@ public partial class CrawlerForm : Form
 										endYear = (string.IsNullOrEmpty(ExperienceEndYearThree) ? 0 : Convert.ToInt32(ExperienceEndYearThree));
 										startMonth = (string.IsNullOrEmpty(ExperienceStartMonthThree) ? 0 : Convert.ToInt32(ExperienceStartMonthThree));
 										endMonth = (string.IsNullOrEmpty(ExperienceEndMonthThree) ? 0 : Convert.ToInt32(ExperienceEndMonthThree));
-										if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
+										if (startYear != 0 && endYear != 0 && startYear > endYear)
 										{
 											ExperienceSpanThree = FormatSpan(endYear, endMonth, startYear, startMonth);
 											ExperienceRangeThree = monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString() + UiText.ᡎᙔ + monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString();
 										}
-										else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) <= Convert.ToInt32(endYear))
+										else if (startYear != 0 && endYear != 0 && startYear <= endYear)
 										{
 											ExperienceSpanThree = FormatSpan(startYear, startMonth, endYear, endMonth);
 											ExperienceRangeThree = monthNames[((startMonth > 0) ? (startMonth - 1) : 0)].Substring(0, 3) + " " + startYear.ToString() + UiText.dlo + monthNames[((endMonth > 0) ? (endMonth - 1) : 0)].Substring(0, 3) + " " + endYear.ToString();

@@ -478,13 +478,13 @@ public partial class CrawlerForm : Form
                                             // + monthNames[2]'s prefix + " 2020". Two equal
                                             // non-zero years match no branch and leave both fields
                                             // unchanged.
-                                            if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
+                                            if (startYear != 0 && endYear != 0 && startYear > endYear)
                                             {
                                                 ExperienceSpanOne = FormatSpan(endYear, endMonth, startYear, startMonth);
                                                 ExperienceRangeOne = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣀᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
+                                            else if (startYear != 0 && endYear != 0 && startYear < endYear)
                                             {
                                                 ExperienceSpanOne = FormatSpan(startYear, startMonth, endYear, endMonth);
                                                 ExperienceRangeOne = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣚᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();
@@ -520,13 +520,13 @@ public partial class CrawlerForm : Form
                                             endMonth = !string.IsNullOrEmpty(ExperienceEndMonthTwo) ? Convert.ToInt32(ExperienceEndMonthTwo) : 0;
 
 
-                                            if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
+                                            if (startYear != 0 && endYear != 0 && startYear > endYear)
                                             {
                                                 ExperienceSpanTwo = FormatSpan(endYear, endMonth, startYear, startMonth);
                                                 ExperienceRangeTwo = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣞᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
+                                            else if (startYear != 0 && endYear != 0 && startYear < endYear)
                                             {
                                                 ExperienceSpanTwo = FormatSpan(startYear, startMonth, endYear, endMonth);
                                                 ExperienceRangeTwo = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣠᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();
@@ -555,13 +555,13 @@ public partial class CrawlerForm : Form
                                             endMonth = !string.IsNullOrEmpty(ExperienceEndMonthThree) ? Convert.ToInt32(ExperienceEndMonthThree) : 0;
 
 
-                                            if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) > Convert.ToInt32(endYear))
+                                            if (startYear != 0 && endYear != 0 && startYear > endYear)
                                             {
                                                 ExperienceSpanThree = FormatSpan(endYear, endMonth, startYear, startMonth);
                                                 ExperienceRangeThree = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣤᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (startYear != 0 && endYear != 0 && Convert.ToInt32(startYear) < Convert.ToInt32(endYear))
+                                            else if (startYear != 0 && endYear != 0 && startYear < endYear)
                                             {
                                                 ExperienceSpanThree = FormatSpan(startYear, startMonth, endYear, endMonth);
                                                 ExperienceRangeThree = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣦᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();

@@ -852,7 +852,7 @@ public partial class CrawlerForm : Form
             // not.
             foreach (Group group in match.Groups)
             {
-                Console.WriteLine(UiText.MatchLogFormat, (object)group);
+                Console.WriteLine(UiText.MatchLogFormat, group);
                 if (group.Value.ToString().StartsWith(UiText.LinkPrefix) && group.Value.ToString().Contains(UiText.LinkMarker) && !stringList.Contains(group.Value.ToString().Trim()))
                 {
                     // Values are trimmed before the duplicate check, so copies that differ only in

@@ -40,8 +40,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				{
 					// Contains is a substring test, so a value already inside Sponsor as part of a
 					// longer entry is skipped as well.
-					bool flag = !this.Sponsor.Contains(value);
-					if (flag)
+					if (!this.Sponsor.Contains(value))
 					{
 						// The separator goes only between entries. Adding "a.b" and then "c.d" to
 						// an empty Sponsor gives "a.b", then "a.b" + separator + "c.d".
@@ -50,8 +49,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				}
 				return;
 			}
-			bool flag2 = string.IsNullOrEmpty(value);
-			if (flag2 || key == null)
+			if (string.IsNullOrEmpty(value) || key == null)
 			{
 				return;
 			}
@@ -60,8 +58,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				// After the two trims, everything from the first comma on is cut. For example
 				// "x,y" becomes "x", and a value without a comma is kept whole.
 				this.profileSlug = value.Replace(UiText.ProfileSlugTrimA, "").Replace(UiText.ProfileSlugTrimB, "");
-				bool flag3 = this.profileSlug.Contains(",");
-				if (flag3)
+				if (this.profileSlug.Contains(","))
 				{
 					this.profileSlug = this.profileSlug.Substring(0, this.profileSlug.IndexOf(","));
 				}
@@ -75,8 +72,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 				}
 				// profileSlug is stored either way, but ProfileUrl and About change only when
 				// HasOnlyAllowedChars returns false.
-				bool flag4 = !this.HasOnlyAllowedChars(this.profileSlug);
-				if (flag4)
+				if (!this.HasOnlyAllowedChars(this.profileSlug))
 				{
 					this.ProfileUrl = UiText.ProfileUrlPrefixA + this.profileSlug + "/";
 					this.About = this.profileSlug;
@@ -96,8 +92,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			}
 			else if (key == UiText.KeyEntityUrn)
 			{
-				bool flag5 = value.Contains(UiText.EntityUrnMarker);
-				if (flag5)
+				if (value.Contains(UiText.EntityUrnMarker))
 				{
 					// The five markers are stripped first and the comma cut comes after, so a
 					// marker that sits after a comma is already gone before the cut.
@@ -131,16 +126,14 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			{
 				// First value wins, and later values for this key are ignored until the field is
 				// reset to "".
-				bool flag6 = this.CurrentTitle == "";
-				if (flag6)
+				if (this.CurrentTitle == "")
 				{
 					this.CurrentTitle = value;
 				}
 			}
 			else if (key == UiText.KeyCurrentCompany)
 			{
-				bool flag7 = this.CurrentCompany == "";
-				if (flag7)
+				if (this.CurrentCompany == "")
 				{
 					this.CurrentCompany = value;
 				}
@@ -194,8 +187,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			}
 			else if (key == UiText.KeyAbstract)
 			{
-				bool flag8 = this.Abstract == "";
-				if (flag8)
+				if (this.Abstract == "")
 				{
 					// Both Abstract and Excerpt take the first value. KeyAbstractOverride can
 					// later replace Abstract but never Excerpt.
@@ -208,8 +200,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			}
 			else if (key == UiText.KeyBirthday)
 			{
-				bool flag9 = this.Birthday == "";
-				if (flag9)
+				if (this.Birthday == "")
 				{
 					// Every match of BirthdayPattern is removed, not just the first.
 					this.Birthday = Regex.Replace(value, UiText.BirthdayPattern, string.Empty);
@@ -221,8 +212,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			}
 			else if (key == UiText.KeyEducation)
 			{
-				bool flag10 = this.Education == "";
-				if (flag10)
+				if (this.Education == "")
 				{
 					this.Education = value;
 				}
@@ -293,8 +283,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			}
 			else if (key == UiText.KeyIdentifier)
 			{
-				bool flag11 = this.Identifier == "";
-				if (flag11)
+				if (this.Identifier == "")
 				{
 					this.Identifier = value;
 				}
@@ -302,16 +291,14 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			else if (key == UiText.KeyEmailA)
 			{
 				// Both email keys share one field, and whichever arrives first is kept.
-				bool flag12 = this.Email == "";
-				if (flag12)
+				if (this.Email == "")
 				{
 					this.Email = value;
 				}
 			}
 			else if (key == UiText.KeyEmailB)
 			{
-				bool flag13 = this.Email == "";
-				if (flag13)
+				if (this.Email == "")
 				{
 					this.Email = value;
 				}
@@ -323,8 +310,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			}
 			else if (key == UiText.KeyForeword)
 			{
-				bool flag14 = this.Foreword == "";
-				if (flag14)
+				if (this.Foreword == "")
 				{
 					this.Foreword = value;
 				}
@@ -348,15 +334,13 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 	{
 		try
 		{
-			bool flag = !string.IsNullOrEmpty(value);
-			if (flag)
+			if (!string.IsNullOrEmpty(value))
 			{
 				value = value.Replace(UiText.OrdinalTrimA, string.Empty).Replace(UiText.OrdinalTrimB, string.Empty).Replace(UiText.OrdinalTrimC, string.Empty).Replace(UiText.OrdinalTrimD, string.Empty);
 			}
 			// Once EducationIndex reaches 4 or more, every later call returns here without storing
 			// anything.
-			bool flag2 = this.EducationIndex < 4 && key != null;
-			if (!flag2)
+			if (!(this.EducationIndex < 4 && key != null))
 			{
 				return;
 			}
@@ -506,13 +490,11 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 	{
 		try
 		{
-			bool flag = !string.IsNullOrEmpty(value);
-			if (flag)
+			if (!string.IsNullOrEmpty(value))
 			{
 				value = value.Replace(UiText.IndexedTrimA, string.Empty).Replace(UiText.IndexedTrimB, string.Empty).Replace(UiText.IndexedTrimC, string.Empty).Replace(UiText.IndexedTrimD, string.Empty);
 			}
-			bool flag2 = this.CurrentIndex < 4 && key != null;
-			if (!flag2)
+			if (!(this.CurrentIndex < 4 && key != null))
 			{
 				return;
 			}
@@ -659,8 +641,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 	{
 		try
 		{
-			bool flag = key == UiText.LinkKeyInfo;
-			if (flag)
+			if (key == UiText.LinkKeyInfo)
 			{
 				// Info, debug and link-three messages are replaced on every call, so only the last
 				// value survives.
@@ -669,22 +650,19 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 			else
 			{
 				// Two debug keys build the same message.
-				bool flag2 = key == UiText.LinkKeyDebugA || key == UiText.LinkKeyDebugB;
-				if (flag2)
+				if (key == UiText.LinkKeyDebugA || key == UiText.LinkKeyDebugB)
 				{
 					this.debugMessage = UiText.DebugPrefix + value + UiText.DebugSuffix;
 				}
 				else
 				{
-					bool flag3 = key == UiText.LinkKeyThree;
-					if (flag3)
+					if (key == UiText.LinkKeyThree)
 					{
 						this.linkPrefixThree = UiText.LinkThreePrefix + value + UiText.LinkThreeSuffix;
 					}
 					else
 					{
-						bool flag4 = key == UiText.LinkKeyAccumulate;
-						if (flag4)
+						if (key == UiText.LinkKeyAccumulate)
 						{
 							// Each call appends a prefix, the value and a suffix, so repeated
 							// calls grow linkAccumulator without limit or deduplication.
@@ -692,8 +670,7 @@ public partial class CrawlerForm : global::System.Windows.Forms.Form
 						}
 						else
 						{
-							bool flag5 = key == UiText.LinkKeyAlert;
-							if (flag5)
+							if (key == UiText.LinkKeyAlert)
 							{
 								// Alerts are appended with a suffix and no prefix, so n calls
 								// leave n value-plus-suffix pieces in alertMessage.

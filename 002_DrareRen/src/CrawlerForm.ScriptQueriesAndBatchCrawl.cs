@@ -516,8 +516,7 @@ public partial class CrawlerForm : Form
     /// </summary>
     private void OnToggleGridClicked(object sender, EventArgs e)
     {
-        bool flag = resultsGrid.Visible;
-        if (flag)
+        if (resultsGrid.Visible)
         {
             ToggleGridButton.BackgroundImage = Resources.grid_16;
             resultsGrid.Visible = false;

@@ -333,7 +333,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 			/// for navigation only when it contains another marker and is longer than 20 characters
 			/// after trimming.
 			/// </summary>
-			private void LoadConfigProfiles() { try { if (!urlTextBox.Text.ToString().Contains(UiText.ឦᙏ)) return;
+			private void LoadConfigProfiles() { try { if (!urlTextBox.Text.Contains(UiText.ឦᙏ)) return;
             string Message = crawler.ReadConfig(UiText.ឨᙏ, UiText.ឪᙏ, "", 10000, GetDataFilePath(UiText.ឬᙏ));
             if (Message.Contains(UiText.ឮᙏ) && Message.Trim().Length > 20) { NavigateTo(Message); } } catch (Exception ex) { } }
 		
