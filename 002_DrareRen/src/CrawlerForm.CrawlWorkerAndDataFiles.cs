@@ -4,10 +4,11 @@
  * second, restarting the crawler after a long run of polling periods; ShowCrawlResult reports the
  * outcome when the worker completes. WriteRowsHeader archives the old rows file and starts a new
  * one holding only the column headers, and SaveRowsIncrement then appends just the grid rows added
- * since its last call, tracked by delayMs. Visited pages live in VisitedUrls: LoadSeenList fills
- * it from a file, and SaveSeenList merges it with that file, archives the old copy and rewrites
- * it. GetDataFilePath puts every file under the common application data folder, in a subfolder
- * picked by ExportMode, and archives older than 90 days are deleted after each archive move.
+ * since its last call, tracked by savedRowCount. Visited pages live in VisitedUrls: LoadSeenList
+ * fills it from a file, and SaveSeenList merges it with that file, archives the old copy and
+ * rewrites it. GetDataFilePath puts every file under the common application data folder, in a
+ * subfolder picked by ExportMode, and archives older than 90 days are deleted after each archive
+ * move.
  */
 using System;
 using System.Collections.Concurrent;
@@ -566,14 +567,15 @@ public partial class CrawlerForm : Form
     }
 
     /// <summary>
-    /// Starts a new rows file that holds only the header line, and does so only when logEnabled is
-    /// true. It must run before SaveRowsIncrement writes rows, because it resets delayMs to 0.
+    /// Starts a new rows file that holds only the header line, and does so only when
+    /// autoSaveEnabled is true. It must run before SaveRowsIncrement writes rows, because it resets
+    /// savedRowCount to 0.
     /// </summary>
     private void WriteRowsHeader()
     {
         try
         {
-            if (logEnabled == false)
+            if (autoSaveEnabled == false)
                 return;
 
             //Close the preview stream
@@ -608,9 +610,9 @@ public partial class CrawlerForm : Form
             //Close stream
             cggFileReport.Close();
 
-            // delayMs is the index of the first grid row SaveRowsIncrement has not yet written.
-            // Zero makes the next save start from the first row.
-            delayMs = 0;
+            // savedRowCount is the index of the first grid row SaveRowsIncrement has not yet
+            // written. Zero makes the next save start from the first row.
+            savedRowCount = 0;
         }
         catch (Exception ex)
         {
@@ -953,7 +955,7 @@ public partial class CrawlerForm : Form
 
 
     /// <summary>
-    /// Adds every line of the seen-list file to VisitedUrls, but only while isSearching is true. A
+    /// Adds every line of the seen-list file to VisitedUrls, but only while saveHistory is true. A
     /// missing file leaves the set as it was.
     /// </summary>
     private void LoadSeenList()
@@ -961,7 +963,7 @@ public partial class CrawlerForm : Form
 
         try
         {
-            if (isSearching == false)
+            if (saveHistory == false)
                 return;
 
             string strFileName = GetDataFilePath(UiText.SeenFileNameForLoad);
@@ -993,8 +995,9 @@ public partial class CrawlerForm : Form
     }
 
     /// <summary>
-    /// Appends to the rows file the grid rows from index delayMs up to, but not including, the last
-    /// row, then moves delayMs past them. Each row is written only once across calls.
+    /// Appends to the rows file the grid rows from index savedRowCount up to, but not including,
+    /// the last row, then moves savedRowCount past them. Each row is written only once across
+    /// calls.
     /// </summary>
     private void SaveRowsIncrement()
     {
@@ -1006,7 +1009,7 @@ public partial class CrawlerForm : Form
             if (checkCount != expectedGridCount)
                 return;
 
-            if (logEnabled == false)
+            if (autoSaveEnabled == false)
                 return;
 
             if (CheckCrawlState(0))
@@ -1038,7 +1041,7 @@ public partial class CrawlerForm : Form
 
             // The loop stops before Rows.Count - 1, which leaves the last grid row out of every
             // write.
-            for (int i = delayMs; i < resultsGrid.Rows.Count - 1; i++)
+            for (int i = savedRowCount; i < resultsGrid.Rows.Count - 1; i++)
             {
                 for (int iCol = 0; iCol < resultsGrid.Columns.Count; iCol++)
                 {
@@ -1079,13 +1082,13 @@ public partial class CrawlerForm : Form
             logWriter.Close();
             logWriter = null;
 
-            // delayMs becomes Rows.Count - 1, the index of the row that was left out. With 51
-            // rows, rows 0 to 49 are written and delayMs becomes 50, so the next call starts at
-            // row 50.
+            // savedRowCount becomes Rows.Count - 1, the index of the row that was left out. With 51
+            // rows, rows 0 to 49 are written and savedRowCount becomes 50, so the next call starts
+            // at row 50.
             isRefreshing = false;
 
             //Write to file from curr pos
-            delayMs = resultsGrid.Rows.Count - 1;
+            savedRowCount = resultsGrid.Rows.Count - 1;
         }
         catch (Exception ex)
         {

@@ -385,7 +385,7 @@ public partial class CrawlerForm : Form
 			rows.Add(array);
 			retryCount = 1;
 			countLabel2.Text = UiText.CountLabelPrefix + (resultsGrid.RowCount - 1).ToString();
-			if (resultsGrid.RowCount >= delayMs + maxItems)
+			if (resultsGrid.RowCount >= savedRowCount + autoSaveRowCount)
 			{
 				SaveRowsIncrement();
 			}
@@ -595,7 +595,7 @@ public partial class CrawlerForm : Form
 				resultsGrid.Invoke(new MethodInvoker(writer.AddRow));
 				retryCount = 1;
 				countLabel2.Invoke(new MethodInvoker(context.UpdateCount));
-				if (resultsGrid.RowCount >= delayMs + maxItems)
+				if (resultsGrid.RowCount >= savedRowCount + autoSaveRowCount)
 				{
 					SaveRowsIncrement();
 				}

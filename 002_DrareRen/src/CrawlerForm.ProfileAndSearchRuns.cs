@@ -73,7 +73,7 @@ public partial class CrawlerForm : Form {
 
                 WaitForIdle();
 
-                if (isAutomated && TryCheckNoArgBool()) {
+                if (scrollSearchPage && TryCheckNoArgBool()) {
                     ScrollPage(false);
                 }
 
@@ -609,7 +609,7 @@ public partial class CrawlerForm : Form {
                 UpdateStatusBar("");
 
                 if (TryCheckNoArgBool()) {
-                    if (isAutomated) {
+                    if (scrollSearchPage) {
                         ScrollPage(false);
                     }
 
@@ -690,7 +690,7 @@ public partial class CrawlerForm : Form {
                     }
 
                     int t = 1;
-                    if (isAutomated && lstProfileLinks.Count > 0)
+                    if (scrollSearchPage && lstProfileLinks.Count > 0)
                         bAnyData = true;
 
                     UpdateStatusBar(UiText.MsgUsersConnectDetails2);

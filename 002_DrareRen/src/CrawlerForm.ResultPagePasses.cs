@@ -244,7 +244,7 @@ public partial class CrawlerForm : Form
                 List<String> IDlist = new List<string>();
                 // Automated pre-step. Depending on what the focused frame reports, it collects
                 // sales links, advances results and then collects, or scrolls the page.
-                if (isAutomated && TryCheckNoArgBool())
+                if (scrollSearchPage && TryCheckNoArgBool())
                 {
                     if (IsFocusedFrameTrue(UiText.PROSPECT_ENGAGE))
                     {

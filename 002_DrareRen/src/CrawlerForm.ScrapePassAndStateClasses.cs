@@ -42,7 +42,7 @@ public partial class CrawlerForm : Form
                 Owner.WaitForLoad();
                 Owner.WaitForIdle();
             }
-            if (Owner.isAutomated && Owner.TryCheckNoArgBool())
+            if (Owner.scrollSearchPage && Owner.TryCheckNoArgBool())
             {
                 Owner.ScrollPage(true);
             }

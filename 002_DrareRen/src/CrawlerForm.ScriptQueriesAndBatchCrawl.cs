@@ -488,7 +488,6 @@ public partial class CrawlerForm : Form
         try
         {
             int mode = 3;
-            bool useProxy = UseProxy;
             switch (ExportMode)
             {
                 case 1:
@@ -501,9 +500,7 @@ public partial class CrawlerForm : Form
                     mode = FormatSelector.SelectedIndex == 1 ? 2 : 3;
                     break;
             }
-            bool extractEmails = ExtractEmails;
-            bool extractPhones = ExtractPhones;
-            navigator.SetOptions(useProxy, extractEmails, extractPhones, scrollStep, scrollStepDelayMs, mode);
+            navigator.SetOptions(UseProxy, loadImages, scrollDetailPage, scrollStep, scrollStepDelayMs, mode);
         }
         catch
         {
@@ -794,10 +791,7 @@ public partial class CrawlerForm : Form
                     // Converts seconds to the millisecond budget used by the load loop, so 30
                     // becomes 30000.
                     pageTimeoutMs = TimeoutSeconds * 1000;
-                    bool useProxy = UseProxy;
-                    bool extractEmails = ExtractEmails;
-                    bool extractPhones = ExtractPhones;
-                    navigator.SetOptions(useProxy, extractEmails, extractPhones, scrollStep, scrollStepDelayMs, 3);
+                    navigator.SetOptions(UseProxy, loadImages, scrollDetailPage, scrollStep, scrollStepDelayMs, 3);
                 }
                 catch
                 {

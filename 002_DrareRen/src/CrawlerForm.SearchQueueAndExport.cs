@@ -677,7 +677,7 @@ public partial class CrawlerForm : Form
             // empty.
             StreamWriter logFile = new StreamWriter(File.Open(GetDataFilePath(UiText.SeenListFile), FileMode.Create), Encoding.UTF8);
             logFile.Close();
-            delayMs = 0;
+            savedRowCount = 0;
         }
         catch (Exception ex)
         {

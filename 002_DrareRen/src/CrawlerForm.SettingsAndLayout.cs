@@ -31,13 +31,20 @@ public partial class CrawlerForm
     // INI keys ignore case, so pagesBeforePauseMax (the most pages before a long pause) cannot be
     // kept under its earlier field name timeoutSeconds beside TimeoutSeconds.
     private const string PagesBeforePauseMaxKey = "PagesBeforePauseMax";
-    // The other long-pause settings and the scroll step delay stay under the keys they were first
+    // The other long-pause settings and the settings below stay under the keys they were first
     // saved with, the earlier names of their fields, so settings saved before still load.
     private const string LongPauseEnabledKey = "isLoadingPage";
     private const string PagesBeforePauseMinKey = "retryLimit";
     private const string LongPauseMinutesMinKey = "loginAttempts";
     private const string LongPauseMinutesMaxKey = "captchaCount";
     private const string ScrollStepDelayMsKey = "OutputColumn";
+    private const string AutoSaveEnabledKey = "logEnabled";
+    private const string AutoSaveRowCountKey = "maxItems";
+    private const string SaveHistoryKey = "isSearching";
+    private const string ShortProfileKey = "isCapturing";
+    private const string ScrollSearchPageKey = "isAutomated";
+    private const string ScrollDetailPageKey = "ExtractPhones";
+    private const string LoadImagesKey = "ExtractEmails";
 
     /// <summary>
     /// Pixels added to every column's share of the grid width; the zoom buttons change it in steps
@@ -62,25 +69,25 @@ public partial class CrawlerForm
         string file = GetDataFilePath(SettingsFileName);
         WriteSetting(SettingsFile, nameof(UseProxy), UseProxy.ToString(), file);
         WriteSetting(SettingsFile, nameof(networkMode), networkMode.ToString(), file);
-        WriteSetting(SettingsFile, nameof(isSearching), isSearching.ToString(), file);
+        WriteSetting(SettingsFile, SaveHistoryKey, saveHistory.ToString(), file);
         WriteSetting(SettingsFile, nameof(delaySeconds), delaySeconds.ToString(), file);
-        WriteSetting(SettingsFile, nameof(logEnabled), logEnabled.ToString(), file);
-        WriteSetting(SettingsFile, nameof(maxItems), maxItems.ToString(), file);
+        WriteSetting(SettingsFile, AutoSaveEnabledKey, autoSaveEnabled.ToString(), file);
+        WriteSetting(SettingsFile, AutoSaveRowCountKey, autoSaveRowCount.ToString(), file);
         WriteSetting(SettingsFile, nameof(delayMode), delayMode.ToString(), file);
         WriteSetting(SettingsFile, nameof(minDelaySeconds), minDelaySeconds.ToString(), file);
         WriteSetting(SettingsFile, nameof(maxDelaySeconds), maxDelaySeconds.ToString(), file);
         WriteSetting(SettingsFile, nameof(TimeoutSeconds), TimeoutSeconds.ToString(), file);
-        WriteSetting(SettingsFile, nameof(ExtractEmails), ExtractEmails.ToString(), file);
-        WriteSetting(SettingsFile, nameof(isAutomated), isAutomated.ToString(), file);
+        WriteSetting(SettingsFile, LoadImagesKey, loadImages.ToString(), file);
+        WriteSetting(SettingsFile, ScrollSearchPageKey, scrollSearchPage.ToString(), file);
         WriteSetting(SettingsFile, LongPauseEnabledKey, longPauseEnabled.ToString(), file);
         WriteSetting(SettingsFile, PagesBeforePauseMinKey, pagesBeforePauseMin.ToString(), file);
         WriteSetting(SettingsFile, PagesBeforePauseMaxKey, pagesBeforePauseMax.ToString(), file);
         WriteSetting(SettingsFile, LongPauseMinutesMinKey, longPauseMinutesMin.ToString(), file);
         WriteSetting(SettingsFile, LongPauseMinutesMaxKey, longPauseMinutesMax.ToString(), file);
-        WriteSetting(SettingsFile, nameof(isCapturing), isCapturing.ToString(), file);
+        WriteSetting(SettingsFile, ShortProfileKey, shortProfile.ToString(), file);
         WriteSetting(SettingsFile, ScrollStepDelayMsKey, scrollStepDelayMs.ToString(), file);
         WriteSetting(SettingsFile, nameof(scrollStep), scrollStep.ToString(), file);
-        WriteSetting(SettingsFile, nameof(ExtractPhones), ExtractPhones.ToString(), file);
+        WriteSetting(SettingsFile, ScrollDetailPageKey, scrollDetailPage.ToString(), file);
         WriteSetting(SettingsFile, nameof(memoryLimitMb), memoryLimitMb.ToString(), file);
     }
 
@@ -105,13 +112,13 @@ public partial class CrawlerForm
         try
         {
             // The dialog has one box for both dontRecrawl and saveHistory, so both come from and
-            // go back to isSearching; ManualEmulation is not shown by the dialog.
-            jobScheduler.ApplySettings(UseProxy, networkMode, isSearching, delaySeconds, logEnabled, maxItems, isSearching, delayMode, minDelaySeconds, maxDelaySeconds, isDirty, TimeoutSeconds, ExtractEmails, isAutomated, longPauseEnabled, pagesBeforePauseMin, pagesBeforePauseMax, longPauseMinutesMin, longPauseMinutesMax, isCapturing, scrollStepDelayMs, scrollStep, ExtractPhones, memoryLimitMb.ToString());
+            // go back to saveHistory; ManualEmulation is not shown by the dialog.
+            jobScheduler.ApplySettings(UseProxy, networkMode, saveHistory, delaySeconds, autoSaveEnabled, autoSaveRowCount, saveHistory, delayMode, minDelaySeconds, maxDelaySeconds, manualEmulation, TimeoutSeconds, loadImages, scrollSearchPage, longPauseEnabled, pagesBeforePauseMin, pagesBeforePauseMax, longPauseMinutesMin, longPauseMinutesMax, shortProfile, scrollStepDelayMs, scrollStep, scrollDetailPage, memoryLimitMb.ToString());
             if (jobScheduler.ShowDialog(this) != DialogResult.OK)
             {
                 return;
             }
-            jobScheduler.ReadSettings(ref UseProxy, ref networkMode, ref isSearching, ref delaySeconds, ref logEnabled, ref maxItems, ref isSearching, ref delayMode, ref minDelaySeconds, ref maxDelaySeconds, ref TimeoutSeconds, ref ExtractEmails, ref isAutomated, ref longPauseEnabled, ref pagesBeforePauseMin, ref pagesBeforePauseMax, ref longPauseMinutesMin, ref longPauseMinutesMax, ref isCapturing, ref scrollStepDelayMs, ref scrollStep, ref ExtractPhones, ref memoryLimitMb);
+            jobScheduler.ReadSettings(ref UseProxy, ref networkMode, ref saveHistory, ref delaySeconds, ref autoSaveEnabled, ref autoSaveRowCount, ref saveHistory, ref delayMode, ref minDelaySeconds, ref maxDelaySeconds, ref TimeoutSeconds, ref loadImages, ref scrollSearchPage, ref longPauseEnabled, ref pagesBeforePauseMin, ref pagesBeforePauseMax, ref longPauseMinutesMin, ref longPauseMinutesMax, ref shortProfile, ref scrollStepDelayMs, ref scrollStep, ref scrollDetailPage, ref memoryLimitMb);
             SaveSettings();
             recordList = jobScheduler.GetExportItems();
         }
@@ -131,25 +138,25 @@ public partial class CrawlerForm
         {
             UseProxy = ReadBoolSetting(nameof(UseProxy), UseProxy);
             networkMode = ReadIntSetting(nameof(networkMode), networkMode);
-            isSearching = ReadBoolSetting(nameof(isSearching), isSearching);
+            saveHistory = ReadBoolSetting(SaveHistoryKey, saveHistory);
             delaySeconds = ReadIntSetting(nameof(delaySeconds), delaySeconds);
-            logEnabled = ReadBoolSetting(nameof(logEnabled), logEnabled);
-            maxItems = ReadIntSetting(nameof(maxItems), maxItems);
+            autoSaveEnabled = ReadBoolSetting(AutoSaveEnabledKey, autoSaveEnabled);
+            autoSaveRowCount = ReadIntSetting(AutoSaveRowCountKey, autoSaveRowCount);
             delayMode = ReadIntSetting(nameof(delayMode), delayMode);
             minDelaySeconds = ReadIntSetting(nameof(minDelaySeconds), minDelaySeconds);
             maxDelaySeconds = ReadIntSetting(nameof(maxDelaySeconds), maxDelaySeconds);
             TimeoutSeconds = ReadIntSetting(nameof(TimeoutSeconds), TimeoutSeconds);
-            ExtractEmails = ReadBoolSetting(nameof(ExtractEmails), ExtractEmails);
-            isAutomated = ReadBoolSetting(nameof(isAutomated), isAutomated);
+            loadImages = ReadBoolSetting(LoadImagesKey, loadImages);
+            scrollSearchPage = ReadBoolSetting(ScrollSearchPageKey, scrollSearchPage);
             longPauseEnabled = ReadBoolSetting(LongPauseEnabledKey, longPauseEnabled);
             pagesBeforePauseMin = ReadIntSetting(PagesBeforePauseMinKey, pagesBeforePauseMin);
             pagesBeforePauseMax = ReadIntSetting(PagesBeforePauseMaxKey, pagesBeforePauseMax);
             longPauseMinutesMin = ReadIntSetting(LongPauseMinutesMinKey, longPauseMinutesMin);
             longPauseMinutesMax = ReadIntSetting(LongPauseMinutesMaxKey, longPauseMinutesMax);
-            isCapturing = ReadBoolSetting(nameof(isCapturing), isCapturing);
+            shortProfile = ReadBoolSetting(ShortProfileKey, shortProfile);
             scrollStepDelayMs = ReadIntSetting(ScrollStepDelayMsKey, scrollStepDelayMs);
             scrollStep = ReadIntSetting(nameof(scrollStep), scrollStep);
-            ExtractPhones = ReadBoolSetting(nameof(ExtractPhones), ExtractPhones);
+            scrollDetailPage = ReadBoolSetting(ScrollDetailPageKey, scrollDetailPage);
             memoryLimitMb = ReadIntSetting(nameof(memoryLimitMb), memoryLimitMb);
 
             string fontName = crawler.ReadConfig(UiText.ឦᙔ, UiText.ឨᙔ, "", 200, GetDataFilePath(UiText.ឪᙔ));
@@ -394,7 +401,7 @@ public partial class CrawlerForm
         try
         {
             isSalesNavigatorMode = mode == 2;
-            navigator.SetOptions(UseProxy, ExtractEmails, ExtractPhones, scrollStep, scrollStepDelayMs, mode);
+            navigator.SetOptions(UseProxy, loadImages, scrollDetailPage, scrollStep, scrollStepDelayMs, mode);
         }
         catch (Exception ex)
         {

@@ -124,7 +124,7 @@ public partial class CrawlerForm : Form
 
     private MainForm jobScheduler;
 
-    private bool isDirty;
+    private bool manualEmulation;
 
     private object queueLock;
 
@@ -134,13 +134,13 @@ public partial class CrawlerForm : Form
 
     private bool UseProxy;
 
-    private bool isCapturing;
+    private bool shortProfile;
 
     private bool isRefreshing;
 
     private int gridMode;
 
-    private bool logEnabled;
+    private bool autoSaveEnabled;
 
     private StreamWriter logWriter;
 
@@ -148,13 +148,13 @@ public partial class CrawlerForm : Form
 
     private StreamWriter reportWriter;
 
-    private int delayMs;
+    private int savedRowCount;
 
     private int delaySeconds;
 
-    private int maxItems;
+    private int autoSaveRowCount;
 
-    private bool isSearching;
+    private bool saveHistory;
 
     private int pageCounter;
 
@@ -366,11 +366,11 @@ public partial class CrawlerForm : Form
 
     private string errorMessage;
 
-    private bool ExtractEmails;
+    private bool loadImages;
 
-    private bool isAutomated;
+    private bool scrollSearchPage;
 
-    private bool ExtractPhones;
+    private bool scrollDetailPage;
 
     private Rectangle shrinkLeftRect;
 
@@ -854,8 +854,8 @@ public partial class CrawlerForm : Form
         urlPattern = UiText.UrlPattern;
         networkMode = 2;
         UseProxy = true;
-        logEnabled = true;
-        maxItems = 10;
+        autoSaveEnabled = true;
+        autoSaveRowCount = 10;
         Skills = "";
         Notes = "";
         Edition = "";
@@ -906,7 +906,7 @@ public partial class CrawlerForm : Form
         exportFilterIndex = 1;
         lastUrl = "";
         errorMessage = "";
-        ExtractEmails = true;
+        loadImages = true;
         headerNames = new List<string>();
         failedProfiles = new List<string>();
         modeLabel = UiText.DefaultModeLabel;
