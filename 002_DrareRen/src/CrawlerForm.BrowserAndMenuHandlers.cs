@@ -118,7 +118,7 @@ public partial class CrawlerForm : Form
 
 	private void OnModeSelectionChanged(object sender, EventArgs e)
 	{
-		this.eventCount = this.FormatSelector.SelectedIndex;
+		this.formatSelectorIndex = this.FormatSelector.SelectedIndex;
 		if (!this.logoutButton.Enabled)
 		{
 			if (this.isBrowserReady)

@@ -1,11 +1,11 @@
 /*
  * Turns page text captured from the embedded browser into delimited profile rows. ProcessPageData
- * HTML-decodes each page text and, depending on ExportMode and eventCount, cuts a JSON payload out
- * of it and stores it in jsonPayload. ParseObject, ParseArray and ParsePlainArray walk a parsed
- * JsonTool tree. They carry a "+"-joined path of member names in the file argument, and that path
- * decides which Apply method receives each string or number. The form's profile fields hold the
- * record being built, so they must be filled before LREInsertRecord runs. LREInsertRecord then
- * formats dates from those fields, joins them into one row, passes the row on and clears the
+ * HTML-decodes each page text and, depending on ExportMode and formatSelectorIndex, cuts a JSON
+ * payload out of it and stores it in jsonPayload. ParseObject, ParseArray and ParsePlainArray walk
+ * a parsed JsonTool tree. They carry a "+"-joined path of member names in the file argument, and
+ * that path decides which Apply method receives each string or number. The form's profile fields
+ * hold the record being built, so they must be filled before LREInsertRecord runs. LREInsertRecord
+ * then formats dates from those fields, joins them into one row, passes the row on and clears the
  * fields for the next record. Small helpers set the export mode, allow cookies, update the address
  * bar from another thread and gather matching links from the page source.
  */
@@ -603,8 +603,8 @@ public partial class CrawlerForm : Form
     
     /// <summary>
     /// Stores in jsonPayload the JSON it finds in one page text. The accepted shapes depend on
-    /// eventCount and ExportMode. When nothing matches, jsonPayload keeps its earlier value, and
-    /// every failure is swallowed.
+    /// formatSelectorIndex and ExportMode. When nothing matches, jsonPayload keeps its earlier
+    /// value, and every failure is swallowed.
     /// </summary>
     public void ProcessPageData(string Data)
     {
@@ -623,7 +623,7 @@ public partial class CrawlerForm : Form
             }
             // On the first event, text that starts as JSON is kept whole. Otherwise JSON is cut
             // from between a start and an end marker and given a fixed prefix.
-            if (this.eventCount == 0)
+            if (this.formatSelectorIndex == 0)
             {
                 string input = WebUtility.HtmlDecode(Data).Trim();
                 if (input.StartsWith(UiText.JsonStartA))
@@ -668,7 +668,7 @@ public partial class CrawlerForm : Form
                     }
                 }
             }
-            else if (ExportMode == 2 && this.eventCount == 1)
+            else if (ExportMode == 2 && this.formatSelectorIndex == 1)
             {
                 // Search mode, second event. Known result shapes get three fixed replacements. A
                 // search page instead keeps the text from SearchPageFrom up to SearchPageTo, start
@@ -704,7 +704,7 @@ public partial class CrawlerForm : Form
             {
                 // Beyond this point only profile mode on the second event is handled; every other
                 // combination ends here.
-                if (ExportMode != 3 || this.eventCount != 1)
+                if (ExportMode != 3 || this.formatSelectorIndex != 1)
                     return;
                 context.url = WebUtility.HtmlDecode(Data).Trim();
                 if (DebugLog._degbug == 2 && context.url.Length > 1300)

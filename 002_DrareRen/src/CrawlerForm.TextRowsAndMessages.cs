@@ -1,8 +1,8 @@
 /*
- * Turns text scraped from the embedded browser into fixed-layout rows, reads values back from
- * those rows, and handles the control messages that page scripts send. The three Parse methods
- * split a payload into records on acceptHeaders and each record into fields on fieldSeparators.
- * They build a Separator-joined row and either add it to a caller's list or pass it straight to
+ * Turns text scraped from the embedded browser into fixed-layout rows, reads values back from those
+ * rows, and handles the control messages that page scripts send. The three Parse methods split a
+ * payload into records on recordSeparators and each record into fields on fieldSeparators. They
+ * build a Separator-joined row and either add it to a caller's list or pass it straight to
  * HandleMessage. HandleMessage sets the shared pageLoaded flag, and the wait helpers poll with
  * Application.DoEvents while script calls on the focused frame finish. The remaining methods
  * collect unvisited profile links from HTML and fill in sign-in fields from stored config.
@@ -54,12 +54,12 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 		
      /// <summary>
      /// Converts a sales payload into rows. With collect set, rows go into the caller's list;
-     /// otherwise each row is passed to HandleMessage at once. Records are split on acceptHeaders
-     /// and fields on fieldSeparators.
+     /// otherwise each row is passed to HandleMessage at once. Records are split on
+     /// recordSeparators and fields on fieldSeparators.
      /// </summary>
      private void ParseSalesRows(string data, ref List<string> rows, bool collect = false) {
       try {
-        string[] records = data.Split(acceptHeaders, StringSplitOptions.None); if (records.Length == 0) return;
+        string[] records = data.Split(recordSeparators, StringSplitOptions.None); if (records.Length == 0) return;
         foreach (string record in records) { try {
             // A record with fewer than six fields ends parsing of all the records after it,
             // because this is a return and not a continue.
@@ -77,11 +77,12 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             // non-empty.
             column4 = (!string.IsNullOrEmpty(column4) && !string.IsNullOrEmpty(column5)) ? column4.Replace(column5, "") : column4;
             string itemA1 = "", itemA2 = "", itemA3 = "", detailA1 = "", detailA2 = "", detailA3 = "", markA1 = "", markA2 = "", markA3 = "";
-            // Field 6 splits on referers into alternating text and mark pieces: s[0] and s[1] form
-            // the first group, s[2] and s[3] the second, s[4] and s[5] the third. Each text piece
-            // is split on a UiText separator, picked by whether its mark is empty, into item and
-            // detail. A missing field 6 throws here, is caught, and leaves all nine values blank.
-            try { if (fields[6] != "") { string[] s = fields[6].Split(referers, StringSplitOptions.None); if (s.Length > 2) { markA1 = s[1];
+            // Field 6 splits on pieceSeparators into alternating text and mark pieces: s[0] and
+            // s[1] form the first group, s[2] and s[3] the second, s[4] and s[5] the third. Each
+            // text piece is split on a UiText separator, picked by whether its mark is empty, into
+            // item and detail. A missing field 6 throws here, is caught, and leaves all nine values
+            // blank.
+            try { if (fields[6] != "") { string[] s = fields[6].Split(pieceSeparators, StringSplitOptions.None); if (s.Length > 2) { markA1 = s[1];
                     string[] t = ((markA1 != "") ? s[0].Replace(markA1, "").Split(new string[] { UiText.ᥞᙎ }, StringSplitOptions.None) : (s[0].Split(new string[] { UiText.ᥙᙎ }, StringSplitOptions.None))); itemA1 = t[0]; if (t.Length >= 2) { detailA1 = t[1]; }
                     if (s.Length >= 4) { markA2 = s[3];
                         t = ((markA2 != "") ? s[2].Replace(markA2, "").Split(new string[] { UiText.ᥢᙎ }, StringSplitOptions.None) : (s[2].Split(new string[] { UiText.ᥠᙎ }, StringSplitOptions.None))); itemA2 = t[0]; if (t.Length >= 2) { detailA2 = t[1]; } }
@@ -89,7 +90,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
                         t = ((markA3 != "") ? s[4].Replace(markA3, "").Split(new string[] { UiText.ᥦᙎ }, StringSplitOptions.None) : (s[4].Split(new string[] { UiText.ᥤᙎ }, StringSplitOptions.None))); itemA3 = t[0]; if (t.Length >= 2) { detailA3 = t[1]; } } } } } catch { }
             string itemB1 = "", itemB2 = "", itemB3 = "", detailB1 = "", detailB2 = "", detailB3 = "", markB1 = "", markB2 = "", markB3 = "";
             // Same grouping for field 7, except that the first group needs only two pieces here.
-            try { if (fields[7] != "") { string[] s = fields[7].Split(referers, StringSplitOptions.None); if (s.Length >= 2) { markB1 = s[1];
+            try { if (fields[7] != "") { string[] s = fields[7].Split(pieceSeparators, StringSplitOptions.None); if (s.Length >= 2) { markB1 = s[1];
                     string[] t = ((markB1 != "") ? s[0].Replace(markB1, "").Split(new string[] { UiText.ᥪᙎ }, StringSplitOptions.None) : (s[0].Split(new string[] { UiText.ᥨᙎ }, StringSplitOptions.None))); itemB1 = t[0]; if (t.Length >= 2) { detailB1 = t[1]; }
                     if (s.Length >= 4) { markB2 = s[3];
                         t = ((markB2 != "") ? s[2].Replace(markB2, "").Split(new string[] { UiText.cen }, StringSplitOptions.None) : (s[2].Split(new string[] { UiText.ᥬᙎ }, StringSplitOptions.None))); itemB2 = t[0]; if (t.Length >= 2) { detailB2 = t[1]; } }
@@ -98,7 +99,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             // Walks the pieces two at a time and wraps each text and mark pair in UiText markers.
             // For five pieces, i takes the values 0 and 2, so the fifth piece is ignored. With a
             // single piece, that piece becomes listText unchanged.
-            string listText = ""; try { if (fields[8] != "") { string[] s = fields[8].Split(referers, StringSplitOptions.None); if (s.Length > 1) { for (int i = 0; i < s.Length - 1; i++, i++) { listText += UiText.ᙂᙏ + (s[i + 1] != "" ? s[i].Replace(s[i + 1], "") : s[i]) + UiText.ᙄᙏ + s[i + 1] + UiText.ᙆᙏ; } } else { listText = s[0]; } } } catch { }
+            string listText = ""; try { if (fields[8] != "") { string[] s = fields[8].Split(pieceSeparators, StringSplitOptions.None); if (s.Length > 1) { for (int i = 0; i < s.Length - 1; i++, i++) { listText += UiText.ᙂᙏ + (s[i + 1] != "" ? s[i].Replace(s[i + 1], "") : s[i]) + UiText.ᙄᙏ + s[i + 1] + UiText.ᙆᙏ; } } else { listText = s[0]; } } } catch { }
             // Records with neither a first nor a last name produce no row.
             string cleanId = profileId; if (firstName == "" && lastName == "") continue;
             // Column positions come only from the count of Separator entries. Adding or dropping
@@ -135,7 +136,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 		/// </summary>
 		bool CheckOutofNetworkProfileSales(ref List<string> refList, string link) { bool outofNetwork = false; try { if (refList == null || refList.Count <= 0) return outofNetwork;
         foreach (string s in refList) { try {
-            string[] l = s.Split(languageHeaders, StringSplitOptions.None); if (l.Length < 6) continue;
+            string[] l = s.Split(rowColumnSeparators, StringSplitOptions.None); if (l.Length < 6) continue;
             string FullName = l[2]; string CompanyName = l[3]; string ProfileNetwork = l[58].Trim();
             if (l[63] != "" && link.Contains(l[63]) || l[64] != "" && link.Contains(l[64])) {
               if (string.IsNullOrEmpty(ProfileNetwork) || ProfileNetwork == UiText.ᙊᙏ || ProfileNetwork == UiText.ᙘᙏ) { if (networkMode == 2) { if (FullName != "" || CompanyName != "") HandleMessage(s); } outofNetwork = true; } break; } } catch { } } } catch (Exception ex) { MessageBox.Show(ex.Message); } return outofNetwork; }
@@ -146,7 +147,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 		/// </summary>
 		bool CheckOutofNetworkProfileLinkedIn(ref List<string> refList, string link) { bool outofNetwork = false; try { if (refList == null || refList.Count <= 0) return outofNetwork;
         foreach (string s in refList) { try {
-            string[] l = s.Split(languageHeaders, StringSplitOptions.None); if (l.Length < 6) continue;
+            string[] l = s.Split(rowColumnSeparators, StringSplitOptions.None); if (l.Length < 6) continue;
             string FullName = l[2]; string CompanyName = l[3]; string ProfileNetwork = l[58].Trim();
             if (l[63] != "" && link.Contains(l[63]) || l[64] != "" && link.Contains(l[64])) {
               if (ProfileNetwork == UiText.ᙎᙏ || ProfileNetwork == UiText.ᙾᙏ) { if (networkMode == 2) { if (FullName != "" || CompanyName != "") HandleMessage(s); } outofNetwork = true; } break; } } catch { } } } catch (Exception ex) { MessageBox.Show(ex.Message); } return outofNetwork; }
@@ -156,7 +157,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 		/// parse, and the profile URL is built from a UiText base plus the id and a trailing slash.
 		/// </summary>
 		private void ParseLinkedInRows(string data, ref List<string> rows, bool collect = false) { try {
-        string[] records = data.Split(acceptHeaders, StringSplitOptions.None); if (records.Length == 0) return; var prefixes = new List<string> { UiText.ᙒᙏ, UiText.ᙔᙏ, UiText.ᙖᙏ, UiText.ᙀᙏ, UiText.ᙚᙏ, UiText.ᙙᙏ, UiText.ᙞᙏ, UiText.ᙠᙏ };
+        string[] records = data.Split(recordSeparators, StringSplitOptions.None); if (records.Length == 0) return; var prefixes = new List<string> { UiText.ᙒᙏ, UiText.ᙔᙏ, UiText.ᙖᙏ, UiText.ᙀᙏ, UiText.ᙚᙏ, UiText.ᙙᙏ, UiText.ᙞᙏ, UiText.ᙠᙏ };
         foreach (string record in records) { try {
             string[] fields = record.Split(fieldSeparators, StringSplitOptions.None); if (fields.Length < 6) continue;
             string profileId = ""; if (fields[0].Length > 0) { string t = fields[0].Replace(UiText.ᙢᙏ, "").Replace(UiText.ᙤᙏ, "").Replace(UiText.ᙦᙏ, ""); profileId = (!string.IsNullOrEmpty(t) && t.Contains(',')) ? t.Substring(0, t.IndexOf(',')).Trim() : t; }
@@ -196,7 +197,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
         /// collect mode. The network field has every match of the UiText regex removed.
         /// </summary>
         private void ParseProfileRows(string data) { try {
-        string[] records = data.Split(acceptHeaders, StringSplitOptions.None); if (records.Length == 0) return;
+        string[] records = data.Split(recordSeparators, StringSplitOptions.None); if (records.Length == 0) return;
         Regex cleaner = new Regex(UiText.ᙬᙏ);
         foreach (string record in records) { try {
             string[] fields = record.Split(fieldSeparators, StringSplitOptions.None); if (fields.Length < 6) continue;

@@ -463,11 +463,11 @@ public partial class CrawlerForm : Form
 
     private string[] fieldSeparators;
 
-    private string[] referers;
+    private string[] pieceSeparators;
 
-    private string[] acceptHeaders;
+    private string[] recordSeparators;
 
-    private string[] languageHeaders;
+    private string[] rowColumnSeparators;
 
     private string Separator;
 
@@ -545,7 +545,7 @@ public partial class CrawlerForm : Form
 
     private string jsonPayload;
 
-    private int eventCount;
+    private int formatSelectorIndex;
 
     private IContainer components;
 
@@ -921,9 +921,9 @@ public partial class CrawlerForm : Form
         contactSuffix = "";
         contactValue = "";
         fieldSeparators = new string[] { UiText.FieldSeparator };
-        referers = new string[] { UiText.Referer };
-        acceptHeaders = new string[] { UiText.AcceptHeader };
-        languageHeaders = new string[] { UiText.LanguageHeader };
+        pieceSeparators = new string[] { UiText.Referer };
+        recordSeparators = new string[] { UiText.AcceptHeader };
+        rowColumnSeparators = new string[] { UiText.LanguageHeader };
         Separator = UiText.SeparatorText;
         accountName = "";
         // -1 serves as a sentinel below any valid zero-based index; lastIndex, daysOld and
