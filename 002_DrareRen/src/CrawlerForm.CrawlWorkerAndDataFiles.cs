@@ -72,9 +72,9 @@ public partial class CrawlerForm : Form
     {
         try
         {
-            // statusCode and errorMessage are cleared before each start, so ShowCrawlResult only
-            // sees an error set by this run.
-            statusCode = 0;
+            // connectionFailures and errorMessage are cleared before each start, so ShowCrawlResult
+            // only sees an error set by this run.
+            connectionFailures = 0;
 
             errorMessage = "";
 
@@ -82,7 +82,7 @@ public partial class CrawlerForm : Form
 
             // A non-zero result from StartCrawler is passed straight to CheckCrawlState. A zero
             // result goes straight to polling.
-            var b = StartCrawler(batchSize);
+            var b = StartCrawler(crawlEndpoint);
 
             if (b != 0)
                 CheckCrawlState(b);
@@ -104,22 +104,22 @@ public partial class CrawlerForm : Form
                 // the restart happens only once per time the flag is set.
                 if (isDebugMode)
                 {
-                    b = StartCrawler(batchSize);
+                    b = StartCrawler(crawlEndpoint);
 
                     isDebugMode = false;
                 }
 
-                // columnCount serves as the length of one period in milliseconds. With columnCount
-                // at 5000, a period ends every fifth tick. With any value of 1000 or less, every
-                // tick ends a period.
-                if (iSafeGuard < columnCount)
+                // pollPeriodMs serves as the length of one period in milliseconds. With
+                // pollPeriodMs at 5000, a period ends every fifth tick. With any value of 1000 or
+                // less, every tick ends a period.
+                if (iSafeGuard < pollPeriodMs)
                     continue;
 
                 iSafeGuard = 0;
 
                 iNoChange++;
 
-                // After 200 completed periods the crawler is started again. With columnCount at
+                // After 200 completed periods the crawler is started again. With pollPeriodMs at
                 // 5000 that is 200 × 5 s = 1000 s of polling; with 1000 or less it is about 200 s.
                 if (iNoChange < 200)
                     continue;
@@ -130,13 +130,13 @@ public partial class CrawlerForm : Form
 
                 // The safety reset repeats the opening start sequence (clear status, recheck
                 // version age, start, check state) and begins a fresh count of 200 periods.
-                statusCode = 0;
+                connectionFailures = 0;
 
                 errorMessage = "";
 
                 CheckVersionAge();
 
-                b = StartCrawler(batchSize);
+                b = StartCrawler(crawlEndpoint);
 
                 if (b != 0)
                     CheckCrawlState(b);

@@ -7,7 +7,7 @@
  * page change. The other nested classes carry the state that error display, match exclusion,
  * connection endpoint rotation, grid column filters, WMI property checks, the update flow and
  * browser loading events each need. All of them read and write shared fields on the owning
- * CrawlerForm, such as ProcessedCount, statusCode, openProfileOnSearchPage, pageLoaded and
+ * CrawlerForm, such as ProcessedCount, connectionFailures, openProfileOnSearchPage, pageLoaded and
  * failedProfiles.
  */
 using CefSharp;
@@ -648,28 +648,28 @@ public partial class CrawlerForm : Form
 
     /// <summary>
     /// Rotates between three connection endpoints on repeated failures. Each call counts one
-    /// attempt in statusCode and then chooses the next sortDirection.
+    /// attempt in connectionFailures and then chooses the next sortDirection.
     /// </summary>
     private sealed class ConnectionRetry
     {
         public CrawlerForm Owner;
 
         /// <summary>
-        /// Identifies the endpoint that just failed. It is compared with batchSize, endMode and
-        /// startMode, in that order.
+        /// Identifies the endpoint that just failed. It is compared with crawlEndpoint, endEndpoint
+        /// and startEndpoint, in that order.
         /// </summary>
         public int Endpoint;
 
         internal void TryConnect()
         {
-            // The attempt is counted, and setConnection is called with pageCounter, before any
+            // The attempt is counted, and setConnection is called with connectionValue, before any
             // decision is made.
-            Owner.statusCode++;
-            Owner.crawler.setConnection(Owner.pageCounter);
+            Owner.connectionFailures++;
+            Owner.crawler.setConnection(Owner.connectionValue);
             // From the third call on, errorMessage is filled if it is empty and sortDirection
             // falls back to dayStep. On the third call the rotation below still overwrites that
             // fallback.
-            if (Owner.statusCode > 2)
+            if (Owner.connectionFailures > 2)
             {
                 if (Owner.errorMessage == "")
                 {
@@ -677,22 +677,22 @@ public partial class CrawlerForm : Form
                 }
                 Owner.sortDirection = Owner.dayStep;
             }
-            // For the first three calls the endpoints rotate: batchSize goes to endMode, endMode
-            // to startMode, and startMode back to batchSize. If two of these values are equal, the
-            // first matching branch wins.
-            if (Owner.statusCode < 4)
+            // For the first three calls the endpoints rotate: crawlEndpoint goes to endEndpoint,
+            // endEndpoint to startEndpoint, and startEndpoint back to crawlEndpoint. If two of
+            // these values are equal, the first matching branch wins.
+            if (Owner.connectionFailures < 4)
             {
-                if (Endpoint == Owner.batchSize)
+                if (Endpoint == Owner.crawlEndpoint)
                 {
-                    Owner.sortDirection = Owner.GetModeValue(Owner.endMode);
+                    Owner.sortDirection = Owner.GetModeValue(Owner.endEndpoint);
                 }
-                else if (Endpoint == Owner.endMode)
+                else if (Endpoint == Owner.endEndpoint)
                 {
-                    Owner.sortDirection = Owner.GetModeValue(Owner.startMode);
+                    Owner.sortDirection = Owner.GetModeValue(Owner.startEndpoint);
                 }
-                else if (Endpoint == Owner.startMode)
+                else if (Endpoint == Owner.startEndpoint)
                 {
-                    Owner.sortDirection = Owner.GetModeValue(Owner.batchSize);
+                    Owner.sortDirection = Owner.GetModeValue(Owner.crawlEndpoint);
                 }
             }
             else if (Owner.errorMessage == "")

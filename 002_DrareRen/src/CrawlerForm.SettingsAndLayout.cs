@@ -415,11 +415,11 @@ public partial class CrawlerForm
     /// </summary>
     private int GetModeValue(int mode)
     {
-        if (mode == startMode)
+        if (mode == startEndpoint)
         {
             return dayStep;
         }
-        return mode == endMode ? monthStep : yearStep;
+        return mode == endEndpoint ? monthStep : yearStep;
     }
 
     /// <summary>
@@ -446,7 +446,7 @@ public partial class CrawlerForm
             retry.Endpoint = failedEndpoint;
             retry.TryConnect();
         }
-        return IsCompleted || statusCode > 3;
+        return IsCompleted || connectionFailures > 3;
     }
 
     /// <summary>

@@ -87,18 +87,18 @@ public partial class CrawlerForm : Form
 
     private bool IsCompleted;
 
-    private int columnCount;
+    private int pollPeriodMs;
 
     /// <summary>
     /// Three slots, all null until something fills them.
     /// </summary>
     private string[] statusLines;
 
-    private int batchSize;
+    private int crawlEndpoint;
 
-    private int startMode;
+    private int startEndpoint;
 
-    private int endMode;
+    private int endEndpoint;
 
     private Regex linkPattern;
 
@@ -156,7 +156,7 @@ public partial class CrawlerForm : Form
 
     private bool saveHistory;
 
-    private int pageCounter;
+    private int connectionValue;
 
     private int totalPages;
 
@@ -360,7 +360,7 @@ public partial class CrawlerForm : Form
 
     private int uiDelay;
 
-    private int statusCode;
+    private int connectionFailures;
 
     private string lastUrl;
 
@@ -843,8 +843,8 @@ public partial class CrawlerForm : Form
         CompanySlug = "";
         syncRoot = new object();
         statusLines = new string[3];
-        startMode = 1;
-        endMode = 2;
+        startEndpoint = 1;
+        endEndpoint = 2;
         syncLock = new object();
         limitMessage = UiText.LimitMessage;
         sourceUrl = "";
