@@ -801,7 +801,7 @@ public partial class CrawlerForm : Form
 		this.NavigateTo(this.urlTextBox.Text);
 	}
 
-	private bool TryFillFocusedField(string parameter)
+	private bool ElementExistsById(string parameter)
 	{
 		try
 		{
@@ -831,7 +831,7 @@ public partial class CrawlerForm : Form
 		return false;
 	}
 
-	private bool TrySetFocusedValue(string script)
+	private bool TryClickLink(string script)
 	{
 		try
 		{
@@ -861,7 +861,7 @@ public partial class CrawlerForm : Form
 		return false;
 	}
 
-	private string GetFocusedFieldText()
+	private string GetDocumentHtml()
 	{
 		try
 		{
@@ -892,7 +892,7 @@ public partial class CrawlerForm : Form
 		return "";
 	}
 
-	private string GetFocusedFieldValue(string parameters)
+	private string GetElementValueById(string parameters)
 	{
 		IFrame focusedFrame = this.browser.GetFocusedFrame();
 		string result = "";

@@ -325,14 +325,14 @@ public partial class CrawlerForm : Form
     }
     /// <summary>
     /// Raises ZoomLevel by 20 and sends a script built from it to the embedded browser. This
-    /// happens only when TryCheckNoArgBool returns true and ZoomLevel is above -1. The script is
+    /// happens only when CheckDocumentState returns true and ZoomLevel is above -1. The script is
     /// fire-and-forget: its task is discarded, so script errors are not observed here.
     /// </summary>
     private void ZoomIn(object sender, EventArgs e)
     {
         try
         {
-            if (TryCheckNoArgBool() && ZoomLevel > -1)
+            if (CheckDocumentState() && ZoomLevel > -1)
             {
                 ZoomLevel += 20;
                 // string.Format gets the already-concatenated script as its format string, so any
@@ -355,7 +355,7 @@ public partial class CrawlerForm : Form
     {
         try
         {
-            if (TryCheckNoArgBool())
+            if (CheckDocumentState())
             {
                 if (ZoomLevel > 0)
                 {

@@ -648,7 +648,7 @@ public partial class CrawlerForm : Form
 		}
 	}
 
-	private string GetFocusedFrameText()
+	private string GetFrameHtml()
 	{
 		FocusedFrameReader reader = new FocusedFrameReader();
 		reader.Owner = this;

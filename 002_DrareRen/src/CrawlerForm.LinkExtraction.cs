@@ -29,7 +29,7 @@ public partial class CrawlerForm : Form
     /// <summary>
     /// Adds new profile links to the shared CompanyList and returns that same list, not a copy.
     /// Links come first from regex matches in the HTML and then from the pieces of
-    /// GetFocusedFieldText(). A link is added only when its key is new to blockedList and absent
+    /// GetDocumentHtml(). A link is added only when its key is new to blockedList and absent
     /// from VisitedUrls. Because both fields persist between calls, repeated calls during one
     /// scroll run never add the same key twice.
     /// </summary>
@@ -103,7 +103,7 @@ public partial class CrawlerForm : Form
             // The second source is the browser text split on a fixed separator, and each piece is
             // handled like a regex match. Pieces that contain none of the separator text yield a
             // single element holding the whole text.
-            string[] array = this.GetFocusedFieldText().Split(separator, StringSplitOptions.None);
+            string[] array = this.GetDocumentHtml().Split(separator, StringSplitOptions.None);
             foreach (string text4 in array)
             {
                 // The pieces go through the same prefix test, cleanup and comma key as the regex
@@ -422,10 +422,10 @@ public partial class CrawlerForm : Form
             // keys from a previous run will not block this one.
             this.CompanyList.Clear();
             this.blockedList.Clear();
-            int num = TryGetInt();
+            int num = CountElements();
             int num2 = GetPageHeight();
-            // The target position defaults to 1000 and is replaced by TryGetInt() only when that
-            // is positive.
+            // The target position defaults to 1000 and is replaced by CountElements() only when
+            // that is positive.
             int num3 = 1000;
             if (num > 0)
             {
@@ -453,11 +453,11 @@ public partial class CrawlerForm : Form
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
-                // Links are collected only when TryCheckNoArgBool() is true. Each pass adds to the
+                // Links are collected only when CheckDocumentState() is true. Each pass adds to the
                 // same CompanyList, and blockedList prevents repeats.
-                if (TryCheckNoArgBool())
+                if (CheckDocumentState())
                 {
-                    this.ExtractRecruiterPopProfilePageLinks(TryGetStringB(UiText.cjf));
+                    this.ExtractRecruiterPopProfilePageLinks(GetFirstTagText(UiText.cjf));
                 }
             }
         }
@@ -720,7 +720,7 @@ public partial class CrawlerForm : Form
                 {
                     UiText.ᙪᙾ
                 };
-                string[] array = this.GetFocusedFieldText().Split(separator, StringSplitOptions.None);
+                string[] array = this.GetDocumentHtml().Split(separator, StringSplitOptions.None);
                 foreach (string text2 in array)
                 {
                     if ((text2.StartsWith(UiText.ᙬᙾ) || text2.StartsWith(UiText.ckk) || text2.StartsWith(UiText.ᙰᙾ) || text2.StartsWith(UiText.ᙲᙾ) || text2.StartsWith(UiText.ᝂᙾ) || text2.StartsWith(UiText.ᝄᙾ) || text2.StartsWith(UiText.ᝆᙾ) || text2.StartsWith(UiText.ᝈᙾ) || text2.StartsWith(UiText.ᝊᙾ) || text2.StartsWith(UiText.ckm) || text2.StartsWith(UiText.ᝎᙾ) || text2.Contains(UiText.ckn)) && !list.Contains(text2))
@@ -866,7 +866,7 @@ public partial class CrawlerForm : Form
         {
             LogException(ex);
         }
-        // The text pass repeats the regex pass on the pieces of GetFocusedFieldText(). It shares
+        // The text pass repeats the regex pass on the pieces of GetDocumentHtml(). It shares
         // CompanyList and blockedList, and any exception here is swallowed without logging.
         try
         {
@@ -874,7 +874,7 @@ public partial class CrawlerForm : Form
             {
                 UiText.ᠾᙾ
             };
-            string[] array = this.GetFocusedFieldText().Split(separator, StringSplitOptions.None);
+            string[] array = this.GetDocumentHtml().Split(separator, StringSplitOptions.None);
             foreach (string text4 in array)
             {
                 if ((text4.StartsWith(UiText.cnu) || text4.StartsWith(UiText.cnw) || text4.StartsWith(UiText.cny) || text4.StartsWith(UiText.cnz) || text4.StartsWith(UiText.cob) || text4.StartsWith(UiText.cod) || text4.StartsWith(UiText.cof) || text4.StartsWith(UiText.ᠠᙾ) || text4.StartsWith(UiText.ᠢᙾ) || text4.StartsWith(UiText.ᠤᙾ) || text4.StartsWith(UiText.ᠦᙾ) || text4.StartsWith(UiText.ᠨᙾ) || text4.Contains(UiText.ᠪᙾ)) && !CompanyList.Contains(text4))

@@ -833,13 +833,13 @@ public partial class CrawlerForm : Form
     }
     
     /// <summary>
-    /// Reads the stored page source through TryGetStringB and HTML-decodes it. Returns each
+    /// Reads the stored page source through GetFirstTagText and HTML-decodes it. Returns each
     /// distinct regex hit that starts with LinkPrefix and contains LinkMarker, one per line with a
     /// trailing newline, or "" when there is no source or no hit.
     /// </summary>
     public string CollectMatchedLinks()
     {
-        string input = WebUtility.HtmlDecode(this.TryGetStringB(UiText.PageSourceKey));
+        string input = WebUtility.HtmlDecode(this.GetFirstTagText(UiText.PageSourceKey));
         if (string.IsNullOrEmpty(input))
             return "";
         Regex regex = new Regex(UiText.LinkPattern, RegexOptions.IgnoreCase);

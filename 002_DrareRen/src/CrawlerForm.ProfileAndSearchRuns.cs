@@ -34,24 +34,24 @@ public partial class CrawlerForm : Form {
     }
     private void EnsurePageLoaded() {
         bool bIdle = false;
-        bool bIdleProf = TryFillFocusedField(UiText.BusyIdleProfileSelector);
-        bool bIdleEdit = TryFillFocusedField(UiText.BusyIdleEditSelector);
-        bool bIdleChrome = TryFillFocusedField(UiText.BusyIdleChromeSelector);
+        bool bIdleProf = ElementExistsById(UiText.BusyIdleProfileSelector);
+        bool bIdleEdit = ElementExistsById(UiText.BusyIdleEditSelector);
+        bool bIdleChrome = ElementExistsById(UiText.BusyIdleChromeSelector);
         if (bIdleProf && bIdleEdit && bIdleChrome) {
             bIdle = true;
             ApplyConfig(UiText.IdleProfileStatusPath, UiText.IdleProfileStatus, UiText.IdleProfileSalesEditChrome);
         } else {
-            bIdleEdit = TryFillFocusedField(UiText.BusyIdleEditSelector2);
-            bIdleProf = TryFillFocusedField(UiText.BusyIdleProfileSelector2);
-            bIdleChrome = TryFillFocusedField(UiText.BusyIdleChromeSelector2);
+            bIdleEdit = ElementExistsById(UiText.BusyIdleEditSelector2);
+            bIdleProf = ElementExistsById(UiText.BusyIdleProfileSelector2);
+            bIdleChrome = ElementExistsById(UiText.BusyIdleChromeSelector2);
             if (bIdleProf && bIdleEdit && bIdleChrome) {
                 bIdle = true;
                 ApplyConfig(UiText.IdleSearchStatusPath, UiText.IdleSearchStatus, UiText.IdleProfileSearchChrome);
             }
         }
         if (!bIdle) {
-            if (IsFocusedFrameTrue(UiText.PreLoginSelector)) {
-                TryCheckBoolB(UiText.LoginButtonSelector);
+            if (ElementExistsByClassName(UiText.PreLoginSelector)) {
+                HasElementWithClass(UiText.LoginButtonSelector);
                 IsReady = false;
                 WaitForReady();
                 bIdle = true;
@@ -73,7 +73,7 @@ public partial class CrawlerForm : Form {
 
                 WaitForIdle();
 
-                if (scrollSearchPage && TryCheckNoArgBool()) {
+                if (scrollSearchPage && CheckDocumentState()) {
                     ScrollPage(false);
                 }
 
@@ -95,10 +95,10 @@ public partial class CrawlerForm : Form {
                     return;
                 }
 
-                if (TryCheckNoArgBool()) {
+                if (CheckDocumentState()) {
                     bool bNavigate = false;
-                    if (TryCheckNoArgBool()) {
-                        if (TryFillFocusedField(UiText.SalesNavigatorSelector)) {
+                    if (CheckDocumentState()) {
+                        if (ElementExistsById(UiText.SalesNavigatorSelector)) {
                             UpdateStatusBar("");
                             CheckRunning(true);
                             SetControlsEnabled(true);
@@ -106,7 +106,7 @@ public partial class CrawlerForm : Form {
                             return;
                         }
 
-                        if (TryFillFocusedField(UiText.ErrorPanelSelector1) || TryFillFocusedField(UiText.ErrorPanelSelector2) || TryFillFocusedField(UiText.ErrorPanelSelector3) || TryFillFocusedField(UiText.ErrorPanelSelector4) || TryFillFocusedField(UiText.ErrorPanelSelector5)) {
+                        if (ElementExistsById(UiText.ErrorPanelSelector1) || ElementExistsById(UiText.ErrorPanelSelector2) || ElementExistsById(UiText.ErrorPanelSelector3) || ElementExistsById(UiText.ErrorPanelSelector4) || ElementExistsById(UiText.ErrorPanelSelector5)) {
                             ProcessedCount++;
                             EnsurePageLoaded();
 
@@ -132,7 +132,7 @@ public partial class CrawlerForm : Form {
                         }
 
                         ProcessedCount = 0;
-                        string strHtmlBody = TryGetStringB(UiText.SearchLinkSelector);
+                        string strHtmlBody = GetFirstTagText(UiText.SearchLinkSelector);
 
                         if (isSalesNavigatorMode) {
                             ClearProfileFields();
@@ -141,7 +141,7 @@ public partial class CrawlerForm : Form {
                                 ParseJsonObject(objJson, "", ref test, -1, false);
                                 objJson.Dispose();
                             } else {
-                                ParseProfileRows(GetFocusedFrameUrl());
+                                ParseProfileRows(GetFrameName());
                             }
                         } else {
                             ClearProfileFields();
@@ -176,15 +176,15 @@ public partial class CrawlerForm : Form {
                                     return;
                                 }
 
-                                if (IsFocusedFrameTrue(UiText.NextButtonSelector)) {
+                                if (ElementExistsByClassName(UiText.NextButtonSelector)) {
                                     browser.ExecuteScriptAsync(UiText.NextButtonScript);
                                     if (lstProfileLinks.Count < 5) {
                                         WaitForReady();
                                     }
 
                                     bNavigate = true;
-                                } else if (IsFocusedFrameTrue(UiText.NextButtonSelector2)) {
-                                    if (!TryCheckStringBool(UiText.PleaseTryAgain)) {
+                                } else if (ElementExistsByClassName(UiText.NextButtonSelector2)) {
+                                    if (!TryClickByClass(UiText.PleaseTryAgain)) {
                                         browser.ExecuteScriptAsync(UiText.NextButtonScript2);
                                         if (lstProfileLinks.Count < 5) {
                                             WaitForReady();
@@ -192,7 +192,7 @@ public partial class CrawlerForm : Form {
 
                                         bNavigate = true;
                                     }
-                                } else if (IsFocusedFrameTrue(UiText.NextButtonSelector3)) {
+                                } else if (ElementExistsByClassName(UiText.NextButtonSelector3)) {
                                     browser.ExecuteScriptAsync(UiText.NextButtonScript3);
                                     if (lstProfileLinks.Count < 5) {
                                         WaitForReady();
@@ -204,7 +204,7 @@ public partial class CrawlerForm : Form {
 
                             if (!string.IsNullOrEmpty(strHtmlBody)) {
                                 try {
-                                    if (IsFocusedFrameTrue(UiText.MaxResultsSelector) && !IsCompleted) {
+                                    if (ElementExistsByClassName(UiText.MaxResultsSelector) && !IsCompleted) {
                                         MessageBox.Show(UiText.MsgStartFrom + Environment.NewLine + Environment.NewLine + UiText.MsgAfterLoadingSearchPage +
                                         Environment.NewLine + Environment.NewLine + UiText.MsgResultsLinkedInProfile, UiText.MsgExclamation, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                         IsCompleted = true;
@@ -265,14 +265,14 @@ public partial class CrawlerForm : Form {
 
                             if (iCompanyIdFound >= 0 && iCompanyIdFound + 1 <= CurrentPageLimit) {
                                 try {
-                                    if (IsFocusedFrameTrue(UiText.NextPageSelector4)) {
+                                    if (ElementExistsByClassName(UiText.NextPageSelector4)) {
                                         browser.ExecuteScriptAsync(UiText.NextPageScript4);
                                         if (lstProfileLinks.Count < 5) {
                                             WaitForReady();
                                         }
 
                                         bNavigate = true;
-                                    } else if (IsFocusedFrameTrue(UiText.NextPageSelector5) && !TryCheckStringBool(UiText.PleaseTryAgain2)) {
+                                    } else if (ElementExistsByClassName(UiText.NextPageSelector5) && !TryClickByClass(UiText.PleaseTryAgain2)) {
                                         browser.ExecuteScriptAsync(UiText.NextPageScript5);
                                         if (lstProfileLinks.Count < 5) {
                                             WaitForReady();
@@ -468,7 +468,7 @@ public partial class CrawlerForm : Form {
 
     private void ScrollPage(bool bUpdateHeight = false) {
         try {
-            int iBrowserHeight = TryGetInt();
+            int iBrowserHeight = CountElements();
             int iScrolledHeight = GetPageHeight();
             int iMaxHeight = 1000;
             if (iBrowserHeight > 0)  {
@@ -487,7 +487,7 @@ public partial class CrawlerForm : Form {
                 }
 
                 if (bUpdateHeight) {
-                    iBrowserHeight = TryGetInt();
+                    iBrowserHeight = CountElements();
                     if (iBrowserHeight > iMaxHeight) {
                         iMaxHeight = iBrowserHeight;
                     }
@@ -503,9 +503,9 @@ public partial class CrawlerForm : Form {
         UpdateStatusBar(UiText.MsgExtractProfile);
         string strPageSource = "";
         if (bSalesNavigator) {
-            strPageSource = GetFocusedFieldValue(sUrl);
+            strPageSource = GetElementValueById(sUrl);
         } else {
-            if (IsFocusedFrameTrue(UiText.SearchExecuteSelector)) {
+            if (ElementExistsByClassName(UiText.SearchExecuteSelector)) {
                 strPageSource = GetSrc(UiText.PageSourceSelectorA);
             } else {
                 strPageSource = GetSrc(UiText.PageSourceSelectorB);
@@ -536,9 +536,9 @@ public partial class CrawlerForm : Form {
 
             // Extract profile links
             if (bSalesNavigator) {
-                strPageSource = GetFocusedFieldValue(sUrl);
+                strPageSource = GetElementValueById(sUrl);
             } else {
-                if (IsFocusedFrameTrue(UiText.SearchExecuteSelector2)) {
+                if (ElementExistsByClassName(UiText.SearchExecuteSelector2)) {
                     strPageSource = GetSrc(UiText.PageSourceSelectorA2);
                 } else {
                     strPageSource = GetSrc(UiText.PageSourceSelectorB2);
@@ -608,14 +608,14 @@ public partial class CrawlerForm : Form {
 
                 UpdateStatusBar("");
 
-                if (TryCheckNoArgBool()) {
+                if (CheckDocumentState()) {
                     if (scrollSearchPage) {
                         ScrollPage(false);
                     }
 
                     bool bAnyData = false;
 
-                    if (TryFillFocusedField(UiText.SalesNavigatorSelector2)) {
+                    if (ElementExistsById(UiText.SalesNavigatorSelector2)) {
                         UpdateStatusBar("");
                         CheckRunning(true);
                         SetControlsEnabled(true);
@@ -623,7 +623,7 @@ public partial class CrawlerForm : Form {
                         return;
                     }
 
-                    if (TryFillFocusedField(UiText.SearchErrorSelector1) || TryFillFocusedField(UiText.SearchErrorSelector2) || TryFillFocusedField(UiText.SearchErrorSelector3) || TryFillFocusedField(UiText.SearchErrorSelector4) || TryFillFocusedField(UiText.SearchErrorSelector5)) {
+                    if (ElementExistsById(UiText.SearchErrorSelector1) || ElementExistsById(UiText.SearchErrorSelector2) || ElementExistsById(UiText.SearchErrorSelector3) || ElementExistsById(UiText.SearchErrorSelector4) || ElementExistsById(UiText.SearchErrorSelector5)) {
                         ProcessedCount++;
                         EnsurePageLoaded();
 
@@ -650,7 +650,7 @@ public partial class CrawlerForm : Form {
                     }
 
                     ProcessedCount = 0;
-                    string strHtmlBody = TryGetStringB(UiText.SearchLinkSelector2);
+                    string strHtmlBody = GetFirstTagText(UiText.SearchLinkSelector2);
 
                     List<string> lstProfileLinks = NewExtractProfileLinks(strHtmlBody);
 
@@ -660,13 +660,13 @@ public partial class CrawlerForm : Form {
                         countLabel.Text = UiText.SearchPageLabel;
 
                         try {
-                            if (IsFocusedFrameTrue(UiText.SearchNextSelector)) {
+                            if (ElementExistsByClassName(UiText.SearchNextSelector)) {
                                 browser.ExecuteScriptAsync(UiText.SearchNextScript);
                                 if (lstProfileLinks.Count < 5) {
                                     WaitForReady();
                                 }
                                 bNavegation = true;
-                            } else if (IsFocusedFrameTrue(UiText.SearchNextSelector2)) {
+                            } else if (ElementExistsByClassName(UiText.SearchNextSelector2)) {
                                 browser.ExecuteScriptAsync(UiText.SearchNextScript2);
                                 if (lstProfileLinks.Count < 5) {
                                     WaitForReady();
@@ -679,7 +679,7 @@ public partial class CrawlerForm : Form {
 
                         if (!string.IsNullOrEmpty(strHtmlBody)) {
                             try {
-                                if (IsFocusedFrameTrue(UiText.SearchMaxResultsSelector) && !IsCompleted) {
+                                if (ElementExistsByClassName(UiText.SearchMaxResultsSelector) && !IsCompleted) {
                                     MessageBox.Show(UiText.MsgStartFrom2 + Environment.NewLine + Environment.NewLine + UiText.MsgAfterLoadingSearchPage2 +
                                     Environment.NewLine + Environment.NewLine + UiText.MsgResultsLinkedInProfile2, UiText.MsgExclamation2, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                     IsCompleted = true;

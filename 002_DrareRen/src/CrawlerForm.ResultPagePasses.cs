@@ -244,13 +244,13 @@ public partial class CrawlerForm : Form
                 List<String> IDlist = new List<string>();
                 // Automated pre-step. Depending on what the focused frame reports, it collects
                 // sales links, advances results and then collects, or scrolls the page.
-                if (scrollSearchPage && TryCheckNoArgBool())
+                if (scrollSearchPage && CheckDocumentState())
                 {
-                    if (IsFocusedFrameTrue(UiText.PROSPECT_ENGAGE))
+                    if (ElementExistsByClassName(UiText.PROSPECT_ENGAGE))
                     {
                         CollectSalesNavigatorLinks(UiText.PROSPECT_ENGAGE_STATUS, false);
                     }
-                    else if (TryFillFocusedField(UiText.PROSPECT_ENGAGE_IPRO))
+                    else if (ElementExistsById(UiText.PROSPECT_ENGAGE_IPRO))
                     {
                         TryAdvanceResults(UiText.PROSPECT_ENGAGE_IPRO1, 0, true);
                         CollectSalesNavigatorLinks(UiText.PROSPECT_ENGAGE2, true);
@@ -279,13 +279,13 @@ public partial class CrawlerForm : Form
 
                 // When this check fails, the else branch at the end ends the crawl with the
                 // session message instead.
-                if (TryCheckNoArgBool())
+                if (CheckDocumentState())
                 {
                     // Each time a scroll target is filled, ProcessedCount goes up and the pass
                     // waits about 5 s (50 × 100 ms). While the count is below 4, it restarts the
                     // pass to let more results load. Example: hits 1, 2 and 3 restart; hit 4 falls
                     // through to parsing. The counter is reset to 0 after parsing.
-                    if (TryFillFocusedField(UiText.SCROLL_TARGET_1) || TryFillFocusedField(UiText.SCROLL_TARGET_2) || TryFillFocusedField(UiText.SCROLL_TARGET_3) || TryFillFocusedField(UiText.SCROLL_TARGET_4) || TryFillFocusedField(UiText.SCROLL_TARGET_5))
+                    if (ElementExistsById(UiText.SCROLL_TARGET_1) || ElementExistsById(UiText.SCROLL_TARGET_2) || ElementExistsById(UiText.SCROLL_TARGET_3) || ElementExistsById(UiText.SCROLL_TARGET_4) || ElementExistsById(UiText.SCROLL_TARGET_5))
                     {
                         ProcessedCount++;
                         EnsurePageLoaded();
@@ -306,7 +306,7 @@ public partial class CrawlerForm : Form
 
                     // The page source is captured once. It is used for the embedded-JSON fallback
                     // and, when GetSrc finds nothing, as the source for link extraction.
-                    string src = TryGetStringB(UiText.PAGE_SOURCE_SCRIPT);
+                    string src = GetFirstTagText(UiText.PAGE_SOURCE_SCRIPT);
 
 
                     JsonObject jsonParser = null;
@@ -348,7 +348,7 @@ public partial class CrawlerForm : Form
                             }
                             else
                             {
-                                ParseLinkedInRows(GetFocusedFrameText2(), ref IDlist, false);
+                                ParseLinkedInRows(GetFrameUrl(), ref IDlist, false);
                             }
                         }
                         catch { }
@@ -384,7 +384,7 @@ public partial class CrawlerForm : Form
                             }
                             else
                             {
-                                ParseLinkedInRows(GetFocusedFrameText2(), ref IDlist, true);
+                                ParseLinkedInRows(GetFrameUrl(), ref IDlist, true);
                             }
                         }
                         catch { }
@@ -410,11 +410,11 @@ public partial class CrawlerForm : Form
                     // Link data comes from a JSON attribute on the focused frame: the saved-search
                     // one or the common one. An empty result falls back to the page source
                     // captured above.
-                    string tSrc = IsFocusedFrameTrue(UiText.SAVED_SEARCH_CHECK) ? GetSrc(UiText.SAVED_SEARCH_RESULT_JSON_API) : GetSrc(UiText.SALES_NAVIGATOR_COMMON_RESULT_JSON_API);
+                    string tSrc = ElementExistsByClassName(UiText.SAVED_SEARCH_CHECK) ? GetSrc(UiText.SAVED_SEARCH_RESULT_JSON_API) : GetSrc(UiText.SALES_NAVIGATOR_COMMON_RESULT_JSON_API);
 
                     // When the company-list check holds and CompanyList has entries, that list is
                     // used as the links directly.
-                    List<string> links = IsFocusedFrameTrue(UiText.COMPANY_LIST_CHECK) && CompanyList.Count > 0 ? CompanyList : ExtractSaleNavigatorLinksMobileType(tSrc == "" ? src : tSrc);
+                    List<string> links = ElementExistsByClassName(UiText.COMPANY_LIST_CHECK) && CompanyList.Count > 0 ? CompanyList : ExtractSaleNavigatorLinksMobileType(tSrc == "" ? src : tSrc);
 
                     foreach (string item in links)
                     {
@@ -440,16 +440,16 @@ public partial class CrawlerForm : Form
 
                     // Paging for search result pages. A number read from the page becomes
                     // totresult and is shown in the count label.
-                    if (TryFillFocusedField(UiText.SEARCH_PAGE_CHECK1) || IsFocusedFrameTrue(UiText.SEARCH_PAGE_CHECK2))
+                    if (ElementExistsById(UiText.SEARCH_PAGE_CHECK1) || ElementExistsByClassName(UiText.SEARCH_PAGE_CHECK2))
                     {
-                        if (IsFocusedFrameTrue(UiText.SAVED_SEARCH_TOTAL_CHECK))
+                        if (ElementExistsByClassName(UiText.SAVED_SEARCH_TOTAL_CHECK))
                         {
-                            totresult = Convert.ToInt32(TryGetStringF(UiText.SAVED_SEARCH_TOTAL_SCRIPT));
+                            totresult = Convert.ToInt32(GetTextByClass(UiText.SAVED_SEARCH_TOTAL_SCRIPT));
                             countLabel.Text = UiText.ProfilesCrawled + totresult.ToString();
                         }
-                        else if (IsFocusedFrameTrue(UiText.PROFILES_TOTAL_CHECK))
+                        else if (ElementExistsByClassName(UiText.PROFILES_TOTAL_CHECK))
                         {
-                            totresult = Convert.ToInt32(ExtractDigits(TryGetStringF(UiText.PROFILES_TOTAL_SCRIPT)));
+                            totresult = Convert.ToInt32(ExtractDigits(GetTextByClass(UiText.PROFILES_TOTAL_SCRIPT)));
                             countLabel.Text = UiText.ProfilesCrawled_P2 + totresult.ToString();
                         }
 
@@ -459,7 +459,7 @@ public partial class CrawlerForm : Form
                         {
                             if (!pckconfigUrl.Contains(UiText.SALES_NAVIGATOR_SEARCH_PAGE_MOBILE5))
                             {
-                                if ((!IsFocusedFrameTrue(UiText.NEXT_PAGE_CHECK1) && IsFocusedFrameTrue(UiText.NEXT_PAGE_CHECK2)) || (IsFocusedFrameTrue(UiText.NEXT_PAGE_CHECK3) && !TryCheckStringBool(UiText.NEXT_PAGE_CHECK4)))
+                                if ((!ElementExistsByClassName(UiText.NEXT_PAGE_CHECK1) && ElementExistsByClassName(UiText.NEXT_PAGE_CHECK2)) || (ElementExistsByClassName(UiText.NEXT_PAGE_CHECK3) && !TryClickByClass(UiText.NEXT_PAGE_CHECK4)))
                                 {
                                     // Jump mode. When StartPage is above 2 and the current number
                                     // is below it, a script sets the page to StartPage and clicks,
@@ -469,14 +469,14 @@ public partial class CrawlerForm : Form
                                     // used.
                                     if (StartPage > 2 && totresult < StartPage)
                                     {
-                                        if (IsFocusedFrameTrue(UiText.PAGE_BUTTON_CHECK))
+                                        if (ElementExistsByClassName(UiText.PAGE_BUTTON_CHECK))
                                         {
                                             browser.ExecuteScriptAsync(UiText.PAGE_BUTTON_SCRIPT_START + StartPage.ToString() + UiText.PAGE_BUTTON_SCRIPT_END);
-                                            TryCheckBoolB(UiText.PAGE_BUTTON_CLICK);
+                                            HasElementWithClass(UiText.PAGE_BUTTON_CLICK);
                                         }
-                                        else if (IsFocusedFrameTrue(UiText.PROFILES_NEXT_PAGE_CHECK))
+                                        else if (ElementExistsByClassName(UiText.PROFILES_NEXT_PAGE_CHECK))
                                         {
-                                            TryCheckBoolB(UiText.PROFILES_NEXT_PAGE_CLICK);
+                                            HasElementWithClass(UiText.PROFILES_NEXT_PAGE_CLICK);
                                         }
 
                                         for (int i = 0; i < 80 && !getTS(false, false); i++)
@@ -488,13 +488,13 @@ public partial class CrawlerForm : Form
                                     }
                                     else
                                     {
-                                        if (IsFocusedFrameTrue(UiText.NEXT_BUTTON_CHECK))
+                                        if (ElementExistsByClassName(UiText.NEXT_BUTTON_CHECK))
                                         {
-                                            TryCheckBoolB(UiText.NEXT_BUTTON_CLICK);
+                                            HasElementWithClass(UiText.NEXT_BUTTON_CLICK);
                                         }
-                                        else if (IsFocusedFrameTrue(UiText.NEXT_BUTTON_CHECK2))
+                                        else if (ElementExistsByClassName(UiText.NEXT_BUTTON_CHECK2))
                                         {
-                                            TryCheckBoolB(UiText.NEXT_BUTTON_CLICK2);
+                                            HasElementWithClass(UiText.NEXT_BUTTON_CLICK2);
                                         }
 
                                         // This wait runs only when the page had fewer than 5
@@ -523,19 +523,19 @@ public partial class CrawlerForm : Form
                                     return;
                                 }
                             }
-                            else if ((!IsFocusedFrameTrue(UiText.MOBILE_NEXT_CHECK1) && IsFocusedFrameTrue(UiText.MOBILE_NEXT_CHECK2)) || IsFocusedFrameTrue(UiText.MOBILE_NEXT_CHECK3))
+                            else if ((!ElementExistsByClassName(UiText.MOBILE_NEXT_CHECK1) && ElementExistsByClassName(UiText.MOBILE_NEXT_CHECK2)) || ElementExistsByClassName(UiText.MOBILE_NEXT_CHECK3))
                             {
                                 int hh = 0;
                                 if (StartPage > 2 && totresult < StartPage)
                                 {
-                                    if (IsFocusedFrameTrue(UiText.MOBILE_PAGE_BUTTON_CHECK))
+                                    if (ElementExistsByClassName(UiText.MOBILE_PAGE_BUTTON_CHECK))
                                     {
                                         browser.ExecuteScriptAsync(UiText.MOBILE_PAGE_SCRIPT_START + StartPage.ToString() + UiText.MOBILE_PAGE_SCRIPT_END);
-                                        TryCheckBoolB(UiText.MOBILE_PAGE_BUTTON_CLICK);
+                                        HasElementWithClass(UiText.MOBILE_PAGE_BUTTON_CLICK);
                                     }
-                                    else if (IsFocusedFrameTrue(UiText.MOBILE_NEXT_PAGE_CHECK))
+                                    else if (ElementExistsByClassName(UiText.MOBILE_NEXT_PAGE_CHECK))
                                     {
-                                        TryCheckBoolB(UiText.MOBILE_NEXT_PAGE_CLICK);
+                                        HasElementWithClass(UiText.MOBILE_NEXT_PAGE_CLICK);
                                     }
 
                                     for (; hh < 80 && !getTS(false, false); hh++)
@@ -551,13 +551,13 @@ public partial class CrawlerForm : Form
                                     return;
                                 }
 
-                                if (IsFocusedFrameTrue(UiText.MOBILE_NEXT_BUTTON_CHECK))
+                                if (ElementExistsByClassName(UiText.MOBILE_NEXT_BUTTON_CHECK))
                                 {
-                                    TryCheckBoolB(UiText.MOBILE_NEXT_BUTTON_CLICK);
+                                    HasElementWithClass(UiText.MOBILE_NEXT_BUTTON_CLICK);
                                 }
-                                else if (IsFocusedFrameTrue(UiText.MOBILE_NEXT_BUTTON_CHECK2))
+                                else if (ElementExistsByClassName(UiText.MOBILE_NEXT_BUTTON_CHECK2))
                                 {
-                                    TryCheckBoolB(UiText.MOBILE_NEXT_BUTTON_CLICK2);
+                                    HasElementWithClass(UiText.MOBILE_NEXT_BUTTON_CLICK2);
                                 }
 
                                 // hh is shared with the jump loop, but the jump branch always
@@ -572,15 +572,15 @@ public partial class CrawlerForm : Form
                             }
                         }
                     }
-                    else if (IsFocusedFrameTrue(UiText.TALENT_SEARCH_CHECK))
+                    else if (ElementExistsByClassName(UiText.TALENT_SEARCH_CHECK))
                     {
                         // Talent search paging. isLastPage comes from evaluating the last-page
                         // selector against its expected value, and a true value blocks both
                         // next-page paths.
-                        bool isLastPage = TryEvaluateBoolB(UiText.TALENT_LAST_PAGE_SELECTOR, UiText.TALENT_LAST_PAGE_VALUE);
-                        if (IsFocusedFrameTrue(UiText.TALENT_TOTAL_CHECK))
+                        bool isLastPage = ElementHasAttribute(UiText.TALENT_LAST_PAGE_SELECTOR, UiText.TALENT_LAST_PAGE_VALUE);
+                        if (ElementExistsByClassName(UiText.TALENT_TOTAL_CHECK))
                         {
-                            totresult = Convert.ToInt32(TryGetStringF(UiText.TALENT_TOTAL_SCRIPT));
+                            totresult = Convert.ToInt32(GetTextByClass(UiText.TALENT_TOTAL_SCRIPT));
                             countLabel.Text = UiText.TALENT_TOTAL_LABEL + totresult.ToString();
                         }
 
@@ -588,11 +588,11 @@ public partial class CrawlerForm : Form
                         {
                             if (!pckconfigUrl.Contains(UiText.TALENT_URL_PAGING_MARK))
                             {
-                                if (IsFocusedFrameTrue(UiText.TALENT_NEXT_CHECK) && !isLastPage)
+                                if (ElementExistsByClassName(UiText.TALENT_NEXT_CHECK) && !isLastPage)
                                 {
                                     if (StartPage > 2 && totresult < StartPage)
                                     {
-                                        TryCheckBoolB(UiText.TALENT_PAGE_CLICK);
+                                        HasElementWithClass(UiText.TALENT_PAGE_CLICK);
                                         for (int yy = 0; yy < 80 && !getTS(false, false); yy++)
                                         {
                                             UpdateStatusBar(UiText.TALENT_PAGE_TOOLTIP);
@@ -602,7 +602,7 @@ public partial class CrawlerForm : Form
                                     }
                                     else
                                     {
-                                        TryCheckBoolB(UiText.TALENT_NEXT_CLICK);
+                                        HasElementWithClass(UiText.TALENT_NEXT_CLICK);
                                         for (int yy = 0; totalProfiles < 5 && (yy < 80 && !getTS(false, false)); yy++)
                                         {
                                             Thread.Sleep(100);
@@ -621,7 +621,7 @@ public partial class CrawlerForm : Form
                                     return;
                                 }
                             }
-                            else if (IsFocusedFrameTrue(UiText.TALENT_URL_NEXT_CHECK) && !isLastPage)
+                            else if (ElementExistsByClassName(UiText.TALENT_URL_NEXT_CHECK) && !isLastPage)
                             {
                                 int yy = 0;
                                 if (StartPage > 2 && totresult < StartPage)
@@ -647,7 +647,7 @@ public partial class CrawlerForm : Form
                                     return;
                                 }
 
-                                TryCheckBoolB(UiText.TALENT_URL_NEXT_CLICK);
+                                HasElementWithClass(UiText.TALENT_URL_NEXT_CLICK);
                                 for (; totalProfiles < 5 && (yy < 80 && !getTS(false, false)); yy++)
                                 {
                                     Thread.Sleep(100);
@@ -658,9 +658,9 @@ public partial class CrawlerForm : Form
                             }
                         }
                     }
-                    else if (IsFocusedFrameTrue(UiText.PIPELINE_CHECK))
+                    else if (ElementExistsByClassName(UiText.PIPELINE_CHECK))
                     {
-                        bool isLastPage = TryEvaluateBoolB(UiText.PIPELINE_LAST_PAGE_SELECTOR, UiText.PIPELINE_LAST_PAGE_VALUE);
+                        bool isLastPage = ElementHasAttribute(UiText.PIPELINE_LAST_PAGE_SELECTOR, UiText.PIPELINE_LAST_PAGE_VALUE);
                         // Pipeline paging takes the page number from the configured URL's query
                         // instead of the page. A non-numeric value makes Convert.ToInt32 throw,
                         // which the outer catch turns into an error message and the end of the
@@ -672,11 +672,11 @@ public partial class CrawlerForm : Form
                         {
                             if (!pckconfigUrl.Contains(UiText.PIPELINE_URL_PAGING_MARK))
                             {
-                                if (IsFocusedFrameTrue(UiText.PIPELINE_NEXT_CHECK) && !isLastPage)
+                                if (ElementExistsByClassName(UiText.PIPELINE_NEXT_CHECK) && !isLastPage)
                                 {
                                     if (StartPage > 2 && totresult < StartPage)
                                     {
-                                        TryCheckBoolB(UiText.PIPELINE_PAGE_CLICK);
+                                        HasElementWithClass(UiText.PIPELINE_PAGE_CLICK);
                                         for (int i = 0; i < 80 && !getTS(false, false); i++)
                                         {
                                             Thread.Sleep(100);
@@ -685,7 +685,7 @@ public partial class CrawlerForm : Form
                                     }
                                     else
                                     {
-                                        TryCheckBoolB(UiText.PIPELINE_NEXT_CLICK);
+                                        HasElementWithClass(UiText.PIPELINE_NEXT_CLICK);
                                         for (int i = 0; totalProfiles < 5 && (i < 80 && !getTS(false, false)); i++)
                                         {
                                             Thread.Sleep(100);
@@ -704,7 +704,7 @@ public partial class CrawlerForm : Form
                                     return;
                                 }
                             }
-                            else if (IsFocusedFrameTrue(UiText.PIPELINE_URL_NEXT_CHECK) && !isLastPage)
+                            else if (ElementExistsByClassName(UiText.PIPELINE_URL_NEXT_CHECK) && !isLastPage)
                             {
                                 int i = 0;
                                 if (StartPage > 2 && totresult < StartPage)
@@ -726,7 +726,7 @@ public partial class CrawlerForm : Form
                                     return;
                                 }
 
-                                TryCheckBoolB(UiText.PIPELINE_URL_NEXT_CLICK);
+                                HasElementWithClass(UiText.PIPELINE_URL_NEXT_CLICK);
                                 for (; totalProfiles < 5 && (i < 80 && !getTS(false, false)); i++)
                                 {
                                     Thread.Sleep(100);
@@ -950,7 +950,7 @@ public partial class CrawlerForm : Form
                 else
                 {
 
-                    // Reached when TryCheckNoArgBool fails at the start of the pass. It ends the
+                    // Reached when CheckDocumentState fails at the start of the pass. It ends the
                     // crawl with the session message.
                     CompanyList.Clear();
 

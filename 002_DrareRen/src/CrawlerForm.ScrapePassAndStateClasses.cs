@@ -42,7 +42,7 @@ public partial class CrawlerForm : Form
                 Owner.WaitForLoad();
                 Owner.WaitForIdle();
             }
-            if (Owner.scrollSearchPage && Owner.TryCheckNoArgBool())
+            if (Owner.scrollSearchPage && Owner.CheckDocumentState())
             {
                 Owner.ScrollPage(true);
             }
@@ -63,7 +63,7 @@ public partial class CrawlerForm : Form
             {
                 // If the page-ready check fails, the pass ends with a message and no restart, so
                 // the crawl stops here until the user starts it again.
-                if (!Owner.TryCheckNoArgBool())
+                if (!Owner.CheckDocumentState())
                 {
                     Owner.CheckRunning(true);
                     MessageBox.Show(UiText.PageNotReadyMessage);
@@ -74,7 +74,7 @@ public partial class CrawlerForm : Form
                 // The five retry scripts are tried in order, and the first one that succeeds
                 // short-circuits the rest. Each hit counts one attempt in ProcessedCount, makes
                 // sure the page is loaded, and waits 5 seconds (50 × 100 ms).
-                if (Owner.TryFillFocusedField(UiText.RetryCheckScript1) || Owner.TryFillFocusedField(UiText.RetryCheckScript2) || Owner.TryFillFocusedField(UiText.RetryCheckScript3) || Owner.TryFillFocusedField(UiText.RetryCheckScript4) || Owner.TryFillFocusedField(UiText.RetryCheckScript5))
+                if (Owner.ElementExistsById(UiText.RetryCheckScript1) || Owner.ElementExistsById(UiText.RetryCheckScript2) || Owner.ElementExistsById(UiText.RetryCheckScript3) || Owner.ElementExistsById(UiText.RetryCheckScript4) || Owner.ElementExistsById(UiText.RetryCheckScript5))
                 {
                     Owner.ProcessedCount++;
                     Owner.EnsurePageLoaded();
@@ -95,7 +95,7 @@ public partial class CrawlerForm : Form
                 }
                 Owner.ProcessedCount = 0;
                 // The raw page source is only used by ExtractRecruiterPageLinks.
-                string pageSource = Owner.TryGetStringB(UiText.PageSourceQuery);
+                string pageSource = Owner.GetFirstTagText(UiText.PageSourceQuery);
                 int totalCount = 0;
                 // Both branches do the same thing and differ only in the final bool passed to the
                 // parsers: false for sales mode, true for recruiter mode. A non-empty payload that
@@ -117,7 +117,7 @@ public partial class CrawlerForm : Form
                         }
                         else
                         {
-                            Owner.ParseSalesRows(Owner.GetFocusedFrameText(), ref rows, false);
+                            Owner.ParseSalesRows(Owner.GetFrameHtml(), ref rows, false);
                         }
                     }
                     catch
@@ -138,7 +138,7 @@ public partial class CrawlerForm : Form
                         }
                         else
                         {
-                            Owner.ParseSalesRows(Owner.GetFocusedFrameText(), ref rows, true);
+                            Owner.ParseSalesRows(Owner.GetFrameHtml(), ref rows, true);
                         }
                     }
                     catch
@@ -151,19 +151,19 @@ public partial class CrawlerForm : Form
                 // choose a regex pattern. Value 3 reads the count through a query and forces
                 // openProfileOnSearchPage.
                 int countMode = -1;
-                if (Owner.TryFillFocusedField(UiText.ResultTypeCheck0))
+                if (Owner.ElementExistsById(UiText.ResultTypeCheck0))
                 {
                     countMode = 0;
                 }
-                else if (Owner.TryFillFocusedField(UiText.ResultTypeCheck1))
+                else if (Owner.ElementExistsById(UiText.ResultTypeCheck1))
                 {
                     countMode = 1;
                 }
-                else if (Owner.TryFillFocusedField(UiText.ResultTypeCheck2))
+                else if (Owner.ElementExistsById(UiText.ResultTypeCheck2))
                 {
                     countMode = 2;
                 }
-                else if (Owner.IsFocusedFrameTrue(UiText.ScrollModeCheck))
+                else if (Owner.ElementExistsByClassName(UiText.ScrollModeCheck))
                 {
                     countMode = 3;
                     Owner.openProfileOnSearchPage = true;
@@ -185,7 +185,7 @@ public partial class CrawlerForm : Form
                     {
                         // In scroll mode the count text comes from a query instead of a regex
                         // match on the page.
-                        countText = Owner.TryGetStringC(UiText.ScrollCountQuery);
+                        countText = Owner.GetValueByClass(UiText.ScrollCountQuery);
                     }
                     else
                     {
@@ -205,7 +205,7 @@ public partial class CrawlerForm : Form
                                 pattern = UiText.CountPattern2;
                                 break;
                         }
-                        countText = form.TryGetStringTwoArgs(pattern, UiText.CountPatternGroup);
+                        countText = form.GetAttributeByIdAndClass(pattern, UiText.CountPatternGroup);
                     }
                     // Convert.ToInt32 runs on whatever ExtractDigits returns. Empty or non-numeric
                     // text, or a value beyond int range, throws here. The label is only updated
@@ -252,7 +252,7 @@ public partial class CrawlerForm : Form
                                 return;
                             }
                         }
-                        else if (!Owner.openProfileOnSearchPage && Owner.IsFocusedFrameTrue(UiText.NextButtonCheck))
+                        else if (!Owner.openProfileOnSearchPage && Owner.ElementExistsByClassName(UiText.NextButtonCheck))
                         {
                             // ExecuteScriptAsync does not wait for the click to finish. Only when
                             // fewer than 5 links were found does the pass block in WaitForReady
@@ -267,7 +267,7 @@ public partial class CrawlerForm : Form
                             // instead of reporting completion.
                             pageChanged = true;
                         }
-                        else if (!Owner.openProfileOnSearchPage && Owner.IsFocusedFrameTrue(UiText.AltNextButtonCheck))
+                        else if (!Owner.openProfileOnSearchPage && Owner.ElementExistsByClassName(UiText.AltNextButtonCheck))
                         {
                             WebBrowserExtensions.ExecuteScriptAsync(Owner.browser, UiText.AltNextButtonScript);
                             if (links.Count < 5)
@@ -343,16 +343,16 @@ public partial class CrawlerForm : Form
                             string trimmedId = profileId.Replace(UiText.ProfileUrlSuffix, "");
                             // The candidate values are tried in order: the trimmed id cut before
                             // its query string, then the text after the id marker, then the whole
-                            // id. The first one that TrySetFocusedValue accepts wins.
-                            if (trimmedId.IndexOf('?') > 0 && Owner.TrySetFocusedValue(trimmedId.Substring(0, trimmedId.IndexOf('?'))))
+                            // id. The first one that TryClickLink accepts wins.
+                            if (trimmedId.IndexOf('?') > 0 && Owner.TryClickLink(trimmedId.Substring(0, trimmedId.IndexOf('?'))))
                             {
                                 Owner.navigator.Refresh();
                             }
-                            else if (profileId.Contains(UiText.ProfileIdMarker) && Owner.TrySetFocusedValue(profileId.Remove(0, profileId.IndexOf(UiText.ProfileIdMarkerIndex) + UiText.ProfileIdMarkerLength.Length)))
+                            else if (profileId.Contains(UiText.ProfileIdMarker) && Owner.TryClickLink(profileId.Remove(0, profileId.IndexOf(UiText.ProfileIdMarkerIndex) + UiText.ProfileIdMarkerLength.Length)))
                             {
                                 Owner.navigator.Refresh();
                             }
-                            else if (Owner.TrySetFocusedValue(profileId))
+                            else if (Owner.TryClickLink(profileId))
                             {
                                 Owner.navigator.Refresh();
                             }
@@ -427,13 +427,13 @@ public partial class CrawlerForm : Form
                     // count is within CurrentPageLimit.
                     if (Owner.openProfileOnSearchPage && resultCount <= Owner.CurrentPageLimit)
                     {
-                        if (Owner.IsFocusedFrameTrue(UiText.NextPageCheck1) || Owner.IsFocusedFrameTrue(UiText.NextPageCheck2))
+                        if (Owner.ElementExistsByClassName(UiText.NextPageCheck1) || Owner.ElementExistsByClassName(UiText.NextPageCheck2))
                         {
                             Owner.UpdateStatusBar(UiText.NextPageClickStatus);
-                            // Clicks next through TryCheckBoolB, waits 500 ms in 10 ms steps, and
-                            // then answers a confirm prompt if one shows up. The countdown shows 0
-                            // throughout because 500 / 1000 is 0.
-                            Owner.TryCheckBoolB(UiText.NextPageClickCheck);
+                            // Runs HasElementWithClass on the next-page click check, waits 500 ms
+                            // in 10 ms steps, and then answers a confirm prompt if one shows up.
+                            // The countdown shows 0 throughout because 500 / 1000 is 0.
+                            Owner.HasElementWithClass(UiText.NextPageClickCheck);
                             int shortWaitMs = 500;
                             Owner.UpdateStatusBar(UiText.ShortWaitPrefix + shortWaitMs / 1000 + UiText.ShortWaitSuffix);
                             for (int k = 0; k < shortWaitMs && !Owner.getTS(false, false); k += 10)
@@ -442,12 +442,12 @@ public partial class CrawlerForm : Form
                                 Application.DoEvents();
                                 Thread.Sleep(10);
                             }
-                            if (Owner.IsFocusedFrameTrue(UiText.ConfirmCheck))
+                            if (Owner.ElementExistsByClassName(UiText.ConfirmCheck))
                             {
-                                Owner.TryCheckBoolB(UiText.ConfirmClickCheck);
+                                Owner.HasElementWithClass(UiText.ConfirmClickCheck);
                             }
                         }
-                        if (Owner.IsFocusedFrameTrue(UiText.ScrollNextCheck))
+                        if (Owner.ElementExistsByClassName(UiText.ScrollNextCheck))
                         {
                             // Runs the scroll-next script as well when its check passes, then
                             // always calls ClickNextPage and waits for the page to be ready.
@@ -475,7 +475,7 @@ public partial class CrawlerForm : Form
                 {
                     // Sales mode pages forward once per pass, using its own next-page script and a
                     // 5 second settle wait, and only while the count is below CurrentPageLimit.
-                    if (Owner.openProfileOnSearchPage && resultCount < Owner.CurrentPageLimit && Owner.IsFocusedFrameTrue(UiText.SalesNextCheck))
+                    if (Owner.openProfileOnSearchPage && resultCount < Owner.CurrentPageLimit && Owner.ElementExistsByClassName(UiText.SalesNextCheck))
                     {
                         WebBrowserExtensions.ExecuteScriptAsync(Owner.browser, UiText.SalesNextScript);
                         Owner.UpdateStatusBar(UiText.SalesNextStatus);

@@ -26,7 +26,7 @@ public partial class CrawlerForm : Form
     /// until completed is true. If the wait runs out, the preset default is returned; any
     /// exception, such as there being no focused frame, also gives false.
     /// </summary>
-    private bool IsFocusedFrameTrue(string className)
+    private bool ElementExistsByClassName(string className)
     {
         // A fresh object per call means a callback that arrives late from an earlier timed-out
         // query writes into its own old instance, not into the one this call is reading.
@@ -50,10 +50,10 @@ public partial class CrawlerForm : Form
     }
 
     /// <summary>
-    /// Despite its name, this runs TryClickTagWithClass, so its result is whether the click script
-    /// reported success for an element with that tag and class.
+    /// Returns whether the click script of TryClickTagWithClass reported success for an element
+    /// with that tag and class.
     /// </summary>
-    private bool IsFocusedFrameWithArg(string tagName, string className)
+    private bool TryClickTagWithClass(string tagName, string className)
     {
         var d = new TagClickContinuation();
         d.owner = this;
@@ -75,7 +75,7 @@ public partial class CrawlerForm : Form
     /// <summary>
     /// Reports whether the script found an element with both the given tag and class.
     /// </summary>
-    private bool TryEvaluateBool(string tagName, string className)
+    private bool TagWithClassExists(string tagName, string className)
     {
         var d = new TagExistsContinuation();
         d.owner = this;
@@ -98,7 +98,7 @@ public partial class CrawlerForm : Form
     /// Reports whether the script managed to click an inner tag inside an outer tag with the given
     /// class.
     /// </summary>
-    private bool TryEvaluateBoolThreeArgs(string outerTagName, string innerTagName, string className)
+    private bool TryClickNestedTag(string outerTagName, string innerTagName, string className)
     {
         var d = new NestedTagClickContinuation();
         d.owner = this;
@@ -117,7 +117,7 @@ public partial class CrawlerForm : Form
         return false;
     }
 
-    private bool TryEvaluateBoolB(string className, string attributeName)
+    private bool ElementHasAttribute(string className, string attributeName)
     {
         var d = new AttributeCheckContinuation();
         d.owner = this;
@@ -140,7 +140,7 @@ public partial class CrawlerForm : Form
     /// Writes value into the element with elementId through the page script. It returns true only
     /// when the script's task reports success within the wait.
     /// </summary>
-    private bool TryEvaluateScriptBool(string elementId, string value)
+    private bool SetInputValue(string elementId, string value)
     {
         var d = new InputValueContinuation();
         d.owner = this;
@@ -159,7 +159,7 @@ public partial class CrawlerForm : Form
         return false;
     }
 
-    private bool TryCheckBool(string elementId)
+    private bool TryClickById(string elementId)
     {
         var d = new IdClickContinuation();
         d.owner = this;
@@ -178,7 +178,7 @@ public partial class CrawlerForm : Form
         return false;
     }
 
-    private bool TryCheckBoolB(string className)
+    private bool HasElementWithClass(string className)
     {
         var d = new ClassPresenceContinuation();
         d.owner = this;
@@ -201,7 +201,7 @@ public partial class CrawlerForm : Form
     /// Takes no arguments and reports whatever boolean CheckDocumentState returns for the focused
     /// frame.
     /// </summary>
-    private bool TryCheckNoArgBool()
+    private bool CheckDocumentState()
     {
         var d = new DocumentStateContinuation();
         d.owner = this;
@@ -270,7 +270,7 @@ public partial class CrawlerForm : Form
     /// The string helpers return "" when the query times out and string.Empty when it throws, so
     /// callers cannot tell these cases apart from an element whose text is empty.
     /// </summary>
-    private string TryGetString(string elementId)
+    private string GetElementTextById(string elementId)
     {
         var d = new ElementTextContinuation();
         d.owner = this;
@@ -289,7 +289,7 @@ public partial class CrawlerForm : Form
         return string.Empty;
     }
 
-    private string TryGetStringB(string tagName)
+    private string GetFirstTagText(string tagName)
     {
         var d = new TagTextContinuation();
         d.owner = this;
@@ -308,7 +308,7 @@ public partial class CrawlerForm : Form
         return string.Empty;
     }
 
-    private string TryGetStringC(string className)
+    private string GetValueByClass(string className)
     {
         var d = new ClassValueContinuation();
         d.owner = this;
@@ -327,7 +327,7 @@ public partial class CrawlerForm : Form
         return string.Empty;
     }
 
-    private string TryGetStringTwoArgs(string elementId, string className)
+    private string GetAttributeByIdAndClass(string elementId, string className)
     {
         var d = new AttributeValueContinuation();
         d.owner = this;
@@ -351,7 +351,7 @@ public partial class CrawlerForm : Form
     /// from it reaches the caller. Only the script call is guarded, and 0 is returned on timeout or
     /// failure.
     /// </summary>
-    private int TryGetInt()
+    private int CountElements()
     {
         var d = new ElementCountContinuation();
         d.owner = this;
@@ -370,10 +370,10 @@ public partial class CrawlerForm : Form
     }
 
     /// <summary>
-    /// TryGetStringD and TryGetStringE both return the id of the page's active element, through
-    /// different continuation types.
+    /// GetActiveElementId and TryGetStringE both return the id of the page's active element,
+    /// through different continuation types.
     /// </summary>
-    private string TryGetStringD()
+    private string GetActiveElementId()
     {
         var d = new ActiveElementContinuation();
         d.owner = this;
@@ -411,7 +411,7 @@ public partial class CrawlerForm : Form
         return string.Empty;
     }
 
-    private string TryGetStringF(string className)
+    private string GetTextByClass(string className)
     {
         var d = new ClassTextContinuation();
         d.owner = this;
@@ -434,7 +434,7 @@ public partial class CrawlerForm : Form
     /// Asks the page to scroll by the given number of pixels and returns the boolean the script
     /// reports.
     /// </summary>
-    private bool TryCheckIntBool(int pixels)
+    private bool ScrollByPixels(int pixels)
     {
         var d = new BoolTaskContinuationD();
         d.owner = this;
@@ -457,7 +457,7 @@ public partial class CrawlerForm : Form
     /// Clicks the first element found for className through the script and returns whether it
     /// reported success.
     /// </summary>
-    private bool TryCheckStringBool(string className)
+    private bool TryClickByClass(string className)
     {
         var d = new ClassClickContinuation();
         d.owner = this;

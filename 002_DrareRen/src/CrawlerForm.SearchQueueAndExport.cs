@@ -149,7 +149,7 @@ public partial class CrawlerForm : Form
 
     /// <summary>
     /// Starts a search from whatever page the browser currently shows. It needs a non-empty
-    /// keyword, a non-empty location and TryCheckNoArgBool() returning true; otherwise it shows a
+    /// keyword, a non-empty location and CheckDocumentState() returning true; otherwise it shows a
     /// warning. A login page locks the inputs and sends the browser to the login text. The page is
     /// treated as a challenge only when the feed check and the challenge check are both true; that
     /// case locks the inputs and opens the settings page if needed. Every other case fills the
@@ -159,17 +159,17 @@ public partial class CrawlerForm : Form
     {
         try
         {
-            if (KeywordTextBox.Text.Trim() != "" && locationTextBox.Text.Trim() != "" && TryCheckNoArgBool())
+            if (KeywordTextBox.Text.Trim() != "" && locationTextBox.Text.Trim() != "" && CheckDocumentState())
             {
                 // These three page checks are all made up front, before any script runs, so the
                 // branch below is chosen from the page as it was when the button was clicked.
-                bool showLoginPage = IsFocusedFrameTrue(UiText.LoginPage);
-                bool logedin = TryFillFocusedField(UiText.FeedPage);
-                bool onReCaptcha = IsFocusedFrameTrue(UiText.ChallengePage);
+                bool showLoginPage = ElementExistsByClassName(UiText.LoginPage);
+                bool logedin = ElementExistsById(UiText.FeedPage);
+                bool onReCaptcha = ElementExistsByClassName(UiText.ChallengePage);
                 // A second login page variant is tried only when the first login check fails, so
                 // either variant leads to the login branch.
                 if (!showLoginPage)
-                    showLoginPage = IsFocusedFrameTrue(UiText.UasLoginPage);
+                    showLoginPage = ElementExistsByClassName(UiText.UasLoginPage);
 
                 if (showLoginPage)
                 {
@@ -195,53 +195,53 @@ public partial class CrawlerForm : Form
                 }
                 else if (!logedin || !onReCaptcha)
                 {
-                    // TryCheckNoArgBool is checked again here, because the page may have changed
+                    // CheckDocumentState is checked again here, because the page may have changed
                     // since the check at the top of the method.
-                    if (TryCheckNoArgBool())
+                    if (CheckDocumentState())
                     {
-                        if (TryFillFocusedField(UiText.FeedPageCheck))
+                        if (ElementExistsById(UiText.FeedPageCheck))
                             browser.ExecuteScriptAsync(UiText.FeedPageScript);
 
                         // pageSupported becomes true when any known search page is detected, or
                         // when any keyword field below is found and filled. Only the first
                         // matching page type is used in each else-if chain.
-                        bool pageSupported = TryFillFocusedField(UiText.RecruiterSearchPage);
+                        bool pageSupported = ElementExistsById(UiText.RecruiterSearchPage);
                         if (!pageSupported)
-                            pageSupported = TryFillFocusedField(UiText.Search2Page);
+                            pageSupported = ElementExistsById(UiText.Search2Page);
 
                         if (!pageSupported)
-                            pageSupported = TryFillFocusedField(UiText.SalesSearchPage);
+                            pageSupported = ElementExistsById(UiText.SalesSearchPage);
 
                         // The keyword is written into the first field type that matches the page.
                         // Finding any such field counts as a supported page, even if no search
                         // page was detected above.
-                        if (TryFillFocusedField(UiText.RecruiterKeywordPage))
+                        if (ElementExistsById(UiText.RecruiterKeywordPage))
                         {
-                            TryEvaluateScriptBool(UiText.RecruiterKeywordScript, KeywordTextBox.Text.Trim()); pageSupported = true;
+                            SetInputValue(UiText.RecruiterKeywordScript, KeywordTextBox.Text.Trim()); pageSupported = true;
                         }
-                        else if (TryFillFocusedField(UiText.SearchKeywordPage))
+                        else if (ElementExistsById(UiText.SearchKeywordPage))
                         {
-                            TryEvaluateScriptBool(UiText.SearchKeywordScript, KeywordTextBox.Text.Trim()); pageSupported = true;
+                            SetInputValue(UiText.SearchKeywordScript, KeywordTextBox.Text.Trim()); pageSupported = true;
                         }
-                        else if (TryFillFocusedField(UiText.Search2KeywordPage))
+                        else if (ElementExistsById(UiText.Search2KeywordPage))
                         {
-                            TryEvaluateScriptBool(UiText.Search2KeywordScript, KeywordTextBox.Text.Trim()); pageSupported = true;
+                            SetInputValue(UiText.Search2KeywordScript, KeywordTextBox.Text.Trim()); pageSupported = true;
                         }
-                        else if (TryFillFocusedField(UiText.SalesKeywordPage))
+                        else if (ElementExistsById(UiText.SalesKeywordPage))
                         {
-                            TryEvaluateScriptBool(UiText.SalesKeywordScript, KeywordTextBox.Text.Trim()); pageSupported = true;
+                            SetInputValue(UiText.SalesKeywordScript, KeywordTextBox.Text.Trim()); pageSupported = true;
                         }
 
                         // The location is filled the same way, using the first matching field
                         // type. It does not affect pageSupported.
-                        if (TryFillFocusedField(UiText.RecruiterLocationPage))
-                            TryEvaluateScriptBool(UiText.RecruiterLocationScript, locationTextBox.Text.Trim());
-                        else if (TryFillFocusedField(UiText.SearchLocationPage))
-                            TryEvaluateScriptBool(UiText.SearchLocationScript, locationTextBox.Text.Trim());
-                        else if (TryFillFocusedField(UiText.Search2LocationPage))
-                            TryEvaluateScriptBool(UiText.Search2LocationScript, locationTextBox.Text.Trim());
-                        else if (TryFillFocusedField(UiText.SalesLocationPage))
-                            TryEvaluateScriptBool(UiText.SalesLocationScript, locationTextBox.Text.Trim());
+                        if (ElementExistsById(UiText.RecruiterLocationPage))
+                            SetInputValue(UiText.RecruiterLocationScript, locationTextBox.Text.Trim());
+                        else if (ElementExistsById(UiText.SearchLocationPage))
+                            SetInputValue(UiText.SearchLocationScript, locationTextBox.Text.Trim());
+                        else if (ElementExistsById(UiText.Search2LocationPage))
+                            SetInputValue(UiText.Search2LocationScript, locationTextBox.Text.Trim());
+                        else if (ElementExistsById(UiText.SalesLocationPage))
+                            SetInputValue(UiText.SalesLocationScript, locationTextBox.Text.Trim());
 
                         // When no search page and no keyword field was found, the browser goes
                         // home. IsReady is reset and WaitForReady is called so the home-page
@@ -258,54 +258,54 @@ public partial class CrawlerForm : Form
                         // each page type, using the same first-match order as above.
                         if (!pageSupported)
                         {
-                            if (TryFillFocusedField(UiText.HomeRecruiterKeywordPage))
-                                TryEvaluateScriptBool(UiText.HomeRecruiterKeywordScript, KeywordTextBox.Text.Trim());
-                            else if (TryFillFocusedField(UiText.HomeSearchKeywordPage))
-                                TryEvaluateScriptBool(UiText.HomeSearchKeywordScript, KeywordTextBox.Text.Trim());
-                            else if (TryFillFocusedField(UiText.HomeSearch2KeywordPage))
-                                TryEvaluateScriptBool(UiText.HomeSearch2KeywordScript, KeywordTextBox.Text.Trim());
-                            else if (TryFillFocusedField(UiText.HomeSalesKeywordPage))
-                                TryEvaluateScriptBool(UiText.HomeSalesKeywordScript, KeywordTextBox.Text.Trim());
+                            if (ElementExistsById(UiText.HomeRecruiterKeywordPage))
+                                SetInputValue(UiText.HomeRecruiterKeywordScript, KeywordTextBox.Text.Trim());
+                            else if (ElementExistsById(UiText.HomeSearchKeywordPage))
+                                SetInputValue(UiText.HomeSearchKeywordScript, KeywordTextBox.Text.Trim());
+                            else if (ElementExistsById(UiText.HomeSearch2KeywordPage))
+                                SetInputValue(UiText.HomeSearch2KeywordScript, KeywordTextBox.Text.Trim());
+                            else if (ElementExistsById(UiText.HomeSalesKeywordPage))
+                                SetInputValue(UiText.HomeSalesKeywordScript, KeywordTextBox.Text.Trim());
 
-                            if (TryFillFocusedField(UiText.HomeRecruiterLocationPage))
-                                TryEvaluateScriptBool(UiText.HomeRecruiterLocationScript, locationTextBox.Text.Trim());
-                            else if (TryFillFocusedField(UiText.HomeSearchLocationPage))
-                                TryEvaluateScriptBool(UiText.HomeSearchLocationScript, locationTextBox.Text.Trim());
-                            else if (TryFillFocusedField(UiText.HomeSearch2LocationPage))
-                                TryEvaluateScriptBool(UiText.HomeSearch2LocationScript, locationTextBox.Text.Trim());
-                            else if (TryFillFocusedField(UiText.HomeSalesLocationPage))
-                                TryEvaluateScriptBool(UiText.HomeSalesLocationScript, locationTextBox.Text.Trim());
+                            if (ElementExistsById(UiText.HomeRecruiterLocationPage))
+                                SetInputValue(UiText.HomeRecruiterLocationScript, locationTextBox.Text.Trim());
+                            else if (ElementExistsById(UiText.HomeSearchLocationPage))
+                                SetInputValue(UiText.HomeSearchLocationScript, locationTextBox.Text.Trim());
+                            else if (ElementExistsById(UiText.HomeSearch2LocationPage))
+                                SetInputValue(UiText.HomeSearch2LocationScript, locationTextBox.Text.Trim());
+                            else if (ElementExistsById(UiText.HomeSalesLocationPage))
+                                SetInputValue(UiText.HomeSalesLocationScript, locationTextBox.Text.Trim());
                         }
 
                         // TargetUrl is set before the search button is clicked, so the search
                         // target is already in place when the results page loads.
                         TargetUrl = UiText.SearchTargetUrl;
-                        // Recruiter and sales pages are detected with IsFocusedFrameTrue and
-                        // clicked with TryCheckBoolB. The two search variants use
-                        // TryFillFocusedField and TryCheckBool. A page matching none of them gets
+                        // Recruiter and sales pages are detected with ElementExistsByClassName and
+                        // their button script goes to HasElementWithClass. The two search variants
+                        // use ElementExistsById and TryClickById. A page matching none of them gets
                         // the default button script.
-                        if (IsFocusedFrameTrue(UiText.RecruiterResultsPage))
+                        if (ElementExistsByClassName(UiText.RecruiterResultsPage))
                         {
-                            TryCheckBoolB(UiText.RecruiterSearchButtonScript);
+                            HasElementWithClass(UiText.RecruiterSearchButtonScript);
                         }
-                        else if (TryFillFocusedField(UiText.SearchResultsPage))
+                        else if (ElementExistsById(UiText.SearchResultsPage))
                         {
-                            TryCheckBool(UiText.SearchButtonScript);
+                            TryClickById(UiText.SearchButtonScript);
                         }
-                        else if (TryFillFocusedField(UiText.Search2ResultsPage))
+                        else if (ElementExistsById(UiText.Search2ResultsPage))
                         {
                             // On the second search variant a preparation script runs before the
                             // button script.
                             browser.ExecuteScriptAsync(UiText.Search2PrepareScript);
-                            TryCheckBool(UiText.Search2ButtonScript);
+                            TryClickById(UiText.Search2ButtonScript);
                         }
-                        else if (IsFocusedFrameTrue(UiText.SalesResultsPage))
+                        else if (ElementExistsByClassName(UiText.SalesResultsPage))
                         {
-                            TryCheckBoolB(UiText.SalesSearchButtonScript);
+                            HasElementWithClass(UiText.SalesSearchButtonScript);
                         }
                         else
                         {
-                            TryCheckBoolB(UiText.DefaultSearchButtonScript);
+                            HasElementWithClass(UiText.DefaultSearchButtonScript);
                         }
 
                         // After the search is triggered, IsReady is reset and WaitForReady is
@@ -321,7 +321,7 @@ public partial class CrawlerForm : Form
                 {
                     // Only in this branch does a detected challenge page send the browser to the
                     // settings page. The controls are locked either way.
-                    if (TryFillFocusedField(UiText.ChallengePageCheck))
+                    if (ElementExistsById(UiText.ChallengePageCheck))
                         NavigateTo(UiText.SettingsPage);
 
                     KeywordTextBox.ReadOnly = true;

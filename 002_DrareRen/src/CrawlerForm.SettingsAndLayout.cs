@@ -378,15 +378,15 @@ public partial class CrawlerForm
     /// </summary>
     private void ClickNextPage()
     {
-        if (IsFocusedFrameTrue(UiText.NextButtonSelector))
+        if (ElementExistsByClassName(UiText.NextButtonSelector))
         {
             browser.ExecuteScriptAsync(UiText.NextButtonScript);
         }
-        else if (IsFocusedFrameTrue(UiText.NextButtonSelector2))
+        else if (ElementExistsByClassName(UiText.NextButtonSelector2))
         {
             browser.ExecuteScriptAsync(UiText.NextButtonScript2);
         }
-        else if (IsFocusedFrameTrue(UiText.NextButtonSelector3))
+        else if (ElementExistsByClassName(UiText.NextButtonSelector3))
         {
             browser.ExecuteScriptAsync(UiText.NextButtonScript3);
         }

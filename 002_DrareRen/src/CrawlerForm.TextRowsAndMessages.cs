@@ -120,7 +120,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 			/// completed, the ref passed to WaitForFlag points at the same closure storage the
 			/// continuation writes to. Failures give "".
 			/// </summary>
-			private string GetFocusedFrameText2() {
+			private string GetFrameUrl() {
       string result = ""; bool completed = false;
       CefSharp.IFrame frame = CefSharp.WebBrowserExtensions.GetFocusedFrame(browser);
       try { FrameScriptExtensions.GetFrameUrl(frame).ContinueWith((task) => { result = task.Result; completed = true; } );
@@ -183,10 +183,10 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
             if (collect) rows.Add(l); else HandleMessage(l); } catch { } } } catch { } }
 		
 			/// <summary>
-			/// Same blocking pattern as GetFocusedFrameText2, returning the result of
+			/// Same blocking pattern as GetFrameUrl, returning the result of
 			/// FrameScriptExtensions.GetFrameName for the focused frame, or "" on failure.
 			/// </summary>
-			private string GetFocusedFrameUrl() {
+			private string GetFrameName() {
       string result = ""; bool completed = false;
       CefSharp.IFrame frame = CefSharp.WebBrowserExtensions.GetFocusedFrame(browser);
       try { FrameScriptExtensions.GetFrameName(frame).ContinueWith((task) => { result = task.Result; completed = true; } );
@@ -270,9 +270,9 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
                 cleaned = s.Contains(UiText.ដᙏ) ? s.Substring(0, s.IndexOf('?')) : s; } catch (Exception ex) { } return cleaned; }
 		
         /// <summary>
-        /// Returns -1 both when the conversion fails and when TryGetStringD throws.
+        /// Returns -1 both when the conversion fails and when GetActiveElementId throws.
         /// </summary>
-        private int ParseIntSafe() { int value = -1; try { value = Convert.ToInt32((TryGetStringD())); } catch (Exception ex) { return -1; } return value; }
+        private int ParseIntSafe() { int value = -1; try { value = Convert.ToInt32((GetActiveElementId())); } catch (Exception ex) { return -1; } return value; }
 		
         /// <summary>
         /// Blocks like the other focused-frame helpers until TryFocusClass completes, and returns
@@ -312,22 +312,22 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 			/// check returns true. DoEvents keeps the UI thread pumping so browser callbacks can
 			/// run during the wait.
 			/// </summary>
-			private void WaitOneStep() { try { TryCheckIntBool(1); for (int i = 0; i < 100 && !getTS(false, false); i++) { Thread.Sleep(10); Application.DoEvents(); } } catch (Exception ex) { } }
+			private void WaitOneStep() { try { ScrollByPixels(1); for (int i = 0; i < 100 && !getTS(false, false); i++) { Thread.Sleep(10); Application.DoEvents(); } } catch (Exception ex) { } }
 		
 			/// <summary>
 			/// Up to 15 rounds of 100 ms, about 1.5 seconds.
 			/// </summary>
-			private void WaitForLoad() { try { TryCheckIntBool(0xA); for (int i = 0; i < 15 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
+			private void WaitForLoad() { try { ScrollByPixels(0xA); for (int i = 0; i < 15 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
 		
 			/// <summary>
-			/// Same 1.5-second limit as WaitForLoad, after a different TryCheckIntBool argument.
+			/// Same 1.5-second limit as WaitForLoad, after a different ScrollByPixels argument.
 			/// </summary>
-			private void WaitForRender() { try { TryCheckIntBool(0x2); for (int i = 0; i < 15 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
+			private void WaitForRender() { try { ScrollByPixels(0x2); for (int i = 0; i < 15 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
 		
 			/// <summary>
 			/// Shortest wait: at most three rounds of 100 ms.
 			/// </summary>
-			private void WaitForIdle() { try { TryCheckIntBool(100); for (int i = 0; i < 3 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
+			private void WaitForIdle() { try { ScrollByPixels(100); for (int i = 0; i < 3 && !getTS(false, false); i++) { Thread.Sleep(100); Application.DoEvents(); } } catch (Exception ex) { } }
 		
 			/// <summary>
 			/// Does nothing unless the URL box contains the UiText marker. The stored value is used
@@ -344,12 +344,12 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
 			/// submit field is missing, nothing is submitted and no profiles load.
 			/// </summary>
 			private void ApplyConfig(string firstField, string secondField, string submitField) {
-          if (!TryCheckNoArgBool()) return;
-          bool secondFound = TryFillFocusedField(secondField); bool submitFound = TryFillFocusedField(submitField); bool firstFound = TryFillFocusedField(firstField);
+          if (!CheckDocumentState()) return;
+          bool secondFound = ElementExistsById(secondField); bool submitFound = ElementExistsById(submitField); bool firstFound = ElementExistsById(firstField);
           string firstValue = crawler.ReadConfig(UiText.ឰᙏ, UiText.ឲᙏ, "", 10000, GetDataFilePath(UiText.cfn));
           string secondValue = Clean(crawler.ReadConfig(UiText.cfp, UiText.cfr, "", 10000, GetDataFilePath(UiText.cft)));
-          if (firstFound) { TryEvaluateScriptBool(firstField, firstValue); } if (secondFound) { TryEvaluateScriptBool(secondField, secondValue); } if (!submitFound) return;
+          if (firstFound) { SetInputValue(firstField, firstValue); } if (secondFound) { SetInputValue(secondField, secondValue); } if (!submitFound) return;
           // IsReady is cleared before the submit step rather than after, so a value set by an
           // earlier step cannot carry over into this wait.
-          IsReady = false; TryCheckBool(submitField); WaitForReady(); LoadConfigProfiles(); }
+          IsReady = false; TryClickById(submitField); WaitForReady(); LoadConfigProfiles(); }
 	}
