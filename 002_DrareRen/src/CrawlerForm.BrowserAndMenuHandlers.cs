@@ -130,7 +130,7 @@ public partial class CrawlerForm : Form
 			switch (ExportMode)
 			{
 			case 1:
-				this.browser.FrameLoadEnd += this.OnFrameLoadEnd2;
+				this.browser.FrameLoadEnd += this.OnFormatPageLoadEnd;
 				this.NavigateTo((this.FormatSelector.SelectedIndex == 1) ? UiText.ClicksUrl : UiText.CvsUrl);
 				if (this.FormatSelector.SelectedIndex == 1)
 				{
@@ -142,11 +142,11 @@ public partial class CrawlerForm : Form
 				}
 				break;
 			case 2:
-				this.browser.FrameLoadEnd += this.OnFrameLoadEnd2;
+				this.browser.FrameLoadEnd += this.OnFormatPageLoadEnd;
 				this.NavigateTo((this.FormatSelector.SelectedIndex == 1) ? UiText.CreditsUrl : UiText.CreditLogUrl);
 				break;
 			case 3:
-				this.browser.FrameLoadEnd += this.OnFrameLoadEnd2;
+				this.browser.FrameLoadEnd += this.OnFormatPageLoadEnd;
 				this.NavigateTo((this.FormatSelector.SelectedIndex == 1) ? UiText.RscUrl : UiText.RscUsUrl);
 				break;
 			}

@@ -392,7 +392,7 @@ public partial class CrawlerForm : Form
 		}
 	}
 
-	private void OnDocumentCompleted5(object sender, WebBrowserDocumentCompletedEventArgs e)
+	private void OnProfileJsonPageCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 	{
 		try
 		{
@@ -406,7 +406,7 @@ public partial class CrawlerForm : Form
 			{
 				return;
 			}
-			webBrowser.DocumentCompleted -= OnDocumentCompleted5;
+			webBrowser.DocumentCompleted -= OnProfileJsonPageCompleted;
 			if (getTS(false, false))
 			{
 				return;

@@ -467,9 +467,9 @@ public partial class CrawlerForm
     /// Runs once after the page that a format change opened has loaded: it unsubscribes itself
     /// and keeps that page's address as the last one.
     /// </summary>
-    private void OnFrameLoadEnd2(object sender, FrameLoadEndEventArgs e)
+    private void OnFormatPageLoadEnd(object sender, FrameLoadEndEventArgs e)
     {
-        browser.FrameLoadEnd -= OnFrameLoadEnd2;
+        browser.FrameLoadEnd -= OnFormatPageLoadEnd;
         lastUrl = e.Url;
     }
 

@@ -15,7 +15,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 	/// Fields read from earlier pages stay in place. For example, Contributors, Url and Skills can
 	/// carry text between calls wherever this method only appends or only sets on a match.
 	/// </summary>
-	private void OnDocumentCompleted4(object sender, System.Windows.Forms.WebBrowserDocumentCompletedEventArgs args)
+	private void OnProfileHtmlPageCompleted(object sender, System.Windows.Forms.WebBrowserDocumentCompletedEventArgs args)
 	{
 		try
 		{
@@ -35,7 +35,7 @@ public partial class CrawlerForm : System.Windows.Forms.Form
 			}
 			// The handler detaches before parsing, so further DocumentCompleted events from this
 			// browser, such as frame loads, do not run it until it is subscribed again.
-			browser.DocumentCompleted -= OnDocumentCompleted4;
+			browser.DocumentCompleted -= OnProfileHtmlPageCompleted;
 			// A true result from getTS(false, false) ends processing here, and the handler is already
 			// detached.
 			if (getTS(false, false))
