@@ -62,12 +62,13 @@ public partial class CrawlerForm : Form
                             // ProfileUrl is derived from the slug, so it is written together with
                             // CompanySlug and is never updated on its own.
                             ProfileUrl = UiText.ᙆᙔ + CompanySlug + "/";
-                            // The duplicate test is by substring: any existing entry containing
-                            // the slug blocks the add. If the slug is empty, Contains("") matches
-                            // every entry, so the add then happens only when CompanyList is empty.
-                            if (CompanyList.FirstOrDefault(stringToCheck => stringToCheck.Contains(CompanySlug)) == null)
+                            // The duplicate test is by substring: any existing entry containing the
+                            // slug blocks the add. If the slug is empty, Contains("") matches every
+                            // entry, so the add then happens only when collectedProfileLinks is
+                            // empty.
+                            if (collectedProfileLinks.FirstOrDefault(stringToCheck => stringToCheck.Contains(CompanySlug)) == null)
                             {
-                                CompanyList.Add(UiText.ᙈᙔ + value.Replace(UiText.ᙊᙔ, "").Replace(")", ""));
+                                collectedProfileLinks.Add(UiText.ᙈᙔ + value.Replace(UiText.ᙊᙔ, "").Replace(")", ""));
                             }
                         }
                     } break;

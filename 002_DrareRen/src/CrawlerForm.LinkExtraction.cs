@@ -4,11 +4,11 @@
  * memory. Every extractor runs a pattern over the HTML, keeps group 1 of each match when it starts
  * with or contains one of a set of prefixes, and strips it down to a key. It skips keys found in
  * VisitedUrls and stores each link in a normalized form. ExtractSalesNavigatorProfilePageLinks and
- * ExtractRecruiterPopProfilePageLinks write into the shared CompanyList and blockedList fields,
- * which GetLinksWithScroll clears and then fills across repeated scroll passes. The other
- * extractors build a fresh local list on each call. IsMemoryLimitExceeded adds up private memory
- * for this process and the processes its query returns, and ReloadWhenMemoryHigh uses that result
- * to park the browser on placeholder HTML before loading the saved URL again.
+ * ExtractRecruiterPopProfilePageLinks write into the shared collectedProfileLinks and
+ * collectedLinkKeys fields, which GetLinksWithScroll clears and then fills across repeated scroll
+ * passes. The other extractors build a fresh local list on each call. IsMemoryLimitExceeded adds up
+ * private memory for this process and the processes its query returns, and ReloadWhenMemoryHigh
+ * uses that result to park the browser on placeholder HTML before loading the saved URL again.
  */
 using CefSharp;
 using CefSharp.WinForms;
@@ -27,9 +27,9 @@ using System.Windows.Forms;
 public partial class CrawlerForm : Form
 {
     /// <summary>
-    /// Adds new profile links to the shared CompanyList and returns that same list, not a copy.
-    /// Links come first from regex matches in the HTML and then from the pieces of
-    /// GetDocumentHtml(). A link is added only when its key is new to blockedList and absent
+    /// Adds new profile links to the shared collectedProfileLinks and returns that same list, not a
+    /// copy. Links come first from regex matches in the HTML and then from the pieces of
+    /// GetDocumentHtml(). A link is added only when its key is new to collectedLinkKeys and absent
     /// from VisitedUrls. Because both fields persist between calls, repeated calls during one
     /// scroll run never add the same key twice.
     /// </summary>
@@ -46,8 +46,8 @@ public partial class CrawlerForm : Form
                 for (int i = 0; i < matchCollection.Count; i++)
                 {
                     // Only group 1 is examined: it must begin with one of the listed prefixes and
-                    // must not already be in CompanyList exactly as it appears.
-                    if ((matchCollection[i].Groups[1].Value.StartsWith(UiText.ᠲᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡂᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡄᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡆᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡈᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡊᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡘᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡎᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.cik)) && !CompanyList.Contains(matchCollection[i].Groups[1].Value))
+                    // must not already be in collectedProfileLinks exactly as it appears.
+                    if ((matchCollection[i].Groups[1].Value.StartsWith(UiText.ᠲᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡂᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡄᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡆᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡈᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡊᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡘᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ᡎᙏ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.cik)) && !collectedProfileLinks.Contains(matchCollection[i].Groups[1].Value))
                     {
                         string text2 = matchCollection[i].Groups[1].Value;
                         // Removing these fragments leaves the identifying part of the link first,
@@ -62,12 +62,12 @@ public partial class CrawlerForm : Form
                         string text3 = text2.Substring(0, text2.IndexOf(',')).Trim();
                         // A key containing '/' is treated as something other than a bare
                         // identifier and dropped, and so is an empty key.
-                        if (text3 != "" && !text3.Contains("/") && !blockedList.Contains(text3))
+                        if (text3 != "" && !text3.Contains("/") && !collectedLinkKeys.Contains(text3))
                         {
-                            // The key goes into blockedList before the visited check, so a key
-                            // that is already visited is also skipped quickly on later scroll
+                            // The key goes into collectedLinkKeys before the visited check, so a
+                            // key that is already visited is also skipped quickly on later scroll
                             // passes.
-                            blockedList.Add(text3);
+                            collectedLinkKeys.Add(text3);
                             if (!VisitedUrls.ContainsKey(text3))
                             {
                                 string value = matchCollection[i].Groups[1].Value;
@@ -77,11 +77,11 @@ public partial class CrawlerForm : Form
                                 // text that branch checks.
                                 if (!matchCollection[i].Groups[1].Value.Contains(UiText.ᡤᙏ) && !matchCollection[i].Groups[1].Value.Contains(UiText.ᡦᙏ))
                                 {
-                                    CompanyList.Add((value.Contains(UiText.ᡨᙏ) ? "" : UiText.ᡪᙏ) + value);
+                                    collectedProfileLinks.Add((value.Contains(UiText.ᡨᙏ) ? "" : UiText.ᡪᙏ) + value);
                                 }
                                 else
                                 {
-                                    CompanyList.Add((value.Contains(UiText.ᡬᙏ) ? "" : UiText.ᡮᙏ) + value);
+                                    collectedProfileLinks.Add((value.Contains(UiText.ᡬᙏ) ? "" : UiText.ᡮᙏ) + value);
                                 }
                             }
                         }
@@ -108,8 +108,8 @@ public partial class CrawlerForm : Form
             {
                 // The pieces go through the same prefix test, cleanup and comma key as the regex
                 // matches, but with their own set of constants. Keys are shared through
-                // blockedList, so a link found by both passes is stored once.
-                if ((text4.StartsWith(UiText.ᡲᙏ) || text4.StartsWith(UiText.ᢂᙏ) || text4.StartsWith(UiText.ᢄᙏ) || text4.StartsWith(UiText.cim) || text4.StartsWith(UiText.ᢈᙏ) || text4.StartsWith(UiText.ᢊᙏ) || text4.StartsWith(UiText.ᢘᙏ) || text4.StartsWith(UiText.ᢎᙏ) || text4.StartsWith(UiText.ᢾᙏ)) && !CompanyList.Contains(text4) && !CompanyList.Contains(text4))
+                // collectedLinkKeys, so a link found by both passes is stored once.
+                if ((text4.StartsWith(UiText.ᡲᙏ) || text4.StartsWith(UiText.ᢂᙏ) || text4.StartsWith(UiText.ᢄᙏ) || text4.StartsWith(UiText.cim) || text4.StartsWith(UiText.ᢈᙏ) || text4.StartsWith(UiText.ᢊᙏ) || text4.StartsWith(UiText.ᢘᙏ) || text4.StartsWith(UiText.ᢎᙏ) || text4.StartsWith(UiText.ᢾᙏ)) && !collectedProfileLinks.Contains(text4) && !collectedProfileLinks.Contains(text4))
                 {
                     string text5 = text4;
                     text5 = text5.Replace(UiText.ᢒᙏ, "").Replace(UiText.ᢔᙏ, "").Replace(UiText.ᢖᙏ, "").Replace(UiText.ᢀᙏ, "").Replace(UiText.ᢚᙏ, "").Replace(UiText.ᢙᙏ, "").Replace(UiText.ᢞᙏ, "").Replace(UiText.ᢠᙏ, "").Replace(UiText.ᢢᙏ, "");
@@ -118,9 +118,9 @@ public partial class CrawlerForm : Form
                         continue;
                     }
                     string text6 = text5.Substring(0, text5.IndexOf(',')).Trim();
-                    if (text6 != "" && !text6.Contains("/") && !blockedList.Contains(text6))
+                    if (text6 != "" && !text6.Contains("/") && !collectedLinkKeys.Contains(text6))
                     {
-                        blockedList.Add(text6);
+                        collectedLinkKeys.Add(text6);
                         if (!VisitedUrls.ContainsKey(text6))
                         {
                             if (!text4.Contains(UiText.ᢤᙏ) && !text4.Contains(UiText.ᢦᙏ))
@@ -130,20 +130,20 @@ public partial class CrawlerForm : Form
                                 // unchanged apart from the prefix.
                                 if (text4.Contains(UiText.ᢨᙏ) || text4.Contains(UiText.ᢪᙏ))
                                 {
-                                    CompanyList.Add((text4.Contains(UiText.ciq) ? "" : UiText.cis) + text4.Replace(UiText.ᢰᙏ, UiText.ᢲᙏ));
+                                    collectedProfileLinks.Add((text4.Contains(UiText.ciq) ? "" : UiText.cis) + text4.Replace(UiText.ᢰᙏ, UiText.ᢲᙏ));
                                 }
                                 else
                                 {
-                                    CompanyList.Add((text4.Contains(UiText.ᣂᙏ) ? "" : UiText.ᣄᙏ) + text4);
+                                    collectedProfileLinks.Add((text4.Contains(UiText.ᣂᙏ) ? "" : UiText.ᣄᙏ) + text4);
                                 }
                             }
                             else if (text4.Contains(UiText.ᣆᙏ) || text4.Contains(UiText.ᣈᙏ))
                             {
-                                CompanyList.Add((text4.Contains(UiText.ᣊᙏ) ? "" : UiText.ᣘᙏ) + text4.Replace(UiText.ᣎᙏ, UiText.cit));
+                                collectedProfileLinks.Add((text4.Contains(UiText.ᣊᙏ) ? "" : UiText.ᣘᙏ) + text4.Replace(UiText.ᣎᙏ, UiText.cit));
                             }
                             else
                             {
-                                CompanyList.Add((text4.Contains(UiText.ᣒᙏ) ? "" : UiText.ᣔᙏ) + text4);
+                                collectedProfileLinks.Add((text4.Contains(UiText.ᣒᙏ) ? "" : UiText.ᣔᙏ) + text4);
                             }
                         }
                     }
@@ -155,12 +155,13 @@ public partial class CrawlerForm : Form
         }
         // Any exception in the text pass is swallowed silently, and whatever was collected up to
         // that point is returned.
-        return CompanyList;
+        return collectedProfileLinks;
     }
 
     /// <summary>
-    /// Builds a new list on every call, so it does not touch CompanyList or blockedList. The local
-    /// list2 holds the keys already seen, which means dedup covers only this one HTML string.
+    /// Builds a new list on every call, so it does not touch collectedProfileLinks or
+    /// collectedLinkKeys. The local list2 holds the keys already seen, which means dedup covers
+    /// only this one HTML string.
     /// </summary>
     private List<string> ExtractSaleNavigatorLinksMobileType(string html)
     {
@@ -410,9 +411,9 @@ public partial class CrawlerForm : Form
 
     /// <summary>
     /// Scrolls the page step by step up to a target position. After each step it waits while
-    /// pumping UI messages and then gathers profile links into CompanyList. It returns the list
-    /// built up over all steps, and any exception ends the loop silently with the links found so
-    /// far.
+    /// pumping UI messages and then gathers profile links into collectedProfileLinks. It returns
+    /// the list built up over all steps, and any exception ends the loop silently with the links
+    /// found so far.
     /// </summary>
     private List<string> GetLinksWithScroll()
     {
@@ -420,8 +421,8 @@ public partial class CrawlerForm : Form
         {
             // Clearing both shared fields makes each run start with fresh dedup state. Links and
             // keys from a previous run will not block this one.
-            this.CompanyList.Clear();
-            this.blockedList.Clear();
+            this.collectedProfileLinks.Clear();
+            this.collectedLinkKeys.Clear();
             int num = CountElements();
             int num2 = GetPageHeight();
             // The target position defaults to 1000 and is replaced by CountElements() only when
@@ -454,7 +455,7 @@ public partial class CrawlerForm : Form
                     Thread.Sleep(10);
                 }
                 // Links are collected only when CheckDocumentState() is true. Each pass adds to the
-                // same CompanyList, and blockedList prevents repeats.
+                // same collectedProfileLinks, and collectedLinkKeys prevents repeats.
                 if (CheckDocumentState())
                 {
                     this.ExtractRecruiterPopProfilePageLinks(GetFirstTagText(UiText.cjf));
@@ -464,7 +465,7 @@ public partial class CrawlerForm : Form
         catch (Exception)
         {
         }
-        return this.CompanyList;
+        return this.collectedProfileLinks;
     }
 
     /// <summary>
@@ -639,7 +640,7 @@ public partial class CrawlerForm : Form
     /// Returns the new unvisited profile links from one page as a fresh list and reports their
     /// number through totLinks. The browser text is scanned as well only when
     /// OpenProfileOnSearchPage is true. Dedup uses the local list2, so this method leaves
-    /// CompanyList and blockedList unchanged.
+    /// collectedProfileLinks and collectedLinkKeys unchanged.
     /// </summary>
     private List<string> ExtractRecruiterPageLinks(string html, bool OpenProfileOnSearchPage, ref int totLinks)
     {
@@ -776,9 +777,9 @@ public partial class CrawlerForm : Form
 
     /// <summary>
     /// This is the variant of ExtractSalesNavigatorProfilePageLinks called after each scroll step
-    /// in GetLinksWithScroll. It writes into the shared CompanyList and blockedList and returns
-    /// CompanyList itself. It accepts more link shapes and can trim a link in two ways before
-    /// taking its key.
+    /// in GetLinksWithScroll. It writes into the shared collectedProfileLinks and collectedLinkKeys
+    /// and returns collectedProfileLinks itself. It accepts more link shapes and can trim a link in
+    /// two ways before taking its key.
     /// </summary>
     private List<string> ExtractRecruiterPopProfilePageLinks(string html)
     {
@@ -790,7 +791,7 @@ public partial class CrawlerForm : Form
                 MatchCollection matchCollection = regex.Matches(html);
                 for (int i = 0; i < matchCollection.Count; i++)
                 {
-                    if ((matchCollection[i].Groups[1].Value.Contains(UiText.រᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.យᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឞᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ហᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.អᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឤᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឦᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឨᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឪᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឬᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឮᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឰᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឲᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.cli)) && !CompanyList.Contains(matchCollection[i].Groups[1].Value))
+                    if ((matchCollection[i].Groups[1].Value.Contains(UiText.រᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.យᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឞᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ហᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.អᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឤᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឦᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឨᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឪᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឬᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឮᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឰᙾ) || matchCollection[i].Groups[1].Value.StartsWith(UiText.ឲᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.cli)) && !collectedProfileLinks.Contains(matchCollection[i].Groups[1].Value))
                     {
                         string text2 = matchCollection[i].Groups[1].Value;
                         if (text2.Contains(UiText.clk))
@@ -829,11 +830,11 @@ public partial class CrawlerForm : Form
                         {
                         }
                         // Empty keys and keys containing '/' are dropped. A key found in
-                        // blockedList was seen on an earlier scroll pass of this run and is
+                        // collectedLinkKeys was seen on an earlier scroll pass of this run and is
                         // skipped.
-                        if (text3 != "" && !text3.Contains("/") && !blockedList.Contains(text3))
+                        if (text3 != "" && !text3.Contains("/") && !collectedLinkKeys.Contains(text3))
                         {
-                            blockedList.Add(text3);
+                            collectedLinkKeys.Add(text3);
                             if (!VisitedUrls.ContainsKey(text3))
                             {
                                 string value = matchCollection[i].Groups[1].Value;
@@ -841,20 +842,20 @@ public partial class CrawlerForm : Form
                                 {
                                     if (matchCollection[i].Groups[1].Value.Contains(UiText.cmn) || matchCollection[i].Groups[1].Value.Contains(UiText.cmp))
                                     {
-                                        CompanyList.Add(((!value.Contains(UiText.cmr)) ? UiText.cmt : "") + value.Replace(UiText.cmv, UiText.cmx));
+                                        collectedProfileLinks.Add(((!value.Contains(UiText.cmr)) ? UiText.cmt : "") + value.Replace(UiText.cmv, UiText.cmx));
                                     }
                                     else
                                     {
-                                        CompanyList.Add(((!value.Contains(UiText.cmz)) ? UiText.cnb : "") + value);
+                                        collectedProfileLinks.Add(((!value.Contains(UiText.cmz)) ? UiText.cnb : "") + value);
                                     }
                                 }
                                 else if (matchCollection[i].Groups[1].Value.Contains(UiText.cnd) || matchCollection[i].Groups[1].Value.Contains(UiText.cnf))
                                 {
-                                    CompanyList.Add(((!value.Contains(UiText.cnh)) ? UiText.cnj : "") + value.Replace(UiText.cnl, UiText.cnn));
+                                    collectedProfileLinks.Add(((!value.Contains(UiText.cnh)) ? UiText.cnj : "") + value.Replace(UiText.cnl, UiText.cnn));
                                 }
                                 else
                                 {
-                                    CompanyList.Add(((!value.Contains(UiText.cnp)) ? UiText.cnr : "") + value);
+                                    collectedProfileLinks.Add(((!value.Contains(UiText.cnp)) ? UiText.cnr : "") + value);
                                 }
                             }
                         }
@@ -867,7 +868,8 @@ public partial class CrawlerForm : Form
             LogException(ex);
         }
         // The text pass repeats the regex pass on the pieces of GetDocumentHtml(). It shares
-        // CompanyList and blockedList, and any exception here is swallowed without logging.
+        // collectedProfileLinks and collectedLinkKeys, and any exception here is swallowed without
+        // logging.
         try
         {
             string[] separator = new string[]
@@ -877,7 +879,7 @@ public partial class CrawlerForm : Form
             string[] array = this.GetDocumentHtml().Split(separator, StringSplitOptions.None);
             foreach (string text4 in array)
             {
-                if ((text4.StartsWith(UiText.cnu) || text4.StartsWith(UiText.cnw) || text4.StartsWith(UiText.cny) || text4.StartsWith(UiText.cnz) || text4.StartsWith(UiText.cob) || text4.StartsWith(UiText.cod) || text4.StartsWith(UiText.cof) || text4.StartsWith(UiText.ᠠᙾ) || text4.StartsWith(UiText.ᠢᙾ) || text4.StartsWith(UiText.ᠤᙾ) || text4.StartsWith(UiText.ᠦᙾ) || text4.StartsWith(UiText.ᠨᙾ) || text4.Contains(UiText.ᠪᙾ)) && !CompanyList.Contains(text4))
+                if ((text4.StartsWith(UiText.cnu) || text4.StartsWith(UiText.cnw) || text4.StartsWith(UiText.cny) || text4.StartsWith(UiText.cnz) || text4.StartsWith(UiText.cob) || text4.StartsWith(UiText.cod) || text4.StartsWith(UiText.cof) || text4.StartsWith(UiText.ᠠᙾ) || text4.StartsWith(UiText.ᠢᙾ) || text4.StartsWith(UiText.ᠤᙾ) || text4.StartsWith(UiText.ᠦᙾ) || text4.StartsWith(UiText.ᠨᙾ) || text4.Contains(UiText.ᠪᙾ)) && !collectedProfileLinks.Contains(text4))
                 {
                     string text5 = text4;
                     if (text5.Contains(UiText.ᠬᙾ))
@@ -904,29 +906,29 @@ public partial class CrawlerForm : Form
                     catch
                     {
                     }
-                    if (text6 != "" && !text6.Contains("/") && !blockedList.Contains(text6))
+                    if (text6 != "" && !text6.Contains("/") && !collectedLinkKeys.Contains(text6))
                     {
-                        blockedList.Add(text6);
+                        collectedLinkKeys.Add(text6);
                         if (!VisitedUrls.ContainsKey(text6))
                         {
                             if (!text4.Contains(UiText.ᡔᙾ) && !text4.Contains(UiText.ᡖᙾ))
                             {
                                 if (text4.Contains(UiText.ᡀᙾ) || text4.Contains(UiText.ᡚᙾ))
                                 {
-                                    CompanyList.Add(((!text4.Contains(UiText.ᡙᙾ)) ? UiText.ᡞᙾ : "") + text4.Replace(UiText.ᡠᙾ, UiText.ᡢᙾ));
+                                    collectedProfileLinks.Add(((!text4.Contains(UiText.ᡙᙾ)) ? UiText.ᡞᙾ : "") + text4.Replace(UiText.ᡠᙾ, UiText.ᡢᙾ));
                                 }
                                 else
                                 {
-                                    CompanyList.Add(((!text4.Contains(UiText.ᡤᙾ)) ? UiText.ᡦᙾ : "") + text4);
+                                    collectedProfileLinks.Add(((!text4.Contains(UiText.ᡤᙾ)) ? UiText.ᡦᙾ : "") + text4);
                                 }
                             }
                             else if (text4.Contains(UiText.ᡨᙾ) || text4.Contains(UiText.ᡪᙾ))
                             {
-                                CompanyList.Add(((!text4.Contains(UiText.ᡬᙾ)) ? UiText.ᡮᙾ : "") + text4.Replace(UiText.ᡰᙾ, UiText.ᡲᙾ));
+                                collectedProfileLinks.Add(((!text4.Contains(UiText.ᡬᙾ)) ? UiText.ᡮᙾ : "") + text4.Replace(UiText.ᡰᙾ, UiText.ᡲᙾ));
                             }
                             else
                             {
-                                CompanyList.Add(((!text4.Contains(UiText.ᢂᙾ)) ? UiText.ᢄᙾ : "") + text4);
+                                collectedProfileLinks.Add(((!text4.Contains(UiText.ᢂᙾ)) ? UiText.ᢄᙾ : "") + text4);
                             }
                         }
                     }
@@ -937,8 +939,8 @@ public partial class CrawlerForm : Form
         {
         }
         // The same list object is returned on every call, and the caller's return value is ignored
-        // in GetLinksWithScroll, which reads CompanyList directly.
-        return CompanyList;
+        // in GetLinksWithScroll, which reads collectedProfileLinks directly.
+        return collectedProfileLinks;
     }
 
     /// <summary>

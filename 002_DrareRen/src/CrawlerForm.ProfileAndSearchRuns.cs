@@ -497,8 +497,8 @@ public partial class CrawlerForm : Form {
     }
 
     private void CollectSalesNavigatorLinks(string sUrl, bool bSalesNavigator = false) {
-        CompanyList.Clear();
-        blockedList.Clear();
+        collectedProfileLinks.Clear();
+        collectedLinkKeys.Clear();
 
         UpdateStatusBar(UiText.MsgExtractProfile);
         string strPageSource = "";

@@ -1,13 +1,13 @@
 /*
  * Runs a crawl over search result pages in the embedded browser, one pass per results page. Each
- * pass reads the page's profile data, collects profile links, clicks or navigates to the next
- * page, and then visits each new profile with a delay (or, in sales mode, waits one page-level
- * delay). A pass continues the crawl by starting a thread that calls fetchProfilCompleteDataBG
- * again, and that thread marshals back onto the UI thread, so passes run one after another. Shared
- * fields carry state between passes: VisitedUrls, CompanyList, jsonPayload, ProcessedCount,
- * pageLoaded, StartPage and CurrentPageLimit. getTS(false, false) is polled
- * throughout, and a true result is always treated as the signal to stop. The remaining methods
- * parse query strings, embedded JSON and result counts for that loop.
+ * pass reads the page's profile data, collects profile links, clicks or navigates to the next page,
+ * and then visits each new profile with a delay (or, in sales mode, waits one page-level delay). A
+ * pass continues the crawl by starting a thread that calls fetchProfilCompleteDataBG again, and
+ * that thread marshals back onto the UI thread, so passes run one after another. Shared fields
+ * carry state between passes: VisitedUrls, collectedProfileLinks, jsonPayload, ProcessedCount,
+ * pageLoaded, StartPage and CurrentPageLimit. getTS(false, false) is polled throughout, and a true
+ * result is always treated as the signal to stop. The remaining methods parse query strings,
+ * embedded JSON and result counts for that loop.
  */
 using System;
 using System.Collections.Generic;
@@ -412,19 +412,20 @@ public partial class CrawlerForm : Form
                     // captured above.
                     string tSrc = ElementExistsByClassName(UiText.SAVED_SEARCH_CHECK) ? GetSrc(UiText.SAVED_SEARCH_RESULT_JSON_API) : GetSrc(UiText.SALES_NAVIGATOR_COMMON_RESULT_JSON_API);
 
-                    // When the company-list check holds and CompanyList has entries, that list is
-                    // used as the links directly.
-                    List<string> links = ElementExistsByClassName(UiText.COMPANY_LIST_CHECK) && CompanyList.Count > 0 ? CompanyList : ExtractSaleNavigatorLinksMobileType(tSrc == "" ? src : tSrc);
+                    // When the company-list check holds and collectedProfileLinks has entries, that
+                    // list is used as the links directly.
+                    List<string> links = ElementExistsByClassName(UiText.COMPANY_LIST_CHECK) && collectedProfileLinks.Count > 0 ? collectedProfileLinks : ExtractSaleNavigatorLinksMobileType(tSrc == "" ? src : tSrc);
 
                     foreach (string item in links)
                     {
                         arrhRef.Add(item);
                     }
 
-                    // Adds CompanyList entries that no link contains as a substring. Example:
-                    // links ["a,b"] and CompanyList ["x"] give arrhRef ["a,b", "x"]. When links is
-                    // CompanyList itself, every entry matches itself and nothing is added twice.
-                    foreach (string jsnConRef in CompanyList)
+                    // Adds collectedProfileLinks entries that no link contains as a substring.
+                    // Example: links ["a,b"] and collectedProfileLinks ["x"] give arrhRef ["a,b",
+                    // "x"]. When links is collectedProfileLinks itself, every entry matches itself
+                    // and nothing is added twice.
+                    foreach (string jsnConRef in collectedProfileLinks)
                     {
                         if (links.FirstOrDefault(item => item.Contains(jsnConRef)) == null)
                         {
@@ -432,10 +433,10 @@ public partial class CrawlerForm : Form
                         }
                     }
 
-                    // CompanyList is cleared only after the merge. totalProfiles is the merged
-                    // count, shown as the denominator in the status bar and used in the "< 5" wait
-                    // conditions below.
-                    CompanyList.Clear();
+                    // collectedProfileLinks is cleared only after the merge. totalProfiles is the
+                    // merged count, shown as the denominator in the status bar and used in the "<
+                    // 5" wait conditions below.
+                    collectedProfileLinks.Clear();
                     totalProfiles = arrhRef.Count;
 
                     // Paging for search result pages. A number read from the page becomes
@@ -931,7 +932,7 @@ public partial class CrawlerForm : Form
                         RunCountdown();
                     }
 
-                    CompanyList.Clear();
+                    collectedProfileLinks.Clear();
 
                     // Another pass starts only if this pass issued a page change. Otherwise the
                     // crawl ends with the reached-end message.
@@ -952,7 +953,7 @@ public partial class CrawlerForm : Form
 
                     // Reached when CheckDocumentState fails at the start of the pass. It ends the
                     // crawl with the session message.
-                    CompanyList.Clear();
+                    collectedProfileLinks.Clear();
 
                     UpdateStatusBar("");
                     CheckRunning(true);

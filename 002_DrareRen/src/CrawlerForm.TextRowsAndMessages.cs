@@ -299,13 +299,13 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
                   if (!Profiles.Contains(Profile)) { string[] segments = link.Split('/'); string username = (link.EndsWith("/")) ? segments[segments.Length - 2] : segments[segments.Length - 1]; if (!UsernameList.Contains(username)) { UsernameList.Add(username); if (!VisitedUrls.ContainsKey(username)) Profiles.Add(link); } } } } } } catch (Exception ex) { } return Profiles; }
 		
 			/// <summary>
-			/// Unlike the method above, results build up in the CompanyList and blockedList fields
-			/// across calls. The returned object is CompanyList itself, and no query string is
-			/// removed.
+			/// Unlike the method above, results build up in the collectedProfileLinks and
+			/// collectedLinkKeys fields across calls. The returned object is collectedProfileLinks
+			/// itself, and no query string is removed.
 			/// </summary>
 			private List<string> NewExtractProfileLinks1(string html) { try { Regex regex = new Regex(UiText.រᙏ, RegexOptions.Singleline | RegexOptions.CultureInvariant); if (regex.IsMatch(html)) { MatchCollection collection = regex.Matches(html);
             for (int i = 0; i < collection.Count; i++) { if (collection[i].Groups[1].Value.StartsWith(UiText.យᙏ) || collection[i].Groups[1].Value.StartsWith(UiText.ឞᙏ) || collection[i].Groups[1].Value.StartsWith(UiText.ហᙏ)) { string Profile = collection[i].Groups[1].Value.Contains(UiText.អᙏ) ? collection[i].Groups[1].Value : UiText.ឤᙏ + collection[i].Groups[1].Value;
-                  if (!CompanyList.Contains(Profile)) { string[] listId = Profile.Split('/'); string username = (Profile.EndsWith("/")) ? listId[listId.Length - 2] : listId[listId.Length - 1]; if (!blockedList.Contains(username)) { blockedList.Add(username); if (!VisitedUrls.ContainsKey(username)) CompanyList.Add(Profile.ToString()); } } } } } } catch (Exception ex) { } return CompanyList; }
+                  if (!collectedProfileLinks.Contains(Profile)) { string[] listId = Profile.Split('/'); string username = (Profile.EndsWith("/")) ? listId[listId.Length - 2] : listId[listId.Length - 1]; if (!collectedLinkKeys.Contains(username)) { collectedLinkKeys.Add(username); if (!VisitedUrls.ContainsKey(username)) collectedProfileLinks.Add(Profile.ToString()); } } } } } } catch (Exception ex) { } return collectedProfileLinks; }
 		
 			/// <summary>
 			/// Polls every 10 ms for up to 100 rounds, about one second, stopping early once the

@@ -477,9 +477,9 @@ public partial class CrawlerForm : Form
 
     private int currentRowIndex;
 
-    private List<string> CompanyList;
+    private List<string> collectedProfileLinks;
 
-    private List<string> blockedList;
+    private List<string> collectedLinkKeys;
 
     private int ProcessedCount;
 
@@ -929,8 +929,8 @@ public partial class CrawlerForm : Form
         // -1 serves as a sentinel below any valid zero-based index; lastIndex, daysOld and
         // tagIndex below use the same convention.
         currentRowIndex = -1;
-        CompanyList = new List<string>();
-        blockedList = new List<string>();
+        collectedProfileLinks = new List<string>();
+        collectedLinkKeys = new List<string>();
         sortDirection = 1;
         dayStep = 1;
         monthStep = 2;
