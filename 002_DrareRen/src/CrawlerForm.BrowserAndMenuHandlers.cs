@@ -121,9 +121,9 @@ public partial class CrawlerForm : Form
 		this.formatSelectorIndex = this.FormatSelector.SelectedIndex;
 		if (!this.logoutButton.Enabled)
 		{
-			if (this.isBrowserReady)
+			if (this.formatChangeFromCode)
 			{
-				this.isBrowserReady = false;
+				this.formatChangeFromCode = false;
 				this.ApplyModeSettings();
 				return;
 			}
@@ -588,7 +588,7 @@ public partial class CrawlerForm : Form
 			{
 			}
 		}
-		this.IsReady = true;
+		this.frameLoaded = true;
 	}
 
 	private bool ReadyState(bool state = false, bool setter = false)
@@ -597,9 +597,9 @@ public partial class CrawlerForm : Form
 		{
 			if (setter)
 			{
-				this.IsReady = state;
+				this.frameLoaded = state;
 			}
-			return this.IsReady;
+			return this.frameLoaded;
 		}
 	}
 

@@ -52,7 +52,7 @@ public partial class CrawlerForm : Form {
         if (!bIdle) {
             if (ElementExistsByClassName(UiText.PreLoginSelector)) {
                 HasElementWithClass(UiText.LoginButtonSelector);
-                IsReady = false;
+                frameLoaded = false;
                 WaitForReady();
                 bIdle = true;
                 ApplyConfig(UiText.PreLoginStatusPath, UiText.PreLoginStatus, UiText.IdlePreLogin);

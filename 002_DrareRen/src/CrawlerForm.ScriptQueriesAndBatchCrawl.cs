@@ -221,9 +221,9 @@ public partial class CrawlerForm : Form
     }
 
     /// <summary>
-    /// Polls every 500 ms for at most 30 rounds, about 15 seconds, for IsReady to turn true.
+    /// Polls every 500 ms for at most 30 rounds, about 15 seconds, for frameLoaded to turn true.
     /// Application.DoEvents lets UI-thread handlers that may set the flag run in between. It
-    /// returns silently either way, so callers must test IsReady themselves.
+    /// returns silently either way, so callers must test frameLoaded themselves.
     /// </summary>
     private void WaitForReady()
     {
@@ -231,9 +231,9 @@ public partial class CrawlerForm : Form
         {
             // The flag is reset first so that a true left over from an earlier page does not end
             // this wait at once.
-            IsReady = false;
+            frameLoaded = false;
             int num = 0;
-            while (!IsReady && num++ < 30)
+            while (!frameLoaded && num++ < 30)
             {
                 Thread.Sleep(500);
                 Application.DoEvents();

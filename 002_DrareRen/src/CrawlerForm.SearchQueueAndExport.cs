@@ -244,13 +244,13 @@ public partial class CrawlerForm : Form
                             SetInputValue(UiText.SalesLocationScript, locationTextBox.Text.Trim());
 
                         // When no search page and no keyword field was found, the browser goes
-                        // home. IsReady is reset and WaitForReady is called so the home-page
+                        // home. frameLoaded is reset and WaitForReady is called so the home-page
                         // fields are present before they are filled below.
                         if (!pageSupported)
                         {
                             NavigateTo(homeUrl);
                             retryCount = 0;
-                            IsReady = false;
+                            frameLoaded = false;
                             WaitForReady();
                         }
 
@@ -308,10 +308,10 @@ public partial class CrawlerForm : Form
                             HasElementWithClass(UiText.DefaultSearchButtonScript);
                         }
 
-                        // After the search is triggered, IsReady is reset and WaitForReady is
+                        // After the search is triggered, frameLoaded is reset and WaitForReady is
                         // called so the results page is loaded before StartScrapeIfOnTarget and the
                         // count list read it.
-                        IsReady = false;
+                        frameLoaded = false;
                         WaitForReady();
                         StartScrapeIfOnTarget();
                         MarkVisitedExtractedProfiles();
@@ -363,7 +363,7 @@ public partial class CrawlerForm : Form
             NavigateTo(UiText.BlankPage);
             System.Threading.Thread.Sleep(2000);
 
-            IsReady = false;
+            frameLoaded = false;
             KeywordTextBox.ReadOnly = false;
             locationTextBox.ReadOnly = false;
             logoutButton.Enabled = true;

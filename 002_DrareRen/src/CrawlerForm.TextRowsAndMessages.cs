@@ -349,7 +349,7 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
           string firstValue = crawler.ReadConfig(UiText.ឰᙏ, UiText.ឲᙏ, "", 10000, GetDataFilePath(UiText.cfn));
           string secondValue = Clean(crawler.ReadConfig(UiText.cfp, UiText.cfr, "", 10000, GetDataFilePath(UiText.cft)));
           if (firstFound) { SetInputValue(firstField, firstValue); } if (secondFound) { SetInputValue(secondField, secondValue); } if (!submitFound) return;
-          // IsReady is cleared before the submit step rather than after, so a value set by an
+          // frameLoaded is cleared before the submit step rather than after, so a value set by an
           // earlier step cannot carry over into this wait.
-          IsReady = false; TryClickById(submitField); WaitForReady(); LoadConfigProfiles(); }
+          frameLoaded = false; TryClickById(submitField); WaitForReady(); LoadConfigProfiles(); }
 	}

@@ -403,7 +403,7 @@ public partial class CrawlerForm : Form
 
     private ChromiumWebBrowser browser;
 
-    private bool isBrowserReady;
+    private bool formatChangeFromCode;
 
     private bool longPauseEnabled;
 
@@ -517,7 +517,7 @@ public partial class CrawlerForm : Form
 
     private readonly object stateLock;
 
-    private bool IsReady;
+    private bool frameLoaded;
 
     private int ZoomLevel;
 
