@@ -110,8 +110,9 @@ public partial class CrawlerForm : Form
                 catch
                 {
                 }
-                // First job range: ExperienceRangeOne holds one year and ExperienceEndYearOne the
-                // other, with ExperienceStartMonthOne and ExperienceEndMonthOne as their months.
+                // First job range: ExperienceRangeOne still holds the start year and
+                // ExperienceEndYearOne the end year, with ExperienceStartMonthOne and
+                // ExperienceEndMonthOne as their months.
                 // These reads sit outside the inner try blocks, so a non-numeric value here also
                 // skips the two ranges below.
                 int firstYear = !string.IsNullOrEmpty(this.ExperienceRangeOne) ? Convert.ToInt32(this.ExperienceRangeOne) : 0;
