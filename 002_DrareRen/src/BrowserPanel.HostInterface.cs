@@ -1,11 +1,11 @@
 /*
- * The members of BrowserPanel that its other files and the host form call and the first commit
- * does not hold. ApplySettings creates the panel's browser, makes the panel its request handler
- * and subscribes the browser events to the small handler classes that carry their arguments to the
- * UI thread; LoadingStateChanged runs LoadingStateMachine. The host loads pages through LoadUrl and
- * LoadUrlAndWait, sets the mode with SetOptions and the proxy with PrepareProxy and RefreshProxy.
- * SendProfileReport turns the fields the JSON walkers filled into one row in the format that
- * CrawlerForm.HandleMessage splits: the record kind and 69 columns behind the field separator.
+ * The members of BrowserPanel that its other files and the host form call. ApplySettings creates
+ * the panel's browser, makes the panel its request handler and subscribes the browser events to
+ * the small handler classes that carry their arguments to the UI thread; LoadingStateChanged runs
+ * LoadingStateMachine. The host loads pages through LoadUrl and LoadUrlAndWait, sets the mode with
+ * SetOptions and the proxy with PrepareProxy and RefreshProxy. SendProfileReport turns the fields
+ * the JSON walkers filled into one row in the format that CrawlerForm.HandleMessage splits: the
+ * record kind and 69 columns behind the field separator.
  */
 using System;
 using System.Collections.Generic;
