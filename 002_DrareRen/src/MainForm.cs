@@ -1012,23 +1012,21 @@ public partial class MainForm : Form
     {
         try
         {
-            // As read here, store holds the host text, user the port text, pass the user text and
-            // pe the password text.
-            string store = proxyHostTextBox.Text;
-            string user = proxyPortTextBox.Text;
-            string pass = proxyUserTextBox.Text;
-            string pe = proxyPasswordTextBox.Text;
+            string hostText = proxyHostTextBox.Text;
+            string portText = proxyPortTextBox.Text;
+            string userText = proxyUserTextBox.Text;
+            string passwordText = proxyPasswordTextBox.Text;
             // The password placeholder is dropped before validation because a password is
             // optional.
-            if (pe == passwordPlaceholder)
-                pe = "";
+            if (passwordText == passwordPlaceholder)
+                passwordText = "";
 
-            if (store == hostPlaceholder || store.Trim().Length <= 0)
+            if (hostText == hostPlaceholder || hostText.Trim().Length <= 0)
             {
                 MessageBox.Show(UiText.bfb, UiText.bfc, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            else if (user == portPlaceholder || user.Trim().Length <= 0)
+            else if (portText == portPlaceholder || portText.Trim().Length <= 0)
             {
                 MessageBox.Show(UiText.bfe, UiText.bfg, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -1036,7 +1034,7 @@ public partial class MainForm : Form
 
             if (proxyAuthCheckBox.Checked)
             {
-                if (pass == userPlaceholder || pass.Trim().Length <= 0)
+                if (userText == userPlaceholder || userText.Trim().Length <= 0)
                 {
                     MessageBox.Show(UiText.bfi, UiText.ᠠᙊ, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
@@ -1044,27 +1042,27 @@ public partial class MainForm : Form
             }
             else
             {
-                pass = pe = "";
+                userText = passwordText = "";
             }
 
             // Splits on '\n' only, so each line but the last keeps any '\r' that came before its
             // newline; the Trim calls strip it wherever they are applied.
-            string[] hosts = store.Trim().Split('\n');
+            string[] hosts = hostText.Trim().Split('\n');
             if (hosts.Length > 1)
             {
-                if (user.Trim().Split('\n').Length > 1 && user.Trim().Split('\n').Length != hosts.Length)
+                if (portText.Trim().Split('\n').Length > 1 && portText.Trim().Split('\n').Length != hosts.Length)
                 {
                     MessageBox.Show(UiText.ᠢᙊ, UiText.ᠤᙊ, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
                 }
                 if (proxyAuthCheckBox.Checked)
                 {
-                    if (pass.Trim().Split('\n').Length > 1 && pass.Trim().Split('\n').Length != hosts.Length)
+                    if (userText.Trim().Split('\n').Length > 1 && userText.Trim().Split('\n').Length != hosts.Length)
                     {
                         MessageBox.Show(UiText.ᠦᙊ, UiText.ᠨᙊ, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
-                    if (pe.Trim().Split('\n').Length > 1 && pe.Trim().Split('\n').Length != hosts.Length)
+                    if (passwordText.Trim().Split('\n').Length > 1 && passwordText.Trim().Split('\n').Length != hosts.Length)
                     {
                         MessageBox.Show(UiText.ᠪᙊ);
                         return;
@@ -1072,9 +1070,9 @@ public partial class MainForm : Form
                 }
             }
 
-            string[] users = user.Trim().Split('\n');
-            string[] passes = pass.Trim().Split('\n');
-            string[] pes = pe.Trim().Split('\n');
+            string[] ports = portText.Trim().Split('\n');
+            string[] userNames = userText.Trim().Split('\n');
+            string[] passwords = passwordText.Trim().Split('\n');
 
             // No pending edit means add mode. FindItemWithText does a prefix search that also
             // looks at sub-items, so if any existing row has a cell starting with the new host
@@ -1091,18 +1089,18 @@ public partial class MainForm : Form
                         ListViewItem lvi = proxyListView.Items.Add(new ListViewItem(hosts[i]));
                         lvi.Checked = true;
                         lvi.SubItems.Add(proxyTypeComboBox.Text);
-                        if (users.Length == hosts.Length)
-                            lvi.SubItems.Add(users[i].Trim());
+                        if (ports.Length == hosts.Length)
+                            lvi.SubItems.Add(ports[i].Trim());
                         else
-                            lvi.SubItems.Add(users[0].Trim());
-                        if (passes.Length == hosts.Length)
-                            lvi.SubItems.Add(passes[i].Trim());
+                            lvi.SubItems.Add(ports[0].Trim());
+                        if (userNames.Length == hosts.Length)
+                            lvi.SubItems.Add(userNames[i].Trim());
                         else
-                            lvi.SubItems.Add(passes[0].Trim());
-                        if (pes.Length == hosts.Length)
-                            lvi.SubItems.Add(pes[i].Trim());
+                            lvi.SubItems.Add(userNames[0].Trim());
+                        if (passwords.Length == hosts.Length)
+                            lvi.SubItems.Add(passwords[i].Trim());
                         else
-                            lvi.SubItems.Add(pes[0].Trim());
+                            lvi.SubItems.Add(passwords[0].Trim());
                     }
                 }
             }
@@ -1121,18 +1119,18 @@ public partial class MainForm : Form
                     ListViewItem lvi = proxyListView.Items[editIndexes[i]];
                     lvi.SubItems[0].Text = hosts[i].Trim();
                     lvi.SubItems[1].Text = proxyTypeComboBox.Text;
-                    if (users.Length == hosts.Length)
-                        lvi.SubItems[2].Text = users[i].Trim();
+                    if (ports.Length == hosts.Length)
+                        lvi.SubItems[2].Text = ports[i].Trim();
                     else
-                        lvi.SubItems[2].Text = users[0].Trim();
-                    if (passes.Length == hosts.Length)
-                        lvi.SubItems[3].Text = passes[i].Trim();
+                        lvi.SubItems[2].Text = ports[0].Trim();
+                    if (userNames.Length == hosts.Length)
+                        lvi.SubItems[3].Text = userNames[i].Trim();
                     else
-                        lvi.SubItems[3].Text = passes[0].Trim();
-                    if (pes.Length == hosts.Length)
-                        lvi.SubItems[4].Text = pes[i].Trim();
+                        lvi.SubItems[3].Text = userNames[0].Trim();
+                    if (passwords.Length == hosts.Length)
+                        lvi.SubItems[4].Text = passwords[i].Trim();
                     else
-                        lvi.SubItems[4].Text = pes[0].Trim();
+                        lvi.SubItems[4].Text = passwords[0].Trim();
                 }
             }
 
