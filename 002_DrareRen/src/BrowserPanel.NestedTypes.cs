@@ -537,7 +537,7 @@ public partial class BrowserPanel : UserControl
     /// UI thread with BeginInvoke, returning without waiting. Result is valid only once Completed
     /// is true.
     /// </summary>
-    private sealed class FirstBoolDispatcher
+    private sealed class ElementExistsByIdDispatcher
     {
         public BrowserPanel Owner;
 
@@ -547,17 +547,17 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            FirstBoolApplier b = new BrowserPanel.FirstBoolApplier();
+            ElementExistsByIdApplier b = new BrowserPanel.ElementExistsByIdApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class FirstBoolApplier
+    private sealed class ElementExistsByIdApplier
     {
         public Task<bool> Task;
-        public BrowserPanel.FirstBoolDispatcher Dispatcher;
+        public BrowserPanel.ElementExistsByIdDispatcher Dispatcher;
         internal void Apply()
         {
             // A faulted or cancelled task yields false, so reading Result here never rethrows the task's
@@ -578,10 +578,10 @@ public partial class BrowserPanel : UserControl
     }
 
     /// <summary>
-    /// Same hand-off as FirstBoolDispatcher, with its own applier and state for a separate awaited
+    /// Same hand-off as ElementExistsByIdDispatcher, with its own applier and state for a separate awaited
     /// bool.
     /// </summary>
-    private sealed class SecondBoolDispatcher
+    private sealed class ElementExistsByClassDispatcher
     {
         public BrowserPanel Owner;
 
@@ -591,18 +591,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            SecondBoolApplier b = new BrowserPanel.SecondBoolApplier();
+            ElementExistsByClassApplier b = new BrowserPanel.ElementExistsByClassApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class SecondBoolApplier
+    private sealed class ElementExistsByClassApplier
     {
         public Task<bool> Task;
 
-        public BrowserPanel.SecondBoolDispatcher Dispatcher;
+        public BrowserPanel.ElementExistsByClassDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -622,7 +622,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// Same hand-off pattern, with separate state for a third awaited bool.
     /// </summary>
-    private sealed class ThirdBoolDispatcher
+    private sealed class PageLoadedDispatcher
     {
         public BrowserPanel Owner;
 
@@ -632,18 +632,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            ThirdBoolApplier b = new BrowserPanel.ThirdBoolApplier();
+            PageLoadedApplier b = new BrowserPanel.PageLoadedApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class ThirdBoolApplier
+    private sealed class PageLoadedApplier
     {
         public Task<bool> Task;
 
-        public BrowserPanel.ThirdBoolDispatcher Dispatcher;
+        public BrowserPanel.PageLoadedDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -663,7 +663,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// String form of the same hand-off; Result is valid once Completed is true.
     /// </summary>
-    private sealed class FirstStringDispatcher
+    private sealed class TextByXPathDispatcher
     {
         public BrowserPanel Owner;
 
@@ -673,18 +673,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<string> task)
         {
-            FirstStringApplier b = new BrowserPanel.FirstStringApplier();
+            TextByXPathApplier b = new BrowserPanel.TextByXPathApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class FirstStringApplier
+    private sealed class TextByXPathApplier
     {
         public Task<string> Task;
 
-        public BrowserPanel.FirstStringDispatcher Dispatcher;
+        public BrowserPanel.TextByXPathDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -706,7 +706,7 @@ public partial class BrowserPanel : UserControl
     /// Same bool hand-off again, with its own Completed flag so concurrent waits do not share
     /// state.
     /// </summary>
-    private sealed class FourthBoolDispatcher
+    private sealed class InputValueDispatcher
     {
         public BrowserPanel Owner;
 
@@ -716,18 +716,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            FourthBoolApplier b = new BrowserPanel.FourthBoolApplier();
+            InputValueApplier b = new BrowserPanel.InputValueApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class FourthBoolApplier
+    private sealed class InputValueApplier
     {
         public Task<bool> Task;
 
-        public BrowserPanel.FourthBoolDispatcher Dispatcher;
+        public BrowserPanel.InputValueDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -744,7 +744,7 @@ public partial class BrowserPanel : UserControl
         }
     }
 
-    private sealed class FifthBoolDispatcher
+    private sealed class ClickByIdDispatcher
     {
         public BrowserPanel Owner;
 
@@ -754,18 +754,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            FifthBoolApplier b = new BrowserPanel.FifthBoolApplier();
+            ClickByIdApplier b = new BrowserPanel.ClickByIdApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class FifthBoolApplier
+    private sealed class ClickByIdApplier
     {
         public Task<bool> Task;
 
-        public BrowserPanel.FifthBoolDispatcher Dispatcher;
+        public BrowserPanel.ClickByIdDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -785,7 +785,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// Same bool hand-off pattern with separate state.
     /// </summary>
-    private sealed class SixthBoolDispatcher
+    private sealed class FormSubmittedDispatcher
     {
         public BrowserPanel Owner;
 
@@ -795,18 +795,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            SixthBoolApplier b = new BrowserPanel.SixthBoolApplier();
+            FormSubmittedApplier b = new BrowserPanel.FormSubmittedApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class SixthBoolApplier
+    private sealed class FormSubmittedApplier
     {
         public Task<bool> Task;
 
-        public BrowserPanel.SixthBoolDispatcher Dispatcher;
+        public BrowserPanel.FormSubmittedDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -823,7 +823,7 @@ public partial class BrowserPanel : UserControl
         }
     }
 
-    private sealed class SeventhBoolDispatcher
+    private sealed class DocumentStateDispatcher
     {
         public BrowserPanel Owner;
 
@@ -833,18 +833,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            SeventhBoolApplier b = new BrowserPanel.SeventhBoolApplier();
+            DocumentStateApplier b = new BrowserPanel.DocumentStateApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class SeventhBoolApplier
+    private sealed class DocumentStateApplier
     {
         public Task<bool> Task;
 
-        public BrowserPanel.SeventhBoolDispatcher Dispatcher;
+        public BrowserPanel.DocumentStateDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -861,7 +861,7 @@ public partial class BrowserPanel : UserControl
         }
     }
 
-    private sealed class EighthBoolDispatcher
+    private sealed class ClassActiveDispatcher
     {
         public BrowserPanel Owner;
 
@@ -871,18 +871,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            EighthBoolApplier b = new BrowserPanel.EighthBoolApplier();
+            ClassActiveApplier b = new BrowserPanel.ClassActiveApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class EighthBoolApplier
+    private sealed class ClassActiveApplier
     {
         public Task<bool> Task;
 
-        public BrowserPanel.EighthBoolDispatcher Dispatcher;
+        public BrowserPanel.ClassActiveDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -902,7 +902,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// String hand-off; a fault leaves Result as "".
     /// </summary>
-    private sealed class SecondStringDispatcher
+    private sealed class ElementTextByIdDispatcher
     {
         public BrowserPanel Owner;
 
@@ -912,18 +912,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<string> task)
         {
-            SecondStringApplier b = new BrowserPanel.SecondStringApplier();
+            ElementTextByIdApplier b = new BrowserPanel.ElementTextByIdApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class SecondStringApplier
+    private sealed class ElementTextByIdApplier
     {
         public Task<string> Task;
 
-        public BrowserPanel.SecondStringDispatcher Dispatcher;
+        public BrowserPanel.ElementTextByIdDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -943,7 +943,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// String hand-off with separate state; a fault leaves Result as "".
     /// </summary>
-    private sealed class ThirdStringDispatcher
+    private sealed class ElementValueByIdDispatcher
     {
         public BrowserPanel Owner;
 
@@ -953,18 +953,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<string> task)
         {
-            ThirdStringApplier b = new BrowserPanel.ThirdStringApplier();
+            ElementValueByIdApplier b = new BrowserPanel.ElementValueByIdApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class ThirdStringApplier
+    private sealed class ElementValueByIdApplier
     {
         public Task<string> Task;
 
-        public BrowserPanel.ThirdStringDispatcher Dispatcher;
+        public BrowserPanel.ElementValueByIdDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -984,7 +984,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// String hand-off with separate state; a fault leaves Result as "".
     /// </summary>
-    private sealed class FourthStringDispatcher
+    private sealed class FirstTagTextDispatcher
     {
         public BrowserPanel Owner;
 
@@ -994,18 +994,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<string> task)
         {
-            FourthStringApplier b = new BrowserPanel.FourthStringApplier();
+            FirstTagTextApplier b = new BrowserPanel.FirstTagTextApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class FourthStringApplier
+    private sealed class FirstTagTextApplier
     {
         public Task<string> Task;
 
-        public BrowserPanel.FourthStringDispatcher Dispatcher;
+        public BrowserPanel.FirstTagTextDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -1025,7 +1025,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// String hand-off with separate state; a fault leaves Result as "".
     /// </summary>
-    private sealed class FifthStringDispatcher
+    private sealed class ActiveElementIdDispatcher
     {
         public BrowserPanel Owner;
 
@@ -1035,18 +1035,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<string> task)
         {
-            FifthStringApplier b = new BrowserPanel.FifthStringApplier();
+            ActiveElementIdApplier b = new BrowserPanel.ActiveElementIdApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class FifthStringApplier
+    private sealed class ActiveElementIdApplier
     {
         public Task<string> Task;
 
-        public BrowserPanel.FifthStringDispatcher Dispatcher;
+        public BrowserPanel.ActiveElementIdDispatcher Dispatcher;
 
         internal void Apply()
         {
@@ -1066,7 +1066,7 @@ public partial class BrowserPanel : UserControl
     /// <summary>
     /// Bool hand-off with separate state; a fault leaves Result false.
     /// </summary>
-    private sealed class NinthBoolDispatcher
+    private sealed class ClickNestedTagDispatcher
     {
         public BrowserPanel Owner;
 
@@ -1076,18 +1076,18 @@ public partial class BrowserPanel : UserControl
 
         internal void Dispatch(Task<bool> task)
         {
-            NinthBoolApplier b = new BrowserPanel.NinthBoolApplier();
+            ClickNestedTagApplier b = new BrowserPanel.ClickNestedTagApplier();
             b.Dispatcher = this;
             b.Task = task;
             Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
         }
     }
 
-    private sealed class NinthBoolApplier
+    private sealed class ClickNestedTagApplier
     {
         public Task<bool> Task;
 
-        public BrowserPanel.NinthBoolDispatcher Dispatcher;
+        public BrowserPanel.ClickNestedTagDispatcher Dispatcher;
         internal void Apply()
         {
             if (Task.Status == TaskStatus.RanToCompletion)
@@ -1107,7 +1107,7 @@ public partial class BrowserPanel : UserControl
     /// Queues the task through a BoolTaskCapture whose Target is this dispatcher and whose Complete
     /// method runs on the UI thread.
     /// </summary>
-    private sealed class TenthBoolDispatcher
+    private sealed class ScrollByDispatcher
     {
         public BrowserPanel Owner;
 

@@ -48,7 +48,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private bool QueryElementExistsById(string id)
 	{
-		FirstBoolDispatcher dispatcher = new FirstBoolDispatcher();
+		ElementExistsByIdDispatcher dispatcher = new ElementExistsByIdDispatcher();
 		dispatcher.Owner = this;
 		try
 		{
@@ -74,7 +74,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private bool QueryElementExistsByClassName(string className)
 	{
-		SecondBoolDispatcher dispatcher = new SecondBoolDispatcher();
+		ElementExistsByClassDispatcher dispatcher = new ElementExistsByClassDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;
@@ -96,7 +96,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private bool QueryPageLoaded()
 	{
-		ThirdBoolDispatcher dispatcher = new ThirdBoolDispatcher();
+		PageLoadedDispatcher dispatcher = new PageLoadedDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;
@@ -118,7 +118,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private string QueryTextByXPath(string xpath)
 	{
-		FirstStringDispatcher dispatcher = new FirstStringDispatcher();
+		TextByXPathDispatcher dispatcher = new TextByXPathDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = "";
@@ -140,7 +140,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private bool ApplyInputValue(string selector, string value)
 	{
-		FourthBoolDispatcher dispatcher = new FourthBoolDispatcher();
+		InputValueDispatcher dispatcher = new InputValueDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;
@@ -162,7 +162,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private bool ClickById(string id)
 	{
-		FifthBoolDispatcher dispatcher = new FifthBoolDispatcher();
+		ClickByIdDispatcher dispatcher = new ClickByIdDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;
@@ -180,7 +180,7 @@ public partial class BrowserPanel : UserControl
 
 	private bool QueryFormSubmitted()
 	{
-		SixthBoolDispatcher dispatcher = new SixthBoolDispatcher();
+		FormSubmittedDispatcher dispatcher = new FormSubmittedDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;
@@ -198,7 +198,7 @@ public partial class BrowserPanel : UserControl
 
 	private bool QueryDocumentState()
 	{
-		SeventhBoolDispatcher dispatcher = new SeventhBoolDispatcher();
+		DocumentStateDispatcher dispatcher = new DocumentStateDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;
@@ -216,7 +216,7 @@ public partial class BrowserPanel : UserControl
 
 	private bool QueryClassActive(string className)
 	{
-		EighthBoolDispatcher dispatcher = new EighthBoolDispatcher();
+		ClassActiveDispatcher dispatcher = new ClassActiveDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;
@@ -283,7 +283,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private string QueryElementTextById(string id)
 	{
-		SecondStringDispatcher dispatcher = new SecondStringDispatcher();
+		ElementTextByIdDispatcher dispatcher = new ElementTextByIdDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = "";
@@ -305,7 +305,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private string QueryElementValueById(string id)
 	{
-		ThirdStringDispatcher dispatcher = new ThirdStringDispatcher();
+		ElementValueByIdDispatcher dispatcher = new ElementValueByIdDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = "";
@@ -327,7 +327,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private string QueryFirstTagText(string tag)
 	{
-		FourthStringDispatcher dispatcher = new FourthStringDispatcher();
+		FirstTagTextDispatcher dispatcher = new FirstTagTextDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = "";
@@ -345,7 +345,7 @@ public partial class BrowserPanel : UserControl
 
 	private string QueryActiveElementId()
 	{
-		FifthStringDispatcher dispatcher = new FifthStringDispatcher();
+		ActiveElementIdDispatcher dispatcher = new ActiveElementIdDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = "";
@@ -367,7 +367,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private bool ClickNestedTag(string content, string selector, string tag)
 	{
-		NinthBoolDispatcher dispatcher = new NinthBoolDispatcher();
+		ClickNestedTagDispatcher dispatcher = new ClickNestedTagDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;
@@ -383,7 +383,7 @@ public partial class BrowserPanel : UserControl
 	/// </summary>
 	private bool ScrollBy(int pixels)
 	{
-		TenthBoolDispatcher dispatcher = new TenthBoolDispatcher();
+		ScrollByDispatcher dispatcher = new ScrollByDispatcher();
 		dispatcher.Owner = this;
 		IFrame focusedFrame = WebBrowserExtensions.GetFocusedFrame(Browser);
 		dispatcher.Result = false;

@@ -2,7 +2,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
     private sealed class BoolTaskCapture {
         public System.Threading.Tasks.Task<bool> Task;
 
-        public BrowserPanel.TenthBoolDispatcher Target;
+        public BrowserPanel.ScrollByDispatcher Target;
 
         public BoolTaskCapture() {
         }
