@@ -550,7 +550,7 @@ public partial class BrowserPanel : UserControl
             ElementExistsByIdApplier b = new BrowserPanel.ElementExistsByIdApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -594,7 +594,7 @@ public partial class BrowserPanel : UserControl
             ElementExistsByClassApplier b = new BrowserPanel.ElementExistsByClassApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -635,7 +635,7 @@ public partial class BrowserPanel : UserControl
             PageLoadedApplier b = new BrowserPanel.PageLoadedApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -676,7 +676,7 @@ public partial class BrowserPanel : UserControl
             TextByXPathApplier b = new BrowserPanel.TextByXPathApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -719,7 +719,7 @@ public partial class BrowserPanel : UserControl
             InputValueApplier b = new BrowserPanel.InputValueApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -757,7 +757,7 @@ public partial class BrowserPanel : UserControl
             ClickByIdApplier b = new BrowserPanel.ClickByIdApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -798,7 +798,7 @@ public partial class BrowserPanel : UserControl
             FormSubmittedApplier b = new BrowserPanel.FormSubmittedApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -836,7 +836,7 @@ public partial class BrowserPanel : UserControl
             DocumentStateApplier b = new BrowserPanel.DocumentStateApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -874,7 +874,7 @@ public partial class BrowserPanel : UserControl
             ClassActiveApplier b = new BrowserPanel.ClassActiveApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -915,7 +915,7 @@ public partial class BrowserPanel : UserControl
             ElementTextByIdApplier b = new BrowserPanel.ElementTextByIdApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -956,7 +956,7 @@ public partial class BrowserPanel : UserControl
             ElementValueByIdApplier b = new BrowserPanel.ElementValueByIdApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -997,7 +997,7 @@ public partial class BrowserPanel : UserControl
             FirstTagTextApplier b = new BrowserPanel.FirstTagTextApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -1038,7 +1038,7 @@ public partial class BrowserPanel : UserControl
             ActiveElementIdApplier b = new BrowserPanel.ActiveElementIdApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -1079,7 +1079,7 @@ public partial class BrowserPanel : UserControl
             ClickNestedTagApplier b = new BrowserPanel.ClickNestedTagApplier();
             b.Dispatcher = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Apply));
+            Owner.BeginInvoke(new System.Action(b.Apply));
         }
     }
 
@@ -1120,7 +1120,7 @@ public partial class BrowserPanel : UserControl
             BoolTaskCapture b = new BrowserPanel.BoolTaskCapture();
             b.Target = this;
             b.Task = task;
-            Owner.BeginInvoke((System.Delegate)new System.Action(b.Complete));
+            Owner.BeginInvoke(new System.Action(b.Complete));
         }
     }
 
