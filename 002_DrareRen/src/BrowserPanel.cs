@@ -787,11 +787,11 @@ byte[] lpReturnedString, int nSize,
                 {
                     try
                     {
-                        string phones04p = CurrentProfile;
+                        string cleanedProfile = CurrentProfile;
 
-                        phones04p = phones04p.Replace(UiText.ProfileNoise1, "").Replace(UiText.ProfileNoise2, "").Replace(UiText.ProfileNoise3, "")
+                        cleanedProfile = cleanedProfile.Replace(UiText.ProfileNoise1, "").Replace(UiText.ProfileNoise2, "").Replace(UiText.ProfileNoise3, "")
                         .Replace(UiText.ProfileNoise4, "").Replace(UiText.ProfileNoise5, "").Replace(UiText.ProfileNoise6, "");
-                        CleanedCode = phones04p.Substring(0, phones04p.IndexOf(',')).Trim();
+                        CleanedCode = cleanedProfile.Substring(0, cleanedProfile.IndexOf(',')).Trim();
                     }
                     catch
                     {
@@ -799,22 +799,22 @@ byte[] lpReturnedString, int nSize,
                 }
                 // The address box text is used only if it is set, is not the placeholder, differs
                 // from CurrentProfile, and ContactText is still empty.
-                var numbertel = AddressBox.Text.Trim();
-                if (numbertel != "" &&
-                    numbertel != UiText.AddressPlaceholder &&
-                    CurrentProfile != numbertel &&
+                var addressText = AddressBox.Text.Trim();
+                if (addressText != "" &&
+                    addressText != UiText.AddressPlaceholder &&
+                    CurrentProfile != addressText &&
                         ContactText == "")
                 {
                     try
                     {
-                        ContactText = numbertel;
+                        ContactText = addressText;
 
                         if (ProjectText == "")
                         {
-                            string phoneSB = ContactText.Replace(UiText.ContactNoise1, "").Replace(UiText.ContactNoise2, "").Replace(UiText.ContactNoise3, "").Replace(UiText.ContactNoise4, "");
+                            string cleanedLink = ContactText.Replace(UiText.ContactNoise1, "").Replace(UiText.ContactNoise2, "").Replace(UiText.ContactNoise3, "").Replace(UiText.ContactNoise4, "");
                             // If the cleaned text has no comma, the resulting exception skips
                             // every later step in this try block.
-                            ProjectText = phoneSB.Substring(0, phoneSB.IndexOf(','))
+                            ProjectText = cleanedLink.Substring(0, cleanedLink.IndexOf(','))
                             .Trim();
                         }
                         // A ProjectText equal to CleanedCode is treated as no project and cleared.
@@ -1043,11 +1043,11 @@ byte[] lpReturnedString, int nSize,
                     Keywords = searchText;
                 }
 
-                string phonatom = "";
+                string leadingPart = "";
                 try
                 {
                     string cleaned = CurrentProfile;
-                    // Second derivation, using the CodeNoise set. phonatom is the text before the
+                    // Second derivation, using the CodeNoise set. leadingPart is the text before the
                     // first comma. When it is not numeric it replaces ProjectText, and any value
                     // set earlier is overwritten. It is cleared again when it equals CleanedCode.
                     cleaned = cleaned.Replace(UiText.CodeNoise1, "").Replace(UiText.CodeNoise2, "").Replace(UiText.CodeNoise3, "")
@@ -1056,8 +1056,8 @@ byte[] lpReturnedString, int nSize,
                     {
                         CleanedCode = cleaned.Substring(0, cleaned.IndexOf(',')).Trim();
                     }
-                    phonatom = cleaned.Substring(0, cleaned.IndexOf(',')).Trim();
-                    if (!IsNumericText(phonatom))
+                    leadingPart = cleaned.Substring(0, cleaned.IndexOf(',')).Trim();
+                    if (!IsNumericText(leadingPart))
                     {
                         ProjectText = cleaned.Substring(0, cleaned.IndexOf(',')).Trim();
                     }
@@ -1073,7 +1073,7 @@ byte[] lpReturnedString, int nSize,
                 // The contact text is taken from CurrentProfile only when its leading part is
                 // non-numeric and no contact text exists yet. Unlike the address-box path, no "/"
                 // is appended after the cut.
-                if (phonatom != "" && !IsNumericText(phonatom) && ContactText == "")
+                if (leadingPart != "" && !IsNumericText(leadingPart) && ContactText == "")
                 {
                     try
                     {
@@ -1282,11 +1282,11 @@ byte[] lpReturnedString, int nSize,
             // captured-payload path.
             if (CleanedCode == "")
             {
-                string phones04p = CurrentProfile;
+                string cleanedProfile = CurrentProfile;
                 try
                 {
-                    phones04p = phones04p.Replace(UiText.SearchNoise1, "").Replace(UiText.SearchNoise2, "");
-                    CleanedCode = phones04p.Substring(0, phones04p.IndexOf(','));
+                    cleanedProfile = cleanedProfile.Replace(UiText.SearchNoise1, "").Replace(UiText.SearchNoise2, "");
+                    CleanedCode = cleanedProfile.Substring(0, cleanedProfile.IndexOf(','));
 
                 }
                 catch (Exception)
