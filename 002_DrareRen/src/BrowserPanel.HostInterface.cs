@@ -190,8 +190,8 @@ public partial class BrowserPanel : IRequestHandler
     public void PrepareProxy(string server, string user, string password, bool enabled)
     {
         ProxyServer = server;
-        PendingHtml = user;
-        PendingScript = password;
+        ProxyUser = user;
+        ProxyPassword = password;
         UseProxy = enabled;
     }
 

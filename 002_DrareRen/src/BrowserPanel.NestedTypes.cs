@@ -2,8 +2,8 @@
  * Hosts a Chromium browser inside a toolbar panel and connects its callbacks to the UI thread and
  * to worker threads. StartProfileThread wraps an encoded URL in an HtmlDecodedNavigator and runs
  * it on LoaderThread, picking the navigator method from MaxRetries. The request and auth callbacks
- * return a fresh resource handler for each request and answer proxy challenges with PendingHtml
- * and PendingScript. Small nested handler classes carry event arguments so one parameterless
+ * return a fresh resource handler for each request and answer proxy challenges with ProxyUser
+ * and ProxyPassword. Small nested handler classes carry event arguments so one parameterless
  * method can be queued to the UI thread to update labels, the address box and button states. Pairs
  * of dispatcher and applier classes deliver a finished Task's result through BeginInvoke and set
  * Completed only after Result is stored.
@@ -78,7 +78,7 @@ public partial class BrowserPanel : UserControl
     }
 
     /// <summary>
-    /// Answers only proxy challenges, passing PendingHtml as the user name and PendingScript as the
+    /// Answers only proxy challenges, passing ProxyUser as the user name and ProxyPassword as the
     /// password and returning true to say the callback was used. Server challenges return false, so
     /// no credentials are supplied for them.
     /// </summary>
@@ -86,7 +86,7 @@ public partial class BrowserPanel : UserControl
     {
         if (isProxy)
         {
-            callback.Continue(PendingHtml, PendingScript);
+            callback.Continue(ProxyUser, ProxyPassword);
             return true;
         }
         return false;
@@ -96,13 +96,13 @@ public partial class BrowserPanel : UserControl
     {
         // Reads the same field that GetAuthCredentials passes as the user name, so both routes
         // hand out matching proxy credentials.
-        return PendingHtml;
+        return ProxyUser;
     }
 
     public string GetProxyPassword()
     {
         // Reads the same field that GetAuthCredentials passes as the password.
-        return PendingScript;
+        return ProxyPassword;
     }
 
     protected override void Dispose(bool disposing)

@@ -229,8 +229,8 @@ byte[] lpReturnedString, int nSize,
     private readonly Regex ExtractRegex = new Regex(UiText.ExtractPattern);
     private object SyncRoot = new object();
     private string PendingJson = "";
-    private string PendingHtml = "";
-    private string PendingScript = "";
+    private string ProxyUser = "";
+    private string ProxyPassword = "";
     private string ExtractedLinks = "";
     private string DefaultCulture = UiText.DefaultCultureName;
     private string LastError = "";
