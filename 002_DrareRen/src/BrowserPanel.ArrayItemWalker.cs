@@ -363,19 +363,19 @@ public partial class BrowserPanel : UserControl
                     // The first slot whose start field is still "" is taken. If a start value is
                     // itself empty, that slot stays empty and the next vb value fills it again.
                     case UiText.vb:
-                        if (SlotOneCode == "")
+                        if (Slot1Headline == "")
                         {
-                            SlotOneCode = val;
+                            Slot1Headline = val;
                             PrimaryIndex = 1;
                         }
-                        else if (BillingAddress == "")
+                        else if (Slot2Headline == "")
                         {
-                            BillingAddress = val;
+                            Slot2Headline = val;
                             PrimaryIndex = 2;
                         }
-                        else if (BillingCountry == "")
+                        else if (Slot3Headline == "")
                         {
-                            BillingCountry = val;
+                            Slot3Headline = val;
                             PrimaryIndex = 3;
                         }
                         else
@@ -388,13 +388,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                Code1 = val;
+                                Slot1Summary = val;
                                 break;
                             case 2:
-                                BillingCity = val;
+                                Slot2Summary = val;
                                 break;
                             case 3:
-                                Code3 = val;
+                                Slot3Summary = val;
                                 break;
                         }
                         break;
@@ -402,13 +402,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                BillingName = val;
+                                Slot1Industry = val;
                                 break;
                             case 2:
-                                BillingRegion = val;
+                                Slot2Industry = val;
                                 break;
                             case 3:
-                                Body3 = val;
+                                Slot3Industry = val;
                                 break;
                         }
                         break;
@@ -416,38 +416,38 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                FirstPrimaryCode = val;
+                                Slot1Company = val;
                                 break;
                             case 2:
-                                PendingMessage = val;
+                                Slot2Company = val;
                                 break;
                             case 3:
-                                PlanPrice = val;
+                                Slot3Company = val;
                                 break;
                         }
                         break;
                     // vk values are prepended with a separator. If vk "X" arrives after "Y" in
-                    // slot 1, FirstGroupText becomes "X" + UiText.vs + "Y".
+                    // slot 1, Slot1Dates becomes "X" + UiText.vs + "Y".
                     case UiText.vk:
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                if (FirstGroupText != "")
-                                    FirstGroupText = val + UiText.vs + FirstGroupText;
+                                if (Slot1Dates != "")
+                                    Slot1Dates = val + UiText.vs + Slot1Dates;
                                 else
-                                    FirstGroupText = val;
+                                    Slot1Dates = val;
                                 break;
                             case 2:
-                                if (Label2 != "")
-                                    Label2 = val + UiText.vu + Label2;
+                                if (Slot2Dates != "")
+                                    Slot2Dates = val + UiText.vu + Slot2Dates;
                                 else
-                                    Label2 = val;
+                                    Slot2Dates = val;
                                 break;
                             case 3:
-                                if (Label3 != "")
-                                    Label3 = val + UiText.ᠾᙄ + Label3;
+                                if (Slot3Dates != "")
+                                    Slot3Dates = val + UiText.ᠾᙄ + Slot3Dates;
                                 else
-                                    Label3 = val;
+                                    Slot3Dates = val;
                                 break;
                         }
                         break;
@@ -457,22 +457,22 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                if (FirstGroupText != "")
-                                    FirstGroupText = FirstGroupText + UiText.vx + val;
+                                if (Slot1Dates != "")
+                                    Slot1Dates = Slot1Dates + UiText.vx + val;
                                 else
-                                    FirstGroupText = val;
+                                    Slot1Dates = val;
                                 break;
                             case 2:
-                                if (Label2 != "")
-                                    Label2 = Label2 + UiText.vz + val;
+                                if (Slot2Dates != "")
+                                    Slot2Dates = Slot2Dates + UiText.vz + val;
                                 else
-                                    Label2 = val;
+                                    Slot2Dates = val;
                                 break;
                             case 3:
-                                if (Label3 != "")
-                                    Label3 = Label3 + UiText.wb + val;
+                                if (Slot3Dates != "")
+                                    Slot3Dates = Slot3Dates + UiText.wb + val;
                                 else
-                                    Label3 = val;
+                                    Slot3Dates = val;
                                 break;
                         }
                         break;
@@ -482,13 +482,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                FirstYears = FormatMonthsAsYears(val);
+                                Slot1Duration = FormatMonthsAsYears(val);
                                 break;
                             case 2:
-                                Region2 = FormatMonthsAsYears(val);
+                                Slot2Duration = FormatMonthsAsYears(val);
                                 break;
                             case 3:
-                                PlanCode = FormatMonthsAsYears(val);
+                                Slot3Duration = FormatMonthsAsYears(val);
                                 break;
                         }
                         break;
@@ -498,13 +498,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                CompanyCode = val;
+                                Slot1Location = val;
                                 break;
                             case 2:
-                                BillingPostal = val;
+                                Slot2Location = val;
                                 break;
                             case 3:
-                                Owner3 = val;
+                                Slot3Location = val;
                                 break;
                         }
                         break;
@@ -512,13 +512,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                CompanyCode = val;
+                                Slot1Location = val;
                                 break;
                             case 2:
-                                BillingPostal = val;
+                                Slot2Location = val;
                                 break;
                             case 3:
-                                Owner3 = val;
+                                Slot3Location = val;
                                 break;
                         }
                         break;

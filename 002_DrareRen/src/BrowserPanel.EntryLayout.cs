@@ -352,75 +352,75 @@ public partial class BrowserPanel : UserControl
 						{
 						case 1:
 							num++;
-							SlotOneCode = item2.Value.Headline;
-							Code1 = item2.Value.Summary;
-							CompanyCode = item2.Value.Location;
-							FirstPrimaryCode = item2.Value.Company;
-							BillingName = item2.Value.Industry;
+							Slot1Headline = item2.Value.Headline;
+							Slot1Summary = item2.Value.Summary;
+							Slot1Location = item2.Value.Location;
+							Slot1Company = item2.Value.Company;
+							Slot1Industry = item2.Value.Industry;
 							// Website text and Notes are used verbatim as the label and duration;
 							// otherwise the label and duration come from Year and Month, falling
 							// back to Day and Sequence, with the duration measured to today.
 							if (item2.Value.Website != "")
 							{
-								FirstGroupText = item2.Value.Website;
-								FirstYears = item2.Value.Notes;
+								Slot1Dates = item2.Value.Website;
+								Slot1Duration = item2.Value.Notes;
 							}
 							else if (item2.Value.Year != 0)
 							{
 								// A month of zero or less uses the first entry of monthNames.
-								FirstGroupText = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙢᙆ;
-								FirstYears = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
+								Slot1Dates = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙢᙆ;
+								Slot1Duration = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							else if (item2.Value.Day != 0)
 							{
-								FirstGroupText = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
-								FirstYears = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
+								Slot1Dates = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
+								Slot1Duration = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							break;
 						case 2:
 							num++;
-							BillingAddress = item2.Value.Headline;
-							BillingCity = item2.Value.Summary;
-							BillingPostal = item2.Value.Location;
-							PendingMessage = item2.Value.Company;
-							BillingRegion = item2.Value.Industry;
+							Slot2Headline = item2.Value.Headline;
+							Slot2Summary = item2.Value.Summary;
+							Slot2Location = item2.Value.Location;
+							Slot2Company = item2.Value.Company;
+							Slot2Industry = item2.Value.Industry;
 							if (item2.Value.Website != "")
 							{
-								Label2 = item2.Value.Website;
-								Region2 = item2.Value.Notes;
+								Slot2Dates = item2.Value.Website;
+								Slot2Duration = item2.Value.Notes;
 							}
 							else if (item2.Value.Year != 0)
 							{
-								Label2 = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙤᙆ;
-								Region2 = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
+								Slot2Dates = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙤᙆ;
+								Slot2Duration = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							else if (item2.Value.Day != 0)
 							{
-								Label2 = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
-								Region2 = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
+								Slot2Dates = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
+								Slot2Duration = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							break;
 						case 3:
 							num++;
-							BillingCountry = item2.Value.Headline;
-							Code3 = item2.Value.Summary;
-							Owner3 = item2.Value.Location;
-							PlanPrice = item2.Value.Company;
-							Body3 = item2.Value.Industry;
+							Slot3Headline = item2.Value.Headline;
+							Slot3Summary = item2.Value.Summary;
+							Slot3Location = item2.Value.Location;
+							Slot3Company = item2.Value.Company;
+							Slot3Industry = item2.Value.Industry;
 							if (item2.Value.Website != "")
 							{
-								Label3 = item2.Value.Website;
-								PlanCode = item2.Value.Notes;
+								Slot3Dates = item2.Value.Website;
+								Slot3Duration = item2.Value.Notes;
 							}
 							else if (item2.Value.Year != 0)
 							{
-								Label3 = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙦᙆ;
-								PlanCode = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
+								Slot3Dates = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙦᙆ;
+								Slot3Duration = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							else if (item2.Value.Day != 0)
 							{
-								Label3 = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
-								PlanCode = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
+								Slot3Dates = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
+								Slot3Duration = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							break;
 						}

@@ -383,13 +383,13 @@ public partial class BrowserPanel : IRequestHandler
         string[] values = new string[]
         {
             UiText.ceu,
-            CanonicalUrl, BillingName, Aliases, Keywords, CleanedCode, Column1Title, FirstDetail, BillingCountry, BillingPostal,
-            Genre, Edition, PlanCode, Categories2, AccountNumber, AuthorEmail, OriginUrl, BannerUrl, ContactText, CategoryName,
-            Categories, FirstGroupText, FirstYears, DateText, "", ProfileKind, BillingRegion, BillingCity, BillingAddress, Code1,
-            Column1Subtitle, PlanPrice, CompanyCode, Label2, Column2Title, Column3Subtitle, Column2Subtitle, Label3, CompanyName, Column1Label,
-            Column2Label, Column3Label, Column1Note, Column2Note, Column3Note, Body3, Authors, Owner3, Column2Location, Column1LabelDates,
-            Column2LabelDates, Column3LabelDates, Region2, Column3Location, Column1Code, Column2Code, Column3Code, ParsedFieldTwo, NoteSummary, ParsedFieldThree,
-            AuthorText, Code3, ExportPath, SlotOneCode, profileId, CurrentProfile, FooterText, FooterText2, ParsedFieldSix, ExportFormat
+            CanonicalUrl, Slot1Industry, Aliases, Keywords, CleanedCode, Column1Title, FirstDetail, Slot3Headline, Slot2Location,
+            Genre, Edition, Slot3Duration, Categories2, AccountNumber, AuthorEmail, OriginUrl, BannerUrl, ContactText, CategoryName,
+            Categories, Slot1Dates, Slot1Duration, DateText, "", ProfileKind, Slot2Industry, Slot2Summary, Slot2Headline, Slot1Summary,
+            Column1Subtitle, Slot3Company, Slot1Location, Slot2Dates, Column2Title, Column3Subtitle, Column2Subtitle, Slot3Dates, CompanyName, Column1Label,
+            Column2Label, Column3Label, Column1Note, Column2Note, Column3Note, Slot3Industry, Authors, Slot3Location, Column2Location, Column1LabelDates,
+            Column2LabelDates, Column3LabelDates, Slot2Duration, Column3Location, Column1Code, Column2Code, Column3Code, ParsedFieldTwo, NoteSummary, ParsedFieldThree,
+            AuthorText, Slot3Summary, ExportPath, Slot1Headline, profileId, CurrentProfile, FooterText, FooterText2, ParsedFieldSix, ExportFormat
         };
         Host.BeginInvoke(new Action<string>(Host.HandleMessage), string.Join(UiText.FieldSeparator, values.Select(v => v ?? "")));
     }

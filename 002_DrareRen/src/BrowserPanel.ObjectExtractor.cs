@@ -798,13 +798,13 @@ public partial class BrowserPanel : UserControl
                                     switch (PrimaryIndex)
                                     {
                                         case 1:
-                                            CompanyCode = value;
+                                            Slot1Location = value;
                                             break;
                                         case 2:
-                                            BillingPostal = value;
+                                            Slot2Location = value;
                                             break;
                                         case 3:
-                                            Owner3 = value;
+                                            Slot3Location = value;
                                             break;
                                     }
                                 }
@@ -817,13 +817,13 @@ public partial class BrowserPanel : UserControl
                                     switch (PrimaryIndex)
                                     {
                                         case 1:
-                                            FirstPrimaryCode = value;
+                                            Slot1Company = value;
                                             break;
                                         case 2:
-                                            PendingMessage = value;
+                                            Slot2Company = value;
                                             break;
                                         case 3:
-                                            PlanPrice = value;
+                                            Slot3Company = value;
                                             break;
                                     }
                                 }
@@ -834,19 +834,19 @@ public partial class BrowserPanel : UserControl
                                     switch (PrimaryIndex)
                                     {
                                         case 1:
-                                            Code1 = value;
+                                            Slot1Summary = value;
                                             // The name-like slot of each position is copied from
                                             // FilterText. For that text to belong to this object,
                                             // SkipJsonObject has to have read it first.
-                                            BillingName = FilterText;
+                                            Slot1Industry = FilterText;
                                             break;
                                         case 2:
-                                            BillingCity = value;
-                                            BillingRegion = FilterText;
+                                            Slot2Summary = value;
+                                            Slot2Industry = FilterText;
                                             break;
                                         case 3:
-                                            Code3 = value;
-                                            Body3 = FilterText;
+                                            Slot3Summary = value;
+                                            Slot3Industry = FilterText;
                                             break;
                                     }
                                 }
@@ -856,24 +856,24 @@ public partial class BrowserPanel : UserControl
                     case 5:
                         if (v == UiText.ᝈᙅ)
                         {
-                            // This name ignores PrimaryIndex. Successive values fill SlotOneCode,
-                            // then BillingAddress, then BillingCountry, each only while it is
+                            // This name ignores PrimaryIndex. Successive values fill Slot1Headline,
+                            // then Slot2Headline, then Slot3Headline, each only while it is
                             // empty. A fourth value sets PrimaryIndex to 4 and stops all later
                             // writes here. For example, values a, b, c, d leave the fields a, b, c
                             // and PrimaryIndex 4.
-                            if (SlotOneCode == "")
+                            if (Slot1Headline == "")
                             {
-                                SlotOneCode = value;
+                                Slot1Headline = value;
                                 break;
                             }
-                            if (BillingAddress == "")
+                            if (Slot2Headline == "")
                             {
-                                BillingAddress = value;
+                                Slot2Headline = value;
                                 break;
                             }
-                            if (BillingCountry == "")
+                            if (Slot3Headline == "")
                             {
-                                BillingCountry = value;
+                                Slot3Headline = value;
                                 break;
                             }
                             PrimaryIndex = 4;
@@ -887,13 +887,13 @@ public partial class BrowserPanel : UserControl
                             switch (PrimaryIndex)
                             {
                                 case 1:
-                                    BillingName = value;
+                                    Slot1Industry = value;
                                     break;
                                 case 2:
-                                    BillingRegion = value;
+                                    Slot2Industry = value;
                                     break;
                                 case 3:
-                                    Body3 = value;
+                                    Slot3Industry = value;
                                     break;
                             }
                         }
@@ -904,13 +904,13 @@ public partial class BrowserPanel : UserControl
                             switch (PrimaryIndex)
                             {
                                 case 1:
-                                    FirstPrimaryCode = value;
+                                    Slot1Company = value;
                                     break;
                                 case 2:
-                                    PendingMessage = value;
+                                    Slot2Company = value;
                                     break;
                                 case 3:
-                                    PlanPrice = value;
+                                    Slot3Company = value;
                                     break;
                             }
                         }
@@ -957,18 +957,18 @@ public partial class BrowserPanel : UserControl
                     case 15:
                         if (v == UiText.yx)
                         {
-                            // Shares CompanyCode, BillingPostal and Owner3 with a length-11 name
+                            // Shares Slot1Location, Slot2Location and Slot3Location with a length-11 name
                             // above, and the last value wins.
                             switch (PrimaryIndex)
                             {
                                 case 1:
-                                    CompanyCode = value;
+                                    Slot1Location = value;
                                     break;
                                 case 2:
-                                    BillingPostal = value;
+                                    Slot2Location = value;
                                     break;
                                 case 3:
-                                    Owner3 = value;
+                                    Slot3Location = value;
                                     break;
                             }
                         }
@@ -980,14 +980,14 @@ public partial class BrowserPanel : UserControl
                             {
                                 // The when guards make these three slots keep their first value,
                                 // so later values for the same position are ignored.
-                                case 1 when string.IsNullOrEmpty(FirstGroupText):
-                                    FirstGroupText = value;
+                                case 1 when string.IsNullOrEmpty(Slot1Dates):
+                                    Slot1Dates = value;
                                     break;
-                                case 2 when string.IsNullOrEmpty(Label2):
-                                    Label2 = value;
+                                case 2 when string.IsNullOrEmpty(Slot2Dates):
+                                    Slot2Dates = value;
                                     break;
-                                case 3 when string.IsNullOrEmpty(Label3):
-                                    Label3 = value;
+                                case 3 when string.IsNullOrEmpty(Slot3Dates):
+                                    Slot3Dates = value;
                                     break;
                             }
                         }
@@ -999,14 +999,14 @@ public partial class BrowserPanel : UserControl
                             {
                                 // The same keep-the-first rule applies to a second set of three
                                 // slots.
-                                case 1 when string.IsNullOrEmpty(FirstYears):
-                                    FirstYears = value;
+                                case 1 when string.IsNullOrEmpty(Slot1Duration):
+                                    Slot1Duration = value;
                                     break;
-                                case 2 when string.IsNullOrEmpty(Region2):
-                                    Region2 = value;
+                                case 2 when string.IsNullOrEmpty(Slot2Duration):
+                                    Slot2Duration = value;
                                     break;
-                                case 3 when string.IsNullOrEmpty(PlanCode):
-                                    PlanCode = value;
+                                case 3 when string.IsNullOrEmpty(Slot3Duration):
+                                    Slot3Duration = value;
                                     break;
                             }
                         }

@@ -256,23 +256,23 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                if (SlotOneCode == "")
+                                if (Slot1Headline == "")
                                 {
-                                    SlotOneCode = value;
+                                    Slot1Headline = value;
                                 }
 
                                 break;
                             case 2:
-                                if (BillingAddress == "")
+                                if (Slot2Headline == "")
                                 {
-                                    BillingAddress = value;
+                                    Slot2Headline = value;
                                 }
 
                                 break;
                             case 3:
-                                if (BillingCountry == "")
+                                if (Slot3Headline == "")
                                 {
-                                    BillingCountry = value;
+                                    Slot3Headline = value;
                                 }
 
                                 break;
@@ -286,23 +286,23 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                if (Code1 == "")
+                                if (Slot1Summary == "")
                                 {
-                                    Code1 = value;
+                                    Slot1Summary = value;
                                 }
 
                                 break;
                             case 2:
-                                if (BillingCity == "")
+                                if (Slot2Summary == "")
                                 {
-                                    BillingCity = value;
+                                    Slot2Summary = value;
                                 }
 
                                 break;
                             case 3:
-                                if (Code3 == "")
+                                if (Slot3Summary == "")
                                 {
-                                    Code3 = value;
+                                    Slot3Summary = value;
                                 }
 
                                 break;
@@ -318,13 +318,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                BillingName = value;
+                                Slot1Industry = value;
                                 break;
                             case 2:
-                                BillingRegion = value;
+                                Slot2Industry = value;
                                 break;
                             case 3:
-                                Body3 = value;
+                                Slot3Industry = value;
                                 break;
                         }
                     }
@@ -336,23 +336,23 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                if (CompanyCode == "")
+                                if (Slot1Location == "")
                                 {
-                                    CompanyCode = value;
+                                    Slot1Location = value;
                                 }
 
                                 break;
                             case 2:
-                                if (BillingPostal == "")
+                                if (Slot2Location == "")
                                 {
-                                    BillingPostal = value;
+                                    Slot2Location = value;
                                 }
 
                                 break;
                             case 3:
-                                if (Owner3 == "")
+                                if (Slot3Location == "")
                                 {
-                                    Owner3 = value;
+                                    Slot3Location = value;
                                 }
 
                                 break;
@@ -368,23 +368,23 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                if (FirstPrimaryCode == "")
+                                if (Slot1Company == "")
                                 {
-                                    FirstPrimaryCode = value;
+                                    Slot1Company = value;
                                 }
 
                                 break;
                             case 2:
-                                if (PendingMessage == "")
+                                if (Slot2Company == "")
                                 {
-                                    PendingMessage = value;
+                                    Slot2Company = value;
                                 }
 
                                 break;
                             case 3:
-                                if (PlanPrice == "")
+                                if (Slot3Company == "")
                                 {
-                                    PlanPrice = value;
+                                    Slot3Company = value;
                                 }
 
                                 break;
@@ -398,23 +398,23 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                if (FirstGroupText == "")
+                                if (Slot1Dates == "")
                                 {
-                                    FirstGroupText = value;
+                                    Slot1Dates = value;
                                 }
 
                                 break;
                             case 2:
-                                if (Label2 == "")
+                                if (Slot2Dates == "")
                                 {
-                                    Label2 = value;
+                                    Slot2Dates = value;
                                 }
 
                                 break;
                             case 3:
-                                if (Label3 == "")
+                                if (Slot3Dates == "")
                                 {
-                                    Label3 = value;
+                                    Slot3Dates = value;
                                 }
 
                                 break;
@@ -428,23 +428,23 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryIndex)
                         {
                             case 1:
-                                if (FirstYears == "")
+                                if (Slot1Duration == "")
                                 {
-                                    FirstYears = value;
+                                    Slot1Duration = value;
                                 }
 
                                 break;
                             case 2:
-                                if (Region2 == "")
+                                if (Slot2Duration == "")
                                 {
-                                    Region2 = value;
+                                    Slot2Duration = value;
                                 }
 
                                 break;
                             case 3:
-                                if (PlanCode == "")
+                                if (Slot3Duration == "")
                                 {
-                                    PlanCode = value;
+                                    Slot3Duration = value;
                                 }
 
                                 break;

@@ -176,20 +176,20 @@ public partial class BrowserPanel : UserControl
             if (key == UiText.ᢈᙃ)
             {
                 // Each key maps to a fixed trio of fields, one per entry; with PrimaryIndex 2, for
-                // example, this key fills BillingAddress only if it is still empty.
+                // example, this key fills Slot2Headline only if it is still empty.
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (SlotOneCode == "")
-                            SlotOneCode = value;
+                        if (Slot1Headline == "")
+                            Slot1Headline = value;
                         break;
                     case 2:
-                        if (BillingAddress == "")
-                            BillingAddress = value;
+                        if (Slot2Headline == "")
+                            Slot2Headline = value;
                         break;
                     case 3:
-                        if (BillingCountry == "")
-                            BillingCountry = value;
+                        if (Slot3Headline == "")
+                            Slot3Headline = value;
                         break;
                     default:
                         break;
@@ -200,16 +200,16 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (Code1 == "")
-                            Code1 = value;
+                        if (Slot1Summary == "")
+                            Slot1Summary = value;
                         break;
                     case 2:
-                        if (BillingCity == "")
-                            BillingCity = value;
+                        if (Slot2Summary == "")
+                            Slot2Summary = value;
                         break;
                     case 3:
-                        if (Code3 == "")
-                            Code3 = value;
+                        if (Slot3Summary == "")
+                            Slot3Summary = value;
                         break;
                     default:
                         break;
@@ -223,13 +223,13 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        BillingName = date;
+                        Slot1Industry = date;
                         break;
                     case 2:
-                        BillingRegion = date;
+                        Slot2Industry = date;
                         break;
                     case 3:
-                        Body3 = date;
+                        Slot3Industry = date;
                         break;
                     default:
                         break;
@@ -240,16 +240,16 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (CompanyCode == "")
-                            CompanyCode = value;
+                        if (Slot1Location == "")
+                            Slot1Location = value;
                         break;
                     case 2:
-                        if (BillingPostal == "")
-                            BillingPostal = value;
+                        if (Slot2Location == "")
+                            Slot2Location = value;
                         break;
                     case 3:
-                        if (Owner3 == "")
-                            Owner3 = value;
+                        if (Slot3Location == "")
+                            Slot3Location = value;
                         break;
                     default:
                         break;
@@ -260,16 +260,16 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (FirstPrimaryCode == "")
-                            FirstPrimaryCode = value;
+                        if (Slot1Company == "")
+                            Slot1Company = value;
                         break;
                     case 2:
-                        if (PendingMessage == "")
-                            PendingMessage = value;
+                        if (Slot2Company == "")
+                            Slot2Company = value;
                         break;
                     case 3:
-                        if (PlanPrice == "")
-                            PlanPrice = value;
+                        if (Slot3Company == "")
+                            Slot3Company = value;
                         break;
                     default:
                         break;
@@ -280,16 +280,16 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (FirstGroupText == "")
-                            FirstGroupText = value;
+                        if (Slot1Dates == "")
+                            Slot1Dates = value;
                         break;
                     case 2:
-                        if (Label2 == "")
-                            Label2 = value;
+                        if (Slot2Dates == "")
+                            Slot2Dates = value;
                         break;
                     case 3:
-                        if (Label3 == "")
-                            Label3 = value;
+                        if (Slot3Dates == "")
+                            Slot3Dates = value;
                         break;
                     default:
                         break;
@@ -300,16 +300,16 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (FirstYears == "")
-                            FirstYears = value;
+                        if (Slot1Duration == "")
+                            Slot1Duration = value;
                         break;
                     case 2:
-                        if (Region2 == "")
-                            Region2 = value;
+                        if (Slot2Duration == "")
+                            Slot2Duration = value;
                         break;
                     case 3:
-                        if (PlanCode == "")
-                            PlanCode = value;
+                        if (Slot3Duration == "")
+                            Slot3Duration = value;
                         break;
                     default:
                         break;

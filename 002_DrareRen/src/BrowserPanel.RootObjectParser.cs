@@ -16,13 +16,13 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (SlotOneCode == "") SlotOneCode = value;
+                        if (Slot1Headline == "") Slot1Headline = value;
                         break;
                     case 2:
-                        if (BillingAddress == "") BillingAddress = value;
+                        if (Slot2Headline == "") Slot2Headline = value;
                         break;
                     case 3:
-                        if (BillingCountry == "") BillingCountry = value;
+                        if (Slot3Headline == "") Slot3Headline = value;
                         break;
                 }
             }
@@ -31,13 +31,13 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (Code1 == "") Code1 = value;
+                        if (Slot1Summary == "") Slot1Summary = value;
                         break;
                     case 2:
-                        if (BillingCity == "") BillingCity = value;
+                        if (Slot2Summary == "") Slot2Summary = value;
                         break;
                     case 3:
-                        if (Code3 == "") Code3 = value;
+                        if (Slot3Summary == "") Slot3Summary = value;
                         break;
                 }
             }
@@ -47,13 +47,13 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        BillingName = replaced;
+                        Slot1Industry = replaced;
                         break;
                     case 2:
-                        BillingRegion = replaced;
+                        Slot2Industry = replaced;
                         break;
                     case 3:
-                        Body3 = replaced;
+                        Slot3Industry = replaced;
                         break;
                 }
             }
@@ -62,13 +62,13 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (CompanyCode == "") CompanyCode = value;
+                        if (Slot1Location == "") Slot1Location = value;
                         break;
                     case 2:
-                        if (BillingPostal == "") BillingPostal = value;
+                        if (Slot2Location == "") Slot2Location = value;
                         break;
                     case 3:
-                        if (Owner3 == "") Owner3 = value;
+                        if (Slot3Location == "") Slot3Location = value;
                         break;
                 }
             }
@@ -77,13 +77,13 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (FirstPrimaryCode == "") FirstPrimaryCode = value;
+                        if (Slot1Company == "") Slot1Company = value;
                         break;
                     case 2:
-                        if (PendingMessage == "") PendingMessage = value;
+                        if (Slot2Company == "") Slot2Company = value;
                         break;
                     case 3:
-                        if (PlanPrice == "") PlanPrice = value;
+                        if (Slot3Company == "") Slot3Company = value;
                         break;
                 }
             }
@@ -92,13 +92,13 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (FirstGroupText == "") FirstGroupText = value;
+                        if (Slot1Dates == "") Slot1Dates = value;
                         break;
                     case 2:
-                        if (Label2 == "") Label2 = value;
+                        if (Slot2Dates == "") Slot2Dates = value;
                         break;
                     case 3:
-                        if (Label3 == "") Label3 = value;
+                        if (Slot3Dates == "") Slot3Dates = value;
                         break;
                 }
             }
@@ -107,13 +107,13 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                 switch (PrimaryIndex)
                 {
                     case 1:
-                        if (FirstYears == "") FirstYears = value;
+                        if (Slot1Duration == "") Slot1Duration = value;
                         break;
                     case 2:
-                        if (Region2 == "") Region2 = value;
+                        if (Slot2Duration == "") Slot2Duration = value;
                         break;
                     case 3:
-                        if (PlanCode == "") PlanCode = value;
+                        if (Slot3Duration == "") Slot3Duration = value;
                         break;
                 }
             }
