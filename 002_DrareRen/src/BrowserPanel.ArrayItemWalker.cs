@@ -531,7 +531,7 @@ public partial class BrowserPanel : UserControl
     }
     /// <summary>
     /// Same slot pattern as StorePrimaryIndexedValue, but with PrimaryLevel as the counter and the
-    /// wc key opening slots in the order Column1Title, Column2Title, BannerUrl. Routed keys that
+    /// wc key opening slots in the order Column1Title, Column2Title, Column3Title. Routed keys that
     /// arrive before the first wc value are dropped. A fourth wc value sets PrimaryLevel to 4 and
     /// stops all later calls.
     /// </summary>
@@ -556,9 +556,9 @@ public partial class BrowserPanel : UserControl
                             Column2Title = val;
                             PrimaryLevel = 2;
                         }
-                        else if (BannerUrl == "")
+                        else if (Column3Title == "")
                         {
-                            BannerUrl = val;
+                            Column3Title = val;
                             PrimaryLevel = 3;
                         }
                         else
@@ -599,13 +599,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryLevel)
                         {
                             case 1:
-                                FirstDetail = val;
+                                Column1Company = val;
                                 break;
                             case 2:
-                                Column2Location = val;
+                                Column2Company = val;
                                 break;
                             case 3:
-                                Column3Location = val;
+                                Column3Company = val;
                                 break;
                         }
                         break;
@@ -663,13 +663,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryLevel)
                         {
                             case 1:
-                                Column1LabelDates = FormatMonthsAsYears(val);
+                                Column1Duration = FormatMonthsAsYears(val);
                                 break;
                             case 2:
-                                Column2LabelDates = FormatMonthsAsYears(val);
+                                Column2Duration = FormatMonthsAsYears(val);
                                 break;
                             case 3:
-                                Column3LabelDates = FormatMonthsAsYears(val);
+                                Column3Duration = FormatMonthsAsYears(val);
                                 break;
                         }
                         break;
@@ -678,13 +678,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryLevel)
                         {
                             case 1:
-                                Column1Code = val;
+                                Column1Location = val;
                                 break;
                             case 2:
-                                Column2Code = val;
+                                Column2Location = val;
                                 break;
                             case 3:
-                                Column3Code = val;
+                                Column3Location = val;
                                 break;
                         }
                         break;
@@ -692,13 +692,13 @@ public partial class BrowserPanel : UserControl
                         switch (PrimaryLevel)
                         {
                             case 1:
-                                Column1Code = val;
+                                Column1Location = val;
                                 break;
                             case 2:
-                                Column2Code = val;
+                                Column2Location = val;
                                 break;
                             case 3:
-                                Column3Code = val;
+                                Column3Location = val;
                                 break;
                         }
                         break;

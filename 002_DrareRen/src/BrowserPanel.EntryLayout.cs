@@ -434,53 +434,53 @@ public partial class BrowserPanel : UserControl
 					num2++;
 					Column1Subtitle = item2.Value.Summary;
 					Column1Title = item2.Value.Headline;
-					FirstDetail = item2.Value.Company;
+					Column1Company = item2.Value.Company;
 					Column1Note = item2.Value.Industry;
-					Column1Code = item2.Value.Location;
+					Column1Location = item2.Value.Location;
 					if (item2.Value.Website != "")
 					{
 						Column1Label = item2.Value.Website;
-						Column1LabelDates = item2.Value.Notes;
+						Column1Duration = item2.Value.Notes;
 					}
 					else
 					{
 						// Year and Month are the start and Day and Sequence the end;
 						// BuildDateRange leaves the label unchanged when Year is zero.
-						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column1Label, ref Column1LabelDates);
+						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column1Label, ref Column1Duration);
 					}
 					break;
 				case 2:
 					num2++;
 					Column2Subtitle = item2.Value.Summary;
 					Column2Title = item2.Value.Headline;
-					Column2Location = item2.Value.Company;
+					Column2Company = item2.Value.Company;
 					Column2Note = item2.Value.Industry;
-					Column2Code = item2.Value.Location;
+					Column2Location = item2.Value.Location;
 					if (item2.Value.Website != "")
 					{
 						Column2Label = item2.Value.Website;
-						Column2LabelDates = item2.Value.Notes;
+						Column2Duration = item2.Value.Notes;
 					}
 					else
 					{
-						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column2Label, ref Column2LabelDates);
+						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column2Label, ref Column2Duration);
 					}
 					break;
 				case 3:
 					num2++;
 					Column3Subtitle = item2.Value.Summary;
-					BannerUrl = item2.Value.Headline;
-					Column3Location = item2.Value.Company;
+					Column3Title = item2.Value.Headline;
+					Column3Company = item2.Value.Company;
 					Column3Note = item2.Value.Industry;
-					Column3Code = item2.Value.Location;
+					Column3Location = item2.Value.Location;
 					if (item2.Value.Website != "")
 					{
 						Column3Label = item2.Value.Website;
-						Column3LabelDates = item2.Value.Notes;
+						Column3Duration = item2.Value.Notes;
 					}
 					else
 					{
-						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column3Label, ref Column3LabelDates);
+						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column3Label, ref Column3Duration);
 					}
 					break;
 				}

@@ -383,12 +383,12 @@ public partial class BrowserPanel : IRequestHandler
         string[] values = new string[]
         {
             UiText.ceu,
-            CanonicalUrl, Slot1Industry, Aliases, Keywords, CleanedCode, Column1Title, FirstDetail, Slot3Headline, Slot2Location,
-            Genre, Edition, Slot3Duration, Categories2, AccountNumber, AuthorEmail, OriginUrl, BannerUrl, ContactText, CategoryName,
+            CanonicalUrl, Slot1Industry, Aliases, Keywords, CleanedCode, Column1Title, Column1Company, Slot3Headline, Slot2Location,
+            Genre, Edition, Slot3Duration, Categories2, AccountNumber, AuthorEmail, OriginUrl, Column3Title, ContactText, CategoryName,
             Categories, Slot1Dates, Slot1Duration, DateText, "", ProfileKind, Slot2Industry, Slot2Summary, Slot2Headline, Slot1Summary,
             Column1Subtitle, Slot3Company, Slot1Location, Slot2Dates, Column2Title, Column3Subtitle, Column2Subtitle, Slot3Dates, CompanyName, Column1Label,
-            Column2Label, Column3Label, Column1Note, Column2Note, Column3Note, Slot3Industry, Authors, Slot3Location, Column2Location, Column1LabelDates,
-            Column2LabelDates, Column3LabelDates, Slot2Duration, Column3Location, Column1Code, Column2Code, Column3Code, ParsedFieldTwo, NoteSummary, ParsedFieldThree,
+            Column2Label, Column3Label, Column1Note, Column2Note, Column3Note, Slot3Industry, Authors, Slot3Location, Column2Company, Column1Duration,
+            Column2Duration, Column3Duration, Slot2Duration, Column3Company, Column1Location, Column2Location, Column3Location, ParsedFieldTwo, NoteSummary, ParsedFieldThree,
             AuthorText, Slot3Summary, ExportPath, Slot1Headline, profileId, CurrentProfile, FooterText, FooterText2, ParsedFieldSix, ExportFormat
         };
         Host.BeginInvoke(new Action<string>(Host.HandleMessage), string.Join(UiText.FieldSeparator, values.Select(v => v ?? "")));

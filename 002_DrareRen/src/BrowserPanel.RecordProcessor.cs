@@ -340,7 +340,7 @@ public partial class BrowserPanel : UserControl
                         Column2Title = value;
                         break;
                     case 3:
-                        BannerUrl = value;
+                        Column3Title = value;
                         break;
                     default:
                         break;
@@ -387,13 +387,13 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryLevel)
                 {
                     case 1:
-                        FirstDetail = value;
+                        Column1Company = value;
                         break;
                     case 2:
-                        Column2Location = value;
+                        Column2Company = value;
                         break;
                     case 3:
-                        Column3Location = value;
+                        Column3Company = value;
                         break;
                     default:
                         break;
@@ -467,13 +467,13 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryLevel)
                 {
                     case 1:
-                        Column1LabelDates = value;
+                        Column1Duration = value;
                         break;
                     case 2:
-                        Column2LabelDates = value;
+                        Column2Duration = value;
                         break;
                     case 3:
-                        Column3LabelDates = value;
+                        Column3Duration = value;
                         break;
                     default:
                         break;
@@ -484,13 +484,13 @@ public partial class BrowserPanel : UserControl
                 switch (PrimaryLevel)
                 {
                     case 1:
-                        Column1Code = value;
+                        Column1Location = value;
                         break;
                     case 2:
-                        Column2Code = value;
+                        Column2Location = value;
                         break;
                     case 3:
-                        Column3Code = value;
+                        Column3Location = value;
                         break;
                     default:
                         break;
