@@ -289,7 +289,7 @@ public partial class BrowserPanel : UserControl
                     case UiText.ឈᙄ:
                         // The UiText.tw prefix is added unless the lowercased value already
                         // contains UiText.tu. A value that already carries it is stored unchanged.
-                        ContactText = val.ToLower().Contains(UiText.tu) ? val : UiText.tw + val;
+                        ProfileLink = val.ToLower().Contains(UiText.tu) ? val : UiText.tw + val;
                         break;
                 }
 

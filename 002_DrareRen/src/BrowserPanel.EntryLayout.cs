@@ -50,7 +50,7 @@ public partial class BrowserPanel : UserControl
 			{
 				// The value is kept as is when its lowercase form contains UiText.ᥚᙅ; otherwise
 				// UiText.ᥙᙅ is prefixed.
-				ContactText = (value.ToLower().Contains(UiText.ᥚᙅ) ? value : (UiText.ᥙᙅ + value));
+				ProfileLink = (value.ToLower().Contains(UiText.ᥚᙅ) ? value : (UiText.ᥙᙅ + value));
 			}
 			else if (field == UiText.ᤔᙅ)
 			{

@@ -384,7 +384,7 @@ public partial class BrowserPanel : IRequestHandler
         {
             UiText.ceu,
             CanonicalUrl, Slot1Industry, Aliases, Keywords, CleanedCode, Column1Title, Column1Company, Slot3Headline, Slot2Location,
-            Genre, Edition, Slot3Duration, Categories2, AccountNumber, AuthorEmail, OriginUrl, Column3Title, ContactText, CategoryName,
+            Genre, Edition, Slot3Duration, Categories2, AccountNumber, AuthorEmail, OriginUrl, Column3Title, ProfileLink, CategoryName,
             Categories, Slot1Dates, Slot1Duration, DateText, "", ProfileKind, Slot2Industry, Slot2Summary, Slot2Headline, Slot1Summary,
             Column1Subtitle, Slot3Company, Slot1Location, Slot2Dates, Column2Title, Column3Subtitle, Column2Subtitle, Slot3Dates, CompanyName, Column1Label,
             Column2Label, Column3Label, Column1Note, Column2Note, Column3Note, Slot3Industry, Authors, Slot3Location, Column2Company, Column1Duration,

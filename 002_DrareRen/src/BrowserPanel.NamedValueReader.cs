@@ -180,7 +180,7 @@ public partial class BrowserPanel : UserControl
                     };
                     break;
                 case "firstName":
-                    ContactText = value.ToLower().Contains("redacted") ? value : "firstName" + value;
+                    ProfileLink = value.ToLower().Contains("redacted") ? value : "firstName" + value;
                     break;
                 case "locationName":
                     {

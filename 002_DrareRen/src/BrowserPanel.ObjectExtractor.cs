@@ -487,7 +487,7 @@ public partial class BrowserPanel : UserControl
                             case 'r':
                                 if (v == UiText.ᥖᙄ)
                                 {
-                                    ContactText = value;
+                                    ProfileLink = value;
                                 }
                                 break;
                         }
@@ -549,7 +549,7 @@ public partial class BrowserPanel : UserControl
                                 if (v == UiText.ᥢᙄ)
                                 {
                                     // CanonicalUrl keeps its first value, as do CleanedCode,
-                                    // Edition, DateText, Genre and ContactText in the length-16
+                                    // Edition, DateText, Genre and ProfileLink in the length-16
                                     // case. Later values for those names are dropped.
                                     if (CanonicalUrl == "")
                                     {
@@ -656,10 +656,10 @@ public partial class BrowserPanel : UserControl
                             case 'u':
                                 if (v == UiText.ᙘᙅ)
                                 {
-                                    // ContactText is overwritten here. If the lower-cased value
+                                    // ProfileLink is overwritten here. If the lower-cased value
                                     // lacks a marker substring, a UiText prefix is placed in front
                                     // of it.
-                                    ContactText = value.ToLower().Contains(UiText.ᙬᙅ) ? value : UiText.yj + value;
+                                    ProfileLink = value.ToLower().Contains(UiText.ᙬᙅ) ? value : UiText.yj + value;
                                 }
                                 break;
                             case 'r':
@@ -727,9 +727,9 @@ public partial class BrowserPanel : UserControl
                     case 16:
                         if (v == UiText.ᥔᙄ)
                         {
-                            if (ContactText == "")
+                            if (ProfileLink == "")
                             {
-                                ContactText = value;
+                                ProfileLink = value;
                             }
                         }
                         break;

@@ -143,11 +143,11 @@ public partial class BrowserPanel : UserControl
                     case 16:
                         if (key == UiText.ContactKey)
                         {
-                            // ContactKey only fills an empty ContactText. ContactAltKey below
+                            // ContactKey only fills an empty ProfileLink. ContactAltKey below
                             // overwrites it every time, so the alternate value wins whichever of
                             // the two keys arrives first.
-                            if (ContactText == "")
-                                ContactText = value;
+                            if (ProfileLink == "")
+                                ProfileLink = value;
                         }
                         break;
 
@@ -157,7 +157,7 @@ public partial class BrowserPanel : UserControl
                     case 11:
                         if (key == UiText.ContactAltKey)
                         {
-                            ContactText = value;
+                            ProfileLink = value;
                         }
                         break;
 
@@ -1069,11 +1069,11 @@ public partial class BrowserPanel : UserControl
             }
             else if (key == UiText.ContactTextKey || key == UiText.ContactTextAltKey)
             {
-                // Either contact key fills ContactText only while it is empty. There is no
+                // Either contact key fills ProfileLink only while it is empty. There is no
                 // overriding alternate key as in AssignScalarField.
-                if (ContactText == "")
+                if (ProfileLink == "")
                 {
-                    ContactText = value;
+                    ProfileLink = value;
                 }
             }
             else if (key == UiText.DateTextKey)

@@ -49,15 +49,15 @@ public partial class BrowserPanel : UserControl
             }
             else if (key == UiText.ᠰᙃ)
             {
-                // This key and the next one both feed ContactText; whichever arrives first is
+                // This key and the next one both feed ProfileLink; whichever arrives first is
                 // kept.
-                if (ContactText == "")
-                    ContactText = value;
+                if (ProfileLink == "")
+                    ProfileLink = value;
             }
             else if (key == UiText.ᠲᙃ)
             {
-                if (ContactText == "")
-                    ContactText = value;
+                if (ProfileLink == "")
+                    ProfileLink = value;
             }
             else if (key == UiText.ᠮᙃ)
             {

@@ -41,7 +41,7 @@ public partial class BrowserPanel : UserControl
             {
                 // If the lower-cased value already holds UiText.ᥲᙇ it is kept as is; otherwise
                 // UiText.ᙂᙈ is put in front of it.
-                ContactText = v.ToLower().Contains(UiText.ᥲᙇ) ? v : UiText.ᙂᙈ + v;
+                ProfileLink = v.ToLower().Contains(UiText.ᥲᙇ) ? v : UiText.ᙂᙈ + v;
                 // CleanedCode takes the raw value here on every call. The aow label below only
                 // fills CleanedCode when it is still empty, so a value stored here is never
                 // replaced by that label.

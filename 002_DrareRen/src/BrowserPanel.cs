@@ -2,8 +2,8 @@
  * Takes page payloads as they arrive in the embedded browser and turns them into one profile
  * report for the host form. A payload handler checks for an access-denied signal, cuts a JSON
  * block out of the text between known markers, and resets the shared field set with ResetCaches.
- * It then walks the JSON with the node processors to fill dozens of string fields, and adds
- * contact text, a code and keywords taken from CurrentProfile and the address box. When a
+ * It then walks the JSON with the node processors to fill dozens of string fields, and adds a
+ * profile link, a code and keywords taken from CurrentProfile and the address box. When a
  * completion or error marker has been set, it sends the report once and sets SendProfileToClient
  * so later payloads are ignored. IsBusy and sleep-and-DoEvents polling keep handlers from
  * overlapping on the shared fields.
@@ -196,7 +196,7 @@ byte[] lpReturnedString, int nSize,
     private string Column3Location = "";
     private string AccountNumber = "";
     private string Banner = "";
-    private string ContactText = "";
+    private string ProfileLink = "";
     private string AuthorText = "";
     private string outputBuffer = "";
     private string Authors = "";
@@ -580,7 +580,7 @@ byte[] lpReturnedString, int nSize,
         Column3Location = "";
         AccountNumber = "";
         Banner = "";
-        ContactText = "";
+        ProfileLink = "";
         Authors = "";
         outputBuffer = "";
         PrimaryLevel = 0;
@@ -798,20 +798,20 @@ byte[] lpReturnedString, int nSize,
                     }
                 }
                 // The address box text is used only if it is set, is not the placeholder, differs
-                // from CurrentProfile, and ContactText is still empty.
+                // from CurrentProfile, and ProfileLink is still empty.
                 var addressText = AddressBox.Text.Trim();
                 if (addressText != "" &&
                     addressText != UiText.AddressPlaceholder &&
                     CurrentProfile != addressText &&
-                        ContactText == "")
+                        ProfileLink == "")
                 {
                     try
                     {
-                        ContactText = addressText;
+                        ProfileLink = addressText;
 
                         if (ProjectText == "")
                         {
-                            string cleanedLink = ContactText.Replace(UiText.ContactNoise1, "").Replace(UiText.ContactNoise2, "").Replace(UiText.ContactNoise3, "").Replace(UiText.ContactNoise4, "");
+                            string cleanedLink = ProfileLink.Replace(UiText.ContactNoise1, "").Replace(UiText.ContactNoise2, "").Replace(UiText.ContactNoise3, "").Replace(UiText.ContactNoise4, "");
                             // If the cleaned text has no comma, the resulting exception skips
                             // every later step in this try block.
                             ProjectText = cleanedLink.Substring(0, cleanedLink.IndexOf(','))
@@ -823,23 +823,23 @@ byte[] lpReturnedString, int nSize,
                             ProjectText = "";
                         }
 
-                        if (ContactText.Contains(UiText.ContactFixMarker1))
+                        if (ProfileLink.Contains(UiText.ContactFixMarker1))
                         {
-                            ContactText = ContactText.Replace(
+                            ProfileLink = ProfileLink.Replace(
                             UiText.ContactFixFrom1, UiText.ContactFixTo1);
                         }
-                        if (ContactText.Contains(UiText.ContactFixMarker2))
+                        if (ProfileLink.Contains(UiText.ContactFixMarker2))
                         {
-                            ContactText = ContactText.Replace(
+                            ProfileLink = ProfileLink.Replace(
                             UiText.ContactFixFrom2, UiText.ContactFixTo2);
                         }
 
-                        // Cuts ContactText at the first comma and appends "/", so "abc, def"
+                        // Cuts ProfileLink at the first comma and appends "/", so "abc, def"
                         // becomes "abc/".
-                        if (ContactText.Contains(","))
+                        if (ProfileLink.Contains(","))
                         {
-                            ContactText = ContactText.Substring(
-                            0, ContactText.IndexOf(',')).Trim() + "/";
+                            ProfileLink = ProfileLink.Substring(
+                            0, ProfileLink.IndexOf(',')).Trim() + "/";
                         }
                     }
                     catch
@@ -1070,29 +1070,29 @@ byte[] lpReturnedString, int nSize,
                 {
                 }
 
-                // The contact text is taken from CurrentProfile only when its leading part is
-                // non-numeric and no contact text exists yet. Unlike the address-box path, no "/"
+                // The profile link is taken from CurrentProfile only when its leading part is
+                // non-numeric and no profile link exists yet. Unlike the address-box path, no "/"
                 // is appended after the cut.
-                if (leadingPart != "" && !IsNumericText(leadingPart) && ContactText == "")
+                if (leadingPart != "" && !IsNumericText(leadingPart) && ProfileLink == "")
                 {
                     try
                     {
-                        ContactText = CurrentProfile;
-                        if (ContactText.Contains(UiText.ContactSwapMarker1))
+                        ProfileLink = CurrentProfile;
+                        if (ProfileLink.Contains(UiText.ContactSwapMarker1))
                         {
-                            ContactText = ContactText.Replace(UiText.ContactSwapFrom1, UiText.ContactSwapTo1);
+                            ProfileLink = ProfileLink.Replace(UiText.ContactSwapFrom1, UiText.ContactSwapTo1);
                         }
-                        if (ContactText.Contains(UiText.ContactSwapMarker2))
+                        if (ProfileLink.Contains(UiText.ContactSwapMarker2))
                         {
-                            ContactText = ContactText.Replace(UiText.ContactSwapFrom2, UiText.ContactSwapTo2);
+                            ProfileLink = ProfileLink.Replace(UiText.ContactSwapFrom2, UiText.ContactSwapTo2);
                         }
-                        if (ContactText.Contains(UiText.ContactSwapMarker3))
+                        if (ProfileLink.Contains(UiText.ContactSwapMarker3))
                         {
-                            ContactText = ContactText.Replace(UiText.ContactSwapFrom3, UiText.ContactSwapTo3);
+                            ProfileLink = ProfileLink.Replace(UiText.ContactSwapFrom3, UiText.ContactSwapTo3);
                         }
-                        if (ContactText.Contains(","))
+                        if (ProfileLink.Contains(","))
                         {
-                            ContactText = ContactText.Substring(0, ContactText.IndexOf(',')).Trim();
+                            ProfileLink = ProfileLink.Substring(0, ProfileLink.IndexOf(',')).Trim();
                         }
                     }
                     catch
