@@ -648,39 +648,39 @@ public partial class MainForm : Form
     /// </summary>
     private void SaveFieldLists()
     {
-        string url = "";
+        string fieldList = "";
 
         foreach (ListViewItem item in SelectedListView.Items)
         {
-            if (url == "")
+            if (fieldList == "")
             {
-                url = item.Text;
+                fieldList = item.Text;
             }
             else
             {
-                url = url + "!" + item.Text;
+                fieldList = fieldList + "!" + item.Text;
             }
         }
 
         // The selected fields are written first, then the available fields under a second value
         // name.
-        SaveFieldSetting(UiText.ᙢᙊ, url);
+        SaveFieldSetting(UiText.ᙢᙊ, fieldList);
 
-        url = "";
+        fieldList = "";
 
         foreach (ListViewItem item in availableFieldsListView.Items)
         {
-            if (url == "")
+            if (fieldList == "")
             {
-                url = item.Text;
+                fieldList = item.Text;
             }
             else
             {
-                url = url + "!" + item.Text;
+                fieldList = fieldList + "!" + item.Text;
             }
         }
 
-        SaveFieldSetting(UiText.ᙤᙊ, url);
+        SaveFieldSetting(UiText.ᙤᙊ, fieldList);
     }
 
     /// <summary>
@@ -820,10 +820,10 @@ public partial class MainForm : Form
 
             // A stored value such as "A!!B" splits into three parts, producing an empty field
             // between the two separators.
-            string profdata = crawler.ReadSetting(UiText.bdj, UiText.bdl, "", 20000, CrawlerForm.GetDataFilePath(UiText.bdn));
-            if (!string.IsNullOrEmpty(profdata))
+            string fieldList = crawler.ReadSetting(UiText.bdj, UiText.bdl, "", 20000, CrawlerForm.GetDataFilePath(UiText.bdn));
+            if (!string.IsNullOrEmpty(fieldList))
             {
-                foreach (string s in profdata.Split('!'))
+                foreach (string s in fieldList.Split('!'))
                 {
                     SelectedListView.Items.Add(new ListViewItem(s));
                 }
@@ -831,10 +831,10 @@ public partial class MainForm : Form
                 found = true;
             }
 
-            profdata = crawler.ReadSetting(UiText.bdp, UiText.bdr, "", 20000, CrawlerForm.GetDataFilePath(UiText.bdt));
-            if (!string.IsNullOrEmpty(profdata))
+            fieldList = crawler.ReadSetting(UiText.bdp, UiText.bdr, "", 20000, CrawlerForm.GetDataFilePath(UiText.bdt));
+            if (!string.IsNullOrEmpty(fieldList))
             {
-                foreach (string s in profdata.Split('!'))
+                foreach (string s in fieldList.Split('!'))
                 {
                     availableFieldsListView.Items.Add(new ListViewItem(s));
                 }
@@ -859,9 +859,9 @@ public partial class MainForm : Form
     /// <summary>
     /// All field-list values share one section and one file; only the value name changes.
     /// </summary>
-    private void SaveFieldSetting(string valueName, string profileData)
+    private void SaveFieldSetting(string valueName, string fieldList)
     {
-        crawler.WriteSetting(UiText.bdx, valueName, profileData, CrawlerForm.GetDataFilePath(UiText.bdz));
+        crawler.WriteSetting(UiText.bdx, valueName, fieldList, CrawlerForm.GetDataFilePath(UiText.bdz));
     }
 
     /// <summary>
