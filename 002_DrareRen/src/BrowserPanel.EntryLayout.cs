@@ -268,27 +268,27 @@ public partial class BrowserPanel : UserControl
 	{
 		try
 		{
-			// Only the first entry in dictionary enumeration order decides whether Website text
+			// Only the first entry in dictionary enumeration order decides whether DateRange text
 			// drives the sort.
 			bool flag = false;
 			foreach (KeyValuePair<string, Entry> item in Entries)
 			{
-				if (item.Value.Website != "")
+				if (item.Value.DateRange != "")
 				{
 					flag = true;
 				}
 				break;
 			}
 			IOrderedEnumerable<KeyValuePair<string, Entry>> orderedEnumerable;
-			// Without Website text, order 1 sorts by Month ascending and any other value sorts by
-			// Summary descending; with it, entries sort by Notes ascending.
+			// Without DateRange text, order 1 sorts by Month ascending and any other value sorts by
+			// Summary descending; with it, entries sort by Duration ascending.
 			if (!flag)
 			{
 				orderedEnumerable = ((order != 1) ? Entries.OrderByDescending((KeyValuePair<string, Entry> p) => p.Value.Summary) : Entries.OrderBy((KeyValuePair<string, Entry> p) => p.Value.Month));
 			}
 			else
 			{
-				orderedEnumerable = Entries.OrderBy((KeyValuePair<string, Entry> p) => p.Value.Notes);
+				orderedEnumerable = Entries.OrderBy((KeyValuePair<string, Entry> p) => p.Value.Duration);
 			}
 			int num = 1;
 			int num2 = 1;
@@ -300,20 +300,20 @@ public partial class BrowserPanel : UserControl
 					break;
 				}
 				bool flag2 = false;
-				if (item2.Value.Website != "")
+				if (item2.Value.DateRange != "")
 				{
-					// Website text with at most four digits counts as current, as does text with
+					// DateRange text with at most four digits counts as current, as does text with
 					// ']' marks holding fewer than eight digits per mark; two four-digit years
 					// give eight digits and fail the first test.
-					if (Enumerable.Count(item2.Value.Website, char.IsDigit) <= 4 || (item2.Value.Website.Contains("]") && Enumerable.Count(item2.Value.Website, char.IsDigit) < (item2.Value.Website.Split(new char[1] { ']' }).Length - 1) * 8))
+					if (Enumerable.Count(item2.Value.DateRange, char.IsDigit) <= 4 || (item2.Value.DateRange.Contains("]") && Enumerable.Count(item2.Value.DateRange, char.IsDigit) < (item2.Value.DateRange.Split(new char[1] { ']' }).Length - 1) * 8))
 					{
 						flag2 = true;
 					}
-					else if (item2.Value.Website.Contains(UiText.ᙚᙆ))
+					else if (item2.Value.DateRange.Contains(UiText.ᙚᙆ))
 					{
-						// Each piece of the Website text is tested separately, and the first piece
+						// Each piece of the DateRange text is tested separately, and the first piece
 						// that passes marks the entry current.
-						string[] array = item2.Value.Website.Split(new string[1] { UiText.ᙙᙆ }, StringSplitOptions.None);
+						string[] array = item2.Value.DateRange.Split(new string[1] { UiText.ᙙᙆ }, StringSplitOptions.None);
 						if (array.Length != 0)
 						{
 							string[] array2 = array;
@@ -339,9 +339,9 @@ public partial class BrowserPanel : UserControl
 						}
 					}
 				}
-				// An entry is also current when exactly one of Year and Day is nonzero; when all
+				// An entry is also current when exactly one of Year and EndYear is nonzero; when all
 				// three current slots are taken it falls through to the past columns instead.
-				if (flag2 || (item2.Value.Year == 0 && item2.Value.Day != 0) || (item2.Value.Year != 0 && item2.Value.Day == 0))
+				if (flag2 || (item2.Value.Year == 0 && item2.Value.EndYear != 0) || (item2.Value.Year != 0 && item2.Value.EndYear == 0))
 				{
 					if (num <= 3)
 					{
@@ -357,13 +357,13 @@ public partial class BrowserPanel : UserControl
 							Slot1Location = item2.Value.Location;
 							Slot1Company = item2.Value.Company;
 							Slot1Industry = item2.Value.Industry;
-							// Website text and Notes are used verbatim as the label and duration;
+							// DateRange text and Duration are used verbatim as the label and duration;
 							// otherwise the label and duration come from Year and Month, falling
-							// back to Day and Sequence, with the duration measured to today.
-							if (item2.Value.Website != "")
+							// back to EndYear and EndMonth, with the duration measured to today.
+							if (item2.Value.DateRange != "")
 							{
-								Slot1Dates = item2.Value.Website;
-								Slot1Duration = item2.Value.Notes;
+								Slot1Dates = item2.Value.DateRange;
+								Slot1Duration = item2.Value.Duration;
 							}
 							else if (item2.Value.Year != 0)
 							{
@@ -371,10 +371,10 @@ public partial class BrowserPanel : UserControl
 								Slot1Dates = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙢᙆ;
 								Slot1Duration = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
 							}
-							else if (item2.Value.Day != 0)
+							else if (item2.Value.EndYear != 0)
 							{
-								Slot1Dates = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
-								Slot1Duration = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
+								Slot1Dates = monthNames[(item2.Value.EndMonth > 0) ? (item2.Value.EndMonth - 1) : 0].Substring(0, 3) + " " + item2.Value.EndYear;
+								Slot1Duration = FormatSpan(item2.Value.EndYear, item2.Value.EndMonth, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							break;
 						case 2:
@@ -384,20 +384,20 @@ public partial class BrowserPanel : UserControl
 							Slot2Location = item2.Value.Location;
 							Slot2Company = item2.Value.Company;
 							Slot2Industry = item2.Value.Industry;
-							if (item2.Value.Website != "")
+							if (item2.Value.DateRange != "")
 							{
-								Slot2Dates = item2.Value.Website;
-								Slot2Duration = item2.Value.Notes;
+								Slot2Dates = item2.Value.DateRange;
+								Slot2Duration = item2.Value.Duration;
 							}
 							else if (item2.Value.Year != 0)
 							{
 								Slot2Dates = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙤᙆ;
 								Slot2Duration = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
 							}
-							else if (item2.Value.Day != 0)
+							else if (item2.Value.EndYear != 0)
 							{
-								Slot2Dates = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
-								Slot2Duration = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
+								Slot2Dates = monthNames[(item2.Value.EndMonth > 0) ? (item2.Value.EndMonth - 1) : 0].Substring(0, 3) + " " + item2.Value.EndYear;
+								Slot2Duration = FormatSpan(item2.Value.EndYear, item2.Value.EndMonth, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							break;
 						case 3:
@@ -407,20 +407,20 @@ public partial class BrowserPanel : UserControl
 							Slot3Location = item2.Value.Location;
 							Slot3Company = item2.Value.Company;
 							Slot3Industry = item2.Value.Industry;
-							if (item2.Value.Website != "")
+							if (item2.Value.DateRange != "")
 							{
-								Slot3Dates = item2.Value.Website;
-								Slot3Duration = item2.Value.Notes;
+								Slot3Dates = item2.Value.DateRange;
+								Slot3Duration = item2.Value.Duration;
 							}
 							else if (item2.Value.Year != 0)
 							{
 								Slot3Dates = monthNames[(item2.Value.Month > 0) ? (item2.Value.Month - 1) : 0].Substring(0, 3) + " " + item2.Value.Year + UiText.ᙦᙆ;
 								Slot3Duration = FormatSpan(item2.Value.Year, item2.Value.Month, DateTime.Today.Year, DateTime.Today.Month);
 							}
-							else if (item2.Value.Day != 0)
+							else if (item2.Value.EndYear != 0)
 							{
-								Slot3Dates = monthNames[(item2.Value.Sequence > 0) ? (item2.Value.Sequence - 1) : 0].Substring(0, 3) + " " + item2.Value.Day;
-								Slot3Duration = FormatSpan(item2.Value.Day, item2.Value.Sequence, DateTime.Today.Year, DateTime.Today.Month);
+								Slot3Dates = monthNames[(item2.Value.EndMonth > 0) ? (item2.Value.EndMonth - 1) : 0].Substring(0, 3) + " " + item2.Value.EndYear;
+								Slot3Duration = FormatSpan(item2.Value.EndYear, item2.Value.EndMonth, DateTime.Today.Year, DateTime.Today.Month);
 							}
 							break;
 						}
@@ -437,16 +437,16 @@ public partial class BrowserPanel : UserControl
 					Column1Company = item2.Value.Company;
 					Column1Note = item2.Value.Industry;
 					Column1Location = item2.Value.Location;
-					if (item2.Value.Website != "")
+					if (item2.Value.DateRange != "")
 					{
-						Column1Label = item2.Value.Website;
-						Column1Duration = item2.Value.Notes;
+						Column1Label = item2.Value.DateRange;
+						Column1Duration = item2.Value.Duration;
 					}
 					else
 					{
-						// Year and Month are the start and Day and Sequence the end;
+						// Year and Month are the start and EndYear and EndMonth the end;
 						// BuildDateRange leaves the label unchanged when Year is zero.
-						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column1Label, ref Column1Duration);
+						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.EndYear, item2.Value.EndMonth, ref Column1Label, ref Column1Duration);
 					}
 					break;
 				case 2:
@@ -456,14 +456,14 @@ public partial class BrowserPanel : UserControl
 					Column2Company = item2.Value.Company;
 					Column2Note = item2.Value.Industry;
 					Column2Location = item2.Value.Location;
-					if (item2.Value.Website != "")
+					if (item2.Value.DateRange != "")
 					{
-						Column2Label = item2.Value.Website;
-						Column2Duration = item2.Value.Notes;
+						Column2Label = item2.Value.DateRange;
+						Column2Duration = item2.Value.Duration;
 					}
 					else
 					{
-						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column2Label, ref Column2Duration);
+						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.EndYear, item2.Value.EndMonth, ref Column2Label, ref Column2Duration);
 					}
 					break;
 				case 3:
@@ -473,14 +473,14 @@ public partial class BrowserPanel : UserControl
 					Column3Company = item2.Value.Company;
 					Column3Note = item2.Value.Industry;
 					Column3Location = item2.Value.Location;
-					if (item2.Value.Website != "")
+					if (item2.Value.DateRange != "")
 					{
-						Column3Label = item2.Value.Website;
-						Column3Duration = item2.Value.Notes;
+						Column3Label = item2.Value.DateRange;
+						Column3Duration = item2.Value.Duration;
 					}
 					else
 					{
-						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.Day, item2.Value.Sequence, ref Column3Label, ref Column3Duration);
+						BuildDateRange(item2.Value.Year, item2.Value.Month, item2.Value.EndYear, item2.Value.EndMonth, ref Column3Label, ref Column3Duration);
 					}
 					break;
 				}

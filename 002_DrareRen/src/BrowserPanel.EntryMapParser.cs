@@ -126,7 +126,7 @@ public partial class BrowserPanel : UserControl
                     if (Level == 1)
                     { tempContactObject.Month = Convert.ToInt32(Value); }
                     else
-                    { tempContactObject.Sequence = Convert.ToInt32(Value); }
+                    { tempContactObject.EndMonth = Convert.ToInt32(Value); }
                 }
                 else if (PropertyName == UiText.akq)
                 {
@@ -149,7 +149,7 @@ public partial class BrowserPanel : UserControl
                     if (Level == 1)
                     { tempContactObject.Year = Convert.ToInt32(Value); }
                     else
-                    { tempContactObject.Day = Convert.ToInt32(Value); }
+                    { tempContactObject.EndYear = Convert.ToInt32(Value); }
                 }
                 else if (PropertyName == UiText.ᝨᙇ)
                 {
@@ -170,11 +170,11 @@ public partial class BrowserPanel : UserControl
                     if (Value.Contains(UiText.បᙇ))
                     {
                         string[] strsplit = Value.Split('·');
-                        tempContactObject.Website = AppendValue ? tempContactObject.Website + "[" + strsplit[0] + "]" : strsplit[0];
-                        tempContactObject.Notes = AppendValue ? tempContactObject.Notes + "[" + strsplit[1] + "]" : strsplit[1];
+                        tempContactObject.DateRange = AppendValue ? tempContactObject.DateRange + "[" + strsplit[0] + "]" : strsplit[0];
+                        tempContactObject.Duration = AppendValue ? tempContactObject.Duration + "[" + strsplit[1] + "]" : strsplit[1];
                     }
                     else
-                    { tempContactObject.Website = AppendValue ? tempContactObject.Website + "[" + Value + "]" : Value; }
+                    { tempContactObject.DateRange = AppendValue ? tempContactObject.DateRange + "[" + Value + "]" : Value; }
                 }
                 else if (PropertyName == UiText.ᝰᙇ)
                 {
@@ -186,11 +186,11 @@ public partial class BrowserPanel : UserControl
                 }
                 else if (PropertyName == UiText.គᙇ)
                 {
-                    tempContactObject.Day = Convert.ToInt32(Value);
+                    tempContactObject.EndYear = Convert.ToInt32(Value);
                 }
                 else if (PropertyName == UiText.ងᙇ)
                 {
-                    tempContactObject.Sequence = Convert.ToInt32(Value);
+                    tempContactObject.EndMonth = Convert.ToInt32(Value);
                 }
             }
         }

@@ -336,7 +336,7 @@ public partial class BrowserPanel : IRequestHandler
     }
 
     /// <summary>
-    /// Fills NoteSummary with the entries' summaries and notes in the same order as
+    /// Fills NoteSummary with the entries' summaries and durations in the same order as
     /// BuildSubGroupSummary, and ParsedFieldThree with the names and titles of the groups.
     /// </summary>
     private void BuildNoteSummary()
@@ -346,7 +346,7 @@ public partial class BrowserPanel : IRequestHandler
             string notes = "";
             foreach (KeyValuePair<string, Entry> pair in Entries.OrderBy(DelegateCache.Instance.GetRankAlt).ThenByDescending(DelegateCache.Instance.GetSortKeyAlt))
             {
-                string line = (pair.Value.Summary + " " + pair.Value.Notes).Trim();
+                string line = (pair.Value.Summary + " " + pair.Value.Duration).Trim();
                 if (line != "")
                 {
                     notes = DelegateCache.Instance.JoinTrimmed(notes, line);

@@ -133,13 +133,13 @@ public partial class BrowserPanel : UserControl
         public int Year;
         public string Summary = "";
         public string Location = "";
-        public int Day;
+        public int EndYear;
         public string Company = "";
         public string Industry = "";
-        public string Website = "";
-        public string Notes = "";
+        public string DateRange = "";
+        public string Duration = "";
         public int Month;
-        public int Sequence;
+        public int EndMonth;
         public int PrimarySort = -1;
         public int SortRank = -1;
     }
