@@ -113,84 +113,84 @@ public partial class BrowserPanel : UserControl
         try
         {
             if (RelationShipID == "" || !Entries.ContainsKey(RelationShipID)) { return; }
-            Entry tempContactObject = Entries[RelationShipID];
+            Entry entry = Entries[RelationShipID];
 
             if (PropertyName != null)
             {
                 if (PropertyName == UiText.akm)
                 {
-                    tempContactObject.Headline = AppendValue ? tempContactObject.Headline + "[" + Value + "]" : Value;
+                    entry.Headline = AppendValue ? entry.Headline + "[" + Value + "]" : Value;
                 }
                 else if (PropertyName == UiText.ako)
                 {
                     if (Level == 1)
-                    { tempContactObject.Month = Convert.ToInt32(Value); }
+                    { entry.Month = Convert.ToInt32(Value); }
                     else
-                    { tempContactObject.EndMonth = Convert.ToInt32(Value); }
+                    { entry.EndMonth = Convert.ToInt32(Value); }
                 }
                 else if (PropertyName == UiText.akq)
                 {
-                    if (String.IsNullOrEmpty(tempContactObject.Summary)) { tempContactObject.Summary = Value; }
+                    if (String.IsNullOrEmpty(entry.Summary)) { entry.Summary = Value; }
                 }
                 else if (PropertyName == UiText.ᝠᙇ)
                 {
-                    tempContactObject.Location = Value;
+                    entry.Location = Value;
                 }
                 else if (PropertyName == UiText.ᝢᙇ)
                 {
-                    tempContactObject.SortRank = Convert.ToInt32(Value);
+                    entry.SortRank = Convert.ToInt32(Value);
                 }
                 else if (PropertyName == UiText.ᝤᙇ)
                 {
-                    if (String.IsNullOrEmpty(tempContactObject.Summary)) { tempContactObject.Summary = Value; }
+                    if (String.IsNullOrEmpty(entry.Summary)) { entry.Summary = Value; }
                 }
                 else if (PropertyName == UiText.ᝦᙇ)
                 {
                     if (Level == 1)
-                    { tempContactObject.Year = Convert.ToInt32(Value); }
+                    { entry.Year = Convert.ToInt32(Value); }
                     else
-                    { tempContactObject.EndYear = Convert.ToInt32(Value); }
+                    { entry.EndYear = Convert.ToInt32(Value); }
                 }
                 else if (PropertyName == UiText.ᝨᙇ)
                 {
-                    if (tempContactObject.Industry == "")
-                    { tempContactObject.Industry = UiText.ឆᙇ + Value.Replace(UiText.ឈᙇ, "").Replace(UiText.ដᙇ, ""); }
+                    if (entry.Industry == "")
+                    { entry.Industry = UiText.ឆᙇ + Value.Replace(UiText.ឈᙇ, "").Replace(UiText.ដᙇ, ""); }
                 }
                 else if (PropertyName == UiText.ᝪᙇ)
                 {
-                    tempContactObject.Month = Convert.ToInt32(Value);
+                    entry.Month = Convert.ToInt32(Value);
                 }
                 else if (PropertyName == UiText.ᝬᙇ)
                 {
-                    if (tempContactObject.Industry == "")
-                    { tempContactObject.Industry = Value.Contains(UiText.មᙇ) ? Value : UiText.ណᙇ + Value.Replace(UiText.akv, "").Replace(UiText.ធᙇ, ""); }
+                    if (entry.Industry == "")
+                    { entry.Industry = Value.Contains(UiText.មᙇ) ? Value : UiText.ណᙇ + Value.Replace(UiText.akv, "").Replace(UiText.ធᙇ, ""); }
                 }
                 else if (PropertyName == UiText.ᝮᙇ)
                 {
                     if (Value.Contains(UiText.បᙇ))
                     {
                         string[] strsplit = Value.Split('·');
-                        tempContactObject.DateRange = AppendValue ? tempContactObject.DateRange + "[" + strsplit[0] + "]" : strsplit[0];
-                        tempContactObject.Duration = AppendValue ? tempContactObject.Duration + "[" + strsplit[1] + "]" : strsplit[1];
+                        entry.DateRange = AppendValue ? entry.DateRange + "[" + strsplit[0] + "]" : strsplit[0];
+                        entry.Duration = AppendValue ? entry.Duration + "[" + strsplit[1] + "]" : strsplit[1];
                     }
                     else
-                    { tempContactObject.DateRange = AppendValue ? tempContactObject.DateRange + "[" + Value + "]" : Value; }
+                    { entry.DateRange = AppendValue ? entry.DateRange + "[" + Value + "]" : Value; }
                 }
                 else if (PropertyName == UiText.ᝰᙇ)
                 {
-                    tempContactObject.Company = AppendValue ? tempContactObject.Company + "[" + Value + "]" : Value;
+                    entry.Company = AppendValue ? entry.Company + "[" + Value + "]" : Value;
                 }
                 else if (PropertyName == UiText.aku)
                 {
-                    tempContactObject.Year = Convert.ToInt32(Value);
+                    entry.Year = Convert.ToInt32(Value);
                 }
                 else if (PropertyName == UiText.គᙇ)
                 {
-                    tempContactObject.EndYear = Convert.ToInt32(Value);
+                    entry.EndYear = Convert.ToInt32(Value);
                 }
                 else if (PropertyName == UiText.ងᙇ)
                 {
-                    tempContactObject.EndMonth = Convert.ToInt32(Value);
+                    entry.EndMonth = Convert.ToInt32(Value);
                 }
             }
         }
