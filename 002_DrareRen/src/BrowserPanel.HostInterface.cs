@@ -283,7 +283,7 @@ public partial class BrowserPanel : IRequestHandler
     /// The date of the report when the payload gave none: today, in the form FormatUnixDate
     /// writes. The folder and extension the caller names are not part of that text.
     /// </summary>
-    private string BuildExportPath(string folder, string extension)
+    private string FormatTodayDate(string folder, string extension)
     {
         DateTime today = DateTime.Today;
         return monthNames[today.Month - 1] + " " + today.Day.ToString() + " " + today.Year.ToString();
@@ -389,7 +389,7 @@ public partial class BrowserPanel : IRequestHandler
             Column1Subtitle, Slot3Company, Slot1Location, Slot2Dates, Column2Title, Column3Subtitle, Column2Subtitle, Slot3Dates, CompanyName, Column1Label,
             Column2Label, Column3Label, Column1Note, Column2Note, Column3Note, Slot3Industry, Authors, Slot3Location, Column2Company, Column1Duration,
             Column2Duration, Column3Duration, Slot2Duration, Column3Company, Column1Location, Column2Location, Column3Location, ParsedFieldTwo, NoteSummary, ParsedFieldThree,
-            AuthorText, Slot3Summary, ExportPath, Slot1Headline, profileId, CurrentProfile, FooterText, FooterText2, ParsedFieldSix, ExportFormat
+            AuthorText, Slot3Summary, ReportDate, Slot1Headline, profileId, CurrentProfile, FooterText, FooterText2, ParsedFieldSix, ExportFormat
         };
         Host.BeginInvoke(new Action<string>(Host.HandleMessage), string.Join(UiText.FieldSeparator, values.Select(v => v ?? "")));
     }

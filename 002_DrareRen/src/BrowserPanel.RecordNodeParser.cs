@@ -1007,7 +1007,7 @@ public partial class BrowserPanel : UserControl
 
     /// <summary>
     /// Turns a millisecond count since 1 January 1970 into month-name, day and year text in
-    /// ExportPath. No time-zone conversion is applied.
+    /// ReportDate. No time-zone conversion is applied.
     /// </summary>
     private void FormatUnixDate(string milliseconds)
     {
@@ -1015,11 +1015,11 @@ public partial class BrowserPanel : UserControl
         {
             // For example, "86400000" is one day and gives 2 January 1970. A null string converts
             // to 0 and gives 1 January 1970. Text that does not parse throws, and the catch leaves
-            // ExportPath unchanged. Parsing uses the current culture.
+            // ReportDate unchanged. Parsing uses the current culture.
             DateTime date = new DateTime(1970, 1, 1).AddMilliseconds(Convert.ToDouble(milliseconds));
             // Months run 1 to 12, so monthNames is indexed from 0 and needs twelve entries. The
             // day is not zero-padded, so the example above yields monthNames[0] + " 2 1970".
-            ExportPath = monthNames[date.Month - 1] + " " + date.Day.ToString() + " " + date.Year.ToString();
+            ReportDate = monthNames[date.Month - 1] + " " + date.Day.ToString() + " " + date.Year.ToString();
         }
         catch
         {

@@ -210,7 +210,7 @@ byte[] lpReturnedString, int nSize,
     private string ProjectText = "";
     private string Genre = "";
     private string Edition = "";
-    private string ExportPath = "";
+    private string ReportDate = "";
     private string linkOne = "";
     private string ExportFormat = "";
     private string CategoryName = "";
@@ -588,7 +588,7 @@ byte[] lpReturnedString, int nSize,
         CleanedCode = "";
         Genre = "";
         Edition = "";
-        ExportPath = "";
+        ReportDate = "";
         linkOne = "";
         ExtractedLinks = "";
         Keyword = "";
@@ -1117,9 +1117,9 @@ byte[] lpReturnedString, int nSize,
                 Application.DoEvents();
             }
             // The export path is built only once per reset, because ResetCaches clears it.
-            if (ExportPath == "")
+            if (ReportDate == "")
             {
-                ExportPath = BuildExportPath(UiText.ExportFolder, UiText.ExportExtension);
+                ReportDate = FormatTodayDate(UiText.ExportFolder, UiText.ExportExtension);
             }
 
             // A full profile is always sent. A partial one is sent here only if at least one
