@@ -218,39 +218,39 @@ public partial class BrowserPanel : UserControl
 
     /// <summary>
     /// Converts startMonth, startYear, endMonth and endYear, where -1 means not set, into date text
-    /// and a duration. When IsNavigating is false, it sends start, end and duration through
-    /// Set_ConvertRangeParam. When it is true, it sends only the start date, plus a duration up to
+    /// and a duration. When IsFlaggedRecord is false, it sends start, end and duration through
+    /// StoreSecondaryIndexedValue. When it is true, it sends only the start date, plus a duration up to
     /// the current UTC month, through Set_ConvertParamX, and the end fields are never read.
     /// </summary>
     void Get_Convert_RangeParam()
     {
         try
         {
-            if (!IsNavigating)
+            if (!IsFlaggedRecord)
             {
-                if (!IsNavigating && startMonth > -1 && startYear > -1)
+                if (!IsFlaggedRecord && startMonth > -1 && startYear > -1)
                 {
                     // Months are one-based, so startMonth 3 picks monthNames[2], and a month of 0
                     // is clamped to index 0 instead of -1. For example, startMonth 3 and startYear
                     // Y give monthNames[2] + " " + Y.
                     StoreSecondaryIndexedValue(UiText.ᤊᙄ, monthNames[startMonth > 0 ? startMonth - 1 : 0] + " " + startYear.ToString());
                 }
-                else if (!IsNavigating && startMonth == -1 && startYear > -1)
+                else if (!IsFlaggedRecord && startMonth == -1 && startYear > -1)
                 {
                     // When a year is known but the month is not, only the year text is sent, under
                     // a different key.
                     StoreSecondaryIndexedValue(UiText.ᤘᙄ, startYear.ToString());
                 }
-                if (!IsNavigating && endMonth > -1 && endYear > -1)
+                if (!IsFlaggedRecord && endMonth > -1 && endYear > -1)
                 {
                     StoreSecondaryIndexedValue(UiText.ᤎᙄ, monthNames[endMonth > 0 ? endMonth - 1 : 0] + " " + endYear.ToString());
                 }
-                else if (!IsNavigating && endMonth == -1 && endYear > -1)
+                else if (!IsFlaggedRecord && endMonth == -1 && endYear > -1)
                 {
                     StoreSecondaryIndexedValue(UiText.wu, endYear.ToString() ?? "");
                 }
 
-                if (!IsNavigating && startMonth > -1 && startYear > -1 && endMonth > -1 && endYear > -1)
+                if (!IsFlaggedRecord && startMonth > -1 && startYear > -1 && endMonth > -1 && endYear > -1)
                 {
                     // The full duration goes out under this key only when all four parts are set.
                     // Otherwise each missing part becomes 0 and the result goes under another key.
@@ -265,7 +265,7 @@ public partial class BrowserPanel : UserControl
             }
             else if (startMonth > -1 && startYear > -1)
             {
-                // While navigating, the start text gets a UiText suffix and the duration runs to
+                // For a flagged record, the start text gets a UiText suffix and the duration runs to
                 // today's UTC year and month, so the position is treated as ongoing.
                 Set_ConvertParamX(UiText.ᤖᙄ, monthNames[startMonth > 0 ? startMonth - 1 : 0] + " " + startYear.ToString() + UiText.ᤀᙄ);
                 DateTime now = DateTime.UtcNow.Date;

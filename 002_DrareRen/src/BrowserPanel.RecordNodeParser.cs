@@ -4,7 +4,7 @@
  * each leaf to an assign method, chosen by the member's own key and by the key of its parent or
  * grandparent. Three counters are shared across the walk: PrimaryLevel picks which of three
  * columns an indexed value fills, PrimaryIndex picks which of three slots a slot value fills, and
- * IsNavigating is set by the flag scans to steer that choice. Each record between the row-start
+ * IsFlaggedRecord is set by the flag scans to steer that choice. Each record between the row-start
  * and row-end keys appends one line to outputBuffer, built from parts that AssignLinkedValue
  * stores. Every method except ScanObjectForFlag catches and drops all exceptions, so a bad node
  * only ends the loop it occurs in.
@@ -671,7 +671,7 @@ public partial class BrowserPanel : UserControl
     }
 
     /// <summary>
-    /// Sets IsNavigating when the array holds a boolean whose lowercased text equals
+    /// Sets IsFlaggedRecord when the array holds a boolean whose lowercased text equals
     /// UiText.FlagArrayValue, but only when the array's name is UiText.FlagArrayName. It never
     /// clears the flag, which is the caller's job.
     /// </summary>
@@ -686,7 +686,7 @@ public partial class BrowserPanel : UserControl
                 // can match.
                 if (JsonHelper.GetValueKind(item) == EnumJsonValueKind.JsonBoolean && key == UiText.FlagArrayName && item.ToString().ToLower() == UiText.FlagArrayValue)
                 {
-                    IsNavigating = true;
+                    IsFlaggedRecord = true;
                 }
             }
         }
@@ -723,7 +723,7 @@ public partial class BrowserPanel : UserControl
                     // A boolean member matches by both its name and its lowercased text.
                     if (member.Name == UiText.FlagMemberName && member.Value.ToString().ToLower() == UiText.FlagMemberValue)
                     {
-                        IsNavigating = true;
+                        IsFlaggedRecord = true;
                     }
                     break;
             }
@@ -767,7 +767,7 @@ public partial class BrowserPanel : UserControl
                             {
                                 // The flag is cleared per item because ScanObjectForFlag only ever
                                 // sets it.
-                                IsNavigating = false;
+                                IsFlaggedRecord = false;
                                 // At most three columns are opened. Once PrimaryLevel reaches 3,
                                 // every further record of the section is skipped, even flagged
                                 // ones. Nothing in these methods resets PrimaryLevel or
@@ -775,7 +775,7 @@ public partial class BrowserPanel : UserControl
                                 if (PrimaryLevel < 3)
                                 {
                                     ScanObjectForFlag(item as JsonObject, section);
-                                    if (!IsNavigating)
+                                    if (!IsFlaggedRecord)
                                     {
                                         // The level is raised before parsing, so values in the
                                         // record land in the new column. For example, the first
@@ -784,7 +784,7 @@ public partial class BrowserPanel : UserControl
                                         PrimaryLevel++;
                                         ParseRecordNode(item as JsonObject, section);
                                     }
-                                    else if (IsNavigating && PrimaryIndex < 3)
+                                    else if (IsFlaggedRecord && PrimaryIndex < 3)
                                     {
                                         PrimaryIndex++;
                                         // Flagged records are parsed under UiText.NestedSectionKey

@@ -2,10 +2,10 @@
  * Turns the nested JSON behind a profile page into field values on BrowserPanel by walking objects
  * and arrays recursively. Each leaf string or number is routed to one of four setters by its key
  * and by the names of its enclosing objects. When ProcessObject2 meets a record object, ScanFlags
- * decides whether the record is flagged (IsNavigating); ProcessObject2 then advances PrimaryIndex
+ * decides whether the record is flagged (IsFlaggedRecord); ProcessObject2 then advances PrimaryIndex
  * or PrimaryLevel and hands the record to ProcessRecord. ApplyIndexedField writes to the entry
  * chosen by PrimaryLevel and ApplyGroupedField to the one chosen by PrimaryIndex, so both counters
- * and IsNavigating must be set before a record's fields are applied. Year and month numbers wait
+ * and IsFlaggedRecord must be set before a record's fields are applied. Year and month numbers wait
  * in four buffers until FlushPendingRange turns them into text, and ApplyPrefixedValue fills
  * pieces that ProcessArray2 joins into outputBuffer. Every method swallows its own exceptions, so
  * a malformed value drops only the work of that call.
@@ -535,7 +535,7 @@ public partial class BrowserPanel : UserControl
     }
 
     /// <summary>
-    /// Sets IsNavigating when the array has the expected name and holds a boolean whose lower-cased
+    /// Sets IsFlaggedRecord when the array has the expected name and holds a boolean whose lower-cased
     /// text equals the expected value. Non-boolean elements are skipped, and the flag is only ever
     /// set here, never cleared, so callers reset it first.
     /// </summary>
@@ -552,7 +552,7 @@ public partial class BrowserPanel : UserControl
                 if (jsonValueKind == EnumJsonValueKind.IsBoolean && name == UiText.ᣤᙃ &&
                         value.ToString().ToLower() == UiText.ᣦᙃ)
                 {
-                    IsNavigating = true;
+                    IsFlaggedRecord = true;
                 }
             }
         }
@@ -563,7 +563,7 @@ public partial class BrowserPanel : UserControl
     /// Recursively searches a record for the markers that make it flagged, without writing any
     /// profile field. Nested objects are descended with their member name as the new name, arrays
     /// are checked only when the enclosing object has the expected name, a matching boolean member
-    /// sets IsNavigating, and a matching integer member is stored in LastCheckTicks.
+    /// sets IsFlaggedRecord, and a matching integer member is stored in LastCheckTicks.
     /// </summary>
     private void ScanFlags(JsonObject obj, string name)
     {
@@ -585,7 +585,7 @@ public partial class BrowserPanel : UserControl
                     if (objectMember.Name == UiText.ᣪᙃ &&
                         objectMember.Value.ToString().ToLower() == UiText.ᣬᙃ)
                     {
-                        IsNavigating = true;
+                        IsFlaggedRecord = true;
                     }
                     break;
 
@@ -690,11 +690,11 @@ public partial class BrowserPanel : UserControl
         {
             if (name == UiText.ᤊᙃ)
             {
-                // IsNavigating is cleared before ScanFlags, which can only set it, so each record
+                // IsFlaggedRecord is cleared before ScanFlags, which can only set it, so each record
                 // is judged on its own markers.
                 if (name == UiText.ᤘᙃ || name == UiText.ᤎᙃ)
                 {
-                    IsNavigating = false;
+                    IsFlaggedRecord = false;
                     // Checking for a value below 3 before incrementing keeps PrimaryLevel at most
                     // 3, so unflagged records fill entries 1–3 and later ones fall through to the
                     // generic walk below. The flagged branch is nested inside this check, so once
@@ -702,14 +702,14 @@ public partial class BrowserPanel : UserControl
                     if (PrimaryLevel < 3)
                     {
                         ScanFlags(obj, name);
-                        if (!IsNavigating)
+                        if (!IsFlaggedRecord)
                         {
                             PrimaryLevel++;
                             ProcessRecord(obj, name, "");
                             return;
 
                         }
-                        else if (IsNavigating && PrimaryIndex < 3)
+                        else if (IsFlaggedRecord && PrimaryIndex < 3)
                         {
                             PrimaryIndex++;
                             // Flagged records are walked under a different fixed name, which
@@ -765,7 +765,7 @@ public partial class BrowserPanel : UserControl
                         // Strings route by the enclosing names: to the level-indexed entry for
                         // unflagged records, to the index-grouped entry when the name or parent
                         // matches, and otherwise to the scalar fields keyed by the member name.
-                        if (name == UiText.ᤚᙃ && !IsNavigating)
+                        if (name == UiText.ᤚᙃ && !IsFlaggedRecord)
                         {
                             ApplyIndexedField(objectMember.Name, objectMember.Value.ToString());
                         }
@@ -820,19 +820,19 @@ public partial class BrowserPanel : UserControl
     {
         try
         {
-            if (!IsNavigating)
+            if (!IsFlaggedRecord)
             {
-                if (!IsNavigating && startMonth > -1 && startYear > -1)
+                if (!IsFlaggedRecord && startMonth > -1 && startYear > -1)
                 {
                     // Month numbers are 1-based: month 3 reads monthNames[2], and month 0 is
                     // clamped to monthNames[0] rather than indexing -1.
                     ApplyIndexedField(UiText.rh, monthNames[startMonth > 0 ? startMonth - 1 : 0] + " " + startYear.ToString());
                 }
-                if (!IsNavigating && endMonth > -1 && endYear > -1)
+                if (!IsFlaggedRecord && endMonth > -1 && endYear > -1)
                 {
                     ApplyIndexedField(UiText.rj, monthNames[endMonth > 0 ? endMonth - 1 : 0] + " " + endYear.ToString());
                 }
-                if (!IsNavigating && startMonth > -1 && startYear > -1 && endMonth > -1 && endYear > -1)
+                if (!IsFlaggedRecord && startMonth > -1 && startYear > -1 && endMonth > -1 && endYear > -1)
                 {
                     ApplyIndexedField(UiText.rl, FormatSpan(startYear, startMonth, endYear, endMonth));
                 }
@@ -863,7 +863,7 @@ public partial class BrowserPanel : UserControl
 
     /// <summary>
     /// Walks one record and writes its fields into the entry selected by PrimaryLevel or
-    /// PrimaryIndex, so those counters and IsNavigating must already be set by ProcessObject2.
+    /// PrimaryIndex, so those counters and IsFlaggedRecord must already be set by ProcessObject2.
     /// Unlike ProcessObject2, it follows nested objects only under six listed member names and
     /// passes its own name as their parent. Year and month numbers found below are buffered and
     /// later written by FlushPendingRange.
@@ -891,11 +891,11 @@ public partial class BrowserPanel : UserControl
                 if (PrimaryLevel > 3 && PrimaryIndex > 3)
                     return;
                 ProcessRevisionEntry(obj, name);
-                if (IsNavigating && PrimaryIndex > 3)
+                if (IsFlaggedRecord && PrimaryIndex > 3)
                     return;
-                if (IsNavigating && LastSeenTicks == LastCheckTicks)
+                if (IsFlaggedRecord && LastSeenTicks == LastCheckTicks)
                     return;
-                if (!IsNavigating && PrimaryLevel > 3)
+                if (!IsFlaggedRecord && PrimaryLevel > 3)
                     return;
             }
 
@@ -916,11 +916,11 @@ public partial class BrowserPanel : UserControl
                         {
                             ProcessArray2(objectMember.Value as JsonArray, objectMember.Name, true, "");
                         }
-                        else if (name == UiText.sj && !IsNavigating)
+                        else if (name == UiText.sj && !IsFlaggedRecord)
                         {
                             ProcessArray2(objectMember.Value as JsonArray, objectMember.Name, false, name);
                         }
-                        else if ((name == UiText.ᥒᙃ && !IsNavigating) || name == UiText.ᥔᙃ)
+                        else if ((name == UiText.ᥒᙃ && !IsFlaggedRecord) || name == UiText.ᥔᙃ)
                         {
                             ApplyGroupedField(objectMember.Name, objectMember.Value.ToString());
                         }
@@ -936,11 +936,11 @@ public partial class BrowserPanel : UserControl
                         {
                             ApplyPrefixedValue(objectMember.Name, objectMember.Value.ToString());
                         }
-                        else if (name == UiText.sk && !IsNavigating)
+                        else if (name == UiText.sk && !IsFlaggedRecord)
                         {
                             ApplyIndexedField(objectMember.Name, objectMember.Value.ToString());
                         }
-                        else if ((name == UiText.ᥚᙃ || name == UiText.ᥙᙃ) && IsNavigating)
+                        else if ((name == UiText.ᥚᙃ || name == UiText.ᥙᙃ) && IsFlaggedRecord)
                         {
                             ApplyGroupedField(objectMember.Name, objectMember.Value.ToString());
                         }

@@ -305,7 +305,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                     && name == UiText.my
                     && item.ToString().ToLower() == UiText.na)
                 {
-                    IsNavigating = true;
+                    IsFlaggedRecord = true;
                 }
             }
         }
@@ -332,7 +332,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                 case JsonTool.EnumJsonValueKind.Boolean:
                     if (member.Name == UiText.nd && member.Value.ToString().ToLower() == UiText.nf)
                     {
-                        IsNavigating = true;
+                        IsFlaggedRecord = true;
                     }
                     break;
                 case JsonTool.EnumJsonValueKind.Number:
@@ -352,15 +352,15 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
             return;
         }
 
-        IsNavigating = false;
+        IsFlaggedRecord = false;
         ScanObjectForMarkers(obj, name);
-        if (!IsNavigating)
+        if (!IsFlaggedRecord)
         {
             PrimaryLevel++;
             return;
         }
 
-        if (IsNavigating && LastSeenTicks != LastCheckTicks)
+        if (IsFlaggedRecord && LastSeenTicks != LastCheckTicks)
         {
             PrimaryIndex++;
         }
@@ -426,17 +426,17 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
             {
                 if (name == UiText.nl || name == UiText.គᙃ)
                 {
-                    IsNavigating = false;
+                    IsFlaggedRecord = false;
                     if (PrimaryLevel < 3)
                     {
                         ScanObjectForMarkers(obj, name);
-                        if (!IsNavigating)
+                        if (!IsFlaggedRecord)
                         {
                             PrimaryLevel++;
                             ProcessObject(obj, name, "");
                             return;
                         }
-                        if (IsNavigating && PrimaryIndex < 3)
+                        if (IsFlaggedRecord && PrimaryIndex < 3)
                         {
                             PrimaryIndex++;
                             ProcessObject(obj, UiText.ងᙃ, "");
@@ -478,7 +478,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                         }
                         break;
                     case JsonTool.EnumJsonValueKind.String:
-                        if (name == UiText.ណᙃ && !IsNavigating)
+                        if (name == UiText.ណᙃ && !IsFlaggedRecord)
                         {
                             SetDateField(member.Name, member.Value.ToString());
                         }
@@ -520,7 +520,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
     {
         try
         {
-            if (!IsNavigating)
+            if (!IsFlaggedRecord)
             {
                 if (startMonth > -1 && startYear > -1)
                 {
@@ -568,15 +568,15 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                     return;
                 }
                 ProcessRevisionEntry(obj, name);
-                if (IsNavigating && PrimaryIndex > 3)
+                if (IsFlaggedRecord && PrimaryIndex > 3)
                 {
                     return;
                 }
-                if (IsNavigating && LastSeenTicks == LastCheckTicks)
+                if (IsFlaggedRecord && LastSeenTicks == LastCheckTicks)
                 {
                     return;
                 }
-                if (!IsNavigating && PrimaryLevel > 3)
+                if (!IsFlaggedRecord && PrimaryLevel > 3)
                 {
                     return;
                 }
@@ -598,11 +598,11 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                         {
                             ProcessArray(member.Value as JsonTool.JsonArray, member.Name, true, "");
                         }
-                        else if (name == UiText.nr && !IsNavigating)
+                        else if (name == UiText.nr && !IsFlaggedRecord)
                         {
                             ProcessArray(member.Value as JsonTool.JsonArray, member.Name, false, name);
                         }
-                        else if ((name == UiText.nt && !IsNavigating) || name == UiText.nv)
+                        else if ((name == UiText.nt && !IsFlaggedRecord) || name == UiText.nv)
                         {
                             SetField(member.Name, member.Value.ToString());
                         }
@@ -616,11 +616,11 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl
                         {
                             SetPrefixedField(member.Name, member.Value.ToString());
                         }
-                        else if (name == UiText.nz && !IsNavigating)
+                        else if (name == UiText.nz && !IsFlaggedRecord)
                         {
                             SetDateField(member.Name, member.Value.ToString());
                         }
-                        else if ((name == UiText.ob || name == UiText.od) && IsNavigating)
+                        else if ((name == UiText.ob || name == UiText.od) && IsFlaggedRecord)
                         {
                             SetField(member.Name, member.Value.ToString());
                         }

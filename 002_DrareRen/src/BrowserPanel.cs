@@ -53,7 +53,7 @@ public partial class BrowserPanel : UserControl
     private const int StateReady = 3;
     private int PrimaryLevel;
     private int PrimaryIndex;
-    private bool IsNavigating;
+    private bool IsFlaggedRecord;
     private bool IsCaptured;
     private bool IsWaitingForPage;
     private bool IsPageLoaded;
