@@ -225,9 +225,9 @@ public partial class BrowserPanel : IRequestHandler
     /// The scroll pass of WaitForPageLoad runs only with a positive scroll step, since
     /// ScrollThroughPage never reaches its limit otherwise.
     /// </summary>
-    private bool IsScriptPending()
+    private bool HasScrollStep()
     {
-        return RetryCount > 0;
+        return ScrollStep > 0;
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 /*
  * Hosts a Chromium browser inside a toolbar panel and connects its callbacks to the UI thread and
  * to worker threads. StartProfileThread wraps an encoded URL in an HtmlDecodedNavigator and runs
- * it on LoaderThread, picking the navigator method from MaxRetries. The request and auth callbacks
+ * it on LoaderThread, picking the navigator method from Mode. The request and auth callbacks
  * return a fresh resource handler for each request and answer proxy challenges with ProxyUser
  * and ProxyPassword. Small nested handler classes carry event arguments so one parameterless
  * method can be queued to the UI thread to update labels, the address box and button states. Pairs
@@ -23,8 +23,8 @@ using LinkedinLeadExtractor;
 public partial class BrowserPanel : UserControl
 {
     /// <summary>
-    /// Starts a worker only when SendProfileToClient is false: MaxRetries 1 runs NavigateDecoded,
-    /// MaxRetries 2 runs OpenDecoded, and any other value starts nothing. A new thread replaces
+    /// Starts a worker only when SendProfileToClient is false: Mode 1 runs NavigateDecoded,
+    /// Mode 2 runs OpenDecoded, and any other value starts nothing. A new thread replaces
     /// whatever LoaderThread held before; the earlier thread is neither joined nor stopped. Any
     /// exception from creating or starting the thread is swallowed, so the caller gets no sign that
     /// nothing started.
@@ -38,9 +38,9 @@ public partial class BrowserPanel : UserControl
         navigator.EncodedUrl = str;
         try
         {
-            // For example, MaxRetries 2 with SendProfileToClient false skips this branch and
+            // For example, Mode 2 with SendProfileToClient false skips this branch and
             // starts an OpenDecoded thread in the else-if below.
-            if (MaxRetries == 1)
+            if (Mode == 1)
             {
                 if (!SendProfileToClient)
                 {
@@ -48,7 +48,7 @@ public partial class BrowserPanel : UserControl
                     LoaderThread.Start();
                 }
             }
-            else if (MaxRetries == 2 && !SendProfileToClient)
+            else if (Mode == 2 && !SendProfileToClient)
             {
                 LoaderThread = new Thread((ThreadStart)navigator.OpenDecoded);
                 LoaderThread.Start();

@@ -535,10 +535,9 @@ public partial class BrowserPanel : UserControl
 
 	/// <summary>
 	/// Stores options in fields whose names differ from the parameters: email goes to
-	/// IsMergeEnabled, img to IsCaptured, scroll to IsWaitingForPage, scrollStep to RetryCount,
-	/// scrollDelay to LastStatus and website to MaxRetries. MaxRetries is the mode (1, 2 or 3) that
-	/// the resource callbacks and ProcessSource branch on. RetryCount and LastStatus set
-	/// ScrollThroughPage's step and pause.
+	/// IsMergeEnabled, img to IsCaptured, scroll to IsWaitingForPage and website to Mode, the mode
+	/// (1, 2 or 3) that the resource callbacks and ProcessSource branch on. ScrollStep and
+	/// ScrollDelay set ScrollThroughPage's step and pause.
 	/// </summary>
 	public void SetOptions(bool email, bool img, bool scroll, int scrollStep, int scrollDelay, int website)
 	{
@@ -547,9 +546,9 @@ public partial class BrowserPanel : UserControl
 			IsMergeEnabled = email;
 			IsCaptured = img;
 			IsWaitingForPage = scroll;
-			RetryCount = scrollStep;
-			LastStatus = scrollDelay;
-			MaxRetries = website;
+			ScrollStep = scrollStep;
+			ScrollDelay = scrollDelay;
+			Mode = website;
 		}
 		catch
 		{
@@ -579,10 +578,10 @@ public partial class BrowserPanel : UserControl
 	}
 
 	/// <summary>
-	/// Scrolls in steps of RetryCount up to a limit taken from QueryElementCount, or up to 1000
+	/// Scrolls in steps of ScrollStep up to a limit taken from QueryElementCount, or up to 1000
 	/// when that count is not positive. Each step runs a script built from
 	/// UiText.ScrollScriptPrefix, the new position and UiText.ScrollScriptSuffix, then waits about
-	/// LastStatus milliseconds. RetryCount must be positive for the position to grow toward the
+	/// ScrollDelay milliseconds. ScrollStep must be positive for the position to grow toward the
 	/// limit.
 	/// </summary>
 	private void ScrollThroughPage()
@@ -595,19 +594,19 @@ public partial class BrowserPanel : UserControl
 		{
 			value = num;
 		}
-		// num2 is always 0 here, so the start position is RetryCount, and no script is ever sent
-		// for that start value itself. For example, with count 0 and RetryCount 250, the limit is
+		// num2 is always 0 here, so the start position is ScrollStep, and no script is ever sent
+		// for that start value itself. For example, with count 0 and ScrollStep 250, the limit is
 		// 1000 and the start is 250. Scripts then run for 500, 750 and 1000, after which 1000 <
 		// 1000 fails and the loop stops.
-		int num3 = ((num2 > 0) ? (num2 + RetryCount) : RetryCount);
+		int num3 = ((num2 > 0) ? (num2 + ScrollStep) : ScrollStep);
 		while (num3 < value)
 		{
 			int num4 = num3;
-			num3 = num4 + RetryCount;
+			num3 = num4 + ScrollStep;
 			WebBrowserExtensions.ExecuteScriptAsync(Browser, UiText.ScrollScriptPrefix + num3.ToString() + UiText.ScrollScriptSuffix);
-			// Pauses in 10 ms slices while pumping messages. With LastStatus 300 that is 30
+			// Pauses in 10 ms slices while pumping messages. With ScrollDelay 300 that is 30
 			// slices; a value of 0 or less skips the pause entirely.
-			for (num4 = 0; num4 < LastStatus; num4 += 10)
+			for (num4 = 0; num4 < ScrollDelay; num4 += 10)
 			{
 				Application.DoEvents();
 				Thread.Sleep(10);
@@ -922,7 +921,7 @@ public partial class BrowserPanel : UserControl
 	{
 		try
 		{
-			if (MaxRetries == 1 || MaxRetries == 2)
+			if (Mode == 1 || Mode == 2)
 			{
 				SourceVisitor visitor = new SourceVisitor(this);
 				WebBrowserExtensions.GetMainFrame(browserControl).GetSource(visitor);
@@ -995,7 +994,7 @@ public partial class BrowserPanel : UserControl
 	{
 		try
 		{
-			if (MaxRetries == 1 || MaxRetries == 2)
+			if (Mode == 1 || Mode == 2)
 			{
 				SourceVisitor visitor = new SourceVisitor(this);
 				WebBrowserExtensions.GetMainFrame(browserControl).GetSource(visitor);
@@ -1008,7 +1007,7 @@ public partial class BrowserPanel : UserControl
 	}
 
 	/// <summary>
-	/// Acts only in modes 1, 2 and 3 of MaxRetries, and does nothing while SendProfileToClient is
+	/// Acts only in modes 1, 2 and 3, and does nothing while SendProfileToClient is
 	/// true. Despite its name, request.Url carries the whole decoded source text, which is matched
 	/// by prefix and substring against UiText markers. Each match starts a background thread on a
 	/// method of the shared NavigationRequester. Every exception is swallowed, so a failed match or
@@ -1020,7 +1019,7 @@ public partial class BrowserPanel : UserControl
 		request.Panel = this;
 		try
 		{
-			if (MaxRetries != 1 && MaxRetries != 2 && MaxRetries != 3)
+			if (Mode != 1 && Mode != 2 && Mode != 3)
 			{
 				return;
 			}
@@ -1045,14 +1044,14 @@ public partial class BrowserPanel : UserControl
 			}
 			// In mode 3, a matching source is kept in RequestBuffer and overwrites any earlier
 			// one.
-			if (MaxRetries == 3 && request.Url.StartsWith(UiText.ClientEmailByExtAtt))
+			if (Mode == 3 && request.Url.StartsWith(UiText.ClientEmailByExtAtt))
 			{
 				RequestBuffer = request.Url;
 			}
 			// In mode 1, the first branch starts work only when IsValidJson accepts the text. The
 			// else branch starts OpenText without that check. Only the first branch that matches
 			// runs.
-			if (MaxRetries == 1)
+			if (Mode == 1)
 			{
 				if (request.Url.StartsWith(UiText.ClientUrlAtt) || request.Url.Contains(UiText.ClientProcessClick) || (request.Url.StartsWith(UiText.ClientInfo) && request.Url.Contains(UiText.ClientProNameTagged)))
 				{
@@ -1081,7 +1080,7 @@ public partial class BrowserPanel : UserControl
 					LoaderThread.Start();
 				}
 			}
-			else if (MaxRetries == 3)
+			else if (Mode == 3)
 			{
 				// Mode 3 branches are tried in order and only the first match starts work:
 				// ReloadPage, then ReloadPageAgain, then the delayed request.
@@ -1119,7 +1118,7 @@ public partial class BrowserPanel : UserControl
 					}
 				}
 			}
-			else if (MaxRetries == 2 && request.Url.Contains(UiText.ClientOpenUrl))
+			else if (Mode == 2 && request.Url.Contains(UiText.ClientOpenUrl))
 			{
 				if (_degbug == 3)
 				{

@@ -910,7 +910,7 @@ public partial class BrowserPanel : System.Windows.Forms.UserControl {
                         panel.SetCanGoBack(this.loadState.Args.CanGoBack);
                         panel.SetCanGoForward(this.loadState.Args.CanGoForward);
                         skipSource = (this.loadState.Args.IsLoading
-                                    || (panel.MaxRetries == 2));
+                                    || (panel.Mode == 2));
                         if ((skipSource == false)) {
                             awaiter = CefSharp.WebBrowserExtensions.GetSourceAsync(panel.Browser).GetAwaiter();
                             if ((awaiter.IsCompleted == false)) {

@@ -57,8 +57,8 @@ public partial class BrowserPanel : UserControl
     private bool IsCaptured;
     private bool IsWaitingForPage;
     private bool IsPageLoaded;
-    private int RetryCount;
-    private int LastStatus;
+    private int ScrollStep;
+    private int ScrollDelay;
     private Thread LoaderThread;
     private Thread ProbeThread;
     private bool IsDisposed;
@@ -220,7 +220,7 @@ byte[] lpReturnedString, int nSize,
     private string FooterText = "";
     private string ParsedFieldSix = "";
     private string FooterText2 = "";
-    private int MaxRetries = 3;
+    private int Mode = 3;
     private readonly string[] DomainList = new string[] { UiText.DomainEntry };
     private string DefaultTemplate = UiText.DefaultTemplateText;
     /// <summary>
@@ -632,7 +632,7 @@ byte[] lpReturnedString, int nSize,
                     cycles += 100;
                     Application.DoEvents();
                 }
-                if (!IsPageLoaded && IsScriptPending())
+                if (!IsPageLoaded && HasScrollStep())
                 {
                     ScrollThroughPage();
                 }
