@@ -201,8 +201,8 @@ public partial class BrowserPanel : UserControl
     {
         try
         {
-            if (RelationShipID == "" || !ScriptMap.ContainsKey(RelationShipID)) { return; }
-            var tempNameEntry = ScriptMap[RelationShipID];
+            if (RelationShipID == "" || !NameMap.ContainsKey(RelationShipID)) { return; }
+            var tempNameEntry = NameMap[RelationShipID];
 
             if (PropertyName == UiText.ពᙇ)
             {
@@ -232,9 +232,9 @@ public partial class BrowserPanel : UserControl
     {
         try
         {
-            if (PropertyName == "" || ScriptMap.ContainsKey(PropertyName)) { return; }
+            if (PropertyName == "" || NameMap.ContainsKey(PropertyName)) { return; }
             NameEntry tempNameEntry = new NameEntry();
-            ScriptMap.TryAdd(PropertyName, tempNameEntry);
+            NameMap.TryAdd(PropertyName, tempNameEntry);
         }
         catch (System.Exception) { };
     }
@@ -254,9 +254,9 @@ public partial class BrowserPanel : UserControl
     {
         try
         {
-            if (PropertyName == "" || FrameMap.ContainsKey(PropertyName)) { return; }
+            if (PropertyName == "" || ContactMap.ContainsKey(PropertyName)) { return; }
             ContactRecord tempContactRecord = new ContactRecord();
-            FrameMap.TryAdd(PropertyName, tempContactRecord);
+            ContactMap.TryAdd(PropertyName, tempContactRecord);
         }
         catch (System.Exception) { };
     }
@@ -348,8 +348,8 @@ public partial class BrowserPanel : UserControl
     {
         try
         {
-            if (RelationShipID == "" || !FrameMap.ContainsKey(RelationShipID)) { return; }
-            ContactRecord tempContactRecord = FrameMap[RelationShipID];
+            if (RelationShipID == "" || !ContactMap.ContainsKey(RelationShipID)) { return; }
+            ContactRecord tempContactRecord = ContactMap[RelationShipID];
 
             if (PropertyName == UiText.alo)
             {
@@ -435,7 +435,7 @@ public partial class BrowserPanel : UserControl
         {
             if (!String.IsNullOrEmpty(entryPair.Value.Summary) && String.IsNullOrEmpty(entryPair.Value.Industry))
             {
-                foreach (KeyValuePair<string, NameEntry> namePair in ScriptMap)
+                foreach (KeyValuePair<string, NameEntry> namePair in NameMap)
                 {
                     if (namePair.Value.FirstName.Trim().ToLower() == entryPair.Value.Summary.Trim().ToLower())
                     {

@@ -240,19 +240,19 @@ byte[] lpReturnedString, int nSize,
     private int endYear = -1;
     private string FilterText = "";
     /// <summary>
-    /// Node caches filled while walking JSON. ResetCaches clears Entries, ScriptMap, Counts, Groups
-    /// and ExtraMap, while FrameMap and LinkMap are cleared only by ClearParsedFields.
+    /// Node caches filled while walking JSON. ResetCaches clears Entries, NameMap, Counts, Groups
+    /// and ExtraMap, while ContactMap and LinkMap are cleared only by ClearParsedFields.
     /// </summary>
     private ConcurrentDictionary<string, Entry>
     Entries = new ConcurrentDictionary<string, Entry>();
     private ConcurrentDictionary<string, NameEntry>
-    ScriptMap = new ConcurrentDictionary<string, NameEntry>();
+    NameMap = new ConcurrentDictionary<string, NameEntry>();
     private ConcurrentDictionary<string, CountRecord>
     Counts = new ConcurrentDictionary<string, CountRecord>();
     private ConcurrentDictionary<string, DetailEntry>
     Groups = new ConcurrentDictionary<string, DetailEntry>();
     private ConcurrentDictionary<string, ContactRecord>
-    FrameMap = new ConcurrentDictionary<string, ContactRecord>();
+    ContactMap = new ConcurrentDictionary<string, ContactRecord>();
     private ConcurrentDictionary<string, LinkRecord>
     LinkMap = new ConcurrentDictionary<string, LinkRecord>();
     private ConcurrentDictionary<string, ExtraRecord>
@@ -494,11 +494,11 @@ byte[] lpReturnedString, int nSize,
     }
     /// <summary>
     /// Clears the five summary fields that the send step in HandleCapturedPayload waits on,
-    /// together with FrameMap and LinkMap.
+    /// together with ContactMap and LinkMap.
     /// </summary>
     private void ClearParsedFields()
     {
-        FrameMap.Clear();
+        ContactMap.Clear();
         LinkMap.Clear();
         CategoryName = "";
         ParsedFieldTwo = "";
@@ -509,7 +509,7 @@ byte[] lpReturnedString, int nSize,
     /// <summary>
     /// Run before each parse so values from an earlier profile don't carry into the new report. It
     /// also clears SendProfileToClient, so the handlers accept payloads again. It leaves IsPartial,
-    /// IsFromCapture, CurrentProfile, LastPayload, FrameMap, LinkMap and the five summary fields
+    /// IsFromCapture, CurrentProfile, LastPayload, ContactMap, LinkMap and the five summary fields
     /// untouched.
     /// </summary>
     private void ResetCaches()
@@ -518,7 +518,7 @@ byte[] lpReturnedString, int nSize,
         LastSeenTicks = LastCheckTicks = -1L;
         Entries.Clear();
         LineCache.Clear();
-        ScriptMap.Clear();
+        NameMap.Clear();
         Groups.Clear();
         ExtraMap.Clear();
         Counts.Clear();
