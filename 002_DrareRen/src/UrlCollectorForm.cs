@@ -191,16 +191,12 @@ public partial class UrlCollectorForm : Form
 
             using (var sw = new StreamWriter(File.Open(saveFileDialog1.FileName.Trim(), FileMode.Create), Encoding.UTF8))
             {
-                var writesb = new StringBuilder();
-
                 // File.Open with Create has already run, so the chosen file exists, empty, even
                 // when its name does not end in UiText.eme (compared in lower case) and no text is
                 // written.
                 if (saveFileDialog1.FileName.ToLower().EndsWith(UiText.eme))
                 {
-                    writesb.Clear();
                     sw.Write(txtUrls.Text);
-                    writesb.Clear();
                     sw.Close();
                 }
             }
