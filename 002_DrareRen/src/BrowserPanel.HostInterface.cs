@@ -130,8 +130,8 @@ public partial class BrowserPanel : IRequestHandler
     /// </summary>
     private void ᙬᙚ(bool isLoading)
     {
-        CopyButton.Text = isLoading ? UiText.StopButtonText : UiText.ᣈᙉ;
-        CopyButton.Image = isLoading ? Resources.nav_plain_red : Resources.nav_plain_green;
+        GoButton.Text = isLoading ? UiText.StopButtonText : UiText.ᣈᙉ;
+        GoButton.Image = isLoading ? Resources.nav_plain_red : Resources.nav_plain_green;
     }
 
     /// <summary>Back button.</summary>
@@ -149,10 +149,10 @@ public partial class BrowserPanel : IRequestHandler
     /// <summary>Go button: stops a page that is loading, else loads the address box.</summary>
     private void ᙟᙚ(object sender, EventArgs e)
     {
-        if (CopyButton.Text == UiText.StopButtonText)
+        if (GoButton.Text == UiText.StopButtonText)
         {
             WebBrowserExtensions.Stop(Browser);
-            CopyButton.Image = Resources.nav_plain_green;
+            GoButton.Image = Resources.nav_plain_green;
             return;
         }
         LoadUrl(AddressBox.Text);

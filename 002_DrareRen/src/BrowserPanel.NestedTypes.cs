@@ -488,8 +488,8 @@ public partial class BrowserPanel : UserControl
 
         internal void ApplyBackState()
         {
-            // CanGoBack enables or disables ReloadButton.
-            Owner.ReloadButton.Enabled = CanGoBack;
+            // CanGoBack enables or disables BackButton.
+            Owner.BackButton.Enabled = CanGoBack;
         }
     }
 
@@ -501,8 +501,8 @@ public partial class BrowserPanel : UserControl
 
         internal void ApplyForwardState()
         {
-            // CanGoForward enables or disables ExportButton.
-            Owner.ExportButton.Enabled = CanGoForward;
+            // CanGoForward enables or disables ForwardButton.
+            Owner.ForwardButton.Enabled = CanGoForward;
         }
     }
 
@@ -1125,7 +1125,7 @@ public partial class BrowserPanel : UserControl
     }
 
     /// <summary>
-    /// Builds a toolbar holding ReloadButton, ExportButton, AddressBox and CopyButton above a
+    /// Builds a toolbar holding BackButton, ForwardButton, AddressBox and GoButton above a
     /// content area with two bottom-docked labels; TitleLabel sits below StatusLabel. Layout is
     /// suspended during setup and resumed at the end so the controls are positioned once. Both
     /// navigation buttons start disabled until the back and forward state handlers enable them.
@@ -1138,10 +1138,10 @@ public partial class BrowserPanel : UserControl
         this.StatusLabel = new Label();
         this.TitleLabel = new Label();
         this.Toolbar = new ToolStrip();
-        this.ReloadButton = new ToolStripButton();
-        this.ExportButton = new ToolStripButton();
+        this.BackButton = new ToolStripButton();
+        this.ForwardButton = new ToolStripButton();
         this.AddressBox = new ToolStripTextBox();
-        this.CopyButton = new ToolStripButton();
+        this.GoButton = new ToolStripButton();
 
         this.ToolbarContainer.ContentPanel.SuspendLayout();
         this.ToolbarContainer.TopToolStripPanel.SuspendLayout();
@@ -1183,10 +1183,10 @@ public partial class BrowserPanel : UserControl
         this.Toolbar.Dock = DockStyle.None;
         this.Toolbar.GripStyle = ToolStripGripStyle.Hidden;
         this.Toolbar.Items.AddRange(new ToolStripItem[] {
-            this.ReloadButton,
-            this.ExportButton,
+            this.BackButton,
+            this.ForwardButton,
             this.AddressBox,
-            this.CopyButton});
+            this.GoButton});
         this.Toolbar.Location = new Point(0, 0);
         this.Toolbar.Name = UiText.ᢤᙉ;
         this.Toolbar.Padding = new Padding(0);
@@ -1194,21 +1194,21 @@ public partial class BrowserPanel : UserControl
         this.Toolbar.Stretch = true;
         this.Toolbar.TabIndex = 0;
 
-        this.ReloadButton.Enabled = false;
-        this.ReloadButton.Image = (Image)resources.GetObject(UiText.ᢦᙉ);
-        this.ReloadButton.ImageTransparentColor = Color.Magenta;
-        this.ReloadButton.Name = UiText.ᢨᙉ;
-        this.ReloadButton.Size = new Size(52, 22);
-        this.ReloadButton.Text = UiText.ᢪᙉ;
-        this.ReloadButton.Click += new EventHandler(this.ᙰᙚ);
+        this.BackButton.Enabled = false;
+        this.BackButton.Image = (Image)resources.GetObject(UiText.ᢦᙉ);
+        this.BackButton.ImageTransparentColor = Color.Magenta;
+        this.BackButton.Name = UiText.ᢨᙉ;
+        this.BackButton.Size = new Size(52, 22);
+        this.BackButton.Text = UiText.ᢪᙉ;
+        this.BackButton.Click += new EventHandler(this.ᙰᙚ);
 
-        this.ExportButton.Enabled = false;
-        this.ExportButton.Image = (Image)resources.GetObject(UiText.azu);
-        this.ExportButton.ImageTransparentColor = Color.Magenta;
-        this.ExportButton.Name = UiText.azw;
-        this.ExportButton.Size = new Size(70, 22);
-        this.ExportButton.Text = UiText.ᢰᙉ;
-        this.ExportButton.Click += new EventHandler(this.ᙱᙚ);
+        this.ForwardButton.Enabled = false;
+        this.ForwardButton.Image = (Image)resources.GetObject(UiText.azu);
+        this.ForwardButton.ImageTransparentColor = Color.Magenta;
+        this.ForwardButton.Name = UiText.azw;
+        this.ForwardButton.Size = new Size(70, 22);
+        this.ForwardButton.Text = UiText.ᢰᙉ;
+        this.ForwardButton.Click += new EventHandler(this.ᙱᙚ);
 
         this.AddressBox.AutoSize = false;
         this.AddressBox.BorderStyle = BorderStyle.FixedSingle;
@@ -1217,12 +1217,12 @@ public partial class BrowserPanel : UserControl
         this.AddressBox.Size = new Size(100, 23);
         this.AddressBox.KeyUp += new KeyEventHandler(this.AddressBox_KeyDown);
 
-        this.CopyButton.Image = (Image)resources.GetObject(UiText.ᣄᙉ);
-        this.CopyButton.ImageTransparentColor = Color.Magenta;
-        this.CopyButton.Name = UiText.ᣆᙉ;
-        this.CopyButton.Size = new Size(42, 22);
-        this.CopyButton.Text = UiText.ᣈᙉ;
-        this.CopyButton.Click += new EventHandler(this.ᙟᙚ);
+        this.GoButton.Image = (Image)resources.GetObject(UiText.ᣄᙉ);
+        this.GoButton.ImageTransparentColor = Color.Magenta;
+        this.GoButton.Name = UiText.ᣆᙉ;
+        this.GoButton.Size = new Size(42, 22);
+        this.GoButton.Text = UiText.ᣈᙉ;
+        this.GoButton.Click += new EventHandler(this.ᙟᙚ);
 
         this.AutoScaleDimensions = new SizeF(96f, 96f);
         this.AutoScaleMode = AutoScaleMode.Dpi;

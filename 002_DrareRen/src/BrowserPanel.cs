@@ -134,10 +134,10 @@ public partial class BrowserPanel : UserControl
     private Label StatusLabel;
     private Label TitleLabel;
     private ToolStrip Toolbar;
-    private ToolStripButton ReloadButton;
-    private ToolStripButton ExportButton;
+    private ToolStripButton BackButton;
+    private ToolStripButton ForwardButton;
     private ToolStripTextBox AddressBox;
-    private ToolStripButton CopyButton;
+    private ToolStripButton GoButton;
 
     /// <summary>
     /// Win32 INI reader. It copies the value for a section and key into the byte buffer, or copies
