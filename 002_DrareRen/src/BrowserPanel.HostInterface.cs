@@ -85,11 +85,11 @@ public partial class BrowserPanel : IRequestHandler
     }
 
     /// <summary>
-    /// Shows the page's console output (line, source and message) in TitleLabel.
+    /// Shows the page's console output (line, source and message) in ConsoleLabel.
     /// </summary>
     private void OnConsoleMessage(object sender, ConsoleMessageEventArgs args)
     {
-        StatusTextSetter setter = new StatusTextSetter();
+        ConsoleTextSetter setter = new ConsoleTextSetter();
         setter.Owner = this;
         setter.Text = string.Format(UiText.ConsoleMessageFormat, args.Line, args.Source, args.Message);
         this.InvokeOnUiThread(setter.ApplyText);

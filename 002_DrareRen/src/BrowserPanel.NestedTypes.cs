@@ -475,7 +475,7 @@ public partial class BrowserPanel : UserControl
 
         internal void ApplyTitle()
         {
-            // Copies the page title into the panel's own Text, not into TitleLabel.
+            // Copies the page title into the panel's own Text, not into ConsoleLabel.
             Owner.Text = Args.Title;
         }
     }
@@ -519,7 +519,7 @@ public partial class BrowserPanel : UserControl
         }
     }
 
-    private sealed class StatusTextSetter
+    private sealed class ConsoleTextSetter
     {
         public BrowserPanel Owner;
 
@@ -527,8 +527,8 @@ public partial class BrowserPanel : UserControl
 
         internal void ApplyText()
         {
-            // Writes the captured text into TitleLabel.
-            Owner.TitleLabel.Text = Text;
+            // Writes the captured text into ConsoleLabel.
+            Owner.ConsoleLabel.Text = Text;
         }
     }
 
@@ -1126,7 +1126,7 @@ public partial class BrowserPanel : UserControl
 
     /// <summary>
     /// Builds a toolbar holding BackButton, ForwardButton, AddressBox and GoButton above a
-    /// content area with two bottom-docked labels; TitleLabel sits below StatusLabel. Layout is
+    /// content area with two bottom-docked labels; ConsoleLabel sits below StatusLabel. Layout is
     /// suspended during setup and resumed at the end so the controls are positioned once. Both
     /// navigation buttons start disabled until the back and forward state handlers enable them.
     /// Scaling is DPI-based at 96.
@@ -1136,7 +1136,7 @@ public partial class BrowserPanel : UserControl
         ComponentResourceManager resources = new ComponentResourceManager(typeof(BrowserPanel));
         this.ToolbarContainer = new ToolStripContainer();
         this.StatusLabel = new Label();
-        this.TitleLabel = new Label();
+        this.ConsoleLabel = new Label();
         this.Toolbar = new ToolStrip();
         this.BackButton = new ToolStripButton();
         this.ForwardButton = new ToolStripButton();
@@ -1153,7 +1153,7 @@ public partial class BrowserPanel : UserControl
         this.ToolbarContainer.BottomToolStripPanel.BackColor = SystemColors.Control;
         this.ToolbarContainer.BottomToolStripPanel.Enabled = false;
         this.ToolbarContainer.ContentPanel.Controls.Add(this.StatusLabel);
-        this.ToolbarContainer.ContentPanel.Controls.Add(this.TitleLabel);
+        this.ToolbarContainer.ContentPanel.Controls.Add(this.ConsoleLabel);
         this.ToolbarContainer.ContentPanel.Size = new Size(329, 178);
         this.ToolbarContainer.Dock = DockStyle.Fill;
         this.ToolbarContainer.ImeMode = ImeMode.NoControl;
@@ -1173,12 +1173,12 @@ public partial class BrowserPanel : UserControl
         this.StatusLabel.Size = new Size(0, 13);
         this.StatusLabel.TabIndex = 1;
 
-        this.TitleLabel.AutoSize = true;
-        this.TitleLabel.Dock = DockStyle.Bottom;
-        this.TitleLabel.Location = new Point(0, 165);
-        this.TitleLabel.Name = UiText.ᢢᙉ;
-        this.TitleLabel.Size = new Size(0, 13);
-        this.TitleLabel.TabIndex = 0;
+        this.ConsoleLabel.AutoSize = true;
+        this.ConsoleLabel.Dock = DockStyle.Bottom;
+        this.ConsoleLabel.Location = new Point(0, 165);
+        this.ConsoleLabel.Name = UiText.ᢢᙉ;
+        this.ConsoleLabel.Size = new Size(0, 13);
+        this.ConsoleLabel.TabIndex = 0;
 
         this.Toolbar.Dock = DockStyle.None;
         this.Toolbar.GripStyle = ToolStripGripStyle.Hidden;

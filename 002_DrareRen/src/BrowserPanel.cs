@@ -132,7 +132,7 @@ public partial class BrowserPanel : UserControl
     private System.ComponentModel.IContainer Components;
     private ToolStripContainer ToolbarContainer;
     private Label StatusLabel;
-    private Label TitleLabel;
+    private Label ConsoleLabel;
     private ToolStrip Toolbar;
     private ToolStripButton BackButton;
     private ToolStripButton ForwardButton;
