@@ -667,11 +667,12 @@ public partial class CrawlerForm : Form
                         // The key ends at the first comma when the original link contains either
                         // of two markers, and at the first '?' otherwise. If that character is
                         // missing, the match is skipped and the regex scan continues.
-                        if (text.IndexOf(matchCollection[i].Groups[1].Value.Contains(UiText.ᙂᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.ᙄᙾ) ? ',' : '?') < 0)
+                        int keyEnd = text.IndexOf(matchCollection[i].Groups[1].Value.Contains(UiText.ᙂᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.ᙄᙾ) ? ',' : '?');
+                        if (keyEnd < 0)
                         {
                             continue;
                         }
-                        string item = matchCollection[i].Groups[1].Value.Contains(UiText.ᙂᙾ) || matchCollection[i].Groups[1].Value.Contains(UiText.ᙄᙾ) ? text.Substring(0, text.IndexOf(',')) : text.Substring(0, text.IndexOf('?'));
+                        string item = text.Substring(0, keyEnd);
                         if (!list2.Contains(item))
                         {
                             list2.Add(item);
@@ -732,11 +733,12 @@ public partial class CrawlerForm : Form
                             text3 = text3.Remove(0, text3.IndexOf(UiText.ckr));
                         }
                         text3 = text3.Replace(UiText.ckt, "").Replace(UiText.ᝀᙾ, "").Replace(UiText.ckw, "").Replace(UiText.cky, "").Replace(UiText.cla, "");
-                        if (text3.IndexOf(text2.Contains(UiText.ᝠᙾ) || text2.Contains(UiText.ᝢᙾ) ? ',' : '?') < 0)
+                        int keyEnd = text3.IndexOf(text2.Contains(UiText.ᝠᙾ) || text2.Contains(UiText.ᝢᙾ) ? ',' : '?');
+                        if (keyEnd < 0)
                         {
                             continue;
                         }
-                        string item2 = text2.Contains(UiText.ᝠᙾ) || text2.Contains(UiText.ᝢᙾ) ? text3.Substring(0, text3.IndexOf(',')) : text3.Substring(0, text3.IndexOf('?'));
+                        string item2 = text3.Substring(0, keyEnd);
                         if (!list2.Contains(item2))
                         {
                             list2.Add(item2);
