@@ -217,7 +217,7 @@ public partial class MainForm : Form
     /// SignInWithForm. The layouts are the Login form, the form whose ids begin with Sales, and an
     /// account chooser that needs one click before its form appears. When none matches, the method
     /// loads the login page and calls itself again, so it keeps retrying until a layout is
-    /// recognised.
+    /// recognised or a stop is requested.
     /// </summary>
     private void SignIn()
     {
@@ -255,12 +255,12 @@ public partial class MainForm : Form
             }
         }
 
-        if (done)
+        if (done || StopRequested(false, false))
         {
             return;
         }
-        // Reached only when no layout matched; the recursive call repeats the detection on the
-        // freshly loaded login page.
+        // Reached only when no layout matched and no stop was requested; the recursive call
+        // repeats the detection on the freshly loaded login page.
         NavigateTo(UiStrings.LoginPageUrl);
         SignIn();
     }

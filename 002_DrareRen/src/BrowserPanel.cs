@@ -1258,6 +1258,7 @@ byte[] lpReturnedString, int nSize,
                     ReloadAttempts = ReloadAttempts + 1;
                     LoadUrl(AddressBox.Text);
                 }
+                IsBusy = false;
                 return;
             }
 

@@ -476,15 +476,14 @@ public partial class CrawlerForm : Form
                                             // FormatSpan(2017, 9, 2020, 3). ExperienceRangeOne then
                                             // becomes monthNames[8]'s prefix + " 2017" + UiText.ᣀᙓ
                                             // + monthNames[2]'s prefix + " 2020". Two equal
-                                            // non-zero years match no branch and leave both fields
-                                            // unchanged.
+                                            // non-zero years keep their order.
                                             if (startYear != 0 && endYear != 0 && startYear > endYear)
                                             {
                                                 ExperienceSpanOne = FormatSpan(endYear, endMonth, startYear, startMonth);
                                                 ExperienceRangeOne = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣀᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (startYear != 0 && endYear != 0 && startYear < endYear)
+                                            else if (startYear != 0 && endYear != 0 && startYear <= endYear)
                                             {
                                                 ExperienceSpanOne = FormatSpan(startYear, startMonth, endYear, endMonth);
                                                 ExperienceRangeOne = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣚᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();
@@ -526,7 +525,7 @@ public partial class CrawlerForm : Form
                                                 ExperienceRangeTwo = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣞᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (startYear != 0 && endYear != 0 && startYear < endYear)
+                                            else if (startYear != 0 && endYear != 0 && startYear <= endYear)
                                             {
                                                 ExperienceSpanTwo = FormatSpan(startYear, startMonth, endYear, endMonth);
                                                 ExperienceRangeTwo = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣠᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();
@@ -561,7 +560,7 @@ public partial class CrawlerForm : Form
                                                 ExperienceRangeThree = monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString() + UiText.ᣤᙓ + monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString();
 
                                             }
-                                            else if (startYear != 0 && endYear != 0 && startYear < endYear)
+                                            else if (startYear != 0 && endYear != 0 && startYear <= endYear)
                                             {
                                                 ExperienceSpanThree = FormatSpan(startYear, startMonth, endYear, endMonth);
                                                 ExperienceRangeThree = monthNames[startMonth > 0 ? startMonth - 1 : 0].Substring(0, 3) + " " + startYear.ToString() + UiText.ᣦᙓ + monthNames[endMonth > 0 ? endMonth - 1 : 0].Substring(0, 3) + " " + endYear.ToString();

@@ -926,8 +926,8 @@ public partial class CrawlerForm : Form
     /// <summary>
     /// Pre-fills the dialog with the timed-out profiles, one per line, and clears that list when
     /// the dialog is cancelled. On OK it starts the elapsed-time worker and blocks in
-    /// RunKeywordQueue instead of the per-profile loop in OnStartClicked. Any exception is
-    /// swallowed, so the completion message and control re-enabling are then skipped.
+    /// RunKeywordQueue instead of the per-profile loop in OnStartClicked. Any exception ends the
+    /// run with the error message, as in OnStartClicked.
     /// </summary>
     private void OnResumeClicked()
     {
@@ -961,8 +961,13 @@ public partial class CrawlerForm : Form
             SetControlsEnabled(true);
             UpdateStatusBar("");
         }
-        catch
+        catch (Exception ex)
         {
+            UpdateStatusBar("");
+            CheckRunning(true);
+            MessageBox.Show(UiText.ErrorMessage);
+            SetControlsEnabled(true);
+            LogException(ex);
         }
     }
 }

@@ -61,9 +61,8 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
       try {
         string[] records = data.Split(recordSeparators, StringSplitOptions.None); if (records.Length == 0) return;
         foreach (string record in records) { try {
-            // A record with fewer than six fields ends parsing of all the records after it,
-            // because this is a return and not a continue.
-            string[] fields = record.Split(fieldSeparators, StringSplitOptions.None); if (fields.Length < 6) return;
+            // A record with fewer than six fields is skipped.
+            string[] fields = record.Split(fieldSeparators, StringSplitOptions.None); if (fields.Length < 6) continue;
             // The id is the first field with three UiText markers removed, cut at its first comma
             // when it has one.
             string profileId = ""; if (fields[0].Length > 0) { string t = fields[0].Replace(UiText.ᥖᙎ, "").Replace(UiText.cel, "").Replace(UiText.ᥚᙎ, ""); profileId = t.Contains(',') ? t.Substring(0, t.IndexOf(',')).Trim() : t; }
@@ -153,8 +152,8 @@ private void TrimKnownSuffix(ref string company, ref string designation) {
               if (ProfileNetwork == UiText.ᙎᙏ || ProfileNetwork == UiText.ᙾᙏ) { if (networkMode == 2) { if (FullName != "" || CompanyName != "") HandleMessage(s); } outofNetwork = true; } break; } } catch { } } } catch (Exception ex) { MessageBox.Show(ex.Message); } return outofNetwork; }
 		
 		/// <summary>
-		/// LinkedIn counterpart of ParseSalesRows. Short records are skipped rather than ending the
-		/// parse, and the profile URL is built from a UiText base plus the id and a trailing slash.
+		/// LinkedIn counterpart of ParseSalesRows. Short records are skipped as there, and the
+		/// profile URL is built from a UiText base plus the id and a trailing slash.
 		/// </summary>
 		private void ParseLinkedInRows(string data, ref List<string> rows, bool collect = false) { try {
         string[] records = data.Split(recordSeparators, StringSplitOptions.None); if (records.Length == 0) return; var prefixes = new List<string> { UiText.ᙒᙏ, UiText.ᙔᙏ, UiText.ᙖᙏ, UiText.ᙀᙏ, UiText.ᙚᙏ, UiText.ᙙᙏ, UiText.ᙞᙏ, UiText.ᙠᙏ };

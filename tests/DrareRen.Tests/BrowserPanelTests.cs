@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -65,6 +66,35 @@ public class BrowserPanelTests
 
                 Assert.True(DrareWindow.Get<bool>(panel, "IsFetchFailed"));
                 Assert.Empty(DrareWindow.Rows(form, "Link"));
+            }
+            finally
+            {
+                form.Close();
+                form.Dispose();
+            }
+        }
+    }
+
+    [Fact]
+    public void ASearchPayloadWhoseBlockIsNotJsonLeavesThePanelFreeForTheNextPayload()
+    {
+        var form = DrareWindow.Open();
+        using (var site = new LocalSite())
+        {
+            site.Pages["/search/cy"] = UiText.ClientOpenUrl + UiText.SearchStartMarker + "Cy, not a record" + UiText.SearchEndMarker;
+            try
+            {
+                var panel = DrareWindow.Get<BrowserPanel>(form, "navigator");
+                // The search mode; its one reload of a bad block has been used up already.
+                panel.SetOptions(false, false, false, 0, 0, 2);
+                typeof(BrowserPanel).GetField("ReloadAttempts", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, 1);
+                panel.LoadUrl("http://profiles.test/search/cy");
+                var status = DrareWindow.Get<Label>(form, "hintLabelB");
+                Pump(() => status.Text == UiText.StatusSearchReading);
+                Pump(() => !DrareWindow.Get<bool>(panel, "IsBusy"), 3000);
+
+                Assert.Equal(UiText.StatusSearchReading, status.Text);
+                Assert.False(DrareWindow.Get<bool>(panel, "IsBusy"));
             }
             finally
             {

@@ -258,6 +258,26 @@ public class PageJobsTests
     }
 
     [Fact]
+    public void ASalesPageTextThatBeginsWithAShortRecordStillGivesARowForTheRecordAfterIt()
+    {
+        var form = DrareWindow.Open();
+        try
+        {
+            // The page text before the first record separator is a record of one field.
+            string text = "header" + UiText.AcceptHeader + string.Join(UiText.FieldSeparator, "eve", "Eve Stone", "", "", "", "");
+            var args = new object[] { text, new List<string>(), true };
+            form.GetType().GetMethod("ParseSalesRows", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+
+            Assert.Contains(UiText.SeparatorText + "Eve" + UiText.SeparatorText, Assert.Single((List<string>)args[1]));
+        }
+        finally
+        {
+            form.Close();
+            form.Dispose();
+        }
+    }
+
+    [Fact]
     public void APageLoopThatEndsEndsTheRunThatTheStartButtonWaitsOn()
     {
         // The start button sets the run flag, starts the page loop on its own thread and waits

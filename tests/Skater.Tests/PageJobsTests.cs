@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CefSharp;
+using CefSharp.WinForms;
 using Xunit;
 
 // The jobs that drive the browser, from the main window as Program creates it, against a site the
@@ -184,6 +185,35 @@ public class PageJobsTests : FreshDataFolder
             }
             finally
             {
+                form.Dispose();
+            }
+        }
+    }
+
+    [Fact]
+    public void SignInWhereNoSignInFormShowsEndsOnceAStopIsAsked()
+    {
+        using (var site = new LocalSite())
+        {
+            var form = Open();
+            var browser = Field<ChromiumWebBrowser>(form, "browser");
+            string login = new Uri(UiStrings.LoginPageUrl).PathAndQuery;
+            // Should sign-in go on to the login page all the same, the browser is taken away, so
+            // that its next load throws instead of retrying without end.
+            var guard = new System.Windows.Forms.Timer { Interval = 20 };
+            guard.Tick += (s, e) => { if (site.Requests.Contains(login)) typeof(MainForm).GetField("browser", Own).SetValue(form, null); };
+            try
+            {
+                typeof(MainForm).GetMethod("StopRequested", Own).Invoke(form, new object[] { true, true });
+                guard.Start();
+                typeof(MainForm).GetMethod("SignIn", Own).Invoke(form, null);
+
+                Assert.DoesNotContain(login, site.Requests);
+            }
+            finally
+            {
+                guard.Dispose();
+                typeof(MainForm).GetField("browser", Own).SetValue(form, browser);
                 form.Dispose();
             }
         }
